@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+
+
+[Serializable]
+public class GUI_MonsterBtnTex : MonoBehaviour
+{
+	public string myTextureName;
+	
+	public virtual void SetMyTexture(string resDef)
+	{
+		// Loads from the folder "MonsterButtons_" plus resDef; for "HD" this is
+		// "MonsterButtons_HD/" followed by myTextureName.
+		Texture2D texture = Resources.Load(RuntimeServices.op_Addition((string)RuntimeServices.op_Addition((string)RuntimeServices.op_Addition((string)"MonsterButtons_", (string)resDef), (string)"/"), this.myTextureName)) as Texture2D;
+		((UITexture)((Component)this).gameObject.GetComponent(typeof(UITexture))).mainTexture = texture;
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

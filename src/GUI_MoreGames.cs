@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+
+
+[Serializable]
+public class GUI_MoreGames : MonoBehaviour
+{
+	public GUI_Carousel myCarousel;
+	
+	public virtual void SetMoreGames()
+	{
+		// Fills the carousel before activating it.
+		this.myCarousel.SetMoreGames();
+		((Component)this.myCarousel).gameObject.SetActive(true);
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,1305 @@
+using UnityEngine;
+
+[System.Serializable]
+public class InputController : MonoBehaviour
+{
+	public GameObject bugSphere;
+
+	public GameObject touchSphere;
+
+	public GameObject raycastSphere;
+	public GameObject clickedObj;
+
+	public float touchDistance;
+
+	public GameObject localInputPlane;
+	private bool ignoreInputHoldAndRelease = true;
+
+	public float swipeScreenLimit;
+	public float toFrontModifier;
+
+	private MonsterController monsterController;
+	private int rCastMask;
+
+	private int inputMask;
+
+	private int bugMask;
+
+	private int guiBugMask;
+
+	private int localInputMask;
+
+	private bool clickedAtGUI;
+
+	public GameObject limit_Mouth;
+
+	public GameObject limit_Eyes;
+
+	public GameObject limit_Eyes_Small;
+
+	public GameObject limit_Polyps;
+
+	public GameObject limit_Toes;
+
+	private RaycastHit hit = new RaycastHit();
+
+	private Vector2 clickStartPos = new Vector2();
+
+	private Vector3 clickedOffset = new Vector3();
+
+	private bool dragging;
+
+	private Vector2 initialHit = new Vector2();
+
+	private Vector2 initialClickedObjPos = new Vector2();
+
+	private int clickedIndex;
+
+	private Vector3 originalNodePos = new Vector3();
+
+	private Vector2 screenHeldLastTimeAt = new Vector2();
+
+	private GameObject limiter;
+
+	private Vector3 clickedObjInitPos = new Vector3();
+
+	private bool clickSequenceInProgress;
+
+	public Camera nguiCam;
+
+	public GameObject gameplayObj;
+
+	private Bug lastConnectedBug;
+
+	public System.Collections.Generic.List<GameObject> connectedBugs = new System.Collections.Generic.List<GameObject>();
+
+	public UIDragScrollView scrollCollider;
+
+	public ParticleSystem fingerParticles;
+
+	private int bellyMask = ((int)1);
+
+	private GameObject uiRoot;
+
+	private bool waitForFixedClickdown;
+
+	private bool waitForFixedClickheld;
+
+	private bool waitForFixedClickup;
+
+	private bool checkFixedHunt;
+
+	private Vector2 checkFixedHuntAt = new Vector2();
+
+	public virtual void Start()
+	{
+		SetVars();
+		InputReady();
+		return;
+	}
+
+	public virtual void ResetVars()
+	{
+		Statics.canControl -= 1;
+		this.clickedObj = (GameObject) null;
+		this.touchDistance = 0.0f;
+		this.dragging = false;
+		return;
+	}
+
+	public virtual void SetVars()
+	{
+		ResetVars();
+		this.uiRoot = GameObject.Find("UI Root");
+		this.gameplayObj = GameObject.Find("__Gameplay");
+		this.localInputPlane = GameObject.Find("LocalInputPlane");
+		GameObject monsterControllerObj = GameObject.Find("__MonsterController");
+		if ((bool) monsterControllerObj)
+		{
+			this.monsterController = (MonsterController) monsterControllerObj.GetComponent(typeof(MonsterController));
+		}
+		this.limit_Mouth = GameObject.Find("Limit_Mouth");
+		this.limit_Eyes = GameObject.Find("Limit_Eyes_L");
+		this.limit_Eyes_Small = GameObject.Find("Limit_Eyes_S");
+		this.limit_Polyps = GameObject.Find("Limit_Polyps");
+		this.limit_Toes = GameObject.Find("Limit_Toes");
+		// Each layer index is turned into a bit for the physics masks. The & 31 keeps the shift
+		// within an int's 32 bits.
+		int mouthMask = ((int)1) << ((((int)Layers.Mouth)) & 31);
+		int eyeMask = ((int)1) << ((((int)Layers.Eyes)) & 31);
+		int podestMask = ((int)1) << ((((int)Layers.Podest)) & 31);
+		int returnerMask = ((int)1) << ((((int)Layers.FeetReturner)) & 31);
+		int animNodeMask = ((int)1) << ((((int)Layers.AnimNode)) & 31);
+		int headMask = ((int)1) << ((((int)Layers.Head)) & 31);
+		int polypMask = ((int)1) << ((((int)Layers.Polyps)) & 31);
+		int input_blockMask = ((int)1) << ((((int)Layers.InputBlocker)) & 31);
+		int footSearchMask = ((int)1) << ((((int)Layers.FootSearch)) & 31);
+		int mouthCloserMask = ((int)1) << ((((int)Layers.MouthCloser)) & 31);
+		int toesMask = ((int)1) << ((((int)Layers.Toes)) & 31);
+		int bellyColliderMask = ((int)1) << ((((int)Layers.Belly)) & 31);
+		this.bellyMask = input_blockMask | bellyColliderMask;
+		this.bugMask = ((int)1) << ((((int)Layers.Bugs)) & 31);
+		this.guiBugMask = ((int)1) << ((((int)Layers.GuiBugs)) & 31);
+		// The press mask includes the belly and input-blocker layers, so those catch touches that
+		// miss the creature's parts.
+		this.rCastMask = mouthMask | eyeMask | podestMask | returnerMask | animNodeMask | headMask | polypMask | input_blockMask | footSearchMask | toesMask | mouthCloserMask | this.bellyMask;
+		this.inputMask = ((int)1) << ((((int)Layers.InputPln)) & 31);
+		this.localInputMask = ((int)1) << ((((int)Layers.LocalInput)) & 31);
+		this.clickedObj = (GameObject) null;
+		this.touchDistance = 0.0f;
+		return;
+	}
+
+	public virtual void InputReady()
+	{
+		Statics.canControl += 1;
+		this.ignoreInputHoldAndRelease = false;
+		return;
+	}
+
+	/// <summary>
+	/// This forces a release at the current pointer position and blocks hold and release until the
+	/// next press. It is called on pause so a touch cut off mid-drag still ends.
+	/// </summary>
+	public virtual void BreakInput()
+	{
+		this.ignoreInputHoldAndRelease = true;
+		if (!Statics.atBugsMenu)
+		{
+			OnClickRelease((Vector2) Input.mousePosition);
+		}
+		else
+		{
+			OnClickReleaseStorage((Vector2) Input.mousePosition);
+		}
+		return;
+	}
+
+	public virtual void OnApplicationPause(bool paused)
+	{
+		if (paused)
+		{
+			BreakInput();
+		}
+		return;
+	}
+
+	public virtual void Update()
+	{
+		// canControl acts as a lock counter: input runs only when it is exactly 0. ResetVars adds
+		// one lock and InputReady removes it, so Start leaves it balanced.
+		if (Statics.inputEnabled && Statics.canControl == ((int)0))
+		{
+			DoTouches();
+		}
+		else
+		{
+			// When input is locked, any touch in progress is dropped without release handling.
+			// Limiter colliders and node flags stay as they are.
+			if (this.clickedObj != (UnityEngine.Object)null)
+			{
+				this.clickedObj = (GameObject) null;
+				this.clickSequenceInProgress = false;
+				this.connectedBugs.Clear();
+				return;
+			}
+			this.clickSequenceInProgress = false;
+			this.connectedBugs.Clear();
+		}
+		return;
+	}
+
+	public virtual void FixedUpdate()
+	{
+		return;
+	}
+
+	public virtual void DoClicks()
+	{
+		if (Input.GetMouseButtonDown(((int)0)))
+		{
+			// A press starts gameplay input only when NGUI sees no UI widget under the pointer. A
+			// press on the UI is marked so the holds that follow are ignored until release.
+			if (!Statics.atBugsMenu && UICamera.hoveredObject == (UnityEngine.Object)UICamera.fallThrough)
+			{
+				OnClickDown((Vector2) Input.mousePosition);
+			}
+			else
+			{
+				if (Statics.atBugsMenu)
+				{
+					OnClickDownStorage((Vector2) Input.mousePosition);
+				}
+				else
+				{
+					if (!Statics.atBugsMenu && UICamera.isOverUI)
+					{
+						this.clickedAtGUI = true;
+					}
+				}
+			}
+		}
+		else
+		{
+			if (Input.GetMouseButton(((int)0)) && !(bool) this.ignoreInputHoldAndRelease)
+			{
+				if (!Statics.atBugsMenu && !(bool) this.clickedAtGUI)
+				{
+					OnClickHeld((Vector2) Input.mousePosition);
+				}
+				else
+				{
+					if (Statics.atBugsMenu)
+					{
+						OnClickHeldStorage((Vector2) Input.mousePosition);
+					}
+				}
+			}
+			else
+			{
+				if (Input.GetMouseButtonUp(((int)0)) && !(bool) this.ignoreInputHoldAndRelease)
+				{
+					if (!Statics.atBugsMenu)
+					{
+						OnClickRelease((Vector2) Input.mousePosition);
+					}
+					else
+					{
+						OnClickReleaseStorage((Vector2) Input.mousePosition);
+					}
+				}
+			}
+		}
+		return;
+	}
+
+	public virtual void DoTouches()
+	{
+		// Only the first touch is read. Canceled touches fall through without a release.
+		if (((int)Input.touchCount) > 0)
+		{
+			Touch touch = Input.GetTouch(((int)0));
+			TouchPhase touchPhase1 = touch.phase;
+			if (touchPhase1 == TouchPhase.Began)
+			{
+				if (!Statics.atBugsMenu && UICamera.hoveredObject == (UnityEngine.Object)UICamera.fallThrough)
+				{
+					OnClickDown(touch.position);
+				}
+				else
+				{
+					if (Statics.atBugsMenu)
+					{
+						OnClickDownStorage(touch.position);
+					}
+					else
+					{
+						if (!Statics.atBugsMenu && UICamera.isOverUI)
+						{
+							this.clickedAtGUI = true;
+						}
+					}
+				}
+			}
+			else
+			{
+				if (touchPhase1 == TouchPhase.Stationary)
+				{
+					if (!(bool) this.ignoreInputHoldAndRelease)
+					{
+						if (!Statics.atBugsMenu && !(bool) this.clickedAtGUI)
+						{
+							OnClickHeld(touch.position);
+						}
+						else
+						{
+							if (Statics.atBugsMenu)
+							{
+								OnClickHeldStorage(touch.position);
+							}
+						}
+					}
+				}
+				else
+				{
+					if (touchPhase1 == TouchPhase.Moved)
+					{
+						if (!(bool) this.ignoreInputHoldAndRelease)
+						{
+							if (!Statics.atBugsMenu && !(bool) this.clickedAtGUI)
+							{
+								OnClickHeld(touch.position);
+							}
+							else
+							{
+								if (Statics.atBugsMenu)
+								{
+									OnClickHeldStorage(touch.position);
+								}
+							}
+						}
+					}
+					else
+					{
+						if (touchPhase1 == TouchPhase.Ended)
+						{
+							if (!(bool) this.ignoreInputHoldAndRelease)
+							{
+								if (!Statics.atBugsMenu)
+								{
+									OnClickRelease(touch.position);
+								}
+								else
+								{
+									OnClickReleaseStorage(touch.position);
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		return;
+	}
+
+	public virtual void OnClickDown(Vector2 clickedAt)
+	{
+		this.ignoreInputHoldAndRelease = false;
+		if (!(bool) Camera.main)
+		{
+			return;
+		}
+		this.clickSequenceInProgress = true;
+		this.screenHeldLastTimeAt = clickedAt;
+		this.dragging = false;
+		this.clickedObj = (GameObject) null;
+		this.clickStartPos = clickedAt;
+		Statics.dragTriggered = false;
+		Vector3 z = default(Vector3);
+		Vector3 movementDir = default(Vector3);
+		Ray ray = Camera.main.ScreenPointToRay((Vector3) clickedAt);
+		int raycastMask = ((int)0);
+		if (Statics.bugHunt == ((int)0))
+		{
+			raycastMask = this.rCastMask;
+			if (Physics.Raycast(ray, out this.hit, 100.0f, raycastMask))
+			{
+				this.touchDistance = 0.0f;
+				this.clickedObj = this.hit.collider.gameObject;
+			}
+		}
+		else
+		{
+			this.checkFixedHunt = true;
+			this.checkFixedHuntAt = clickedAt;
+			raycastMask = this.bugMask;
+			// Bug hunt uses a 0.3-radius sphere cast to make small bugs easier to hit. A hit on a
+			// BugCollider resolves to the bug object it points at.
+			if (Physics.SphereCast(ray, 0.30f, out this.hit, 100.0f, raycastMask))
+			{
+				this.touchDistance = 0.0f;
+				if ((bool) this.hit.collider.gameObject.GetComponent(typeof(BugCollider)))
+				{
+					if ((bool) ((BugCollider) this.hit.collider.gameObject.GetComponent(typeof(BugCollider))).myBug)
+					{
+						this.clickedObj = ((BugCollider) this.hit.collider.gameObject.GetComponent(typeof(BugCollider))).myBug;
+					}
+				}
+				else
+				{
+					this.clickedObj = this.hit.collider.gameObject;
+				}
+			}
+		}
+		// Touching an animation node during the laugh stops the whole animation and cancels this
+		// touch completely through BreakInput.
+		if (Statics.playingLaughAnimation && this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.AnimNode))
+		{
+			Statics.stopFullAnimation = true;
+			this.clickedObj = (GameObject) null;
+			BreakInput();
+			Statics.pauseBehaviours = false;
+		}
+		else
+		{
+			if (this.clickedObj != (UnityEngine.Object)null)
+			{
+				this.monsterController.Clicked(this.clickedObj);
+			}
+			if (Statics.playingLaughAnimation && this.clickedObj != (UnityEngine.Object)null)
+			{
+				if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+				{
+					Statics.stopFullAnimation = true;
+				}
+				else
+				{
+					if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+					{
+						Statics.stopFullAnimation = true;
+					}
+					else
+					{
+						if (((int)this.clickedObj.layer) == ((int)Layers.Podest_Inv) || ((int)this.clickedObj.layer) == ((int)Layers.Podest))
+						{
+							Statics.stopFullAnimation = true;
+						}
+					}
+				}
+			}
+			if (this.clickedObj != (UnityEngine.Object)null)
+			{
+				// The gameplay plane is moved to the depth of the touched part, so later
+				// input-plane raycasts hit at that depth. OnClickRelease puts it back at z 0.
+				if (this.gameplayObj.collider.enabled)
+				{
+					float num = this.clickedObj.transform.position.z;
+					Vector3 position = this.gameplayObj.transform.position;
+					position.z = num;
+					this.gameplayObj.transform.position = position;
+				}
+				// The mouth limiter is centred on the node at the plane's depth, and its right
+				// axis points from the node back toward the plane's centre in XY.
+				if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+				{
+					this.clickedObjInitPos = this.clickedObj.transform.position;
+					this.limiter = this.limit_Mouth;
+					this.limit_Mouth.collider.enabled = true;
+					float num1 = this.clickedObj.transform.position.x;
+					Vector3 position1 = this.limit_Mouth.transform.position;
+					position1.x = num1;
+					this.limit_Mouth.transform.position = position1;
+					float num2 = this.clickedObj.transform.position.y;
+					Vector3 position2 = this.limit_Mouth.transform.position;
+					position2.y = num2;
+					this.limit_Mouth.transform.position = position2;
+					float num3 = this.gameplayObj.transform.position.z;
+					Vector3 position3 = this.limit_Mouth.transform.position;
+					position3.z = num3;
+					this.limit_Mouth.transform.position = position3;
+					z = this.clickedObj.transform.position - this.gameplayObj.transform.position;
+					movementDir = new Vector3(z.x, z.y, (float)0);
+					this.limit_Mouth.transform.right = -movementDir.normalized;
+					Statics.clickedNode = true;
+					this.clickedIndex = this.monsterController.lipsNodes.IndexOf(this.clickedObj.transform);
+					this.originalNodePos = this.clickedObj.transform.position;
+				}
+				else
+				{
+					if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+					{
+						if (this.gameplayObj.collider.enabled)
+						{
+							// Eyes force the plane to a fixed depth of -1.68.
+							float num4 = -1.68f;
+							Vector3 position4 = this.gameplayObj.transform.position;
+							position4.z = num4;
+							this.gameplayObj.transform.position = position4;
+						}
+						this.clickedObjInitPos = this.clickedObj.transform.position;
+						this.limiter = this.limit_Eyes;
+						this.limit_Eyes.collider.enabled = true;
+						float num5 = this.clickedObj.transform.position.x;
+						Vector3 position5 = this.limit_Eyes.transform.position;
+						position5.x = num5;
+						this.limit_Eyes.transform.position = position5;
+						// The eye limiter sits 1.5 units above the eye and is aligned with the
+						// plane's up axis.
+						float num6 = this.clickedObj.transform.position.y + 1.5f;
+						Vector3 position6 = this.limit_Eyes.transform.position;
+						position6.y = num6;
+						this.limit_Eyes.transform.position = position6;
+						float num7 = this.gameplayObj.transform.position.z;
+						Vector3 position7 = this.limit_Eyes.transform.position;
+						position7.z = num7;
+						this.limit_Eyes.transform.position = position7;
+						this.limit_Eyes.transform.right = this.gameplayObj.transform.up;
+						Statics.clickedNode = true;
+						this.clickedIndex = this.monsterController.eyeScripts.IndexOf((Eye) this.clickedObj.GetComponent(typeof(Eye)));
+						this.originalNodePos = this.clickedObj.transform.position;
+					}
+					else
+					{
+						// For polyps and toes, the local input plane and the limiter are placed at
+						// the node and share its rotation. Polyps then also roll the limiter about
+						// z to match the polyp's facing projected onto that plane. The sign of the
+						// cross product picks the roll direction.
+						if (((int)this.clickedObj.layer) == ((int)Layers.Polyps) || ((int)this.clickedObj.layer) == ((int)Layers.Toes))
+						{
+							this.localInputPlane.transform.position = this.clickedObj.transform.position;
+							this.clickedObjInitPos = this.clickedObj.transform.position;
+							if (((int)this.clickedObj.layer) == ((int)Layers.Polyps))
+							{
+								this.limiter = this.limit_Polyps;
+							}
+							else
+							{
+								if (((int)this.clickedObj.layer) == ((int)Layers.Toes))
+								{
+									this.limiter = this.limit_Toes;
+								}
+							}
+							// limiter is only assigned for polyps or toes, and this branch admits
+							// only those two layers.
+							this.limiter.collider.enabled = true;
+							float num8 = this.clickedObj.transform.position.x;
+							Vector3 position8 = this.limiter.transform.position;
+							position8.x = num8;
+							this.limiter.transform.position = position8;
+							float num9 = this.clickedObj.transform.position.y;
+							Vector3 position9 = this.limiter.transform.position;
+							position9.y = num9;
+							this.limiter.transform.position = position9;
+							float num10 = this.clickedObj.transform.position.z;
+							Vector3 position10 = this.limiter.transform.position;
+							position10.z = num10;
+							this.limiter.transform.position = position10;
+							this.limiter.transform.rotation = this.localInputPlane.transform.rotation;
+							if (((int)this.clickedObj.layer) == ((int)Layers.Polyps))
+							{
+								movementDir = this.ProjectVectorOnPlane(this.localInputPlane.transform.forward, -this.clickedObj.transform.forward);
+								float num11 = Vector3.Angle(this.localInputPlane.transform.up, movementDir);
+								Vector3 vector3 = Vector3.Cross(this.localInputPlane.transform.up, movementDir);
+								Quaternion quaternion = default(Quaternion);
+								if (!(vector3.y >= 0))
+								{
+									quaternion = Quaternion.Euler((float)0, (float)0, num11);
+								}
+								else
+								{
+									quaternion = Quaternion.Euler((float)0, (float)0, -num11);
+								}
+								this.limiter.transform.rotation = this.limiter.transform.rotation * quaternion;
+							}
+							Statics.clickedNode = true;
+							if (((int)this.clickedObj.layer) == ((int)Layers.Polyps))
+							{
+								this.clickedIndex = this.monsterController.polyps.IndexOf(this.clickedObj.transform);
+							}
+							else
+							{
+								if (((int)this.clickedObj.layer) == ((int)Layers.Toes))
+								{
+									this.clickedIndex = this.monsterController.toes.IndexOf(this.clickedObj.transform);
+								}
+							}
+							this.originalNodePos = this.clickedObj.transform.position;
+						}
+						else
+						{
+							if (((int)this.clickedObj.layer) == ((int)Layers.ChestCollider))
+							{
+								((HideAndSeek) this.gameplayObj.GetComponent(typeof(HideAndSeek))).BugTapped(this.clickedObj);
+								this.clickedObj = (GameObject) null;
+							}
+							else
+							{
+								if (((int)this.clickedObj.layer) == ((int)Layers.Head_Search) || ((int)this.clickedObj.layer) == ((int)Layers.Eye_Search))
+								{
+									Statics.rotateCam = true;
+								}
+								else
+								{
+									if (((int)this.clickedObj.layer) == ((int)Layers.AnimNode))
+									{
+										Statics.animatingNode = true;
+									}
+								}
+							}
+						}
+					}
+				}
+				// This repeats the press raycast with the same mask so the grab offset and start
+				// position can be stored. In bug hunt the mask is bugMask, but this is a plain
+				// ray, not the 0.3 sphere cast, so a sphere-only hit leaves the old values in
+				// place.
+				if (this.clickedObj && Physics.Raycast(ray, out this.hit, 100.0f, raycastMask) && !(bool) Statics.rotateCam)
+				{
+					this.initialHit = new Vector2(this.hit.point.x, this.hit.point.y);
+					this.initialClickedObjPos = new Vector2(this.clickedObj.transform.position.x, this.clickedObj.transform.position.y);
+					this.clickedOffset = this.hit.point - this.clickedObj.transform.position;
+					this.clickedOffset.z = (float)0;
+				}
+			}
+		}
+		return;
+	}
+
+	public virtual void OnClickHeld(Vector2 holdAt)
+	{
+		if (this.clickSequenceInProgress)
+		{
+			Vector2 changeSinceLast = holdAt - this.screenHeldLastTimeAt;
+			this.screenHeldLastTimeAt = holdAt;
+			Vector2 vector = holdAt - this.clickStartPos;
+			float num = vector.magnitude;
+			if (num > this.swipeScreenLimit && !(bool) this.dragging)
+			{
+				this.dragging = true;
+				if (this.clickedObj != (UnityEngine.Object)null)
+				{
+					CheckHorizontalSwipe(Mathf.Abs(vector.y));
+				}
+			}
+			// Dragging a node while the gameplay collider is on works in two passes. It first
+			// raycasts onto the input plane. If the hit is on a "Limit" collider, it drags there
+			// directly. Otherwise it casts back from the hit toward the limiter centre to find the
+			// nearest point on the limiter.
+			if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.clickedNode && (bool) this.gameplayObj.collider.enabled)
+			{
+				Ray ray = Camera.main.ScreenPointToRay((Vector3) holdAt);
+				if (Physics.Raycast(ray, out this.hit, 100.0f, this.inputMask) && (bool) this.dragging)
+				{
+					// num1 is the 2D world distance the pointer has moved from the node's start
+					// position. It pushes the node toward the camera by num1 * toFrontModifier,
+					// and for the mouth it also pulls the gameplay plane and limiter back to
+					// originalNodePos.z - num1. For example, with a start at (0,0), a hit at (3,4)
+					// and toFrontModifier 0.5, num1 is 5 and the target z is offset by 2.5.
+					float num1 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+					float num2 = this.gameplayObj.transform.position.z;
+					Vector3 point = this.hit.point;
+					point.z = num2;
+					this.hit.point = point;
+					if (this.hit.collider.gameObject.tag == "Limit")
+					{
+						if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+						{
+							float num3 = this.originalNodePos.z - num1;
+							Vector3 position = this.gameplayObj.transform.position;
+							position.z = num3;
+							this.gameplayObj.transform.position = position;
+							float num4 = this.originalNodePos.z - num1;
+							Vector3 position1 = this.limiter.transform.position;
+							position1.z = num4;
+							this.limiter.transform.position = position1;
+							float num5 = this.gameplayObj.transform.position.z;
+							Vector3 point1 = this.hit.point;
+							point1.z = num5;
+							this.hit.point = point1;
+						}
+						else
+						{
+							if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+							{
+								float num6 = this.gameplayObj.transform.position.z;
+								Vector3 position2 = this.limiter.transform.position;
+								position2.z = num6;
+								this.limiter.transform.position = position2;
+								this.originalNodePos = this.limiter.transform.position;
+							}
+						}
+						this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3((float)0, (float)0, num1 * this.toFrontModifier), num1, vector);
+					}
+					else
+					{
+						Vector3 vector2 = new Vector3(this.limiter.transform.position.x, this.limiter.transform.position.y, this.gameplayObj.transform.position.z);
+						Vector3 vector3 = this.hit.point - vector2;
+						// Subtracting a zero vector leaves the origin at the hit point itself.
+						Ray ray2 = new Ray(this.hit.point - new Vector3((float)0, (float)0, (float)0), -vector3);
+						if (Physics.Raycast(ray2, out this.hit, 100.0f, this.inputMask))
+						{
+							float num7 = this.gameplayObj.transform.position.z;
+							Vector3 point2 = this.hit.point;
+							point2.z = num7;
+							this.hit.point = point2;
+							num1 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+							if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+							{
+								float num8 = this.originalNodePos.z - num1;
+								Vector3 position3 = this.gameplayObj.transform.position;
+								position3.z = num8;
+								this.gameplayObj.transform.position = position3;
+								float num9 = this.originalNodePos.z - num1;
+								Vector3 position4 = this.limiter.transform.position;
+								position4.z = num9;
+								this.limiter.transform.position = position4;
+							}
+							else
+							{
+								if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+								{
+									float num10 = this.gameplayObj.transform.position.z;
+									Vector3 position5 = this.limiter.transform.position;
+									position5.z = num10;
+									this.limiter.transform.position = position5;
+									this.originalNodePos = this.limiter.transform.position;
+								}
+							}
+							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3((float)0, (float)0, num1 * this.toFrontModifier), num1, vector);
+						}
+					}
+				}
+			}
+			else
+			{
+				// With the gameplay collider off, the node follows the input plane directly.
+				// Failing that, it falls back to the local input plane and casts back toward the
+				// limiter.
+				if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.clickedNode && !(bool) this.gameplayObj.collider.enabled)
+				{
+					Ray ray1 = Camera.main.ScreenPointToRay((Vector3) holdAt);
+					if ((bool) this.dragging)
+					{
+						float num11 = (float)0;
+						if (Physics.Raycast(ray1, out this.hit, 100.0f, this.inputMask))
+						{
+							num11 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point, num11, vector);
+						}
+						else
+						{
+							if (Physics.Raycast(ray1, out this.hit, 100.0f, this.localInputMask))
+							{
+								num11 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+								Vector3 vector4 = new Vector3(this.limiter.transform.position.x, this.limiter.transform.position.y, this.limiter.transform.position.z);
+								Vector3 vector5 = this.hit.point - vector4;
+								Ray ray3 = new Ray(this.hit.point, -vector5);
+								if (Physics.Raycast(ray3, out this.hit, 100.0f, this.inputMask))
+								{
+									num11 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+									this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point, num11, vector);
+								}
+							}
+						}
+					}
+				}
+				else
+				{
+					if (this.clickedObj != (UnityEngine.Object)null && (bool) this.dragging && Statics.animatingNode)
+					{
+						if (this.clickedObj.tag == "Tongue")
+						{
+							if (vector.y >= (float)0)
+							{
+								// Animated nodes are driven by vertical finger motion scaled by
+								// screen width. For example, a 54 px move on a 1080 px screen
+								// gives 0.05. A downward drag on the tongue switches instead to
+								// dragging the nearest lips node.
+								this.monsterController.AnimateNode((AnimatedNode) this.clickedObj.GetComponent(typeof(AnimatedNode)), 1f / ((float) Screen.width) * 1f * changeSinceLast.y);
+							}
+							else
+							{
+								DragClosestLipsNode(this.hit.point);
+								Statics.animatingNode = false;
+							}
+						}
+						else
+						{
+							this.monsterController.AnimateNode((AnimatedNode) this.clickedObj.GetComponent(typeof(AnimatedNode)), 1f / ((float) Screen.width) * 1f * changeSinceLast.y);
+						}
+					}
+					else
+					{
+						if (this.clickedObj != (UnityEngine.Object)null && (bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.TongueCollider))
+						{
+							DragClosestLipsNode(this.hit.point);
+						}
+						else
+						{
+							if (this.clickedObj != (UnityEngine.Object)null && (bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Birdhouse) && !(bool) Statics.playingLaughAnimation)
+							{
+								this.monsterController.DoLaugh();
+							}
+							else
+							{
+								if ((bool) Statics.rotateCam)
+								{
+									float num12 = 1f / ((float) Screen.width) * 1f * changeSinceLast.x;
+									Statics.CamInputHorizontal = num12;
+									Statics.camAtDefaultPos = false;
+								}
+								else
+								{
+									if (Statics.bugHunt == ((int)0))
+									{
+										// A touch that hit nothing, or only the input blocker, is
+										// retried every held frame as a belly touch.
+										if (this.clickedObj == (UnityEngine.Object)null || this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.InputBlocker))
+										{
+											OnClickCheckBelly(holdAt);
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		else
+		{
+			// A hold that arrives with no active sequence, such as after BreakInput or a press on
+			// the UI, is turned into a belly check. That check opens a new sequence.
+			if (Statics.bugHunt == ((int)0))
+			{
+				OnClickCheckBelly(holdAt);
+			}
+		}
+		return;
+	}
+
+	/// <summary>
+	/// This repeats the start of OnClickDown, but only against the belly and input-blocker layers.
+	/// It resets the drag state, so holding across the belly re-triggers Clicked on each hit.
+	/// </summary>
+	public virtual void OnClickCheckBelly(Vector2 clickedAt)
+	{
+		this.ignoreInputHoldAndRelease = false;
+		if (!(bool) Camera.main)
+		{
+			return;
+		}
+		this.clickSequenceInProgress = true;
+		this.screenHeldLastTimeAt = clickedAt;
+		this.dragging = false;
+		this.clickedObj = (GameObject) null;
+		this.clickStartPos = clickedAt;
+		Statics.dragTriggered = false;
+		Ray ray = Camera.main.ScreenPointToRay((Vector3) clickedAt);
+		if (Physics.Raycast(ray, out this.hit, 100.0f, this.bellyMask))
+		{
+			this.touchDistance = 0.0f;
+			this.clickedObj = this.hit.collider.gameObject;
+			this.monsterController.Clicked(this.clickedObj);
+		}
+		if (this.clickedObj != (UnityEngine.Object)null)
+		{
+			if (this.gameplayObj.collider.enabled)
+			{
+				float num = this.clickedObj.transform.position.z;
+				Vector3 position = this.gameplayObj.transform.position;
+				position.z = num;
+				this.gameplayObj.transform.position = position;
+			}
+			if (((int)this.clickedObj.layer) == ((int)Layers.Birdhouse) && !(bool) Statics.playingLaughAnimation)
+			{
+				this.monsterController.DoLaugh();
+			}
+		}
+		return;
+	}
+
+	public virtual void OnClickRelease(Vector2 releasedAt)
+	{
+		Statics.draggingBug = false;
+		this.clickedAtGUI = false;
+		if (this.clickSequenceInProgress)
+		{
+			// num is the swipe length as a fraction of screen width. For example, 540 px on a 1080
+			// px screen gives 0.5.
+			float num = (releasedAt - this.clickStartPos).magnitude / ((float) Screen.width * 1f);
+			if (Statics.rotateCam)
+			{
+				Statics.rotateCam = false;
+				Statics.CamInputHorizontal = (float)0;
+				if (Statics.tutorialActive)
+				{
+					GUI_AllTutorials gUI_AllTutorials = (GUI_AllTutorials) GameObject.Find("Panel_Tutorial").GetComponent(typeof(GUI_AllTutorials));
+					if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutMain)
+					{
+						((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneTrunkTut();
+					}
+					else
+					{
+						if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutFootL)
+						{
+							((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneFootTrunkLTut();
+						}
+						else
+						{
+							if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutFootR)
+							{
+								((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneFootTrunkRTut();
+							}
+							else
+							{
+								if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutHead)
+								{
+									((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneHeadRotTut();
+								}
+							}
+						}
+					}
+				}
+			}
+			// All limiter colliders are turned off on release, whichever one was used. limit_Toes
+			// is the only one checked for null.
+			if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.clickedNode)
+			{
+				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
+				this.limit_Mouth.collider.enabled = false;
+				this.limit_Eyes.collider.enabled = false;
+				this.limit_Eyes_Small.collider.enabled = false;
+				this.limit_Polyps.collider.enabled = false;
+				if (this.limit_Toes != (UnityEngine.Object)null)
+				{
+					this.limit_Toes.collider.enabled = false;
+				}
+				Statics.clickedNode = false;
+			}
+			if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.animatingNode)
+			{
+				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
+			}
+			if (this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.Podest))
+			{
+				StartCoroutine(this.monsterController.GoToHeadSearch());
+			}
+			else
+			{
+				if (this.clickedObj != (UnityEngine.Object)null && !(bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Head_Search) && (bool) Statics.headSearchMode)
+				{
+					// Leaving head-search by tapping the head is allowed only when canExitPolyps
+					// is 0.
+					if (((int)Statics.canExitPolyps) == ((int)0))
+					{
+						StartCoroutine(this.monsterController.GoToDefaultSearch(true));
+					}
+				}
+				else
+				{
+					if (this.clickedObj != (UnityEngine.Object)null && !(bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Eye_Search) && (bool) Statics.feetSearchMode)
+					{
+						StartCoroutine(this.monsterController.GoToDefaultSearch(true));
+					}
+					else
+					{
+						if (this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.Podest_Inv))
+						{
+							if (!(bool) Statics.feetSearchMode)
+							{
+								StartCoroutine(this.monsterController.GoToFootSearch((FootInfo) this.clickedObj.GetComponent(typeof(FootInfo))));
+							}
+							else
+							{
+								StartCoroutine(this.monsterController.GoToDefaultSearch(true));
+							}
+						}
+						else
+						{
+							if (this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.TongueCollider))
+							{
+								this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
+							}
+							else
+							{
+								if (this.clickedObj != (UnityEngine.Object)null && !(bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Birdhouse) && !(bool) Statics.playingLaughAnimation)
+								{
+									this.monsterController.DoLaugh();
+								}
+							}
+						}
+					}
+				}
+			}
+			float num1 = (float)0;
+			Vector3 position = this.gameplayObj.transform.position;
+			position.z = num1;
+			this.gameplayObj.transform.position = position;
+			this.dragging = false;
+		}
+		this.clickSequenceInProgress = false;
+		return;
+	}
+
+	public virtual void OnClickDownStorage(Vector2 clickedAt)
+	{
+		this.ignoreInputHoldAndRelease = false;
+		this.clickSequenceInProgress = true;
+		this.screenHeldLastTimeAt = clickedAt;
+		this.dragging = false;
+		this.clickedObj = (GameObject) null;
+		this.clickStartPos = clickedAt;
+		Statics.dragTriggered = false;
+		Ray ray = this.nguiCam.ScreenPointToRay((Vector3) clickedAt);
+		int raycastMask = this.guiBugMask;
+		if (Physics.Raycast(ray, out this.hit, 100.0f, raycastMask))
+		{
+			this.touchDistance = 0.0f;
+			this.clickedObj = this.hit.collider.gameObject;
+		}
+		if (this.clickedObj != (UnityEngine.Object)null)
+		{
+			// A new chain only starts when the list is empty. That keeps a stray second press from
+			// adding a first bug twice.
+			if (((int)this.clickedObj.layer) == ((int)Layers.GuiBugs) && this.connectedBugs.Count == ((int)0))
+			{
+				Statics.draggingBug = true;
+				this.scrollCollider.enabled = false;
+				this.clickedObjInitPos = this.clickedObj.transform.position;
+				((Bug) this.clickedObj.GetComponent(typeof(Bug))).ConnectActivate(true);
+				this.lastConnectedBug = (Bug) this.clickedObj.GetComponent(typeof(Bug));
+				this.connectedBugs.Add(this.clickedObj);
+				// The finger particles are placed at the near clip plane under the touch. Their
+				// own z is kept, so they stay on their drawing depth.
+				Vector3 vector2 = this.nguiCam.ScreenToWorldPoint(new Vector3(clickedAt.x, clickedAt.y, this.nguiCam.nearClipPlane));
+				this.fingerParticles.transform.position = new Vector3(vector2.x, vector2.y, this.fingerParticles.transform.position.z);
+			}
+			if ((bool) this.clickedObj && Physics.Raycast(ray, out this.hit, 100.0f, raycastMask) && !(bool) Statics.rotateCam)
+			{
+				this.initialHit = new Vector2(this.hit.point.x, this.hit.point.y);
+				this.initialClickedObjPos = new Vector2(this.clickedObj.transform.position.x, this.clickedObj.transform.position.y);
+				this.clickedOffset = this.hit.point - this.clickedObj.transform.position;
+				this.clickedOffset.z = (float)0;
+			}
+		}
+		return;
+	}
+
+	public virtual void OnClickHeldStorage(Vector2 heldAt)
+	{
+		if (this.clickSequenceInProgress && (bool) Statics.draggingBug)
+		{
+			if (!(bool) this.fingerParticles.enableEmission)
+			{
+				this.fingerParticles.enableEmission = true;
+			}
+			Vector3 vector = this.nguiCam.ScreenToWorldPoint(new Vector3(heldAt.x, heldAt.y, this.nguiCam.nearClipPlane));
+			this.fingerParticles.transform.position = new Vector3(vector.x, vector.y, this.fingerParticles.transform.position.z);
+			Ray ray = this.nguiCam.ScreenPointToRay((Vector3) heldAt);
+			if (Physics.Raycast(ray, out this.hit, 100.0f, this.guiBugMask))
+			{
+				GameObject gameObject = this.hit.collider.gameObject;
+				// A chain cannot be extended once its last bug is any kind of bomb, so a bomb can
+				// only ever be the first and only entry.
+				if (gameObject != (UnityEngine.Object)this.lastConnectedBug.gameObject && this.lastConnectedBug.gameObject.tag != "Bomb" && this.lastConnectedBug.gameObject.tag != "BigBomb" && this.lastConnectedBug.gameObject.tag != "LineBomb" && this.lastConnectedBug.gameObject.tag != "ColorBomb")
+				{
+					Bug bug = (Bug) gameObject.GetComponent(typeof(Bug));
+					NeighbourInfo neighbourInfo = CheckNeighbourhood(bug, this.lastConnectedBug);
+					if (!(bool) bug.connectActivated)
+					{
+						// Two bugs link only if they share a tag, or if either one is tagged
+						// "JokerBug". A bomb is never linked onto an existing chain, and the
+						// target must be a grid neighbour of the last linked bug.
+						if (gameObject.tag == this.lastConnectedBug.tag || gameObject.tag == "JokerBug" || this.lastConnectedBug.tag == "JokerBug")
+						{
+							if (gameObject.tag != "Bomb" && gameObject.tag != "BigBomb" && gameObject.tag != "LineBomb" && gameObject.tag != "ColorBomb" && (bool) neighbourInfo.isNeighbour)
+							{
+								bug.ConnectActivate(true, this.lastConnectedBug.gameObject, neighbourInfo.direction);
+								this.lastConnectedBug = bug;
+								this.connectedBugs.Add(gameObject);
+							}
+						}
+					}
+					else
+					{
+						// Stepping back onto the second-to-last bug in the chain undoes the last
+						// link: the current last bug is deactivated and dropped from the list.
+						// With chain [A, B, C] and the finger moving back onto B, C is unlinked
+						// and the chain becomes [A, B].
+						if (((int)this.connectedBugs.Count) > ((int)1) && gameObject == (UnityEngine.Object)((GameObject) this.connectedBugs[this.connectedBugs.Count - ((int)1) - ((int)1)]))
+						{
+							this.lastConnectedBug.ConnectActivate(false, (GameObject) this.connectedBugs[this.connectedBugs.Count - ((int)1) - ((int)1)], (float)0);
+							this.connectedBugs.RemoveAt(this.connectedBugs.Count - ((int)1));
+							this.lastConnectedBug = bug;
+						}
+					}
+				}
+			}
+		}
+		return;
+	}
+
+	public virtual void OnClickReleaseStorage(Vector2 releasedAt)
+	{
+		if (this.clickSequenceInProgress)
+		{
+			Statics.draggingBug = false;
+			this.clickedAtGUI = false;
+			this.fingerParticles.enableEmission = false;
+			System.Collections.Generic.List<Vector2> storedPlaces = new System.Collections.Generic.List<Vector2>();
+			// Two or more linked bugs are collected together by their grid places, in the order
+			// they were linked. A single bug only acts if the release lands back on that same bug:
+			// a bomb explodes, and anything else is unlinked.
+			if (((int)this.connectedBugs.Count) > ((int)1))
+			{
+				foreach (GameObject connectedBug in this.connectedBugs)
+				{
+					storedPlaces.Add(((Bug) connectedBug.GetComponent(typeof(Bug))).myPlaceInGrid);
+				}
+				((GUI_Control) this.gameObject.GetComponent(typeof(GUI_Control))).CollectBugs(storedPlaces);
+			}
+			else
+			{
+				if (((int)this.connectedBugs.Count) == ((int)1))
+				{
+					Bug bug = (Bug) ((GameObject) this.connectedBugs[((int)0)]).GetComponent(typeof(Bug));
+					Ray ray = this.nguiCam.ScreenPointToRay((Vector3) releasedAt);
+					if (Physics.Raycast(ray, out this.hit, 100.0f, this.guiBugMask))
+					{
+						if (this.hit.collider.gameObject == (UnityEngine.Object)((GameObject) this.connectedBugs[((int)0)]).gameObject)
+						{
+							if (this.connectedBugs[((int)0)].tag == "Bomb" || this.connectedBugs[((int)0)].tag == "BigBomb")
+							{
+								bug.BombExplode();
+							}
+							else
+							{
+								if (((GameObject) this.connectedBugs[((int)0)]).tag == "LineBomb")
+								{
+									bug.LineBombExplode();
+								}
+								else
+								{
+									if (((GameObject) this.connectedBugs[((int)0)]).tag == "ColorBomb")
+									{
+										bug.ColorBombExplode();
+									}
+									else
+									{
+										bug.ConnectActivate(false);
+									}
+								}
+							}
+						}
+						else
+						{
+							bug.ConnectActivate(false);
+						}
+					}
+					else
+					{
+						bug.ConnectActivate(false);
+					}
+				}
+			}
+			// Scrolling was turned off when a drag started on a bug, so it is turned back on here
+			// on every release, even when nothing was linked.
+			this.scrollCollider.enabled = true;
+			this.connectedBugs.Clear();
+		}
+		this.clickSequenceInProgress = false;
+		return;
+	}
+
+	/// <summary>
+	/// Bugs are neighbours only along a row or a column, with no diagonals. Grid coordinates are
+	/// truncated to int before they are compared. Direction is 0 when the first bug is one row
+	/// above the second (y+1), 180 when it is one row below, -90 when it is one column right (x+1)
+	/// and 90 when it is one column left. Non-neighbours return (false, 0).
+	/// </summary>
+	public virtual NeighbourInfo CheckNeighbourhood(Bug firstBug, Bug secondBug)
+	{
+		NeighbourInfo result = new NeighbourInfo(false, ((int)0));
+		int num = (int)firstBug.myPlaceInGrid.x;
+		int num1 = (int)firstBug.myPlaceInGrid.y;
+		int num2 = (int)secondBug.myPlaceInGrid.x;
+		int num3 = (int)secondBug.myPlaceInGrid.y;
+		if (num == num2 + ((int)1) && num1 == num3 || (num == num2 - ((int)1) && num1 == num3))
+		{
+			result.isNeighbour = true;
+		}
+		else
+		{
+			if (num1 == num3 + ((int)1) && num == num2)
+			{
+				result.isNeighbour = true;
+			}
+			else
+			{
+				if (num1 == num3 - ((int)1) && num == num2)
+				{
+					result.isNeighbour = true;
+				}
+			}
+		}
+		if (result.isNeighbour)
+		{
+			// num4 stays 0, so "num4 - 90f" is -90.
+			float num4 = (float)0;
+			if (num1 == num3)
+			{
+				if (num == num2 + ((int)1))
+				{
+					result.direction = num4 - 90f;
+				}
+				else
+				{
+					if (num == num2 - ((int)1))
+					{
+						result.direction = 90f;
+					}
+				}
+			}
+			else
+			{
+				if (num1 == num3 + ((int)1))
+				{
+					result.direction = num4;
+				}
+				else
+				{
+					if (num1 == num3 - ((int)1))
+					{
+						result.direction = 180f;
+					}
+				}
+			}
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// A drag turns into camera rotation only outside bug hunt, with the mouth closed, and not when
+	/// the tongue, a polyp or a toe is held. The vertical travel since the press must also stay
+	/// under 5 pixels. When it does, the clicked node is dropped and rotateCam is set.
+	/// </summary>
+	public virtual void CheckHorizontalSwipe(float verticalMovement)
+	{
+		if (((int)Statics.bugHunt) > ((int)0))
+		{
+			return;
+		}
+		if (!(bool) Statics.mouthClosed)
+		{
+			return;
+		}
+		if ((bool) this.clickedObj && this.clickedObj.tag == "Tongue")
+		{
+			return;
+		}
+		if ((bool) this.clickedObj && (((int)this.clickedObj.layer) == ((int)Layers.Polyps) || ((int)this.clickedObj.layer) == ((int)Layers.Toes)))
+		{
+			return;
+		}
+		if (verticalMovement >= 5f)
+		{
+			return;
+		}
+		else
+		{
+			Statics.animatingNode = false;
+			Statics.clickedNode = false;
+			this.clickedObj = (GameObject) null;
+			Statics.rotateCam = true;
+		}
+		return;
+	}
+
+	public virtual void DragClosestLipsNode(Vector3 hitPoint)
+	{
+		Transform transform = null;
+		float num = 10000f;
+		foreach (Transform transform2 in this.monsterController.lipsNodes)
+		{
+			float num1 = (new Vector2(hitPoint.x, hitPoint.y) - new Vector2(transform2.position.x, transform2.position.y)).sqrMagnitude;
+			if (num1 < num)
+			{
+				num = num1;
+				transform = transform2;
+			}
+		}
+		// This assumes lipsNodes is not empty. The press is replayed at the nearest node's screen
+		// position, so the drag continues as a normal mouth grab.
+		Vector3 vector2 = Camera.main.WorldToScreenPoint(transform.position);
+		OnClickDown(new Vector2(vector2.x, vector2.y));
+		return;
+	}
+
+	public virtual Vector3 ProjectVectorOnPlane(Vector3 planeNormal, Vector3 vector)
+	{
+		// This removes the component along planeNormal, which is assumed to be unit length. For
+		// example, normal (0,0,1) and vector (1,2,3) give (1,2,0).
+		return vector - Vector3.Dot(vector, planeNormal) * planeNormal;
+	}
+}
