@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using HutongGames.PlayMaker;
 using System.Linq;
 
 public partial class GUI_Control : MonoBehaviour {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 public partial class GUI_Control : MonoBehaviour {
-	private List<GameObject> guiBugLabels = new List<GameObject>(); //in bugstorage used for naming text mesh sprites of guiBugs with the bug cell names
 
 // ---- CALLED FROM OTHER SCRIPTS SECTION
 public virtual void ShowKamcordGemsAward() {

@@ -283,70 +283,6 @@ public partial class GUI_Control : MonoBehaviour
 		}
 	}
 	
-	public virtual IEnumerator Start()
-	{
-		// GUI input is held for the whole setup below and given back with the increment before
-		// finishedGuiSetup is set.
-		Statics.GUI_Controllable--;
-		self = gameObject;
-		nGuiCam = nGuiCam_;
-		coinLabelStatic = coinLabel;
-		coinLabelFvStatic = coinLabelFv;
-		coinLabelIngameStatic = coinLabelIngame;
-		gemsLabelStatic = gemsLabel;
-		gemsLabelIngameStatic = gemsLabelIngame;
-		GameObject.Find("Focuser").SetActive(false);
-		SetGuiPlaygroundSize();
-		// Waits at least one second, then keeps waiting until UberManager has finished
-		// initializing.
-		yield return new WaitForSeconds(1);
-		while(UberManager.initialization)
-			yield return null;
-		if(quality == "Undefined")
-			qualitySwitch.gameObject.SetActive(false);
-		else
-			qualitySwitch.gameObject.SetActive(true);
-		dimmer.Play(true);
-		UberManager.SetMusicAndSfx();
-		if(UberManager.buildInfo.rate)
-			menuContainers[1].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(true);
-		else
-			menuContainers[1].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(false);
-		menuContainers[currentContainerIndex].SetActive(true);
-		UIPlayTween ptweenRate = (UIPlayTween)menuContainers[currentContainerIndex].GetComponent(typeof(UIPlayTween));
-		if(!Statics.promptedRating)
-		{
-			ptweenRate.enabled = true;
-			ptweenRate.tweenGroup = 5;
-			ptweenRate.includeChildren = true;
-			ptweenRate.disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
-			ptweenRate.Play(true);
-		}
-		bugCaughtMtl = (Material)Resources.Load("BugCaughtIndicator");
-		bugEscapedMtl = (Material)Resources.Load("BugEscapedIndicator");
-		DeactivateTutorialAtStart();
-		Statics.GUI_Controllable++;
-		Statics.finishedGuiSetup = true;
-		if(UberManager.stats[(int)Stat.didGetKamcordGems] == 0 && UberManager.stats[(int)Stat.didShareKamcord] == 1f)
-			ShowKamcordGemsAward();
-		else if(UberManager.stats[(int)Stat.didGetFbLikeGems] == 0 && UberManager.stats[(int)Stat.didLikeFB] == 1f)
-		{
-			// Input is held during the container switch and then given back before the gem message
-			// is shown.
-			Statics.GUI_Controllable--;
-			yield return StartCoroutine(SwitchContainers((int)Containers.GemStore,1));
-			// Both flags are written, so later starts skip this branch and the award is paid only
-			// once.
-			UberManager.stats[(int)Stat.didLikeFB] = 1f;
-			UberManager.stats[(int)Stat.didGetFbLikeGems] = 1f;
-			AwardGems(UberManager.fbLikeAward);
-			Statics.GUI_Controllable++;
-			menuContainers[(int)Containers.GemStore].SendMessage("ShowGotGems", UberManager.fbLikeAward);
-		}
-		else
-			TryInterstitial();
-	}
-	
 	public virtual IEnumerator SwitchToLevel ()
 	{
 		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
@@ -447,21 +383,6 @@ public partial class GUI_Control : MonoBehaviour
 		StartCoroutine(SetCustomizationCarousels());
 	}
 	
-	/// <summary>
-	/// UberManager.loadedMonster is 1-based, so monster 1 reads index 0 of each saved array. It
-	/// must be at least 1.
-	/// </summary>
-	public virtual IEnumerator SetCustomizationCarousels ()
-	{
-		((GUI_Carousel)color_1_Carousel.GetComponent(typeof(GUI_Carousel))).SetColorItems(Convert.ToInt32(UberManager.customSavedColors_1_Ints[UberManager.loadedMonster - 1]));
-		((GUI_Carousel)color_2_Carousel.GetComponent(typeof(GUI_Carousel))).SetColorItems(Convert.ToInt32(UberManager.customSavedColors_2_Ints[UberManager.loadedMonster - 1]));
-		((GUI_Carousel)color_3_Carousel.GetComponent(typeof(GUI_Carousel))).SetColorItems(Convert.ToInt32(UberManager.customSavedColors_3_Ints[UberManager.loadedMonster - 1]));
-		((GUI_Carousel)color_Eye_Carousel.GetComponent(typeof(GUI_Carousel))).SetColorItems(Convert.ToInt32(UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster - 1]));
-		// The skins carousel is set one frame after the color carousels.
-		yield return null;
-		((GUI_Carousel)skins_Carousel.GetComponent(typeof(GUI_Carousel))).SetSkinItems(Convert.ToInt32(UberManager.customSavedSkins_Ints[UberManager.loadedMonster - 1]));
-	}
-	
 	public virtual IEnumerator SetCustomizationCarouselsNeutral ()
 	{
 		HideIngameMessage(0);
@@ -471,19 +392,5 @@ public partial class GUI_Control : MonoBehaviour
 		((GUI_Carousel)color_Eye_Carousel.GetComponent(typeof(GUI_Carousel))).PositionCarousel(Convert.ToInt32(UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster - 1]));
 		yield return null;
 		((GUI_Carousel)skins_Carousel.GetComponent(typeof(GUI_Carousel))).PositionCarousel(Convert.ToInt32(UberManager.customSavedSkins_Ints[UberManager.loadedMonster - 1]));
-	}
-	
-	public virtual IEnumerator Pause ()
-	{
-		PauseKamcord();
-		Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
-		// This count has to be raised again wherever play is resumed.
-		Statics.canControl--;
-		yield return StartCoroutine(SwitchContainers((int)Containers.Pause,1));
-		// The time scale is set to zero only after the pause container has finished switching in,
-		// so that switch still runs at normal speed.
-		Time.timeScale = 0;
-		SoundManager.Pause();
-		PauseNeekoDiscoDance();
 	}
 }

@@ -10,6 +10,10 @@ public partial class GUI_Control : MonoBehaviour
 {
 	internal sealed partial class OpenGemShopGenerator : GenericGenerator<Coroutine>
 	{
+		internal GUI_Control tg;
+
+		public OpenGemShopGenerator(GUI_Control self_) => tg = self_;
+
 		public override IEnumerator<Coroutine> GetEnumerator()
 		{
 			return new OpenGemShopEnumerator(tg);
@@ -1016,29 +1020,29 @@ public partial class GUI_Control : MonoBehaviour
 		[Serializable]
 		internal sealed partial class RejectAwardedBugEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
-			internal GameObject spriteAux;
+			internal GameObject vz;
 
 			internal GameObject obj;
 
-			internal Animation anim;
+			internal Animation wb;
 
-			internal int i;
+			internal int wc;
 
-			internal GameObject[] objects;
+			internal GameObject[] wd;
 
-			internal int objectIndex;
+			internal int we;
 
-			internal float t;
+			internal float wf;
 
-			internal Vector3 startingPos;
+			internal Vector3 wg;
 
-			internal float t2;
+			internal float wh;
 
-			internal Vector3 startingPos2;
+			internal Vector3 wi;
 
-			internal GameObject rejectedBug;
+			internal GameObject wj;
 
-			internal GUI_Control control;
+			internal GUI_Control wk;
 		}
 	}
 }

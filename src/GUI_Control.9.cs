@@ -2,11 +2,11 @@ using System.Collections.Generic;
 
 public partial class GUI_Control : UnityEngine.MonoBehaviour
 {
-	internal sealed partial class ck : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class RejectAwardedBugGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal sealed partial class cl : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed partial class RejectAwardedBugEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
-			public cl(UnityEngine.GameObject rejectedBug, GUI_Control self_)
+			public RejectAwardedBugEnumerator(UnityEngine.GameObject rejectedBug, GUI_Control self_)
 			{
 				wj = rejectedBug;
 				wk = self_;
@@ -658,54 +658,6 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 				YieldDefault(1);
 				return false;
 			}
-		}
-	}
-
-	[System.Serializable]
-	internal sealed partial class cu : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
-	{
-		internal GUI_Control self_;
-
-		public cu(GUI_Control self_) => this.self_ = self_;
-
-        public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator() => new cv(self_);
-
-        [System.Serializable]
-		internal sealed partial class cv : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
-		{
-			internal System.Collections.Generic.List<UnityEngine.Vector2> coordsToCheck;
-
-			internal int i;
-
-			internal UnityEngine.RaycastHit[] results;
-
-			internal System.Collections.Generic.List<UnityEngine.GameObject> allHits;
-
-			internal UnityEngine.GameObject hit;
-
-			internal System.Collections.IEnumerator hitsEnumerator;
-
-			internal Bug closestBugChecker;
-
-			internal int columnIndex;
-
-			internal System.Collections.Generic.List<UnityEngine.GameObject> sourceList;
-
-			internal UnityEngine.GameObject lastBugInNextColumn;
-
-			internal System.Collections.IEnumerator closestHitsEnumerator;
-
-			internal float closestDistance;
-
-			internal int closestIndex;
-
-			internal UnityEngine.GameObject alreadyComputedClosest;
-
-			internal System.Collections.IEnumerator columnHitsEnumerator;
-
-			internal GUI_Control self_;
-
-			public cv(GUI_Control self_) => this.self_ = self_;
 		}
 	}
 }

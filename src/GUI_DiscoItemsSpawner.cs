@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using HutongGames.PlayMaker;
 
 public class GUI_DiscoItemsSpawner : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HutongGames.PlayMaker;
 
 public class GUI_FvHeaderMod : MonoBehaviour {
 

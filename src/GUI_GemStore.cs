@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using HutongGames.PlayMaker;
 
 public class GUI_GemStore : MonoBehaviour {
 	

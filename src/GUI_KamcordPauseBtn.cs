@@ -38,7 +38,7 @@ public class GUI_KamcordPauseBtn : MonoBehaviour
 	
 	public virtual void SetColor(Color toColor)
 	{
-		((UIWidget)((Component)this.gameObject).GetComponent(typeof(UIWidget))).color = toColor;
+		((UIWidget)this.gameObject.GetComponent(typeof(UIWidget))).color = toColor;
 	}
 	
 	public virtual void UpdateColorOnFinished()

@@ -62,7 +62,7 @@ public class GUI_SoundButtons : MonoBehaviour
 	
 	public virtual void SetColor(Color toColor)
 	{
-		((UIWidget)((Component)this.gameObject).GetComponent(typeof(UIWidget))).color = toColor;
+		((UIWidget)this.gameObject.GetComponent(typeof(UIWidget))).color = toColor;
 	}
 	
 	public virtual void UpdateColor()

@@ -8,8 +8,18 @@ public partial class MonsterController : MonoBehaviour
 
     internal sealed partial class iq : Boo.Lang.GenericGenerator<YieldInstruction>
     {
+        internal MonsterController self;
+
+        public iq(MonsterController self_) => self = self_;
+
+        public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator() => new ir(self);
+
         internal sealed partial class ir : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
+            internal MonsterController asj;
+
+            public ir(MonsterController self_) => asj = self_;
+
             /// <summary>
             /// Resumable state machine driven by _state. Entry (state 0) takes one lock on
             /// Statics.canControl and polls each frame while a laugh plays. It then either gives

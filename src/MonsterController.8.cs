@@ -4,7 +4,18 @@ using System.Collections.Generic;
 
 public partial class MonsterController : MonoBehaviour {
     internal sealed partial class fy : Boo.Lang.GenericGenerator<UnityEngine.Coroutine> {
+        internal bool checkIfShouldLookAtCam;
+        internal MonsterController self;
+        public fy(bool checkIfShouldLookAtCam, MonsterController self_) { this.checkIfShouldLookAtCam = checkIfShouldLookAtCam; self = self_; }
+        public override IEnumerator<UnityEngine.Coroutine> GetEnumerator() => new fz(checkIfShouldLookAtCam, self);
         internal sealed partial class fz : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator {
+            internal int akn, akp, akq, aks, akt, akv;
+            internal GameObject[] ako;
+            internal MeshCollider[] akr;
+            internal BoxCollider[] aku;
+            internal bool akw;
+            internal MonsterController akx;
+            public fz(bool checkIfShouldLookAtCam, MonsterController self_) { akw = checkIfShouldLookAtCam; akx = self_; }
             public override bool MoveNext() {
                 switch (_state) {
                 case 0:
@@ -425,21 +436,6 @@ public partial class MonsterController : MonoBehaviour {
             self.belly.localPosition = bellyPos;
             // During a bug hunt the gaze goes back to the flying bug after the bob.
             if (Statics.bugHunt > 0 && Statics.currentFlyingBug != null) self.StartCoroutine_Auto(self.ChangeEyeTarget(Statics.currentFlyingBug, 0.05f, 2f));
-        }
-    }
-    [System.Serializable]
-    internal sealed partial class hj : Boo.Lang.GenericGenerator<UnityEngine.Coroutine> {
-        internal MonsterController apr;
-        public hj(MonsterController self_) => this.apr = self_;
-        public override System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> GetEnumerator() => new MonsterController.hj.hk(apr);
-        [System.Serializable]
-        internal sealed partial class hk : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator {
-            internal Eye aps;
-            internal System.Collections.IEnumerator apt;
-            internal Eye apu;
-            internal System.Collections.IEnumerator apv;
-            internal MonsterController apw;
-            public hk(MonsterController self_) => this.apw = self_;
         }
     }
 }

@@ -43,7 +43,7 @@ public class Node : MonoBehaviour
 
     public Material debugMat3;
 
-    public override void Start()
+    public virtual void Start()
     {
         if (hidingPlaceLockedPos)
         {
@@ -55,7 +55,7 @@ public class Node : MonoBehaviour
         }
     }
 
-    public override void LateUpdate()
+    public virtual void LateUpdate()
     {
         if (myLookAt && nodeStretched)
         {
@@ -84,7 +84,7 @@ public class Node : MonoBehaviour
     /// SetOriginalPos must run first, because the offsets and rotations here are measured from the
     /// stored original values.
     /// </summary>
-    public override void MoveNode(Vector3 direction, float multiplier, float rotateAmt) //override function
+    public virtual void MoveNode(Vector3 direction, float multiplier, float rotateAmt) //override function
     {
         if (RuntimeServices.ToBool(debugging))
         {
@@ -122,7 +122,7 @@ public class Node : MonoBehaviour
         }
     }
 
-    public override void SetOriginalPos() //override function
+    public virtual void SetOriginalPos() //override function
     {
         originalPos = transform.position;
         originalRot = transform.rotation;
@@ -130,7 +130,7 @@ public class Node : MonoBehaviour
         originalLocalPos = transform.localPosition;
     }
 
-    public override IEnumerator Nudge(float nudgeSpeed, float backSpeed, AnimationCurve backSpringCurve, Vector3 direction) //override function
+    public virtual IEnumerator Nudge(float nudgeSpeed, float backSpeed, AnimationCurve backSpringCurve, Vector3 direction) //override function
     {
 
         // The counter stays lowered for the whole nudge and is restored at the end, even when
@@ -177,7 +177,7 @@ public class Node : MonoBehaviour
         Statics.canExitPolyps++;
     }
 
-    public override IEnumerator ReleaseStretch(float speed, AnimationCurve springCurve) //override function
+    public virtual IEnumerator ReleaseStretch(float speed, AnimationCurve springCurve) //override function
     {
         // While this flag is set, LateUpdate stops turning the node toward its parent, so it does
         // not fight the spring-back rotation.
@@ -260,7 +260,7 @@ public class Node : MonoBehaviour
         releasing = false;
     }
 
-    public override IEnumerator ReleaseEyeStretch(float speed) //override function
+    public virtual IEnumerator ReleaseEyeStretch(float speed) //override function
     {
         if (transform.localPosition != originalLocalPos)
         {
@@ -305,7 +305,7 @@ public class Node : MonoBehaviour
         }
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

@@ -15,14 +15,14 @@ public class PlayerTargetFollow : MonoBehaviour
 
 	private Vector3 camReactionLimit;
 
-	public override void Start()
+	public virtual void Start()
 	{
 		newPosition = transform.position;
 		// The reaction limit is read once, so later moves of that transform are ignored.
 		camReactionLimit = ((CameraControl)Camera.main.gameObject.GetComponent(typeof(CameraControl))).camReactionLimit.position;
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		// The checks run in order. Before zLimit in z, the target follows the camera. Past the
 		// negative x limit, it follows zLimit mirrored in x. Past the positive limit, it follows
@@ -56,7 +56,7 @@ public class PlayerTargetFollow : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }
