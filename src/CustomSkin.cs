@@ -15,5 +15,6 @@ public class CustomSkin
 	public int gemPrice;
 	public int fvCoinPrice;
 	public bool isBought;
+	public string skin;
 	
 }

@@ -20,7 +20,7 @@ public class CustomizationColors : MonoBehaviour {
 	public CustomColor[] customColors_Eye_;
 	
 	/// <summary>
-	/// Static runtime lists kept apart from the inspector arrays and not filled in this class.
+	/// Static runtime lists, filled from the inspector arrays in Awake.
 	/// </summary>
 	[NonSerialized]
 	public static List<CustomColor> customColors = new List<CustomColor>();
@@ -30,6 +30,14 @@ public class CustomizationColors : MonoBehaviour {
 	public static List<CustomColor> customColors_3 = new List<CustomColor>();
 	[NonSerialized]
 	public static List<CustomColor> customColors_Eye = new List<CustomColor>();
+	
+	public void Awake()
+	{
+		customColors.AddRange(customColors_);
+		customColors_2.AddRange(customColors_2_);
+		customColors_3.AddRange(customColors_3_);
+		customColors_Eye.AddRange(customColors_Eye_);
+	}
 	
 	void Main() {}
 }

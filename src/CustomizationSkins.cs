@@ -15,11 +15,16 @@ public class CustomizationSkins : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Static runtime list not filled here; the skin controller is assigned to the eye being
+	/// Filled from customSkins_ in Awake. The skin controller is assigned to the eye being
 	/// changed so other eyes stay as they are.
 	/// </summary>
 	[NonSerialized]
 	public static List<CustomSkin> customSkins = new List<CustomSkin>();
+	
+	public void Awake()
+	{
+		customSkins.AddRange(customSkins_);
+	}
 	
 	void Main() {}
 }

@@ -209,7 +209,7 @@ public class Eye : MonoBehaviour
 		return angleClamp; 
 	}
 
-	public IEnumerator SetEyelidState (string toState, float speed)
+	public IEnumerator SetEyelidState (string toState, float speed = 200f)
 	{
 		// Holding this false keeps Update's follow logic and Blink from touching the lids until
 		// the transition ends; an unknown name only toggles the flag.

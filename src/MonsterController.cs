@@ -397,7 +397,7 @@ public virtual void CheckForCustomSkin(){
 	if(chosenCustom > 0 && chosenCustom < CustomizationSkins.customSkins.Count){
 
 		Statics.usingCustomSkin = true;
-		string customSkin = ((CustomSkinDef)CustomizationSkins.customSkins[chosenCustom]).skin;
+		string customSkin = ((CustomSkin)CustomizationSkins.customSkins[chosenCustom]).skin;
 
 		SetCustomMtlTexture(customSkin, true);
 

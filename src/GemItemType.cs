@@ -1,0 +1,3 @@
+using UnityEngine;
+[System.Serializable]
+public enum GemItemType{ RewardedVideo, InAppProduct, ShareKamcord };
