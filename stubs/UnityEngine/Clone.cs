@@ -70,6 +70,32 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>Null serialized fields become what Unity's serializer gives a scene object:
+		/// empty strings, arrays and lists, and new [Serializable] class values.</summary>
+		internal static void Fill(object o, int depth = 0)
+		{
+			foreach (FieldInfo f in Serialized(o.GetType()))
+			{
+				Type t = f.FieldType;
+				if (f.GetValue(o) != null || depth > 7)
+					continue;
+				if (t == typeof(string))
+					f.SetValue(o, "");
+				else if (t.IsArray)
+					f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t == typeof(AnimationCurve))
+					f.SetValue(o, new AnimationCurve());
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+					f.SetValue(o, Activator.CreateInstance(t));
+				else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+				{
+					object v = Activator.CreateInstance(t);
+					Fill(v, depth + 1);
+					f.SetValue(o, v);
+				}
+			}
+		}
+
 		static object Fresh(Type t)
 		{
 			ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);

@@ -129,6 +129,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
+			Clone.Fill(c);
 			c.gameObject = this;
 			components.Add(c);
 			Engine.Activate(c);
