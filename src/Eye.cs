@@ -56,7 +56,7 @@ public class Eye : MonoBehaviour
 		
 	void Start ()
 	{
-		inputController = (InputController)GameObject.Find("__Gameplay").GetComponent(typeof(InputController));
+		inputController = (InputController)GameObject.Find("UI Root").GetComponent(typeof(InputController));
 		limit_Eyes = inputController.limit_Eyes;
 		limit_Eyes_Small = inputController.limit_Eyes_Small;
 		// Cached so WiggleEye can oscillate around and restore this scale instead of drifting from

@@ -650,7 +650,7 @@ public class HideAndSeek : MonoBehaviour {
 	// w:4 s:3 b:4+
 	public virtual Transform ChooseAnimParent(string type) {
 		// Picks the first parent that is idle and not already reserved. It returns null when none
-		// is free, and the null is still added to the list. "Eyes" and "Arms" draw from the mouth
+		// is free, and the null is still added to the list. "Arms" draws from the mouth
 		// parents. Any other string also yields null.
 		Transform chosenParent = null;
 		switch(type) {
@@ -668,7 +668,7 @@ public class HideAndSeek : MonoBehaviour {
 				}
 				break;
 			case "Eyes":
-				foreach (Transform p in mouthBugAnimParents) {
+				foreach (Transform p in eyeBugAnimParents) {
 					// if not currently playing an animation
 					if (!p.animation.isPlaying && !chosenParent) {
 						// and if there's an already-chosen animParent

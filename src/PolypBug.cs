@@ -32,9 +32,7 @@ public class PolypBug : MonoBehaviour
 			lerp += (Time.deltaTime * speed);
 			lerp = Mathf.Clamp (lerp, 0, 1);
 			
-			// The z axis is also driven by xCurve, so horizontal motion stays on one curve; zCurve
-			// does not affect the path.
-			transform.position = new Vector3(Mathf.Lerp(initialPosition.x, midPoint.x, xCurve.Evaluate(lerp)), Mathf.Lerp(initialPosition.y, midPoint.y, yCurve.Evaluate(lerp)), Mathf.Lerp(initialPosition.z, midPoint.z, xCurve.Evaluate(lerp)));
+			transform.position = new Vector3(Mathf.Lerp(initialPosition.x, midPoint.x, xCurve.Evaluate(lerp)), Mathf.Lerp(initialPosition.y, midPoint.y, yCurve.Evaluate(lerp)), Mathf.Lerp(initialPosition.z, midPoint.z, zCurve.Evaluate(lerp)));
 			transform.localScale = Vector3.Slerp(initialScale, Vector3.one * toScale, lerp);
 			yield return null;
 		}
@@ -52,7 +50,7 @@ public class PolypBug : MonoBehaviour
 			lerp = Mathf.Clamp (lerp, 0, 1);
 			
 			// toPlace is read every frame, so a moving target is still reached.
-			transform.position = new Vector3(Mathf.Lerp(toPlace.transform.position.x, initialPosition.x, xCurve.Evaluate(lerp)), Mathf.Lerp(toPlace.transform.position.y, initialPosition.y, yCurve.Evaluate(lerp)), Mathf.Lerp(toPlace.transform.position.z, initialPosition.z, xCurve.Evaluate(lerp)));
+			transform.position = new Vector3(Mathf.Lerp(toPlace.transform.position.x, initialPosition.x, xCurve.Evaluate(lerp)), Mathf.Lerp(toPlace.transform.position.y, initialPosition.y, yCurve.Evaluate(lerp)), Mathf.Lerp(toPlace.transform.position.z, initialPosition.z, zCurve.Evaluate(lerp)));
 			// Scale is weighted by lerp, so it goes back toward the apex scale as lerp falls and
 			// is at initialScale on landing.
 			transform.localScale = Vector3.Slerp(initialScale, Vector3.one * toScale, lerp);
