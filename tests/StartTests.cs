@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,4 +14,23 @@ public class StartTests : HostTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void TheMonsterButtonStartsARoundWithTheBugsHiddenOnTheMonster()
+	{
+		Boot();
+		Assert.Equal("Undefined", GUI_Control.quality);
+		Assert.Equal(0f, UberManager.stats[(int)Stat.everSeenScriptedTutorial]);
+		GUI_Control.GuiEvent("Monster", 1);
+		Engine.RunSeconds(30f);
+		NoErrors();
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal("High", GUI_Control.quality);
+		Assert.True(Statics.scriptedTutorialActive);
+		Assert.NotEmpty(UberManager.hiddenSpecies);
+		Transform monster = GameObject.Find("__MonsterController").transform;
+		HidingPlace[] places = Object.FindObjectsOfType(typeof(HidingPlace)).Cast<HidingPlace>().Where(p => p.myBug).ToArray();
+		Assert.Equal(UberManager.hiddenSpecies.Count, places.Length);
+		Assert.All(places, p => Assert.True(p.myBug.transform.parent == p.transform && p.transform.IsChildOf(monster)));
+		Assert.True(GameObject.Find("UI Root").GetComponent<GUI_Control>().menuContainers[(int)Containers.InGame].activeSelf);
+	}
 }

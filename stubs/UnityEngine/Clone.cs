@@ -87,9 +87,9 @@ namespace UnityEngine
 					f.SetValue(o, new AnimationCurve());
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 					f.SetValue(o, Activator.CreateInstance(t));
-				else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+				else if (t.IsClass && t.IsSerializable && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t))
 				{
-					object v = Activator.CreateInstance(t);
+					object v = Fresh(t);
 					Fill(v, depth + 1);
 					f.SetValue(o, v);
 				}

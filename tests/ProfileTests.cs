@@ -1,0 +1,60 @@
+using UnityEngine;
+using Xunit;
+
+public class ProfileTests : HostTest
+{
+	[Fact]
+	public void ASavedProfileLoadsAgainWithItsCoinsUnlocksAndCustomizations()
+	{
+		Boot();
+		UberManager.stats[(int)Stat.coins] = 1234;
+		UberManager.stats[(int)Stat.monster_3_unlocked] = 1;
+		UberManager.customSavedSkins_Ints[2] = 1;
+		UberManager.customSavedColors_Eyes_Ints[2] = 3;
+		UberManager.SaveStats();
+		Restart();
+		Boot();
+		Assert.Equal(1234, UberManager.stats[(int)Stat.coins]);
+		Assert.Equal(0, UberManager.monsterPrices[3]);
+		Assert.NotEqual(0, UberManager.monsterPrices[4]);
+		Assert.Equal(1, UberManager.customSavedSkins_Ints[2]);
+		Assert.Equal(3, PlayerPrefs.GetInt("SavedMonster03CustomEyesColor"));
+	}
+
+	[Fact]
+	public void TheFirstStartGivesTheStartingItemsOnce()
+	{
+		Boot();
+		Assert.Equal(2, UberManager.ownedItems.Count);
+		UberManager.ownedItems[0] = new Vector2(UberManager.ownedItems[0].x, 0);
+		UberManager.SaveStats();
+		Restart();
+		Boot();
+		Assert.Equal(0, UberManager.ownedItems[0].y);
+	}
+
+	[Fact]
+	public void MusicTurnedOffAndOnFlipsTheStatAndTheMusicSource()
+	{
+		Boot();
+		AudioSource music = GameObject.Find("MusicManager").GetComponent<AudioSource>();
+		UberManager.TurnMusic(false);
+		Assert.Equal(-1, UberManager.stats[(int)Stat.musicOn]);
+		Assert.False(music.isPlaying);
+		UberManager.TurnMusic(true);
+		Assert.Equal(0, UberManager.stats[(int)Stat.musicOn]);
+		Assert.True(music.isPlaying);
+	}
+
+	[Fact]
+	public void OwnedItemsMergeByItemAndTheSmallestStorageColumnTakesTheNextBug()
+	{
+		UberManager.AddToOwnedItems(new Vector2(3, 1));
+		UberManager.AddToOwnedItems(new Vector2(3, 2));
+		Assert.Equal(new[] { new Vector2(3, 3) }, UberManager.ownedItems);
+		UberManager.caughtColumn_1.Add(new BugSpecies(1, 0, 0, 0, false));
+		UberManager.AddToSmallestColumn(new BugSpecies(2, 0, 0, 0, false));
+		Assert.Single(UberManager.caughtColumn_2);
+		Assert.Equal(1, UberManager.FindLargestColumnSize());
+	}
+}
