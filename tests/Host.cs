@@ -19,13 +19,23 @@ public abstract class HostTest
 	// The first contents of the collections, put back into the same objects so that a list kept in
 	// another list stays the same object.
 	static readonly Dictionary<object, object[]> firstContents = firstStatics.Select(f => f.Value)
-		.Where(v => v is ICollection && !(v is string)).Distinct().ToDictionary(v => v, v => ((ICollection)v).Cast<object>().ToArray());
+		.Where(v => v is ICollection && !(v is string)).Distinct().ToDictionary(v => v, Contents);
+
+	static object[] Contents(object collection)
+	{
+		if (!(collection is IDictionary d))
+			return ((ICollection)collection).Cast<object>().ToArray();
+		List<object> entries = new List<object>();
+		for (IDictionaryEnumerator e = d.GetEnumerator(); e.MoveNext();)
+			entries.Add(e.Entry);
+		return entries.ToArray();
+	}
 
 	protected HostTest()
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "playerprefs-tests.txt");
-		File.Delete(PlayerPrefs.path);
 		Restart();
+		File.Delete(PlayerPrefs.path);
 	}
 
 	/// <summary>Quits and starts again: the saved profile stays.</summary>
@@ -62,5 +72,53 @@ public abstract class HostTest
 	{
 		Scenes.Boot();
 		Engine.RunSeconds(3f);
+	}
+
+	/// <summary>Boots and starts a round of the monster, as a player who has seen the tutorials
+	/// and the quality check would; returns once the in-game panel shows.</summary>
+	protected static void StartRound(int monster = 1)
+	{
+		Boot();
+		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
+		UberManager.stats[(int)Stat.everSeenTutorial] = 1;
+		GUI_Control.quality = "High";
+		GUI_Control.GuiEvent("Monster", monster);
+		GameObject inGame = GameObject.Find("UI Root").GetComponent<GUI_Control>().menuContainers[(int)Containers.InGame];
+		for (int frames = 0; frames < 600 && !(inGame.activeSelf && Statics.GUI_Controllable == 0); frames++)
+			Engine.Frame();
+	}
+
+	/// <summary>Where a world point shows on the screen of the main camera (or the given one).</summary>
+	protected static Vector2 ScreenOf(Vector3 world, Camera cam = null)
+	{
+		return (cam ?? Camera.main).WorldToScreenPoint(world);
+	}
+
+	static Vector2 lastTouch;
+
+	/// <summary>One finger for the given frames at a screen point, in the given phase.</summary>
+	protected static void Touch(Vector2 at, TouchPhase phase, int frames = 1)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Input.SetTouches(new Touch { position = at, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : at - lastTouch, phase = phase, tapCount = 1 });
+			lastTouch = at;
+			Engine.Frame();
+		}
+	}
+
+	protected static void Tap(Vector2 at)
+	{
+		Touch(at, TouchPhase.Began);
+		Touch(at, TouchPhase.Ended);
+	}
+
+	/// <summary>Presses at from, moves to to in steps frames, and lifts the finger there.</summary>
+	protected static void Drag(Vector2 from, Vector2 to, int steps = 10)
+	{
+		Touch(from, TouchPhase.Began);
+		for (int i = 1; i <= steps; i++)
+			Touch(from + (to - from) * ((float)i / steps), TouchPhase.Moved);
+		Touch(to, TouchPhase.Ended);
 	}
 }

@@ -1,0 +1,106 @@
+// The in-game panel of UI Root: its buttons and the item, skin and colour carousels.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>A carousel: the panel with GUI_Carousel and its tween, the Carrier, and the first button.</summary>
+	static GameObject Carousel(Transform parent, string name, string button, params Type[] components)
+	{
+		GameObject btn = Path(parent, name + "/Carrier/" + button, components.Concat(new[] { typeof(UISprite), typeof(BoxCollider), typeof(GUI_CarouselBtn) }).ToArray());
+		GUI_Carousel c = Path(parent, name, typeof(GUI_Carousel), typeof(TweenPosition)).GetComponent<GUI_Carousel>();
+		c.carrier = btn.transform.parent;
+		c.orderedButtons.Add(btn);
+		c.sideBtnsOffset = 100f;
+		c.centralBtnScale = 1f;
+		c.sideBtnsScale = c.sideBtnsAlpha = 0.5f;
+		return c.gameObject;
+	}
+
+	/// <summary>The price tag of a skin or colour button.</summary>
+	static void Price(Transform btn, out GameObject parent, out GameObject coin, out GameObject gem, out UILabel label)
+	{
+		parent = Path(btn, "Price");
+		coin = Path(btn, "Price/Sprt_Coin");
+		gem = Path(btn, "Price/Sprt_Gem");
+		label = Label(btn, "Price/Lbl_Price");
+	}
+
+	/// <summary>The in-game panel: buttons, and the item, skin and colour carousels.</summary>
+	static void InGame(GUI_Control gui, Transform panel)
+	{
+		GUI_IngameBtnsSetter set = Get<GUI_IngameBtnsSetter>(panel.gameObject);
+		set.helpBtn = Path(panel, "Btn_Help");
+		set.kamcordButton = Path(panel, "Btn_Kamcord");
+		set.storageBtn = gui.storageIcon = Path(panel, "Btn_Storage", typeof(TweenColor), typeof(UIPlayTween));
+		gui.tutorialHand = Path(panel, "Tut_Hand/Sprt_Hand");
+		Path(panel, "Confetti - Stars PS", typeof(ParticleSystem));
+		Path(panel, "XrayGraphics", typeof(GUI_Xray));
+		gui.tutorialLbl = Label(panel, "Lbl_Tutorial").gameObject;
+		gui.hiddenBugsHolder = Path(panel, "HiddenBugs").transform;
+		gui.bugCell = Prefab("BugCell", typeof(GUI_BugCell));
+		GUI_BugTransformer transformer = new GameObject("BugTransformer", typeof(GUI_BugTransformer)).GetComponent<GUI_BugTransformer>();
+		transformer.visibilator = Path(transformer.transform, "Visibility", typeof(GUI_BugVisibility)).GetComponent<GUI_BugVisibility>();
+		transformer.visibilator.myTransformer = transformer;
+		gui.bugTransformer = Engine.Asset(transformer.gameObject);
+		set.customizeBtn = Path(panel, "Btn_Customize", typeof(UISprite));
+		set.skinsBtn = Path(panel, "Btn_Skins");
+		set.skinSelectionIndicator = Path(panel, "Sprt_SkinSelection");
+		set.skinTutSelect = Path(panel, "Tut_SkinSelect");
+		set.message = Path(panel, "Message", typeof(UIPlayTween), typeof(TweenScale));
+		Path(set.message.transform, "Lbl_Message", typeof(UILabel), typeof(GUI_Label));
+		Path(set.message.transform, "Btn_Yes", typeof(GUI_ButtonEvent), typeof(GUI_ItemConfirmPchsButton));
+		set.message.SetActive(false);
+		set.coinsLabel = Label(panel, "Lbl_Coins").gameObject;
+		set.gemsLabel = Label(panel, "Lbl_Gems").gameObject;
+		set.topLeftHolderTwn = Path(panel, "TopLeft", typeof(TweenPosition)).GetComponent<TweenPosition>();
+		set.topRightHolderTwn = Path(panel, "TopRight", typeof(TweenPosition)).GetComponent<TweenPosition>();
+		set.coinsTwn = Path(panel, "Coins", typeof(TweenPosition)).GetComponent<TweenPosition>();
+		set.bottomLeftHolderTwn = Path(panel, "BottomLeft", typeof(TweenPosition)).GetComponent<TweenPosition>();
+		set.selectionIndicator = Path(panel, "SelectionIndicator", typeof(TweenPosition)).GetComponent<TweenPosition>();
+		gui.itemCarousel = Carousel(panel, "Carousel_Items", "Item_01", typeof(GUI_ItemSprite), typeof(UI2DSprite));
+		Path(gui.itemCarousel.transform, "Carrier/Item_Default", typeof(UI2DSprite), typeof(BoxCollider), typeof(GUI_CarouselBtn), typeof(GUI_ItemSprite)).SetActive(false);
+		foreach (string item in new[] { "Item_01", "Item_Default" })
+		{
+			Path(gui.itemCarousel.transform, "Carrier/" + item + "/Sprt_ItemAmtBkgnd", typeof(UISprite));
+			Label(gui.itemCarousel.transform, "Carrier/" + item + "/Lbl_ItemAmt");
+		}
+		set.itemCarouselTween = gui.itemCarousel.GetComponent<TweenPosition>();
+		gui.skins_Carousel = Carousel(panel, "Carousel_Skins", "Skin_01", typeof(GUI_SkinBtn));
+		set.skinCarouselTwn = gui.skins_Carousel.GetComponent<TweenPosition>();
+		GUI_SkinBtn skin = gui.skins_Carousel.GetComponentInChildren<GUI_SkinBtn>();
+		skin.mySkinSprite = skin.GetComponent<UISprite>();
+		skin.myPanel = set;
+		Price(skin.transform, out skin.myPriceParent, out skin.myCoinIcon, out skin.myGemIcon, out skin.myPriceLbl);
+		GameObject[] carousels = new GameObject[4], buttons = new GameObject[4];
+		for (int g = 1; g <= 4; g++)
+		{
+			string n = g < 4 ? "_0" + g : "_Eye";
+			carousels[g - 1] = Carousel(panel, "Carousel_Color" + n, "Color_01", typeof(GUI_ColorBtn));
+			GUI_ColorBtn color = carousels[g - 1].GetComponentInChildren<GUI_ColorBtn>();
+			color.colorGroup = g;
+			color.applyTo = (ApplyTo)(g - 1);
+			color.myColorSprite = color.GetComponent<UISprite>();
+			color.myPanel = set;
+			Price(color.transform, out color.myPriceParent, out color.myCoinIcon, out color.myGemIcon, out color.myPriceLbl);
+			buttons[g - 1] = Path(panel, "Btn_Color" + n, typeof(GUI_ButtonEvent), typeof(UIPlaySound));
+			Path(buttons[g - 1].transform, "SprtColor" + n, typeof(UISprite));
+			Path(buttons[g - 1].transform, "SprtNoColor" + n);
+		}
+		gui.color_1_Carousel = carousels[0];
+		gui.color_2_Carousel = carousels[1];
+		gui.color_3_Carousel = carousels[2];
+		gui.color_Eye_Carousel = carousels[3];
+		set.color_1_CarouselTwn = carousels[0].GetComponent<TweenPosition>();
+		set.color_2_CarouselTwn = carousels[1].GetComponent<TweenPosition>();
+		set.color_3_CarouselTwn = carousels[2].GetComponent<TweenPosition>();
+		set.color_Eye_CarouselTwn = carousels[3].GetComponent<TweenPosition>();
+		set.colors_1_Btn = buttons[0];
+		set.colors_2_Btn = buttons[1];
+		set.colors_3_Btn = buttons[2];
+		set.colors_Eye_Btn = buttons[3];
+		set.colorSelectTuts = Enumerable.Range(1, 4).Select(g => Path(panel, "Tut_ColorSelect_" + g)).ToArray();
+	}
+}
