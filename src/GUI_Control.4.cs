@@ -258,8 +258,8 @@ public partial class GUI_Control : MonoBehaviour
 		if (scheduledBombs.Count == 0)
 		{
 			collectingBugs = false;
-			// The award is 10 coins per bug collected in the whole run. For example, 7 bugs give
-			// 70 coins.
+			// The pop-up shows 10 coins per bug collected in the whole run, times the number of
+			// bugs: 7 bugs show 70 and 7X, and give 490 coins.
 			StartCoroutine_Auto(coinGainEffect.DisplayCoinGain(numberOfBugsCollected, (numberOfBugsCollected * 10)));
 			UberManager.numberOfBugsCollected += numberOfBugsCollected;
 			StartCoroutine_Auto(MoveBugs());

@@ -1,0 +1,110 @@
+// The storage of UI Root: its bug grid (scroll view, limits, holder), the coin and cell prefabs, the
+// messages and labels it shows, the coin labels and the coin-gain pop-up; and the bombs' effects
+// object of the menu's world.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>A storage label: its pulse tweens and the check-back-later note.</summary>
+	static UILabel StorageLabel(Transform parent, string path)
+	{
+		UILabel label = Get<UILabel>(Path(parent, path, typeof(TweenScale), typeof(TweenColor)));
+		Get<GUI_StorageLabel>(label.gameObject).checkBackLtr = Path(label.transform, "CheckBackLater", typeof(UIPlayTween));
+		return label;
+	}
+
+	static UILabel TweenedLabel(Transform parent, string path) { return Path(parent, path, typeof(UILabel), typeof(UIPlayTween)).GetComponent<UILabel>(); }
+
+	/// <summary>A storage slot: coin, gem or item sprite, glow, burst and the amount badge.</summary>
+	static GameObject BugCoin()
+	{
+		GameObject go = new GameObject("BugCoin", typeof(GUI_BugCoin));
+		Transform t = go.transform;
+		GUI_BugCoin coin = go.GetComponent<GUI_BugCoin>();
+		coin.myCoinTween = Path(t, "Coin", typeof(MeshRenderer), typeof(UIPlayTween)).GetComponent<UIPlayTween>();
+		coin.myGem = Path(t, "Gem", typeof(MeshRenderer));
+		coin.myGem.SetActive(false);
+		coin.myGlowTween = Path(t, "Glow", typeof(TweenScale)).GetComponent<TweenScale>();
+		coin.myParticles = Path(t, "Particles", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+		coin.visibilator = Path(t, "Visibility", typeof(MeshRenderer), typeof(GUI_CoinVisibility)).GetComponent<GUI_CoinVisibility>();
+		coin.visibilator.myMesh = coin.myCoinTween.gameObject;
+		coin.mySpriteRenderer = Path(t, "Item/Holder/Sprt_Item", typeof(SpriteRenderer), typeof(BoxCollider), typeof(GUI_ClickStorageItem)).GetComponent<SpriteRenderer>();
+		coin.mySpriteRenderer.gameObject.SetActive(false);
+		coin.mySpriteStar = Path(t, "Star", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		coin.myItemAmtIndicator = Path(t, "ItemAmt", typeof(UISprite));
+		coin.myItemAmtNo = Label(t, "ItemAmt/Lbl_ItemAmt");
+		coin.myItemAmtIndicator.SetActive(false);
+		return Engine.Asset(go);
+	}
+
+	/// <summary>The storage container and what GUI_Control and InputController use of it.</summary>
+	static void StoragePanel(GUI_Control gui)
+	{
+		Transform r = gui.transform, c = gui.menuContainers[(int)Containers.Storage].transform;
+		Transform panel = Path(c, "Panel_Storage").transform;
+		InputController input = gui.GetComponent<InputController>();
+		gui.nGuiCam_.nearClipPlane = -10f;
+		input.nguiCam = gui.nGuiCam_;
+		input.fingerParticles = Path(panel, "FingerParticles", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+		input.scrollCollider = Path(panel, "ScrollView/ScrollCollider", typeof(BoxCollider), typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
+		gui.bugScrollView = Path(panel, "ScrollView", typeof(UIScrollView));
+		gui.bugScrollBar = Path(panel, "ScrollBar", typeof(UIScrollBar)).GetComponent<UIScrollBar>();
+		gui.guiBugsHolder = Path(panel, "ScrollView/BugsHolder").transform;
+		gui.bugsLimitTop = Path(panel, "ScrollView/LimitTop").transform;
+		gui.bugsLimitBottom = Path(panel, "ScrollView/LimitBottom").transform;
+		gui.guiBugsLookAt = Path(panel, "BugsLookAt").transform;
+		gui.guiBugsInRow = 5;
+		gui.bugCoin = BugCoin();
+		gui.bugCoinMtl = Mtl("BugCoin");
+		gui.bugCoinActiveMtl = Mtl("BugCoinActive");
+		gui.realCoinMtl = Mtl("RealCoin");
+		gui.bugGemMtl = Mtl("BugGem");
+		gui.bugGemActiveMtl = Mtl("BugGemActive");
+		gui.realGemMtl = Mtl("RealGem");
+		Get<MeshRenderer>(gui.bugTransformer.transform.Find("Visibility").gameObject);
+		Bug bug = r.Find("__UberManager").GetComponent<BugsManager>().bugPrefab.GetComponent<Bug>();
+		bug.smallBombRadius = 1;
+		bug.bigBombRadius = 2;
+		Get<ParticleLife>(bug.hitPtSmall);
+		gui.noComboLbl = Path(panel, "Lbl_NoCombo", typeof(UILabel), typeof(TweenScale), typeof(UIPlayTween));
+		gui.storageBugTut = Path(panel, "Tut_Storage");
+		gui.storageTutHand = Path(panel, "Tut_StorageHand");
+		gui.clearLabel = Path(panel, "Lbl_Clear", typeof(UILabel), typeof(UIPlayTween));
+		gui.discoStuff = Path(panel, "Disco");
+		gui.clearanceCoinsLbl = Label(panel, "Clearance/Lbl_Coins");
+		gui.clearanceGemsLbl = Label(panel, "Clearance/Lbl_Gems");
+		gui.clearanceGemIcon = Path(panel, "Clearance/Sprt_Gem");
+		foreach (GameObject off in new[] { gui.noComboLbl, gui.storageBugTut, gui.storageTutHand, gui.clearLabel, gui.discoStuff })
+			off.SetActive(false);
+
+		GUI_Storage storage = Get<GUI_Storage>(c.gameObject);
+		storage.storageTutMessage = Path(panel, "Message", typeof(TweenScale), typeof(UIPlayTween));
+		Path(storage.storageTutMessage.transform, "Lbl_Message", typeof(UILabel), typeof(GUI_Label)).GetComponent<GUI_Label>().doSetText_ = true;
+		storage.itemLockedTut = Path(panel, "Tut_ItemLocked");
+		storage.itemGetTut = Path(panel, "Tut_ItemGet");
+		Path(panel, "Dimmer", typeof(UIPlayTween));
+		foreach (GameObject off in new[] { storage.storageTutMessage, storage.itemLockedTut, storage.itemGetTut })
+			off.SetActive(false);
+
+		Transform menu = gui.menuContainers[(int)Containers.MainMenu].transform, inGame = gui.menuContainers[(int)Containers.InGame].transform;
+		gui.storageLblAtMainMenu = StorageLabel(menu, "Panel_MainMenu/Btn_Storage/Lbl_Storage");
+		gui.storageLblAtInGame = StorageLabel(inGame, "Panel_InGame/Btn_Storage/Lbl_Storage");
+		gui.storageLblAtFinished = StorageLabel(gui.menuContainers[(int)Containers.Finished].transform, "Panel_Finished/Btn_Storage/Lbl_Storage");
+		gui.coinLabel = TweenedLabel(menu, "Panel_MainMenu/Lbl_Coins");
+		gui.coinLabelFv = TweenedLabel(menu, "Panel_MainMenu/Lbl_CoinsFv");
+		gui.coinLabelIngame = TweenedLabel(inGame, "Panel_InGame/Lbl_CoinsIngame");
+		gui.gemsLabel = TweenedLabel(menu, "Panel_MainMenu/Lbl_Gems");
+		gui.gemsLabelIngame = TweenedLabel(inGame, "Panel_InGame/Lbl_GemsIngame");
+		gui.coinGainEffect = Path(r, "CoinGain", typeof(GUI_CoinGainEffect), typeof(UIPlayTween), typeof(TweenRotation), typeof(TweenAlpha), typeof(TweenScale)).GetComponent<GUI_CoinGainEffect>();
+		gui.coinGainEffect.myLabel = Label(gui.coinGainEffect.transform, "Lbl_Coins");
+		gui.coinGainEffect.bonusLabel = Label(gui.coinGainEffect.transform, "Lbl_Bonus");
+		gui.coinGainEffect.myTweener = gui.coinGainEffect.GetComponent<UIPlayTween>();
+	}
+
+	/// <summary>The bombs' explosions in the menu's world, where the storage shows.</summary>
+	static void StorageWorld()
+	{
+		GUI_BugExtraEffects effects = Obj("BugExtraEffects", null, typeof(GUI_BugExtraEffects)).GetComponent<GUI_BugExtraEffects>();
+		effects.smallBombPrt = effects.bigBombPrt = effects.lineBombPrt = Prefab("Explosion", typeof(ParticleSystem));
+	}
+}
