@@ -65,7 +65,7 @@ public static partial class Scenes
 		Bug bug = r.Find("__UberManager").GetComponent<BugsManager>().bugPrefab.GetComponent<Bug>();
 		bug.smallBombRadius = 1;
 		bug.bigBombRadius = 2;
-		Get<ParticleLife>(bug.hitPtSmall);
+		Get<ParticleAutoDestruct>(bug.hitPtSmall);
 		gui.noComboLbl = Path(panel, "Lbl_NoCombo", typeof(UILabel), typeof(TweenScale), typeof(UIPlayTween));
 		gui.storageBugTut = Path(panel, "Tut_Storage");
 		gui.storageTutHand = Path(panel, "Tut_StorageHand");
