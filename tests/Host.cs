@@ -33,7 +33,7 @@ public abstract class HostTest
 
 	protected HostTest()
 	{
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "playerprefs-tests.txt");
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "playerprefs-tests-" + Environment.ProcessId + ".txt");
 		Restart();
 		File.Delete(PlayerPrefs.path);
 	}
