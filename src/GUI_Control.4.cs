@@ -710,7 +710,7 @@ public partial class GUI_Control : MonoBehaviour
 			if (UberManager.stats[((int)Stat.didGetKamcordGems)] == 0)
 			{
 				// The award waits until the GUI accepts input again.
-				while (Statics.GUI_Controllable == 0)
+				while (Statics.GUI_Controllable != 0)
 				{
 					yield return null;
 				}

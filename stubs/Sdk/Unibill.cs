@@ -18,8 +18,11 @@ public class UnibillManager : MonoBehaviour
 	public void BuyItem(int itemIndex) { pending = itemIndex; }
 
 	// Test-only: the store reports the pending purchase paid, and the game's own handler adds the gems.
+	// With no purchase asked for, there is nothing to complete.
 	public static void CompletePurchaseForTest(int gems)
 	{
+		if (pending < 0)
+			return;
 		pending = -1;
 		GameObject.Find("UI Root").SendMessage("BoughtGems", gems);
 	}
