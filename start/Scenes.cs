@@ -118,6 +118,7 @@ public static partial class Scenes
 		gui.tutorialSwitch.tutMain = Path(gui.tutorialSwitch.transform, "Tut_Main");
 		InGame(gui, inGame.myPanels[0].transform);
 		StoragePanel(gui);
+		GemStore(gui, r);
 	}
 
 	static GameObject MainCamera()
