@@ -12,6 +12,7 @@ public class GUI_ItemSprite : MonoBehaviour {
 	private Transform targetToFollow;
 	private bool startedFollowing = false;
 	private string behaviourWas;	
+	private GUI_ItemSprite draggedCopy;
 	
 	
 		
@@ -334,6 +335,29 @@ public class GUI_ItemSprite : MonoBehaviour {
 		GameObject carouselGO = transform.parent.parent.gameObject;
 		if(carouselGO)
 			carouselGO.GetComponent<GUI_Carousel>().SwipeToNext();		
+	}
+	
+	/// <summary>
+	/// The drag of the item: a press (GUI_DragBarHack) puts a copy of it under the finger, the copy
+	/// follows the drag and is released where the finger lifts.
+	/// </summary>
+	public void OnDragStart(){
+		if(draggedCopy) return;
+		draggedCopy = NGUITools.AddChild(transform.parent.gameObject, gameObject).GetComponent<GUI_ItemSprite>();
+		draggedCopy.transform.position = transform.position;
+		draggedCopy.StartCoroutine(draggedCopy.ActivateEyeTargetFollow(transform));
+	}
+	
+	public void OnDrag(Vector2 delta){
+		if(draggedCopy)
+			draggedCopy.transform.position = GUI_Control.nGuiCam.ScreenToWorldPoint(GUI_Control.nGuiCam.WorldToScreenPoint(draggedCopy.transform.position) + (Vector3)delta);
+	}
+	
+	public void OnPress(bool isPressed){
+		if(!isPressed && draggedCopy){
+			draggedCopy.ItemReleased();
+			draggedCopy = null;
+		}
 	}
 		
 }

@@ -160,8 +160,10 @@ public class UberManager : MonoBehaviour
 			storageItems.Add(slot % 10 == 9 ? new Vector2((slot / 10) % 2, 1) : new Vector2(slot % 25 == 24 ? -2 : -1, 1));
 		ownedItems.Clear();
 		gainedItems.Clear();
+		// one entry per item, at its index: the item store's held amounts read them so
+		for (int i = 0; i < ConsumableItems.items.Count; i++) ownedItems.Add(new Vector2(i, 0));
 		List<int> items = LoadInts("ownedItems");
-		for (int i = 0; i + 1 < items.Count; i += 2) ownedItems.Add(new Vector2(items[i], items[i + 1]));
+		for (int i = 0; i + 1 < items.Count; i += 2) AddToOwnedItems(new Vector2(items[i], items[i + 1]));
 		items = LoadInts("gainedItems");
 		for (int i = 0; i + 1 < items.Count; i += 2) gainedItems.Add(new Vector2(items[i], items[i + 1]));
 		// the first start gives one of each item, so the item tutorials have something to show

@@ -16,6 +16,9 @@ public static partial class Scenes
 		c.sideBtnsOffset = 100f;
 		c.centralBtnScale = 1f;
 		c.sideBtnsScale = c.sideBtnsAlpha = 0.5f;
+		c.swipeSpeed = 500f;
+		c.snapSpeed = 4f;
+		c.snapCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 		return c.gameObject;
 	}
 
@@ -37,7 +40,9 @@ public static partial class Scenes
 		set.storageBtn = gui.storageIcon = Path(panel, "Btn_Storage", typeof(TweenColor), typeof(UIPlayTween));
 		gui.tutorialHand = Path(panel, "Tut_Hand/Sprt_Hand");
 		Path(panel, "Confetti - Stars PS", typeof(ParticleSystem));
-		Path(panel, "XrayGraphics", typeof(GUI_Xray));
+		GUI_XrayBug xrayBug = Path(panel, "XrayGraphics/XrayBug", typeof(UITexture), typeof(GUI_XrayBug)).GetComponent<GUI_XrayBug>();
+		xrayBug.myCircle = Path(xrayBug.transform, "Circle", typeof(UITexture)).GetComponent<UITexture>();
+		Get<GUI_Xray>(xrayBug.transform.parent.gameObject).xRayBugs.Add(xrayBug.gameObject);
 		gui.tutorialLbl = Label(panel, "Lbl_Tutorial").gameObject;
 		gui.hiddenBugsHolder = Path(panel, "HiddenBugs").transform;
 		gui.bugCell = Prefab("BugCell", typeof(GUI_BugCell));
@@ -50,24 +55,32 @@ public static partial class Scenes
 		set.skinSelectionIndicator = Path(panel, "Sprt_SkinSelection");
 		set.skinTutSelect = Path(panel, "Tut_SkinSelect");
 		set.message = Path(panel, "Message", typeof(UIPlayTween), typeof(TweenScale));
-		Path(set.message.transform, "Lbl_Message", typeof(UILabel), typeof(GUI_Label));
-		Path(set.message.transform, "Btn_Yes", typeof(GUI_ButtonEvent), typeof(GUI_ItemConfirmPchsButton));
+		Path(set.message.transform, "Lbl_Message", typeof(UILabel), typeof(GUI_Label)).GetComponent<GUI_Label>().doSetText_ = true;
+		Button(set.message.transform, "Btn_Yes", "HideIngameMessage", typeof(GUI_ItemConfirmPchsButton));
+		set.message.GetComponent<UIPlayTween>().disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
 		set.message.SetActive(false);
-		set.coinsLabel = Label(panel, "Lbl_Coins").gameObject;
-		set.gemsLabel = Label(panel, "Lbl_Gems").gameObject;
+		gui.coinLabelIngame = Path(panel, "Lbl_Coins", typeof(UILabel), typeof(UIPlayTween)).GetComponent<UILabel>();
+		gui.gemsLabelIngame = Path(panel, "Lbl_Gems", typeof(UILabel), typeof(UIPlayTween)).GetComponent<UILabel>();
+		set.coinsLabel = gui.coinLabelIngame.gameObject;
+		set.gemsLabel = gui.gemsLabelIngame.gameObject;
 		set.topLeftHolderTwn = Path(panel, "TopLeft", typeof(TweenPosition)).GetComponent<TweenPosition>();
 		set.topRightHolderTwn = Path(panel, "TopRight", typeof(TweenPosition)).GetComponent<TweenPosition>();
 		set.coinsTwn = Path(panel, "Coins", typeof(TweenPosition)).GetComponent<TweenPosition>();
 		set.bottomLeftHolderTwn = Path(panel, "BottomLeft", typeof(TweenPosition)).GetComponent<TweenPosition>();
 		set.selectionIndicator = Path(panel, "SelectionIndicator", typeof(TweenPosition)).GetComponent<TweenPosition>();
-		gui.itemCarousel = Carousel(panel, "Carousel_Items", "Item_01", typeof(GUI_ItemSprite), typeof(UI2DSprite));
-		Path(gui.itemCarousel.transform, "Carrier/Item_Default", typeof(UI2DSprite), typeof(BoxCollider), typeof(GUI_CarouselBtn), typeof(GUI_ItemSprite)).SetActive(false);
+		gui.itemCarousel = Carousel(panel, "Carousel_Items", "Item_01", typeof(GUI_ItemSprite), typeof(UI2DSprite), typeof(UIButton), typeof(GUI_DragBarHack));
+		Path(gui.itemCarousel.transform, "Carrier/Item_Default", typeof(UI2DSprite), typeof(BoxCollider), typeof(GUI_CarouselBtn), typeof(GUI_ItemSprite), typeof(UIButton), typeof(GUI_DragBarHack)).SetActive(false);
 		foreach (string item in new[] { "Item_01", "Item_Default" })
 		{
 			Path(gui.itemCarousel.transform, "Carrier/" + item + "/Sprt_ItemAmtBkgnd", typeof(UISprite));
 			Label(gui.itemCarousel.transform, "Carrier/" + item + "/Lbl_ItemAmt");
 		}
-		set.itemCarouselTween = gui.itemCarousel.GetComponent<TweenPosition>();
+		TweenPosition itemsTwn = gui.itemCarousel.GetComponent<TweenPosition>();
+		set.itemCarouselTween = itemsTwn;
+		// The items sit at the bottom of the screen; the menus slide them out below it.
+		gui.itemCarousel.transform.localPosition = itemsTwn.from = new Vector3(0f, -0.8f, 0f);
+		itemsTwn.to = new Vector3(0f, -1.5f, 0f);
+		itemsTwn.enabled = false;
 		gui.skins_Carousel = Carousel(panel, "Carousel_Skins", "Skin_01", typeof(GUI_SkinBtn));
 		set.skinCarouselTwn = gui.skins_Carousel.GetComponent<TweenPosition>();
 		GUI_SkinBtn skin = gui.skins_Carousel.GetComponentInChildren<GUI_SkinBtn>();

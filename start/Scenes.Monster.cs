@@ -67,15 +67,15 @@ public static partial class Scenes
 		Transform body = Path(mc, "Monster", typeof(Animation)).transform;
 		m.monster = body.gameObject;
 		m.monsterMeshes = Enumerable.Range(1, 6).Select(i => Path(body, "monster_0" + i + "_mesh", typeof(SkinnedMeshRenderer))).ToArray();
-		Path(body, "Monster_Skeleton");
-		Path(body, "Monster_SkeletonTail");
+		Path(body, "Monster_Skeleton", typeof(MeshRenderer));
+		Path(body, "Monster_SkeletonTail", typeof(MeshRenderer));
 		m.tongueMesh = Path(body, "Tongue", typeof(SkinnedMeshRenderer));
 		m.belly = Path(body, "Root/Bn_Belly", typeof(BoxCollider)).transform;
 		mc.GetComponent<MonsterDance>().belly = m.belly;
 		m.head = Path(m.belly, "Bn_Head", typeof(BoxCollider)).transform;
 		m.head.gameObject.layer = (int)Layers.Head;
-		Path(m.head, "Monster_Skull_1eye");
-		Path(m.head, "Monster_Skull_2eyes");
+		Path(m.head, "Monster_Skull_1eye", typeof(MeshRenderer));
+		Path(m.head, "Monster_Skull_2eyes", typeof(MeshRenderer));
 		m.jaw = Path(m.head, "Jaw").transform;
 		m.jawAnim = Path(m.head, "JawAnim").transform;
 		m.jawHeadClosed = Path(m.head, "JawClosed").transform;
@@ -86,7 +86,7 @@ public static partial class Scenes
 		m.mouthCloser = Path(m.head, "MouthCloser", typeof(BoxCollider)).GetComponent<BoxCollider>();
 		m.mouthOpener = Path(m.head, "MouthOpener", typeof(BoxCollider)).GetComponent<BoxCollider>();
 		m.feetReturner = Path(body, "FeetReturner", typeof(MeshCollider)).GetComponent<MeshCollider>();
-		m.teeth = Enumerable.Range(1, 10).Select(i => Path(m.head, "Tooth_" + i)).ToArray();
+		m.teeth = Enumerable.Range(1, 10).Select(i => Path(m.head, "Tooth_" + i, typeof(MeshRenderer))).ToArray();
 
 		// Lips: each auto lip holds its node two levels down and pairs with an upper and a lower lip.
 		m.lipsParent = Path(m.head, "Lips").transform;
@@ -183,7 +183,7 @@ public static partial class Scenes
 		HideAndSeek hs = play.GetComponent<HideAndSeek>();
 		hs.totalBugsNumber = 5;
 		hs.mouthHidingPlaces = Enumerable.Range(1, 3).Select(i => Place(m.head, "Mouth/HidingPlace_Mouth_" + i)).ToArray();
-		hs.mouthBugAnimParents = BugPaths(play, "MouthBugPath", 2);
+		hs.mouthBugAnimParents = BugPaths(play, "MouthBugPath", 5);	// items send out every bug through these
 		hs.eyeBugAnimParents = BugPaths(play, "EyeBugPath", 2);
 		hs.feetBugAnimParents = BugPaths(play, "FeetBugPath", 2);
 		hs.polypBugAnimParents = BugPaths(play, "PolypBugPath", 2);

@@ -13,6 +13,7 @@ public static partial class Scenes
 	{
 		Engine.levels[1] = MenuWorld;
 		Engine.levels[2] = MonsterWorld;
+		"Mouth InputPln Eyes Eyelids Podest AnimNode Head Polyps LocalInput InputBlocker FootSearch Toes HidingPlaces Bugs MouthCloser NGUI GuiBugs FeetReturner Belly".Split(' ').CopyTo(LayerMask.names, 8);	// the project's layers (Layers)
 		Engine.Load(() =>
 		{
 			UiRoot();
@@ -58,7 +59,7 @@ public static partial class Scenes
 		GameObject uber = Obj("__UberManager", r, typeof(UberManager), typeof(BugsManager), typeof(Statics), typeof(ConsumableItems), typeof(CustomizationSkins), typeof(CustomizationColors), typeof(GUI_LabelReader));
 		BugsManager bugs = uber.GetComponent<BugsManager>();
 		bugs.bugPrefab = bugs.defaultBugPrefab = BugPrefab();
-		uber.GetComponent<ConsumableItems>().consumableItems = Enum.GetNames(typeof(ItemNames)).Select(n => new ConsumableItem { name = n }).ToArray();
+		uber.GetComponent<ConsumableItems>().consumableItems = Items();
 		CustomizationColors colors = uber.GetComponent<CustomizationColors>();
 		colors.customColors_ = Colors(1);
 		colors.customColors_2_ = Colors(2);
@@ -91,7 +92,7 @@ public static partial class Scenes
 		MySpriteManager sprites = Prefab("SpriteManager", typeof(MySpriteManager)).GetComponent<MySpriteManager>();
 		sprites.bugSprites_ = Enumerable.Range(0, 14 * 5).Select(i => new Sprite()).ToArray();
 		sprites.indicatorSprites_ = new[] { new Sprite(), new Sprite() };
-		sprites.itemSprites_ = Enum.GetNames(typeof(ItemNames)).Select(n => new Sprite { name = n }).ToArray();
+		sprites.itemSprites_ = itemNames.Select(n => new Sprite { name = n }).ToArray();
 		Resources.assets["SpriteManager_HD"] = Resources.assets["SpriteManager_SD"] = sprites.gameObject;
 
 		foreach (Containers c in Enum.GetValues(typeof(Containers)))
@@ -117,6 +118,7 @@ public static partial class Scenes
 		gui.tutorialSwitch = Path(r, "Panel_Tutorial", typeof(GUI_AllTutorials)).GetComponent<GUI_AllTutorials>();
 		gui.tutorialSwitch.tutMain = Path(gui.tutorialSwitch.transform, "Tut_Main");
 		InGame(gui, inGame.myPanels[0].transform);
+		Shops(gui, r);
 	}
 
 	static GameObject MainCamera()

@@ -25,7 +25,7 @@ public class ProfileTests : HostTest
 	public void TheFirstStartGivesTheStartingItemsOnce()
 	{
 		Boot();
-		Assert.Equal(2, UberManager.ownedItems.Count);
+		Assert.Equal(new Vector2(1, 1), UberManager.ownedItems[1]);
 		UberManager.ownedItems[0] = new Vector2(UberManager.ownedItems[0].x, 0);
 		UberManager.SaveStats();
 		Restart();

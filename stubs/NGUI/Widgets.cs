@@ -47,7 +47,11 @@ public class UIAtlas : MonoBehaviour
 
 public class UIFont : MonoBehaviour { }
 
-public class UIButtonColor : MonoBehaviour { }
+public class UIButtonColor : MonoBehaviour
+{
+	// A drag over the button tints it: nothing is drawn here.
+	void OnDragOver() { }
+}
 
 public class UIButton : UIButtonColor { }
 
