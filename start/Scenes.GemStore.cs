@@ -15,13 +15,6 @@ public static partial class Scenes
 		return l;
 	}
 
-	static GameObject Button(Transform parent, string path, string ev, params Type[] components)
-	{
-		GameObject b = Path(parent, path, components.Concat(new[] { typeof(UISprite), typeof(GUI_ButtonEvent) }).ToArray());
-		b.GetComponent<GUI_ButtonEvent>().@event = ev;
-		return b;
-	}
-
 	/// <summary>Hidden until its play tween shows it; played back, it hides again.</summary>
 	static GameObject Popup(Transform parent, string path, Type tween)
 	{
@@ -33,7 +26,7 @@ public static partial class Scenes
 
 	static void GemItem(Transform grid, string name, GemItemType type, int itemIndex = 0, int gems = 0)
 	{
-		GameObject b = Button(grid, name, "", typeof(GUI_GemItemButton));
+		GameObject b = Button(grid, name, "", typeof(GUI_GemItemButton)).gameObject;
 		GUI_GemItemButton item = b.GetComponent<GUI_GemItemButton>();
 		item.type = type;
 		item.itemIndex = itemIndex;
@@ -78,9 +71,9 @@ public static partial class Scenes
 		Button(gui.menuContainers[(int)Containers.MainMenu].transform, "Panel_MainMenu/Btn_Rate", "RateButton");
 
 		GUI_KamcordBtnEnabler inGameRec = Get<GUI_KamcordBtnEnabler>(inGame.gameObject);
-		inGameRec.myKamcordButton = Button(inGame, "Btn_Kamcord", "DoKamcord", typeof(GUI_KamcordBtn));
+		inGameRec.myKamcordButton = Button(inGame, "Btn_Kamcord", "DoKamcord", typeof(GUI_KamcordBtn)).gameObject;
 		GUI_KamcordBtnEnabler pauseRec = Path(gui.menuContainers[(int)Containers.Pause].transform, "Panel_Pause", typeof(GUI_KamcordBtnEnabler)).GetComponent<GUI_KamcordBtnEnabler>();
-		pauseRec.myKamcordButton = Button(pauseRec.transform, "Btn_Kamcord", "DoKamcord", typeof(GUI_KamcordBtn));
-		pauseRec.myKamcordPauseButton = Button(pauseRec.transform, "Btn_KamcordPause", "PauseKamcordToggle", typeof(GUI_KamcordPauseBtn));
+		pauseRec.myKamcordButton = Button(pauseRec.transform, "Btn_Kamcord", "DoKamcord", typeof(GUI_KamcordBtn)).gameObject;
+		pauseRec.myKamcordPauseButton = Button(pauseRec.transform, "Btn_KamcordPause", "PauseKamcordToggle", typeof(GUI_KamcordPauseBtn)).gameObject;
 	}
 }

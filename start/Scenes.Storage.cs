@@ -92,9 +92,7 @@ public static partial class Scenes
 		gui.storageLblAtFinished = StorageLabel(gui.menuContainers[(int)Containers.Finished].transform, "Panel_Finished/Btn_Storage/Lbl_Storage");
 		gui.coinLabel = TweenedLabel(menu, "Panel_MainMenu/Lbl_Coins");
 		gui.coinLabelFv = TweenedLabel(menu, "Panel_MainMenu/Lbl_CoinsFv");
-		gui.coinLabelIngame = TweenedLabel(inGame, "Panel_InGame/Lbl_CoinsIngame");
 		gui.gemsLabel = TweenedLabel(menu, "Panel_MainMenu/Lbl_Gems");
-		gui.gemsLabelIngame = TweenedLabel(inGame, "Panel_InGame/Lbl_GemsIngame");
 		gui.coinGainEffect = Path(r, "CoinGain", typeof(GUI_CoinGainEffect), typeof(UIPlayTween), typeof(TweenRotation), typeof(TweenAlpha), typeof(TweenScale)).GetComponent<GUI_CoinGainEffect>();
 		gui.coinGainEffect.myLabel = Label(gui.coinGainEffect.transform, "Lbl_Coins");
 		gui.coinGainEffect.bonusLabel = Label(gui.coinGainEffect.transform, "Lbl_Bonus");

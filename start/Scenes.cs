@@ -13,6 +13,7 @@ public static partial class Scenes
 	{
 		Engine.levels[1] = MenuWorld;
 		Engine.levels[2] = MonsterWorld;
+		"Mouth InputPln Eyes Eyelids Podest AnimNode Head Polyps LocalInput InputBlocker FootSearch Toes HidingPlaces Bugs MouthCloser NGUI GuiBugs FeetReturner Belly".Split(' ').CopyTo(LayerMask.names, 8);	// the project's layers (Layers)
 		Engine.Load(() =>
 		{
 			UiRoot();
@@ -51,6 +52,14 @@ public static partial class Scenes
 
 	static UILabel Label(Transform parent, string path) { return Get<UILabel>(Path(parent, path)); }
 
+	/// <summary>A button: its click sends the event through GUI_Control.GuiEvent.</summary>
+	static GUI_ButtonEvent Button(Transform parent, string path, string ev, params Type[] components)
+	{
+		GUI_ButtonEvent b = Path(parent, path, components.Concat(new[] { typeof(UISprite), typeof(GUI_ButtonEvent) }).ToArray()).GetComponent<GUI_ButtonEvent>();
+		b.@event = ev;
+		return b;
+	}
+
 	static void UiRoot()
 	{
 		GameObject root = Obj("UI Root", null);
@@ -58,7 +67,7 @@ public static partial class Scenes
 		GameObject uber = Obj("__UberManager", r, typeof(UberManager), typeof(BugsManager), typeof(Statics), typeof(ConsumableItems), typeof(CustomizationSkins), typeof(CustomizationColors), typeof(GUI_LabelReader));
 		BugsManager bugs = uber.GetComponent<BugsManager>();
 		bugs.bugPrefab = bugs.defaultBugPrefab = BugPrefab();
-		uber.GetComponent<ConsumableItems>().consumableItems = Enum.GetNames(typeof(ItemNames)).Select(n => new ConsumableItem { name = n }).ToArray();
+		uber.GetComponent<ConsumableItems>().consumableItems = Items();
 		CustomizationColors colors = uber.GetComponent<CustomizationColors>();
 		colors.customColors_ = Colors(1);
 		colors.customColors_2_ = Colors(2);
@@ -91,7 +100,7 @@ public static partial class Scenes
 		MySpriteManager sprites = Prefab("SpriteManager", typeof(MySpriteManager)).GetComponent<MySpriteManager>();
 		sprites.bugSprites_ = Enumerable.Range(0, 14 * 5).Select(i => new Sprite()).ToArray();
 		sprites.indicatorSprites_ = new[] { new Sprite(), new Sprite() };
-		sprites.itemSprites_ = Enum.GetNames(typeof(ItemNames)).Select(n => new Sprite { name = n }).ToArray();
+		sprites.itemSprites_ = itemNames.Select(n => new Sprite { name = n }).ToArray();
 		Resources.assets["SpriteManager_HD"] = Resources.assets["SpriteManager_SD"] = sprites.gameObject;
 
 		foreach (Containers c in Enum.GetValues(typeof(Containers)))
@@ -119,6 +128,7 @@ public static partial class Scenes
 		InGame(gui, inGame.myPanels[0].transform);
 		StoragePanel(gui);
 		GemStore(gui, r);
+		Shops(gui, r);
 	}
 
 	static GameObject MainCamera()
