@@ -525,6 +525,9 @@ public partial class GUI_Control : MonoBehaviour
 			Statics.scriptedTutorialActive = false;
 		}
 		
+		// From the pause menu, time and sound come back as they do in Home.
+		Time.timeScale = 1;
+		SoundManager.UnPause();
 		StartCoroutine(StartGame());
 		Statics.canControl++;
 		

@@ -290,7 +290,7 @@ public partial class GUI_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the stored setting. Any nonzero stat counts as on.
+    /// Toggles the music: a stat of 0 (on) turns it off, any other value turns it on.
     /// </summary>
     public virtual void Music()
     {

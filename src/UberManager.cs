@@ -314,10 +314,11 @@ public class UberManager : MonoBehaviour
 		foreach (Transform child in go.transform) SetLayerRecursively(child.gameObject, layer);
 	}
 	
-	//settings: 0 = on, -1 = off
+	//settings: 0 = on, -1 = off; kept at once
 	public static void TurnMusic(bool on)
 	{
 		stats[(int)Stat.musicOn] = on ? 0 : -1;
+		SaveStats();
 		AudioSource music = GameObject.Find("MusicManager").GetComponent<AudioSource>();
 		music.volume = maxMusicVolume;
 		if (!on) music.Stop();
@@ -327,6 +328,7 @@ public class UberManager : MonoBehaviour
 	public static void TurnSfx(bool on)
 	{
 		stats[(int)Stat.sfxOn] = on ? 0 : -1;
+		SaveStats();
 	}
 	
 	public static void SetMusicAndSfx()

@@ -117,6 +117,7 @@ public static partial class Scenes
 		gui.tutorialSwitch = Path(r, "Panel_Tutorial", typeof(GUI_AllTutorials)).GetComponent<GUI_AllTutorials>();
 		gui.tutorialSwitch.tutMain = Path(gui.tutorialSwitch.transform, "Tut_Main");
 		InGame(gui, inGame.myPanels[0].transform);
+		Menus(gui, r);
 	}
 
 	static GameObject MainCamera()

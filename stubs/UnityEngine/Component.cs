@@ -85,11 +85,13 @@ namespace UnityEngine
 			get { return parentT; }
 			set
 			{
-				Vector3 p = position;
+				Vector3 p = position, s = lossyScale;
 				Quaternion r = rotation;
 				SetParent(value);
 				position = p;
 				rotation = r;
+				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
+				localScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
 			}
 		}
 		internal void SetParent(Transform p)

@@ -269,8 +269,8 @@ namespace UnityEngine
 			Uri uri;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !(uri.IsFile || uri.IsLoopback))
 				task = Task.FromException<string>(new InvalidOperationException("only file:// and 127.0.0.1 are reachable"));
-			else if (uri.IsFile)
-				task = Task.Run(() => File.ReadAllText(uri.LocalPath));
+			else if (uri.IsFile)	// read at once: the frames run faster than the clock
+				task = File.Exists(uri.LocalPath) ? Task.FromResult(File.ReadAllText(uri.LocalPath)) : Task.FromException<string>(new FileNotFoundException(uri.LocalPath));
 			else
 				task = new HttpClient { Timeout = TimeSpan.FromSeconds(5) }.GetStringAsync(uri);
 		}
