@@ -32,13 +32,14 @@ public static partial class Scenes
 
 	static GameObject Prefab(string name, params Type[] components) { return Engine.Asset(new GameObject(name, components)); }
 
-	/// <summary>A child at the path under parent, made where missing.</summary>
+	/// <summary>A child at the path under parent with the components, each made where missing.</summary>
 	static GameObject Path(Transform parent, string path, params Type[] components)
 	{
 		foreach (string part in path.Split('/'))
 			parent = parent.Find(part) ?? Obj(part, parent).transform;
 		foreach (Type t in components)
-			parent.gameObject.AddComponent(t);
+			if (!parent.GetComponent(t))
+				parent.gameObject.AddComponent(t);
 		return parent.gameObject;
 	}
 
@@ -55,7 +56,7 @@ public static partial class Scenes
 	/// <summary>A button: its click sends the event through GUI_Control.GuiEvent.</summary>
 	static GUI_ButtonEvent Button(Transform parent, string path, string ev, params Type[] components)
 	{
-		GUI_ButtonEvent b = Path(parent, path, components.Concat(new[] { typeof(UISprite), typeof(GUI_ButtonEvent) }).ToArray()).GetComponent<GUI_ButtonEvent>();
+		GUI_ButtonEvent b = Path(parent, path, components.Concat(new[] { typeof(UISprite), typeof(BoxCollider), typeof(GUI_ButtonEvent) }).ToArray()).GetComponent<GUI_ButtonEvent>();
 		b.@event = ev;
 		return b;
 	}
@@ -129,6 +130,7 @@ public static partial class Scenes
 		StoragePanel(gui);
 		GemStore(gui, r);
 		Shops(gui, r);
+		Menus(gui, r);
 	}
 
 	static GameObject MainCamera()
