@@ -10,7 +10,7 @@ public static partial class Scenes
 	static GameObject Carousel(Transform parent, string name, string button, params Type[] components)
 	{
 		GameObject btn = Path(parent, name + "/Carrier/" + button, components.Concat(new[] { typeof(UISprite), typeof(BoxCollider), typeof(GUI_CarouselBtn) }).ToArray());
-		GUI_Carousel c = Path(parent, name, typeof(GUI_Carousel), typeof(TweenPosition)).GetComponent<GUI_Carousel>();
+		GUI_Carousel c = Path(parent, name, typeof(GUI_Carousel), typeof(TweenPosition), typeof(BoxCollider)).GetComponent<GUI_Carousel>();
 		c.carrier = btn.transform.parent;
 		c.orderedButtons.Add(btn);
 		c.sideBtnsOffset = 100f;

@@ -168,7 +168,7 @@ public static partial class Scenes
 		mb.idleBehaviours.Add(Bhv("Idle_02", BehaviourData.Eyes.UpperBrowse, dancing: true));
 		mb.defaultBehaviour = Bhv("DefaultBhv");
 		mb.mouthSearchBehaviour = Bhv("MouthSearchBhv", face: BehaviourData.Face.Opened);
-		mb.eyeSearchBehaviour = Bhv("EyeSearchBhv", BehaviourData.Eyes.AtRaisingTarget, BehaviourData.Head.AtRaisingTarget);
+		mb.eyeSearchBehaviour = Bhv("EyeSearchBhv", BehaviourData.Eyes.Poked, BehaviourData.Head.AtFront_Direct);
 		mb.armSearchBehaviour = Bhv("ArmSearchBhv", BehaviourData.Eyes.AtRaisingTarget, BehaviourData.Head.AtRaisingTarget);
 		mb.camRotateBehaviour = Bhv("CamRotateBhv", BehaviourData.Eyes.AtPlayer, BehaviourData.Head.AtPlayer_Direct);
 		mb.headSearchBhv = Bhv("HeadSearchBhv", BehaviourData.Eyes.AtPlayer);
@@ -181,7 +181,7 @@ public static partial class Scenes
 
 		Transform play = Obj("__Gameplay", null, typeof(HideAndSeek), typeof(TutorialManager), typeof(BoxCollider)).transform;
 		HideAndSeek hs = play.GetComponent<HideAndSeek>();
-		hs.totalBugsNumber = 5;
+		hs.totalBugsNumber = 10;
 		hs.mouthHidingPlaces = Enumerable.Range(1, 3).Select(i => Place(m.head, "Mouth/HidingPlace_Mouth_" + i)).ToArray();
 		hs.mouthBugAnimParents = BugPaths(play, "MouthBugPath", 2);
 		hs.eyeBugAnimParents = BugPaths(play, "EyeBugPath", 2);
@@ -193,5 +193,6 @@ public static partial class Scenes
 		TutorialManager tut = play.GetComponent<TutorialManager>();
 		tut.armpitHidingPlace = GameObject.Find("HidingPlace_Arm_R").transform;
 		tut.armNode = GameObject.Find("Arm_R").GetComponent<AnimatedNode>();
+		Round(m, hs);
 	}
 }

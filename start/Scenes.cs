@@ -57,7 +57,9 @@ public static partial class Scenes
 		Transform r = root.transform;
 		GameObject uber = Obj("__UberManager", r, typeof(UberManager), typeof(BugsManager), typeof(Statics), typeof(ConsumableItems), typeof(CustomizationSkins), typeof(CustomizationColors), typeof(GUI_LabelReader));
 		BugsManager bugs = uber.GetComponent<BugsManager>();
-		bugs.bugPrefab = bugs.defaultBugPrefab = BugPrefab();
+		bugs.defaultBugPrefab = BugPrefab();
+		bugs.bugPrefab = BugPrefab();
+		bugs.bugPrefab.GetComponent<Bug>().packaged = true;	// the monster's bugs hide and fly in a package
 		uber.GetComponent<ConsumableItems>().consumableItems = Enum.GetNames(typeof(ItemNames)).Select(n => new ConsumableItem { name = n }).ToArray();
 		CustomizationColors colors = uber.GetComponent<CustomizationColors>();
 		colors.customColors_ = Colors(1);
@@ -117,6 +119,7 @@ public static partial class Scenes
 		gui.tutorialSwitch = Path(r, "Panel_Tutorial", typeof(GUI_AllTutorials)).GetComponent<GUI_AllTutorials>();
 		gui.tutorialSwitch.tutMain = Path(gui.tutorialSwitch.transform, "Tut_Main");
 		InGame(gui, inGame.myPanels[0].transform);
+		Finished(gui);
 	}
 
 	static GameObject MainCamera()
@@ -131,6 +134,7 @@ public static partial class Scenes
 	static GameObject BugPrefab()
 	{
 		GameObject go = new GameObject("Bug", typeof(Bug), typeof(Animation), typeof(SphereCollider));
+		go.layer = (int)Layers.Bugs;
 		Transform t = go.transform;
 		Bug bug = go.GetComponent<Bug>();
 		bug.bugBody = Path(t, "Body", typeof(SpriteRenderer));
@@ -141,7 +145,7 @@ public static partial class Scenes
 		bug.wings = new[] { Path(t, "Wing_L", typeof(MeshRenderer)), Path(t, "Wing_R", typeof(MeshRenderer)) };
 		bug.bugMtls = Enumerable.Range(0, 6).Select(i => Mtl("Bug_" + i)).ToArray();
 		bug.flyingAnim = new AnimationClip { name = "bug_fly" };
-		bug.flyingPtSmall = bug.flyingPtMedium = bug.flyingPtLarge = bug.hitPtSmall = bug.hitPtMedium = bug.hitPtLarge = bug.icePtSmall = bug.icePtMedium = bug.icePtLarge = bug.unpackPtSmall = bug.unpackPtMedium = bug.unpackPtLarge = Prefab("Particles", typeof(ParticleSystem));
+		bug.flyingPtSmall = bug.flyingPtMedium = bug.flyingPtLarge = bug.hitPtSmall = bug.hitPtMedium = bug.hitPtLarge = bug.icePtSmall = bug.icePtMedium = bug.icePtLarge = bug.unpackPtSmall = bug.unpackPtMedium = bug.unpackPtLarge = Prefab("Particles", typeof(ParticleSystem), typeof(ParticleAutoDestruct));
 		return Engine.Asset(go);
 	}
 

@@ -87,7 +87,7 @@ namespace UnityEngine
 					f.SetValue(o, new AnimationCurve());
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 					f.SetValue(o, Activator.CreateInstance(t));
-				else if (t.IsClass && t.IsSerializable && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t))
+				else if (t != typeof(object) && t.IsClass && t.IsSerializable && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t))
 				{
 					object v = Fresh(t);
 					Fill(v, depth + 1);

@@ -1,0 +1,192 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class RoundTests : HostTest
+{
+	static HideAndSeek Hunt { get { return GameObject.Find("__Gameplay").GetComponent<HideAndSeek>(); } }
+
+	static void Until(Func<bool> done, float seconds = 10f)
+	{
+		for (int frames = 0; frames < seconds * 30 && !done(); frames++)
+			Engine.Frame();
+	}
+
+	static bool Hidden(GameObject bug) { return bug.transform.parent && bug.transform.parent.GetComponent<HidingPlace>(); }
+
+	/// <summary>The bugs still hidden, polyps last: the head view they need is not left again.</summary>
+	static GameObject[] HiddenBugs()
+	{
+		return Object.FindObjectsOfType(typeof(HidingPlace)).Cast<HidingPlace>().Where(p => p.myBug).Select(p => p.myBug)
+			.OrderBy(b => b.transform.parent.parent.gameObject.layer == (int)Layers.Polyps).ToArray();
+	}
+
+	/// <summary>Drags the part up and holds it until a bug hidden there comes out; returns the bug
+	/// once it flies its path, or null if none came out.</summary>
+	static GameObject Stretch(Transform part)
+	{
+		GameObject was = Hunt.foundBug;
+		Vector2 at = ScreenOf(part.position);
+		Touch(at, TouchPhase.Began);
+		for (int i = 1; i <= 5; i++)
+			Touch(at + new Vector2(0f, 10f * i), TouchPhase.Moved);
+		for (int frames = 0; frames < 60 && !(Hunt.foundBug && Hunt.foundBug != was && !Hidden(Hunt.foundBug)); frames++)
+			Touch(at + new Vector2(0f, 50f), TouchPhase.Stationary);
+		Touch(at + new Vector2(0f, 50f), TouchPhase.Ended);
+		Until(() => Hunt.bugsFlying.Contains(Hunt.foundBug) || Hunt.foundBug == was, 3f);
+		return Hunt.foundBug != was ? Hunt.foundBug : null;
+	}
+
+	/// <summary>Searches where the bug hides as a player does: opens the view of its place and
+	/// stretches the part over it, again if the monster moved it away (the mouth is opened first; a
+	/// polyp is nudged until its bug flies off); returns the bug that comes out.</summary>
+	static GameObject Search(GameObject hidden)
+	{
+		Until(() => !Statics.playingLaughAnimation);
+		Transform part = hidden.transform.parent.parent;
+		MonsterController m = GameObject.Find("__MonsterController").GetComponent<MonsterController>();
+		if (part.gameObject.layer == (int)Layers.Polyps)
+		{
+			if (!Statics.headSearchMode)
+				Tap(ScreenOf(m.head.Find("Podest").position));
+			Until(() => Statics.headSearchMode && Statics.canControl == 0);
+			for (int taps = 0; taps < 8 && !Hunt.bugsFlying.Contains(hidden); taps++)
+			{
+				Tap(ScreenOf(hidden.transform.parent.parent.position));
+				Until(() => Hunt.bugsFlying.Contains(hidden) || Hidden(hidden) && hidden.transform.parent.parent.collider.enabled && !Statics.bugJumping);
+			}
+			return hidden;
+		}
+		if (part.name == "Mouth")
+			part = m.lipsNodes[3];
+		bool toe = part.gameObject.layer == (int)Layers.Toes, lip = part.gameObject.layer == (int)Layers.Mouth;
+		if (toe && !Statics.feetSearchMode || lip && Statics.mouthClosed)
+			Tap(ScreenOf(toe ? part.parent.position : part.position));	// the foot's view; the mouth opens
+		GameObject bug = null;
+		for (int tries = 0; tries < 3 && !bug; tries++)
+		{
+			Until(() => Statics.canControl == 0 && Statics.feetSearchMode == toe && Statics.mouthClosed != lip);
+			bug = Stretch(part);
+		}
+		return bug;
+	}
+
+	/// <summary>Taps the flying bug until it is caught, then waits until it has reached the storage;
+	/// a foot view is left for the next search.</summary>
+	static void Catch(GameObject bug)
+	{
+		for (int taps = 0; taps < 3 && !bug.GetComponent<Bug>().caught; taps++)
+			Tap(ScreenOf(bug.transform.position));
+		Until(() => !bug);
+		if (Statics.feetSearchMode)
+			Tap(ScreenOf(GameObject.Find("FeetReturner").transform.position));
+		Until(() => !Statics.feetSearchMode && Statics.canControl == 0);
+	}
+
+	/// <summary>A bug in an eye, a toe, an arm or the tongue: the part that hides only it.</summary>
+	static GameObject OneHiddenBug()
+	{
+		return HiddenBugs().First(b => b.transform.parent.parent.GetComponent<Eye>() || b.transform.parent.parent.GetComponent<AnimatedNode>() || b.transform.parent.parent.gameObject.layer == (int)Layers.Toes);
+	}
+
+	/// <summary>The sprite that stands for the bug in the row of hidden bugs.</summary>
+	static SpriteRenderer HiddenRowIcon(GameObject bug)
+	{
+		GameObject icon = UberManager.hiddenGuiBugs[UberManager.hiddenSpecies.IndexOf(bug.GetComponent<Bug>().mySpeciesDef)];
+		return icon.GetComponent<Bug>().bugBody.GetComponent<SpriteRenderer>();
+	}
+
+	[Fact]
+	public void AHiddenBugIsFoundByStretchingThePlaceItHidesInAndFliesItsPath()
+	{
+		StartRound();
+		GameObject hidden = OneHiddenBug();
+		Engine.RunSeconds(2f);
+		Assert.True(Hidden(hidden));
+		Assert.Empty(Hunt.bugsFlying);
+
+		Assert.Same(hidden, Search(hidden));
+		Transform path = hidden.transform.parent.parent;
+		Assert.True(path.animation.isPlaying);
+		Assert.Same(hidden, hidden.transform.parent.GetComponent<BugCollider>().myBug);
+		Assert.Equal(1, Statics.bugHunt);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AFlyingBugTappedTwiceIsUnpackedThenCaughtAndCounted()
+	{
+		StartRound();
+		GameObject bug = Search(OneHiddenBug());
+		BugSpecies species = bug.GetComponent<Bug>().mySpeciesDef;
+		SpriteRenderer icon = HiddenRowIcon(bug);
+
+		Tap(ScreenOf(bug.transform.position));
+		Assert.False(bug.GetComponent<Bug>().packaged);
+		Assert.False(bug.GetComponent<Bug>().caught);
+		Tap(ScreenOf(bug.transform.position));
+		Assert.True(bug.GetComponent<Bug>().caught);
+		Until(() => !bug);
+
+		Assert.Equal(1, UberManager.caughtInPlaythroughNo);
+		Assert.Same(species, UberManager.caughtInPlaythrough.Single());
+		Assert.Same(MySpriteManager.indicatorSprites[0], icon.sprite);
+		Assert.Equal(0, Statics.bugHunt);
+		Assert.False(Statics.finishedPlay);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ABugLeftAloneEscapesWhenItsPathEnds()
+	{
+		StartRound();
+		GameObject bug = Search(OneHiddenBug());
+		SpriteRenderer icon = HiddenRowIcon(bug);
+		Engine.RunSeconds(3f);
+		Assert.True(bug);
+
+		Until(() => !bug);
+		Assert.Equal(0, UberManager.caughtInPlaythroughNo);
+		Assert.Same(MySpriteManager.indicatorSprites[1], icon.sprite);
+		Assert.Empty(Hunt.bugsFlying);
+		Assert.Equal(0, Statics.bugHunt);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheLastBugEndsTheRoundWithTheStarsOfItsTimeAndABestScoreThatIsKept()
+	{
+		StartRound();
+		Assert.Equal(9999f, UberManager.bestScores[0]);
+		int hidden = UberManager.hiddenSpecies.Count;
+		for (GameObject[] left = HiddenBugs(); left.Length > 0; left = HiddenBugs())
+		{
+			Assert.False(Statics.finishedPlay);
+			Catch(Search(left[0]));
+		}
+		Assert.True(Statics.finishedPlay);
+		float seconds = Statics.secondsPlayed;
+		Until(() => UberManager.caughtSpecies.Count == hidden, 30f);
+
+		GUI_Control gui = GameObject.Find("UI Root").GetComponent<GUI_Control>();
+		Assert.True(gui.menuContainers[(int)Containers.Finished].activeSelf);
+		Assert.Equal(hidden.ToString(), gui.caughtBugsLabel.text);
+		Assert.Equal(seconds.ToString("###.0"), gui.timeCounter.timeLabel.text);
+		// Ten caught earn 5 to 2 stars by the green, orange and red limits; nine (when the polyps
+		// drew a bug more than they keep) earn 4 within green, 2 within red, else 1.
+		int stars = hidden == 10 ? (seconds <= Statics.greenLimit ? 5 : seconds <= Statics.orangeLimit ? 4 : seconds <= Statics.redLimit ? 3 : 2)
+			: seconds <= Statics.greenLimit ? 4 : seconds <= Statics.redLimit ? 2 : 1;
+		Assert.Equal(stars, gui.finishedStars.Count(s => s.myGlow.activeSelf));
+		Assert.True(gui.bestScore.newBestParent.activeSelf);
+		Assert.Equal(seconds, UberManager.bestScores[0]);
+		Assert.Equal(hidden, UberManager.caughtColumns.Sum(c => c.Count));
+		NoErrors();
+
+		Restart();
+		Boot();
+		Assert.Equal(seconds, UberManager.bestScores[0]);
+		NoErrors();
+	}
+}
