@@ -47,14 +47,6 @@ public static partial class Scenes
 		Text(menus[(int)Containers.QualityCheck], "Lbl_QualityCheck", LabelText.QualityCheck);
 
 		// Home hides the no-coins message and updates the storage labels.
-		gui.noCoinsSprt = Path(r, "Sprt_NoCoins", typeof(UISprite), typeof(TweenScale), typeof(UIPlayTween));
-		gui.noCoinsDimmer = Path(r, "NoCoinsDimmer", typeof(UISprite), typeof(UIPlayTween));
-		gui.noCoinsSprt.SetActive(false);
-		gui.noCoinsDimmer.SetActive(false);
-		Type[] storageLabel = { typeof(UILabel), typeof(GUI_StorageLabel), typeof(TweenScale), typeof(TweenColor) };
-		gui.storageLblAtMainMenu = Path(menus[(int)Containers.MainMenu], "Panel_MainMenu/Btn_Storage/Lbl_Storage", storageLabel).GetComponent<UILabel>();
-		gui.storageLblAtFinished = Path(menus[(int)Containers.Finished], "Panel_Finished/Btn_Storage/Lbl_Storage", storageLabel).GetComponent<UILabel>();
-		gui.storageLblAtInGame = Path(gui.storageIcon.transform, "Lbl_Storage", storageLabel).GetComponent<UILabel>();
 		gui.rusrLabel = Label(menus[(int)Containers.rSUR], "Lbl_Message");
 		gui.rusrYes = Get<GUI_ButtonEvent>(Path(menus[(int)Containers.rSUR], "Btn_Yes"));
 		gui.rusrNo = Get<GUI_ButtonEvent>(Path(menus[(int)Containers.rSUR], "Btn_No"));

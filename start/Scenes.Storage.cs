@@ -62,10 +62,6 @@ public static partial class Scenes
 		gui.bugGemActiveMtl = Mtl("BugGemActive");
 		gui.realGemMtl = Mtl("RealGem");
 		Get<MeshRenderer>(gui.bugTransformer.transform.Find("Visibility").gameObject);
-		Bug bug = r.Find("__UberManager").GetComponent<BugsManager>().bugPrefab.GetComponent<Bug>();
-		bug.smallBombRadius = 1;
-		bug.bigBombRadius = 2;
-		Get<ParticleAutoDestruct>(bug.hitPtSmall);
 		gui.noComboLbl = Path(panel, "Lbl_NoCombo", typeof(UILabel), typeof(TweenScale), typeof(UIPlayTween));
 		gui.storageBugTut = Path(panel, "Tut_Storage");
 		gui.storageTutHand = Path(panel, "Tut_StorageHand");
@@ -89,7 +85,6 @@ public static partial class Scenes
 		Transform menu = gui.menuContainers[(int)Containers.MainMenu].transform, inGame = gui.menuContainers[(int)Containers.InGame].transform;
 		gui.storageLblAtMainMenu = StorageLabel(menu, "Panel_MainMenu/Btn_Storage/Lbl_Storage");
 		gui.storageLblAtInGame = StorageLabel(inGame, "Panel_InGame/Btn_Storage/Lbl_Storage");
-		gui.storageLblAtFinished = StorageLabel(gui.menuContainers[(int)Containers.Finished].transform, "Panel_Finished/Btn_Storage/Lbl_Storage");
 		gui.coinLabel = TweenedLabel(menu, "Panel_MainMenu/Lbl_Coins");
 		gui.coinLabelFv = TweenedLabel(menu, "Panel_MainMenu/Lbl_CoinsFv");
 		gui.gemsLabel = TweenedLabel(menu, "Panel_MainMenu/Lbl_Gems");

@@ -67,7 +67,9 @@ public static partial class Scenes
 		Transform r = root.transform;
 		GameObject uber = Obj("__UberManager", r, typeof(UberManager), typeof(BugsManager), typeof(Statics), typeof(ConsumableItems), typeof(CustomizationSkins), typeof(CustomizationColors), typeof(GUI_LabelReader));
 		BugsManager bugs = uber.GetComponent<BugsManager>();
-		bugs.bugPrefab = bugs.defaultBugPrefab = BugPrefab();
+		bugs.defaultBugPrefab = BugPrefab();
+		bugs.bugPrefab = BugPrefab();
+		bugs.bugPrefab.GetComponent<Bug>().packaged = true;	// the monster's bugs hide and fly in a package
 		uber.GetComponent<ConsumableItems>().consumableItems = Items();
 		CustomizationColors colors = uber.GetComponent<CustomizationColors>();
 		colors.customColors_ = Colors(1);
@@ -131,6 +133,7 @@ public static partial class Scenes
 		GemStore(gui, r);
 		Shops(gui, r);
 		Menus(gui, r);
+		Finished(gui);
 	}
 
 	static GameObject MainCamera()
@@ -145,8 +148,11 @@ public static partial class Scenes
 	static GameObject BugPrefab()
 	{
 		GameObject go = new GameObject("Bug", typeof(Bug), typeof(Animation), typeof(SphereCollider));
+		go.layer = (int)Layers.Bugs;
 		Transform t = go.transform;
 		Bug bug = go.GetComponent<Bug>();
+		bug.smallBombRadius = 1;
+		bug.bigBombRadius = 2;
 		bug.bugBody = Path(t, "Body", typeof(SpriteRenderer));
 		bug.bugPackage = Path(t, "Package");
 		bug.glow = Path(t, "Glow");
@@ -155,7 +161,7 @@ public static partial class Scenes
 		bug.wings = new[] { Path(t, "Wing_L", typeof(MeshRenderer)), Path(t, "Wing_R", typeof(MeshRenderer)) };
 		bug.bugMtls = Enumerable.Range(0, 6).Select(i => Mtl("Bug_" + i)).ToArray();
 		bug.flyingAnim = new AnimationClip { name = "bug_fly" };
-		bug.flyingPtSmall = bug.flyingPtMedium = bug.flyingPtLarge = bug.hitPtSmall = bug.hitPtMedium = bug.hitPtLarge = bug.icePtSmall = bug.icePtMedium = bug.icePtLarge = bug.unpackPtSmall = bug.unpackPtMedium = bug.unpackPtLarge = Prefab("Particles", typeof(ParticleSystem));
+		bug.flyingPtSmall = bug.flyingPtMedium = bug.flyingPtLarge = bug.hitPtSmall = bug.hitPtMedium = bug.hitPtLarge = bug.icePtSmall = bug.icePtMedium = bug.icePtLarge = bug.unpackPtSmall = bug.unpackPtMedium = bug.unpackPtLarge = Prefab("Particles", typeof(ParticleSystem), typeof(ParticleAutoDestruct));
 		return Engine.Asset(go);
 	}
 
