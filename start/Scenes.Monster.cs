@@ -194,5 +194,6 @@ public static partial class Scenes
 		tut.armpitHidingPlace = GameObject.Find("HidingPlace_Arm_R").transform;
 		tut.armNode = GameObject.Find("Arm_R").GetComponent<AnimatedNode>();
 		Round(m, hs);
+		Reactions(m);
 	}
 }

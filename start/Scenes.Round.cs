@@ -22,8 +22,10 @@ public static partial class Scenes
 		m.blinkingSpeed = 5f;
 		m.eyeSpringSpeed = 3f;
 		m.headBobSpeed = 2f;
+		// The player's targets stand between the face and the camera: HeadTarget mirrors the eyes'
+		// target through the front one, which from the camera's depth would land level with the head.
 		foreach (string target in new[] { "EyeTarget", "StaticTargetFront", "FingerEyeTarget", "HeadTarget", "Head-Eye_Target", "Head-Eye_OffsetTarget", "Browse_Room_1", "Browse_Room_2", "Browse_Ceiling_1", "Browse_Ceiling_2", "PlayerHeadTarget", "PlayerEyesTarget" })
-			At(m.transform, target, target.EndsWith("_1") ? -5f : target.EndsWith("_2") ? 5f : 0f, target.StartsWith("Browse_Ceiling") ? 9f : 4f, target.StartsWith("Player") ? -30f : -10f);
+			At(m.transform, target, target.EndsWith("_1") ? -5f : target.EndsWith("_2") ? 5f : 0f, target.StartsWith("Browse_Ceiling") ? 9f : 4f, target.StartsWith("Player") ? -20f : -10f);
 		for (int i = 1; i <= 7; i++)
 		{
 			At(m.upperLipsParent, "Lip_" + i, 1.5f * i - 6f, -2.5f);

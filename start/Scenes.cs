@@ -134,6 +134,7 @@ public static partial class Scenes
 		Shops(gui, r);
 		Menus(gui, r);
 		Finished(gui);
+		Tutorials(gui, inGame);
 	}
 
 	static GameObject MainCamera()
