@@ -60,6 +60,7 @@ public abstract class HostTest
 					((IList)c.Key).Add(o);
 			}
 		Engine.Reset();
+		UnityEngine.Random.seed = 7;	// every run the same
 		Debug.quiet = true;
 	}
 
