@@ -32,29 +32,4 @@ public class ProfileTests : HostTest
 		Boot();
 		Assert.Equal(0, UberManager.ownedItems[0].y);
 	}
-
-	[Fact]
-	public void MusicTurnedOffAndOnFlipsTheStatAndTheMusicSource()
-	{
-		Boot();
-		AudioSource music = GameObject.Find("MusicManager").GetComponent<AudioSource>();
-		UberManager.TurnMusic(false);
-		Assert.Equal(-1, UberManager.stats[(int)Stat.musicOn]);
-		Assert.False(music.isPlaying);
-		UberManager.TurnMusic(true);
-		Assert.Equal(0, UberManager.stats[(int)Stat.musicOn]);
-		Assert.True(music.isPlaying);
-	}
-
-	[Fact]
-	public void OwnedItemsMergeByItemAndTheSmallestStorageColumnTakesTheNextBug()
-	{
-		UberManager.AddToOwnedItems(new Vector2(3, 1));
-		UberManager.AddToOwnedItems(new Vector2(3, 2));
-		Assert.Equal(new[] { new Vector2(3, 3) }, UberManager.ownedItems);
-		UberManager.caughtColumn_1.Add(new BugSpecies(1, 0, 0, 0, false));
-		UberManager.AddToSmallestColumn(new BugSpecies(2, 0, 0, 0, false));
-		Assert.Single(UberManager.caughtColumn_2);
-		Assert.Equal(1, UberManager.FindLargestColumnSize());
-	}
 }

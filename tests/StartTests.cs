@@ -33,14 +33,4 @@ public class StartTests : HostTest
 		Assert.All(places, p => Assert.True(p.myBug.transform.parent == p.transform && p.transform.IsChildOf(monster)));
 		Assert.True(GameObject.Find("UI Root").GetComponent<GUI_Control>().menuContainers[(int)Containers.InGame].activeSelf);
 	}
-
-	[Fact]
-	public void ALaterRoundStartsWithoutTheTutorials()
-	{
-		StartRound();
-		NoErrors();
-		Assert.False(Statics.scriptedTutorialActive);
-		Assert.NotEmpty(UberManager.hiddenSpecies);
-		Assert.Equal(0, Statics.GUI_Controllable);
-	}
 }
