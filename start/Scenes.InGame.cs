@@ -47,7 +47,7 @@ public static partial class Scenes
 		gui.hiddenBugsHolder = Path(panel, "HiddenBugs").transform;
 		gui.bugCell = Prefab("BugCell", typeof(GUI_BugCell));
 		GUI_BugTransformer transformer = new GameObject("BugTransformer", typeof(GUI_BugTransformer)).GetComponent<GUI_BugTransformer>();
-		transformer.visibilator = Path(transformer.transform, "Visibility", typeof(GUI_BugVisibility)).GetComponent<GUI_BugVisibility>();
+		transformer.visibilator = Path(transformer.transform, "Visibility", typeof(GUI_BugVisibility), typeof(MeshRenderer)).GetComponent<GUI_BugVisibility>();
 		transformer.visibilator.myTransformer = transformer;
 		gui.bugTransformer = Engine.Asset(transformer.gameObject);
 		set.customizeBtn = Path(panel, "Btn_Customize", typeof(UISprite));

@@ -46,7 +46,7 @@ public static partial class Scenes
 		Text(menus[(int)Containers.Loading], "Lbl_Loading", LabelText.Loading);
 		Text(menus[(int)Containers.QualityCheck], "Lbl_QualityCheck", LabelText.QualityCheck);
 
-		// Home hides the no-coins message and updates the storage labels.
+		// The prompt that asks to quit or to buy (rSUR).
 		gui.rusrLabel = Label(menus[(int)Containers.rSUR], "Lbl_Message");
 		gui.rusrYes = Get<GUI_ButtonEvent>(Path(menus[(int)Containers.rSUR], "Btn_Yes"));
 		gui.rusrNo = Get<GUI_ButtonEvent>(Path(menus[(int)Containers.rSUR], "Btn_No"));

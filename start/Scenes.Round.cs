@@ -125,7 +125,6 @@ public static partial class Scenes
 		return star;
 	}
 
-	/// <summary>A count of the bugs in storage, which pulses when the storage is full.</summary>
 	/// <summary>The round's part of UI Root: the storage icon's particles and the finished menu
 	/// (caught count, clock, best score, the five stars and the storage the bugs fly to).</summary>
 	static void Finished(GUI_Control gui)

@@ -1,5 +1,5 @@
-// The shops of UI Root: the consumable items, the coin and gem labels, the confirm prompt (rSUR),
-// the no-coins message, the locks and prices of the monster buttons, and the item store.
+// The shops of UI Root: the consumable items, the no-coins message, the locks and prices of the
+// monster buttons, and the item store.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -50,12 +50,6 @@ public static partial class Scenes
 	static void Shops(GUI_Control gui, Transform r)
 	{
 		Get<DiscoLightColors>(r.Find("__UberManager/MainLight").gameObject).discoColors.AddRange(new[] { Color.white, Color.red, Color.green, Color.yellow });
-		Transform menu = gui.menuContainers[(int)Containers.MainMenu].transform;
-
-		Transform rsur = gui.menuContainers[(int)Containers.rSUR].transform;
-		gui.rusrLabel = Label(rsur, "Panel_Rusr/Lbl_Rusr");
-		gui.rusrYes = Button(rsur, "Panel_Rusr/Btn_Yes", "");
-		gui.rusrNo = Button(rsur, "Panel_Rusr/Btn_No", "Back");
 
 		gui.noCoinsDimmer = Message(r, "NoCoins/Dimmer");
 		gui.noCoinsSprt = Message(r, "NoCoins/Sprt_NoCoins", typeof(UISprite));

@@ -52,7 +52,6 @@ public static partial class Scenes
 		gui.guiBugsHolder = Path(panel, "ScrollView/BugsHolder").transform;
 		gui.bugsLimitTop = Path(panel, "ScrollView/LimitTop").transform;
 		gui.bugsLimitBottom = Path(panel, "ScrollView/LimitBottom").transform;
-		gui.guiBugsLookAt = Path(panel, "BugsLookAt").transform;
 		gui.guiBugsInRow = 5;
 		gui.bugCoin = BugCoin();
 		gui.bugCoinMtl = Mtl("BugCoin");
@@ -61,16 +60,14 @@ public static partial class Scenes
 		gui.bugGemMtl = Mtl("BugGem");
 		gui.bugGemActiveMtl = Mtl("BugGemActive");
 		gui.realGemMtl = Mtl("RealGem");
-		Get<MeshRenderer>(gui.bugTransformer.transform.Find("Visibility").gameObject);
 		gui.noComboLbl = Path(panel, "Lbl_NoCombo", typeof(UILabel), typeof(TweenScale), typeof(UIPlayTween));
 		gui.storageBugTut = Path(panel, "Tut_Storage");
-		gui.storageTutHand = Path(panel, "Tut_StorageHand");
 		gui.clearLabel = Path(panel, "Lbl_Clear", typeof(UILabel), typeof(UIPlayTween));
 		gui.discoStuff = Path(panel, "Disco");
 		gui.clearanceCoinsLbl = Label(panel, "Clearance/Lbl_Coins");
 		gui.clearanceGemsLbl = Label(panel, "Clearance/Lbl_Gems");
 		gui.clearanceGemIcon = Path(panel, "Clearance/Sprt_Gem");
-		foreach (GameObject off in new[] { gui.noComboLbl, gui.storageBugTut, gui.storageTutHand, gui.clearLabel, gui.discoStuff })
+		foreach (GameObject off in new[] { gui.noComboLbl, gui.storageBugTut, gui.clearLabel, gui.discoStuff })
 			off.SetActive(false);
 
 		GUI_Storage storage = Get<GUI_Storage>(c.gameObject);

@@ -123,7 +123,6 @@ public static partial class Scenes
 		Path(gui.dimmer.transform, "Panel_Dimmer/Txtr_Background", typeof(UITexture));
 		gui.monsterSelectBtns = Enumerable.Range(1, 6).Select(m => Path(gui.menuContainers[(int)Containers.Monsters].transform, "Btn_Monster_" + m, typeof(UITexture), typeof(GUI_MonsterBtnTex)).GetComponent<GUI_MonsterBtnTex>()).ToArray();
 		gui.qualitySwitch = Path(r, "Lbl_Quality", typeof(UILabel), typeof(GUI_QualitySwitch)).GetComponent<GUI_QualitySwitch>();
-		Path(gui.menuContainers[(int)Containers.MainMenu].transform, "Panel_MainMenu/Btn_Rate");
 		GUI_Container inGame = gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>();
 		inGame.myPanels = new[] { Path(inGame.transform, "Panel_InGame"), Path(inGame.transform, "Panel_Help") };
 		gui.tutorialSwitch = Path(r, "Panel_Tutorial", typeof(GUI_AllTutorials)).GetComponent<GUI_AllTutorials>();
