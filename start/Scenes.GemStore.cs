@@ -1,29 +1,9 @@
 // UI Root's gem store with its gem item buttons and popups, the gem counters, the rate dialog, the
 // share award and the recording buttons of the in-game and pause panels.
-using System;
-using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>A label that shows its LabelText line (or, with set false, what the code writes).</summary>
-	static GUI_Label Text(Transform parent, string path, LabelText text, bool set = true)
-	{
-		GUI_Label l = Get<GUI_Label>(Label(parent, path).gameObject);
-		l.label = text;
-		l.doSetText_ = set;
-		return l;
-	}
-
-	/// <summary>Hidden until its play tween shows it; played back, it hides again.</summary>
-	static GameObject Popup(Transform parent, string path, Type tween)
-	{
-		GameObject p = Path(parent, path, typeof(UISprite), tween, typeof(UIPlayTween));
-		p.GetComponent<UIPlayTween>().disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
-		p.SetActive(false);
-		return p;
-	}
-
 	static void GemItem(Transform grid, string name, GemItemType type, int itemIndex = 0, int gems = 0)
 	{
 		GameObject b = Button(grid, name, "", typeof(GUI_GemItemButton)).gameObject;
@@ -49,10 +29,10 @@ public static partial class Scenes
 		GemItem(gs.itemsGrid, "Btn_Video", GemItemType.RewardedVideo);
 		GemItem(gs.itemsGrid, "Btn_Gems_1", GemItemType.InAppProduct, 0, 100);
 		GemItem(gs.itemsGrid, "Btn_Share", GemItemType.ShareKamcord);
-		Popup(panel, "Dimmer", typeof(TweenAlpha));
-		Text(Popup(panel, "Sprt_GotGems", typeof(TweenScale)).transform, "Lbl_GotGems", LabelText.GotGems);
+		Popup(panel, "Dimmer", typeof(UISprite), typeof(TweenAlpha));
+		Text(Popup(panel, "Sprt_GotGems", typeof(UISprite), typeof(TweenScale)).transform, "Lbl_GotGems", LabelText.GotGems);
 		Button(panel, "Sprt_GotGems/Btn_Ok", "HideGotGems");
-		gs.kcShareDialog = Popup(panel, "KcShareDialog", typeof(TweenScale));
+		gs.kcShareDialog = Popup(panel, "KcShareDialog", typeof(UISprite), typeof(TweenScale));
 		Text(gs.kcShareDialog.transform, "Sprt_WinGems/Lbl_WinGems", LabelText.WinGems);
 		Button(gs.kcShareDialog.transform, "Btn_Yes", "KamcordMenu");
 		Path(panel, "Lbl_Gems", typeof(UILabel), typeof(GUI_GemsLabel));

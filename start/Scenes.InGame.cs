@@ -54,13 +54,11 @@ public static partial class Scenes
 		set.skinsBtn = Path(panel, "Btn_Skins");
 		set.skinSelectionIndicator = Path(panel, "Sprt_SkinSelection");
 		set.skinTutSelect = Path(panel, "Tut_SkinSelect");
-		set.message = Path(panel, "Message", typeof(UIPlayTween), typeof(TweenScale));
+		set.message = Popup(panel, "Message", typeof(UIPlayTween), typeof(TweenScale));
 		Path(set.message.transform, "Lbl_Message", typeof(UILabel), typeof(GUI_Label)).GetComponent<GUI_Label>().doSetText_ = true;
 		Button(set.message.transform, "Btn_Yes", "HideIngameMessage", typeof(GUI_ItemConfirmPchsButton)).sendArgument = true;
-		set.message.GetComponent<UIPlayTween>().disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
-		set.message.SetActive(false);
-		gui.coinLabelIngame = Path(panel, "Lbl_Coins", typeof(UILabel), typeof(UIPlayTween)).GetComponent<UILabel>();
-		gui.gemsLabelIngame = Path(panel, "Lbl_Gems", typeof(UILabel), typeof(UIPlayTween)).GetComponent<UILabel>();
+		gui.coinLabelIngame = TweenedLabel(panel, "Lbl_Coins");
+		gui.gemsLabelIngame = TweenedLabel(panel, "Lbl_Gems");
 		set.coinsLabel = gui.coinLabelIngame.gameObject;
 		set.gemsLabel = gui.gemsLabelIngame.gameObject;
 		set.topLeftHolderTwn = Path(panel, "TopLeft", typeof(TweenPosition)).GetComponent<TweenPosition>();

@@ -36,8 +36,15 @@ public static partial class Scenes
 		Obj("BugExtraEffects", null, typeof(GUI_BugExtraEffects));
 		Obj("GUI_EyeTarget", null);
 		Obj("LocalInputPlane", null, typeof(BoxCollider)).layer = (int)Layers.LocalInput;
+		// The limiters bound a drag around the held part; each is off until a drag takes it.
 		foreach (string limit in new[] { "Limit_Mouth", "Limit_Eyes_L", "Limit_Eyes_S", "Limit_Polyps", "Limit_Toes" })
-			Obj(limit, null);
+		{
+			GameObject l = Obj(limit, null, typeof(SphereCollider));
+			l.tag = "Limit";
+			l.layer = (int)Layers.InputPln;
+			l.GetComponent<SphereCollider>().radius = limit == "Limit_Mouth" ? 3f : limit.StartsWith("Limit_Eyes") ? 2.5f : 1.5f;
+			l.collider.enabled = false;
+		}
 		Obj("DebugCntrlSphere", null, typeof(MeshRenderer));
 		Obj("DebugBhvSphere", null, typeof(MeshRenderer));
 

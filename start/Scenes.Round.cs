@@ -1,6 +1,6 @@
 // The round: in level 2 where the monster's parts and hiding places sit before the camera, the
-// input planes and limiters that drags run on and the bugs' flight paths; in UI Root the finished
-// menu with its stars, clock and best score.
+// input planes that drags run on and the bugs' flight paths; in UI Root the finished menu with its
+// stars, clock and best score.
 using System.Linq;
 using UnityEngine;
 
@@ -10,7 +10,7 @@ public static partial class Scenes
 	static void At(Transform parent, string path, float x, float y, float z = 0f) { Path(parent, path).transform.position = parent.position + new Vector3(x, y, z); }
 
 	/// <summary>A view the camera moves to: it looks at the parent from the front.</summary>
-	static Transform View(Transform parent) { Get<StaticCamTarget>(Path(parent, "StaticCamTarget")).speed = 2f; return parent.Find("StaticCamTarget"); }
+	static Transform View(Transform parent) { StaticCamTarget view = Get<StaticCamTarget>(Path(parent, "StaticCamTarget")); view.speed = 2f; return view.transform; }
 
 	/// <summary>The rig stands as the bones' axes say: the spine runs up along -x, the face looks
 	/// along +z toward the camera (the head's up, MonsterController.headUp, is the world's left).
@@ -83,19 +83,10 @@ public static partial class Scenes
 		m.rotationColliders = new[] { podest };
 		m.feetReturner.gameObject.layer = (int)Layers.FeetReturner;
 
-		// The input planes are __Gameplay itself and the local one of the polyps and toes; the
-		// limiters bound a drag around the held part.
+		// The input planes are __Gameplay itself and the local one of the polyps and toes.
 		GameObject play = hs.gameObject;
 		play.layer = (int)Layers.InputPln;
 		play.GetComponent<BoxCollider>().size = GameObject.Find("LocalInputPlane").GetComponent<BoxCollider>().size = new Vector3(200f, 200f, 0.01f);
-		foreach (string limit in new[] { "Limit_Mouth", "Limit_Eyes_L", "Limit_Eyes_S", "Limit_Polyps", "Limit_Toes" })
-		{
-			GameObject l = GameObject.Find(limit);
-			l.tag = "Limit";
-			l.layer = (int)Layers.InputPln;
-			l.AddComponent<SphereCollider>().radius = limit == "Limit_Mouth" ? 3f : limit.StartsWith("Limit_Eyes") ? 2.5f : 1.5f;
-			l.collider.enabled = false;
-		}
 
 		// The flight paths, in a row above the monster, each one's clips on its Animation.
 		Transform[] paths = hs.mouthBugAnimParents.Concat(hs.eyeBugAnimParents).Concat(hs.feetBugAnimParents).Concat(hs.polypBugAnimParents).ToArray();
@@ -138,8 +129,7 @@ public static partial class Scenes
 		clock.clockHand = Path(clock.transform, "Hand").transform;
 		clock.clockTweener = clock.GetComponent<UIPlayTween>();
 		GUI_BestScore best = gui.bestScore = Get<GUI_BestScore>(Path(f, "Score/BestScore"));
-		best.bestScoreLabel = Path(best.transform, "Lbl_Best", typeof(UILabel), typeof(GUI_Label));
-		best.bestScoreLabel.GetComponent<GUI_Label>().label = LabelText.Best;
+		best.bestScoreLabel = Text(best.transform, "Lbl_Best", LabelText.Best, false).gameObject;
 		best.bestScoreNoLabel = Label(best.transform, "Lbl_BestNo");
 		best.newBestParent = Path(best.transform, "NewBest", typeof(UIPlayTween));
 		best.newBestTweener = best.newBestParent.GetComponent<UIPlayTween>();

@@ -1,6 +1,5 @@
 // The shops of UI Root: the consumable items, the no-coins message, the locks and prices of the
 // monster buttons, and the item store.
-using System;
 using System.Linq;
 using UnityEngine;
 
@@ -38,21 +37,12 @@ public static partial class Scenes
 		return Engine.Asset(screen.gameObject);
 	}
 
-	/// <summary>A message that grows in and, played back, hides.</summary>
-	static GameObject Message(Transform parent, string path, params Type[] components)
-	{
-		GameObject message = Path(parent, path, components.Concat(new[] { typeof(TweenScale), typeof(UIPlayTween) }).ToArray());
-		message.GetComponent<UIPlayTween>().disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
-		message.SetActive(false);
-		return message;
-	}
-
 	static void Shops(GUI_Control gui, Transform r)
 	{
 		Get<DiscoLightColors>(r.Find("__UberManager/MainLight").gameObject).discoColors.AddRange(new[] { Color.white, Color.red, Color.green, Color.yellow });
 
-		gui.noCoinsDimmer = Message(r, "NoCoins/Dimmer");
-		gui.noCoinsSprt = Message(r, "NoCoins/Sprt_NoCoins", typeof(UISprite));
+		gui.noCoinsDimmer = Popup(r, "NoCoins/Dimmer", typeof(TweenScale));
+		gui.noCoinsSprt = Popup(r, "NoCoins/Sprt_NoCoins", typeof(UISprite), typeof(TweenScale));
 		gui.noCoinsLbl = Path(gui.noCoinsSprt.transform, "Lbl_NoCoins", typeof(UILabel), typeof(GUI_Label));
 		gui.noCoinsLbl.GetComponent<GUI_Label>().doSetText_ = true;
 
@@ -70,8 +60,8 @@ public static partial class Scenes
 		// The item store: per item a store button and the held amount; the message asks to buy.
 		GUI_ItemStoreContainer store = Get<GUI_ItemStoreContainer>(gui.menuContainers[(int)Containers.ItemStore]);
 		Transform panel = Path(store.transform, "Panel_ItemStore").transform;
-		Message(panel, "Dimmer");
-		store.message = Message(panel, "Message");
+		Popup(panel, "Dimmer", typeof(TweenScale));
+		store.message = Popup(panel, "Message", typeof(TweenScale));
 		Label(store.message.transform, "Lbl_Message").gameObject.AddComponent<GUI_Label>().doSetText_ = true;
 		Button(store.message.transform, "Btn_Yes", "HideItemMessage", typeof(GUI_ItemConfirmPchsButton)).sendArgument = true;
 		Button(store.message.transform, "Btn_No", "HideItemMessage").sendArgument = true;

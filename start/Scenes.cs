@@ -53,6 +53,24 @@ public static partial class Scenes
 
 	static UILabel Label(Transform parent, string path) { return Get<UILabel>(Path(parent, path)); }
 
+	/// <summary>A label that shows its LabelText line (or, with set false, what the code writes).</summary>
+	static GUI_Label Text(Transform parent, string path, LabelText text, bool set = true)
+	{
+		GUI_Label l = Get<GUI_Label>(Label(parent, path).gameObject);
+		l.label = text;
+		l.doSetText_ = set;
+		return l;
+	}
+
+	/// <summary>Hidden until its play tween shows it; played back, it hides again.</summary>
+	static GameObject Popup(Transform parent, string path, params Type[] components)
+	{
+		GameObject p = Path(parent, path, components.Concat(new[] { typeof(UIPlayTween) }).ToArray());
+		p.GetComponent<UIPlayTween>().disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
+		p.SetActive(false);
+		return p;
+	}
+
 	/// <summary>A button: its click sends the event through GUI_Control.GuiEvent.</summary>
 	static GUI_ButtonEvent Button(Transform parent, string path, string ev, params Type[] components)
 	{
