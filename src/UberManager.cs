@@ -111,7 +111,7 @@ public class UberManager : MonoBehaviour
 	{
 		foreach (int skin in LoadInts("boughtSkins"))
 			if (skin < CustomizationSkins.customSkins.Count) CustomizationSkins.customSkins[skin].isBought = true;
-		List<CustomColor>[] colorGroups = { CustomizationColors.customColors, CustomizationColors.customColors_2, CustomizationColors.customColors_3, CustomizationColors.customColors_Eye };
+		List<CustomColor>[] colorGroups = ColorGroups();
 		for (int g = 0; g < colorGroups.Length; g++)
 			foreach (int color in LoadInts("boughtColors_" + (g + 1)))
 				if (color < colorGroups[g].Count) colorGroups[g][color].isBought = true;
@@ -177,6 +177,9 @@ public class UberManager : MonoBehaviour
 		SaveStats();
 	}
 	
+	// the four colour groups of the customization, by group number - 1
+	static List<CustomColor>[] ColorGroups() { return new List<CustomColor>[]{ CustomizationColors.customColors, CustomizationColors.customColors_2, CustomizationColors.customColors_3, CustomizationColors.customColors_Eye }; }
+	
 	static List<int> LoadInts(string key)
 	{
 		List<int> ints = new List<int>();
@@ -204,7 +207,7 @@ public class UberManager : MonoBehaviour
 			PlayerPrefs.SetInt(savedMonster + "CustomEyesColor", customSavedColors_Eyes_Ints[m - 1]);
 		}
 		PlayerPrefs.SetString("boughtSkins", string.Join(",", CustomizationSkins.customSkins.Where(s => s.isBought).Select(s => s.skinIndex.ToString()).ToArray()));
-		List<CustomColor>[] colorGroups = { CustomizationColors.customColors, CustomizationColors.customColors_2, CustomizationColors.customColors_3, CustomizationColors.customColors_Eye };
+		List<CustomColor>[] colorGroups = ColorGroups();
 		for (int g = 0; g < colorGroups.Length; g++)
 			PlayerPrefs.SetString("boughtColors_" + (g + 1), string.Join(",", colorGroups[g].Where(cc => cc.isBought).Select(cc => cc.colorIndex.ToString()).ToArray()));
 		PlayerPrefs.Save();
