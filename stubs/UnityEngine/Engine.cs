@@ -18,7 +18,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -354,7 +353,7 @@ namespace UnityEngine
 			pendingLevel = -1;
 			fixedTime = 0f;
 			Time.Reset();
-			Input.Reset();
+			Input.EndFrame();
 			Application.Reset();
 			Resources.Reset();
 			PlayerPrefs.Reload();

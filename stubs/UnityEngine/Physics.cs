@@ -1,7 +1,6 @@
 // Stand-in for the Unity 4 engine (the host of these scripts, not rebuilt): colliders and ray casts.
 // Rays are cast against the boxes and spheres of the active, enabled colliders on the layers of
 // the mask (a mesh collider is the box of its mesh's bounds); triggers are hit, as in Unity 4.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,17 +11,12 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 
-	public struct LayerMask
+	public static class LayerMask
 	{
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		public static string[] names = new string[32];
 		public static string LayerToName(int layer) { return names[layer] ?? ""; }
-		public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
 	}
 
 	public class Collider : Component
@@ -62,7 +56,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 		internal override float Cast(Ray ray, float radius)
 		{
 			Bounds b = sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one);
@@ -91,20 +84,10 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return Cast(ray, 0f, distance, layerMask).ToArray(); }
 		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float distance, int layerMask) { return Cast(ray, radius, distance, layerMask).ToArray(); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			return SphereCast(ray, 0f, out hit, distance, layerMask);
-		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
 		}
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{

@@ -33,39 +33,27 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	/// <summary>The host feeds touches, the mouse and keys; each lasts one frame unless fed again.</summary>
+	/// <summary>The host feeds touches and keys; each lasts one frame unless fed again. It has no
+	/// mouse: no button is ever down.</summary>
 	public static class Input
 	{
 		static List<Touch> touchList = new List<Touch>();
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		static bool mouse, mouseBefore;
 		public static Vector3 mousePosition;
 
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouse && !mouseBefore; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouse && mouseBefore; }
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 
 		public static void SetTouches(params Touch[] t) { touchList = t.ToList(); }
-		public static void SetMouse(Vector3 position, bool down)
-		{
-			mousePosition = position;
-			mouse = down;
-		}
 		public static void PressKey(KeyCode key) { keys.Add(key); }
 		internal static void EndFrame()
 		{
 			touchList.Clear();
 			keys.Clear();
-			mouseBefore = mouse;
-		}
-		internal static void Reset()
-		{
-			EndFrame();
-			mouse = mouseBefore = false;
 		}
 	}
 
@@ -77,13 +65,9 @@ namespace UnityEngine
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
-	public enum RuntimePlatform { LinuxPlayer = 13, IPhonePlayer = 8, Android = 11 }
-
 	public static class Application
 	{
 		public static int loadedLevel;
-		public static bool isLoadingLevel { get { return Engine.pendingLevel >= 0; } }
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		internal static bool quitting;
 		public static List<string> openedUrls = new List<string>();
 
@@ -130,7 +114,6 @@ namespace UnityEngine
 				Console.WriteLine(message);
 		}
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		internal static void Reset() { errors.Clear(); }
 	}
 
@@ -182,13 +165,6 @@ namespace UnityEngine
 			string v;
 			return Values.TryGetValue(key, out v) ? v : defaultValue;
 		}
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { dirty |= Values.Remove(key); }
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			dirty = true;
-		}
 		public static void Save()
 		{
 			dirty = true;
@@ -212,7 +188,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text;
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	/// <summary>Assets by path: what the start registers, else a file of the Resources folder
@@ -253,8 +228,6 @@ namespace UnityEngine
 			assets[path] = o;
 			return o;
 		}
-		public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		internal static void Reset() { assets.Clear(); }
 	}
 

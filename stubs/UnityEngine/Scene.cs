@@ -30,10 +30,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-	}
+	public class Sprite : Object { }
 
 	public class Mesh : Object
 	{
@@ -62,7 +59,6 @@ namespace UnityEngine
 		public void SetTexture(string property, Texture value) { properties[property] = value; }
 		public Texture GetTexture(string property) { object v; return properties.TryGetValue(property, out v) ? (Texture)v : null; }
 		public void SetFloat(string property, float value) { properties[property] = value; }
-		public float GetFloat(string property) { object v; return properties.TryGetValue(property, out v) ? (float)v : 0f; }
 	}
 
 	public class Renderer : Component
@@ -91,7 +87,6 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh;
 		[SerializeField] float[] blendShapes = new float[8];
 		public float GetBlendShapeWeight(int index) { return blendShapes[index]; }
 		public void SetBlendShapeWeight(int index, float value) { blendShapes[index] = value; }
@@ -118,9 +113,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f;
 		public bool orthographic;
-		public int cullingMask = -1;
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -160,7 +154,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool enableEmission = true, loop = true, playOnAwake = true;
+		public bool enableEmission = true;
 		[NonSerialized] bool playing;
 
 		public bool isPlaying { get { return playing; } }
@@ -177,8 +171,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f, pitch = 1f;
+		public bool loop;
 		[NonSerialized] bool playing, paused;
 
 		public bool isPlaying
@@ -199,7 +193,6 @@ namespace UnityEngine
 		}
 		public void Stop() { playing = paused = false; }
 		public void Pause() { paused = true; }
-		public void PlayOneShot(AudioClip clip, float volume = 1f) { }
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -221,8 +214,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 
-		public string name { get { return clip.name; } }
-		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return time / clip.length; } set { time = value * clip.length; } }
 		WrapMode mode { get { return wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode; } }
 
@@ -278,16 +269,7 @@ namespace UnityEngine
 			s.weight = 1f;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength, PlayMode mode = PlayMode.StopSameLayer) { Play(name, mode); }
-		public void Blend(string name) { Blend(name, 1f, 0.3f); }
-		public void Blend(string name, float targetWeight) { Blend(name, targetWeight, 0.3f); }
-		public void Blend(string name, float targetWeight, float fadeLength)
-		{
-			AnimationState s = this[name];
-			s.enabled = true;
-			s.weight = targetWeight;
-		}
 		public void Stop()
 		{
 			foreach (AnimationState s in states.Values)
@@ -301,7 +283,6 @@ namespace UnityEngine
 			this[name].enabled = false;
 			this[name].time = 0f;
 		}
-		public void Rewind(string name) { this[name].time = 0f; }
 		public void Rewind()
 		{
 			foreach (AnimationState s in states.Values)
