@@ -4,13 +4,7 @@ using Xunit;
 
 public class GemStoreTests : HostTest
 {
-	static GUI_Control Gui { get { return GameObject.Find("UI Root").GetComponent<GUI_Control>(); } }
-
 	static float Gems { get { return UberManager.stats[(int)Stat.gems]; } }
-
-	static GameObject Container(Containers c) { return Gui.menuContainers[(int)c]; }
-
-	static GameObject At(Containers c, string path) { return Container(c).transform.Find(path).gameObject; }
 
 	static GameObject OpenGemStore(string button)
 	{
@@ -18,14 +12,6 @@ public class GemStoreTests : HostTest
 		Engine.RunSeconds(1f);
 		return At(Containers.GemStore, "Panel_GemStore/ItemGrid/" + button);
 	}
-
-	static void Click(GameObject button, float seconds = 1f)
-	{
-		button.SendMessage("OnClick");
-		Engine.RunSeconds(seconds);
-	}
-
-	static float Alpha(GameObject widget) { return widget.GetComponent<UIWidget>().color.a; }
 
 	[Fact]
 	public void AnInAppPurchaseAskedInTheGemStorePaysOnlyWhenTheStoreCompletesIt()
@@ -88,7 +74,7 @@ public class GemStoreTests : HostTest
 		GameObject share = OpenGemStore("Btn_Share");
 		Click(share);
 		Assert.True(At(Containers.GemStore, "Panel_GemStore/KcShareDialog").activeSelf);
-		Click(At(Containers.GemStore, "Panel_GemStore/KcShareDialog/Btn_Yes"));
+		Click(Containers.GemStore, "Panel_GemStore/KcShareDialog/Btn_Yes");
 		Assert.Equal(1, Kamcord.menuRequests);
 		// The recording SDK reports the finished share.
 		GameObject.Find("UI Root").SendMessage("SharedKamcordToSocial");
@@ -117,7 +103,7 @@ public class GemStoreTests : HostTest
 		Restart();
 		Boot();
 		Assert.Equal(UberManager.kamcordShareAward, Gems);
-		Assert.True(Container(Containers.KamcordGemsAward).activeSelf);
+		Assert.True(Menu(Containers.KamcordGemsAward).activeSelf);
 		Restart();
 		Boot();
 		Assert.Equal(UberManager.kamcordShareAward + UberManager.fbLikeAward, Gems);
@@ -155,14 +141,14 @@ public class GemStoreTests : HostTest
 	public void TheRatePromptThanksAndOpensTheStoreOrRemindsLater()
 	{
 		Boot();
-		Click(At(Containers.MainMenu, "Panel_MainMenu/Btn_Rate"));
+		Click(Containers.MainMenu, "Panel_MainMenu/Btn_Rate");
 		Assert.Equal(1, UniRate.Instance.promptsAsked);
 		// The rating SDK reports that it prompts.
 		GUI_Control.GuiEvent("PromptedForRating");
 		GUI_Control.GuiEvent("PromptedForRating");
 		Engine.RunSeconds(1f);
 		Assert.Equal((int)Containers.Rate, Gui.currentContainerIndex);
-		Click(At(Containers.Rate, "Panel_Rate/Btn_Later"));
+		Click(Containers.Rate, "Panel_Rate/Btn_Later");
 		Assert.Equal(1, UniRate.Instance.remindersAsked);
 		Assert.Equal((int)Containers.MainMenu, Gui.currentContainerIndex);
 		GUI_Control.GuiEvent("PromptedForRating");
@@ -201,8 +187,7 @@ public class GemStoreTests : HostTest
 		Assert.True(Kamcord.IsRecording());
 		Assert.Equal(0.5f, Alpha(pause));
 		Click(pause, 0.2f);
-		Input.PressKey(KeyCode.Escape);
-		Engine.RunSeconds(1f);
+		Escape();
 		Assert.True(Kamcord.IsRecording());
 		Assert.Equal((int)Containers.InGame, Gui.currentContainerIndex);
 		GUI_Control.GuiEvent("ForceFinishKamcord");

@@ -84,9 +84,40 @@ public abstract class HostTest
 		UberManager.stats[(int)Stat.everSeenTutorial] = 1;
 		GUI_Control.quality = "High";
 		GUI_Control.GuiEvent("Monster", monster);
-		GameObject inGame = GameObject.Find("UI Root").GetComponent<GUI_Control>().menuContainers[(int)Containers.InGame];
-		for (int frames = 0; frames < 600 && !(inGame.activeSelf && Statics.GUI_Controllable == 0); frames++)
+		GameObject inGame = Menu(Containers.InGame);
+		Until(() => inGame.activeSelf && Statics.GUI_Controllable == 0, 20f);
+	}
+
+	/// <summary>Runs frames until done, for the given game seconds at most.</summary>
+	protected static void Until(Func<bool> done, float seconds = 10f)
+	{
+		for (int frames = 0; frames < seconds * 30 && !done(); frames++)
 			Engine.Frame();
+	}
+
+	protected static GUI_Control Gui { get { return GameObject.Find("UI Root").GetComponent<GUI_Control>(); } }
+
+	/// <summary>A menu container of UI Root, and the object at the path in one.</summary>
+	protected static GameObject Menu(Containers c) { return Gui.menuContainers[(int)c]; }
+
+	protected static GameObject At(Containers c, string path) { return Menu(c).transform.Find(path).gameObject; }
+
+	/// <summary>A click on the button, then the given seconds for the menus to switch.</summary>
+	protected static void Click(GameObject button, float seconds = 1f)
+	{
+		button.SendMessage("OnClick");
+		Engine.RunSeconds(seconds);
+	}
+
+	protected static void Click(Containers c, string path) { Click(At(c, path)); }
+
+	protected static float Alpha(GameObject widget) { return widget.GetComponent<UIWidget>().alpha; }
+
+	/// <summary>The back key, then a second for the menus to switch.</summary>
+	protected static void Escape()
+	{
+		Input.PressKey(KeyCode.Escape);
+		Engine.RunSeconds(1f);
 	}
 
 	/// <summary>Where a world point shows on the screen of the main camera (or the given one).</summary>
@@ -112,6 +143,15 @@ public abstract class HostTest
 	{
 		Touch(at, TouchPhase.Began);
 		Touch(at, TouchPhase.Ended);
+	}
+
+	/// <summary>Presses at the point and moves the finger on by step each frame, steps times; the
+	/// finger stays down.</summary>
+	protected static void Press(Vector2 at, Vector2 step, int steps = 10)
+	{
+		Touch(at, TouchPhase.Began);
+		for (int i = 1; i <= steps; i++)
+			Touch(at + step * i, TouchPhase.Moved);
 	}
 
 	/// <summary>Presses at from, moves to to in steps frames, and lifts the finger there.</summary>

@@ -7,8 +7,7 @@ using Xunit;
 public class MonsterTests : HostTest
 {
 	static MonsterController Monster { get { return GameObject.Find("__MonsterController").GetComponent<MonsterController>(); } }
-	static GUI_Control Gui { get { return GameObject.Find("UI Root").GetComponent<GUI_Control>(); } }
-	static GameObject HelpPanel { get { return Gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>().myPanels[1]; } }
+	static GameObject HelpPanel { get { return Menu(Containers.InGame).GetComponent<GUI_Container>().myPanels[1]; } }
 	static TutorialManager Tutorials { get { return GameObject.Find("__Gameplay").GetComponent<TutorialManager>(); } }
 
 	/// <summary>Boots and starts a round of the first monster as a player who has played once (the
@@ -25,20 +24,12 @@ public class MonsterTests : HostTest
 	/// <summary>Where a widget of the UI shows on the screen.</summary>
 	static Vector2 OnScreen(GameObject widget) { return Gui.nGuiCam_.WorldToScreenPoint(widget.transform.position); }
 
-	static void Until(System.Func<bool> done, float seconds = 10f)
-	{
-		for (int frames = 0; frames < seconds * 30 && !done(); frames++)
-			Engine.Frame();
-	}
-
 	/// <summary>Presses at the point, drags by ten steps, checks the node follows the finger, lets
 	/// go and checks the node springs back to its place.</summary>
 	static void Stretch(Vector2 at, Transform node, Vector2 step)
 	{
 		Vector3 rest = node.localPosition;
-		Touch(at, TouchPhase.Began);
-		for (int i = 1; i <= 10; i++)
-			Touch(at + step * i, TouchPhase.Moved);
+		Press(at, step);
 		Assert.True((node.localPosition - rest).magnitude > 0.5f, node.name + " stays at " + node.localPosition);
 		Touch(at + step * 10, TouchPhase.Ended);
 		Engine.RunSeconds(2f);
@@ -68,9 +59,7 @@ public class MonsterTests : HostTest
 		Transform lip = m.lipsNodes[3];
 		Vector3 rest = lip.localPosition;
 		Vector2 at = ScreenOf(lip.position);
-		Touch(at, TouchPhase.Began);
-		for (int i = 1; i <= 10; i++)
-			Touch(at - new Vector2(0f, 10f * i), TouchPhase.Moved);
+		Press(at, new Vector2(0f, -10f));
 		Assert.True(Statics.mouthStretched);
 		Assert.True((lip.localPosition - rest).magnitude > 1f);
 		Assert.Equal("stretch", sound.clip.name);
@@ -138,9 +127,7 @@ public class MonsterTests : HostTest
 		AnimatedNode arm = m.handColliders[1].GetComponent<AnimatedNode>();
 		AnimationState pull = m.monster.animation[arm.myAnimation.name];
 		Vector2 at = ScreenOf(arm.transform.position);
-		Touch(at, TouchPhase.Began);
-		for (int i = 1; i <= 10; i++)
-			Touch(at + new Vector2(0f, 20f * i), TouchPhase.Moved);
+		Press(at, new Vector2(0f, 20f));
 		Assert.True(pull.normalizedTime > m.animNodeBeginSearch);
 		Assert.True(Statics.animNodeSearch);
 		Touch(at + new Vector2(0f, 200f), TouchPhase.Ended);
@@ -254,9 +241,7 @@ public class MonsterTests : HostTest
 		Assert.False(Statics.headSearchMode);
 
 		Vector2 arm = ScreenOf(Tutorials.armNode.transform.position);
-		Touch(arm, TouchPhase.Began);
-		for (int i = 1; i <= 10; i++)
-			Touch(arm + new Vector2(0f, 20f * i), TouchPhase.Moved);
+		Press(arm, new Vector2(0f, 20f));
 		for (int frames = 0; frames < 90 && !hunt.bugsFlying.Contains(armpitBug); frames++)
 			Touch(arm + new Vector2(0f, 200f), TouchPhase.Stationary);
 		Touch(arm + new Vector2(0f, 200f), TouchPhase.Ended);
@@ -352,22 +337,22 @@ public class MonsterTests : HostTest
 	public void TheHelpButtonTogglesTheHelp()
 	{
 		StartRound();
-		GameObject button = Gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>().myPanels[0].transform.Find("Btn_Help").gameObject;
+		GameObject button = At(Containers.InGame, "Panel_InGame/Btn_Help");
 		Assert.True(Gui.tutorialHand.activeInHierarchy);
 		Assert.False(HelpPanel.activeSelf);
-		Assert.Equal(0.5f, button.GetComponent<UIWidget>().color.a);
+		Assert.Equal(0.5f, Alpha(button));
 		button.SendMessage("OnClick");
 		Engine.Frame();
 		Assert.True(Statics.tutorialActive);
 		Assert.True(Gui.tutorialSwitch.tutMain.activeInHierarchy);
-		Assert.Equal(1f, button.GetComponent<UIWidget>().color.a);
+		Assert.Equal(1f, Alpha(button));
 		Assert.Equal(1f, UberManager.stats[(int)Stat.everClickedTutorial]);
 		button.SendMessage("OnClick");
 		Engine.Frame();
 		Assert.False(Statics.tutorialActive);
 		Assert.False(HelpPanel.activeSelf);
 		Assert.False(Gui.tutorialHand.activeSelf);
-		Assert.Equal(0.5f, button.GetComponent<UIWidget>().color.a);
+		Assert.Equal(0.5f, Alpha(button));
 		NoErrors();
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,12 +6,6 @@ using Object = UnityEngine.Object;
 public class RoundTests : HostTest
 {
 	static HideAndSeek Hunt { get { return GameObject.Find("__Gameplay").GetComponent<HideAndSeek>(); } }
-
-	static void Until(Func<bool> done, float seconds = 10f)
-	{
-		for (int frames = 0; frames < seconds * 30 && !done(); frames++)
-			Engine.Frame();
-	}
 
 	static bool Hidden(GameObject bug) { return bug.transform.parent && bug.transform.parent.GetComponent<HidingPlace>(); }
 
@@ -29,9 +22,7 @@ public class RoundTests : HostTest
 	{
 		GameObject was = Hunt.foundBug;
 		Vector2 at = ScreenOf(part.position);
-		Touch(at, TouchPhase.Began);
-		for (int i = 1; i <= 5; i++)
-			Touch(at + new Vector2(0f, 10f * i), TouchPhase.Moved);
+		Press(at, new Vector2(0f, 10f), 5);
 		for (int frames = 0; frames < 60 && !(Hunt.foundBug && Hunt.foundBug != was && !Hidden(Hunt.foundBug)); frames++)
 			Touch(at + new Vector2(0f, 50f), TouchPhase.Stationary);
 		Touch(at + new Vector2(0f, 50f), TouchPhase.Ended);
@@ -170,7 +161,7 @@ public class RoundTests : HostTest
 		float seconds = Statics.secondsPlayed;
 		Until(() => UberManager.caughtSpecies.Count == hidden, 30f);
 
-		GUI_Control gui = GameObject.Find("UI Root").GetComponent<GUI_Control>();
+		GUI_Control gui = Gui;
 		Assert.True(gui.menuContainers[(int)Containers.Finished].activeSelf);
 		Assert.Equal(hidden.ToString(), gui.caughtBugsLabel.text);
 		Assert.Equal(seconds.ToString("###.0"), gui.timeCounter.timeLabel.text);

@@ -18,7 +18,7 @@ public class ScriptTests : HostTest
 		FrozenScreen screen = null;
 		Engine.Load(() =>
 		{
-			GameObject cam = new GameObject("_Camera_Main", typeof(Camera)) { tag = "MainCamera" };
+			new GameObject("_Camera_Main", typeof(Camera)) { tag = "MainCamera" };
 			screen = new GameObject("FrozenScreen").AddComponent<FrozenScreen>();
 			screen.localScale = Vector3.one * 2f;
 			screen.topLeft = new GameObject("TL").transform;

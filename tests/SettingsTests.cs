@@ -5,19 +5,6 @@ using Xunit;
 
 public class SettingsTests : HostTest
 {
-	static GUI_Control Gui { get { return GameObject.Find("UI Root").GetComponent<GUI_Control>(); } }
-
-	static GameObject Menu(Containers c) { return Gui.menuContainers[(int)c]; }
-
-	/// <summary>A click on the button at the path in the container, then a second for the menus to switch.</summary>
-	static void Click(Containers c, string path)
-	{
-		Menu(c).transform.Find(path).gameObject.SendMessage("OnClick");
-		Engine.RunSeconds(1f);
-	}
-
-	static float Alpha(Containers c, string path) { return Menu(c).transform.Find(path).GetComponent<UIWidget>().alpha; }
-
 	[Fact]
 	public void TheMusicAndSoundButtonsTurnThemOffAndOnAndTheSettingIsKept()
 	{
@@ -31,19 +18,19 @@ public class SettingsTests : HostTest
 		Assert.Equal(-1, UberManager.stats[(int)Stat.musicOn]);
 		Assert.Equal(-1, UberManager.stats[(int)Stat.sfxOn]);
 		Assert.False(music.isPlaying);
-		Assert.Equal(0.5f, Alpha(Containers.Settings, "Panel_Settings/Btn_Music"));
-		Assert.Equal(0.5f, Alpha(Containers.Settings, "Panel_Settings/Btn_Sfx"));
+		Assert.Equal(0.5f, Alpha(At(Containers.Settings, "Panel_Settings/Btn_Music")));
+		Assert.Equal(0.5f, Alpha(At(Containers.Settings, "Panel_Settings/Btn_Sfx")));
 		Restart();
 		Boot();
 		music = GameObject.Find("MusicManager").GetComponent<AudioSource>();
 		Assert.False(music.isPlaying);
 		Assert.Equal(-1, UberManager.stats[(int)Stat.sfxOn]);
 		Click(Containers.MainMenu, "Panel_MainMenu/Carousel/Carrier/Btn_Settings");
-		Assert.Equal(0.5f, Alpha(Containers.Settings, "Panel_Settings/Btn_Sfx"));
+		Assert.Equal(0.5f, Alpha(At(Containers.Settings, "Panel_Settings/Btn_Sfx")));
 		Click(Containers.Settings, "Panel_Settings/Btn_Music");
 		Assert.True(music.isPlaying);
 		Assert.Equal(0, UberManager.stats[(int)Stat.musicOn]);
-		Assert.Equal(1f, Alpha(Containers.Settings, "Panel_Settings/Btn_Music"));
+		Assert.Equal(1f, Alpha(At(Containers.Settings, "Panel_Settings/Btn_Music")));
 		NoErrors();
 	}
 
@@ -93,12 +80,6 @@ public class SettingsTests : HostTest
 		Assert.True(Menu(Containers.MainMenu).activeSelf);
 		Assert.Equal(77f, PlayerPrefs.GetFloat("stat_" + (int)Stat.coins));
 		NoErrors();
-	}
-
-	static void Escape()
-	{
-		Input.PressKey(KeyCode.Escape);
-		Engine.RunSeconds(1f);
 	}
 
 	[Fact]
@@ -155,7 +136,7 @@ public class SettingsTests : HostTest
 	{
 		Boot();
 		string[] lines = File.ReadAllLines(Path.Combine(Resources.folder, "L_English.txt"));
-		foreach (GameObject menu in GameObject.Find("UI Root").GetComponent<GUI_Control>().menuContainers)
+		foreach (GameObject menu in Gui.menuContainers)
 			menu.SetActive(true);
 		Engine.Frame();
 		GUI_Label[] labels = GameObject.Find("UI Root").GetComponentsInChildren<GUI_Label>(true).Where(l => l.doSetText_ && l.gameObject.activeInHierarchy).ToArray();
@@ -213,7 +194,7 @@ public class SettingsTests : HostTest
 		Assert.Empty(GUI_CrossPromoReader.crossPromos);
 		Click(Containers.MainMenu, "Panel_MainMenu/Carousel/Carrier/Btn_MoreGames");
 		Assert.Equal((int)Containers.MainMenu, Gui.currentContainerIndex);
-		Assert.Equal(1f, Menu(Containers.MainMenu).transform.Find("Panel_MainMenu/Carousel/Carrier/Btn_MoreGames/Sprt_NoConnection").GetComponent<UIWidget>().alpha);
+		Assert.Equal(1f, Alpha(At(Containers.MainMenu, "Panel_MainMenu/Carousel/Carrier/Btn_MoreGames/Sprt_NoConnection")));
 		string dir = Path.Combine(Path.GetTempPath(), "crosspromo");
 		File.Copy(Path.Combine(dir, "list.txt"), Path.Combine(dir, "none.txt"));
 		Engine.RunSeconds(100f);

@@ -4,13 +4,11 @@ using Xunit;
 
 public class ShopTests : HostTest
 {
-	static GUI_Control Gui() { return GameObject.Find("UI Root").GetComponent<GUI_Control>(); }
-
 	static GUI_MonsterLocks Locks(int monster)
 	{
 		GUI_Control.GuiEvent("Monsters");
 		Engine.RunSeconds(1f);
-		return Gui().monsterSelectBtns[monster - 1].GetComponent<GUI_MonsterLocks>();
+		return Gui.monsterSelectBtns[monster - 1].GetComponent<GUI_MonsterLocks>();
 	}
 
 	static GUI_Carousel Carousel(GameObject go) { return go.GetComponent<GUI_Carousel>(); }
@@ -18,16 +16,14 @@ public class ShopTests : HostTest
 	/// <summary>A tap on the focused button of the carousel brings the next one to the centre.</summary>
 	static void Next(GameObject carousel)
 	{
-		Carousel(carousel).focusedBtn.SendMessage("OnClick");
-		Engine.RunSeconds(1f);
+		Click(Carousel(carousel).focusedBtn);
 	}
 
 	static void Confirm()
 	{
 		GameObject message = Object.FindObjectOfType<GUI_IngameBtnsSetter>().message;
 		Assert.True(message.activeSelf);
-		message.transform.Find("Btn_Yes").SendMessage("OnClick");
-		Engine.RunSeconds(1f);
+		Click(message.transform.Find("Btn_Yes").gameObject);
 	}
 
 	/// <summary>Presses the item, drags it to the screen point of the monster's head over 10 frames
@@ -57,10 +53,9 @@ public class ShopTests : HostTest
 		Assert.Equal(new[] { "1 000", "10" }, new[] { locks.monsterPriceGo, locks.monsterGemPriceGo }.Select(p => p.GetComponent<UILabel>().text.Trim()));
 		GUI_Control.GuiEvent("Monster", 2);
 		Engine.RunSeconds(1f);
-		GUI_Control gui = Gui();
+		GUI_Control gui = Gui;
 		Assert.True(gui.menuContainers[(int)Containers.rSUR].activeSelf);
-		gui.rusrYes.SendMessage("OnClick");
-		Engine.RunSeconds(5f);
+		Click(gui.rusrYes.gameObject, 5f);
 		Assert.Equal(500, UberManager.stats[(int)Stat.coins]);
 		Assert.Equal(2, UberManager.stats[(int)Stat.gems]);
 		Assert.Equal(1, PlayerPrefs.GetFloat("stat_" + (int)Stat.monster_2_unlocked));
@@ -81,12 +76,10 @@ public class ShopTests : HostTest
 		UberManager.stats[(int)Stat.coins] = 1000;
 		GUI_Control.GuiEvent("ItemStoreMenu");
 		Engine.RunSeconds(1f);
-		GUI_ItemStoreContainer store = Gui().menuContainers[(int)Containers.ItemStore].GetComponent<GUI_ItemStoreContainer>();
-		store.transform.Find("Panel_ItemStore/Btn_Rain").SendMessage("OnClick");
-		Engine.RunSeconds(1f);
+		GUI_ItemStoreContainer store = Menu(Containers.ItemStore).GetComponent<GUI_ItemStoreContainer>();
+		Click(Containers.ItemStore, "Panel_ItemStore/Btn_Rain");
 		Assert.Equal("Buy\nRaining cloud for\n450 coins?", store.message.transform.Find("Lbl_Message").GetComponent<UILabel>().text);
-		store.message.transform.Find("Btn_Yes").SendMessage("OnClick");
-		Engine.RunSeconds(1f);
+		Click(store.message.transform.Find("Btn_Yes").gameObject);
 		Assert.False(store.message.activeSelf);
 		Assert.Equal(550, UberManager.stats[(int)Stat.coins]);
 		Assert.Equal(new Vector2(2, 3), UberManager.ownedItems[2]);
@@ -98,7 +91,7 @@ public class ShopTests : HostTest
 	public void ASkinAndAColourBoughtAreSavedForTheMonsterAndLoadedInItsNextRound()
 	{
 		StartRound();
-		GUI_Control gui = Gui();
+		GUI_Control gui = Gui;
 		// The carousels hold the colours and skins given in the inspector.
 		CustomizationColors colors = GameObject.Find("__UberManager").GetComponent<CustomizationColors>();
 		CustomColor[][] groups = { colors.customColors_, colors.customColors_2_, colors.customColors_3_, colors.customColors_Eye_ };
@@ -146,7 +139,7 @@ public class ShopTests : HostTest
 	public void AnOwnedItemDraggedOntoTheMonsterIsUsedOrRejected()
 	{
 		StartRound();
-		GUI_Carousel items = Carousel(Gui().itemCarousel);
+		GUI_Carousel items = Carousel(Gui.itemCarousel);
 		// The pepper wants the mouth open: turned down, it comes back.
 		GameObject pepper = items.focusedBtn;
 		DragItemToHead(pepper);
@@ -154,7 +147,7 @@ public class ShopTests : HostTest
 		Assert.Equal(new Vector2(0, 1), UberManager.ownedItems[0]);
 		Assert.Equal(2, items.carrier.GetComponentsInChildren<GUI_ItemSprite>().Length);
 		// The firecracker goes off and is used up.
-		Next(Gui().itemCarousel);
+		Next(Gui.itemCarousel);
 		DragItemToHead(items.focusedBtn);
 		Assert.Contains("Collect Item", SoundManager.played);
 		Assert.Equal(new Vector2(1, 0), UberManager.ownedItems[1]);
@@ -166,7 +159,7 @@ public class ShopTests : HostTest
 	public void WithoutEnoughMoneyNothingIsBoughtAndTheShortfallShows()
 	{
 		Boot();
-		GUI_Control gui = Gui();
+		GUI_Control gui = Gui;
 		UberManager.stats[(int)Stat.coins] = 400;
 		GUI_Control.GuiEvent("Monster", 3);
 		Engine.RunSeconds(1f);
@@ -177,11 +170,9 @@ public class ShopTests : HostTest
 		GUI_Control.GuiEvent("ItemStoreMenu");
 		Engine.RunSeconds(1f);
 		GUI_ItemStoreContainer store = gui.menuContainers[(int)Containers.ItemStore].GetComponent<GUI_ItemStoreContainer>();
-		store.transform.Find("Panel_ItemStore/Btn_Pistol").SendMessage("OnClick");
-		Engine.RunSeconds(1f);
+		Click(Containers.ItemStore, "Panel_ItemStore/Btn_Pistol");
 		Assert.Equal("Not enough gems. Get more?", store.message.transform.Find("Lbl_Message").GetComponent<UILabel>().text);
-		store.message.transform.Find("Btn_Yes").SendMessage("OnClick");
-		Engine.RunSeconds(1f);
+		Click(store.message.transform.Find("Btn_Yes").gameObject);
 		Assert.Equal(Containers.GemStore, (Containers)gui.currentContainerIndex);
 		Assert.Equal(new Vector2(1, 1), UberManager.ownedItems[1]);
 		Assert.Equal(new[] { 400f, 0f }, new[] { UberManager.stats[(int)Stat.coins], UberManager.stats[(int)Stat.gems] });

@@ -9,8 +9,7 @@ public class StartTests : HostTest
 	{
 		Boot();
 		Assert.False(UberManager.initialization);
-		GUI_Control gui = GameObject.Find("UI Root").GetComponent<GUI_Control>();
-		Assert.True(gui.menuContainers[(int)Containers.MainMenu].activeSelf);
+		Assert.True(Menu(Containers.MainMenu).activeSelf);
 		NoErrors();
 	}
 
@@ -31,6 +30,6 @@ public class StartTests : HostTest
 		HidingPlace[] places = Object.FindObjectsOfType(typeof(HidingPlace)).Cast<HidingPlace>().Where(p => p.myBug).ToArray();
 		Assert.Equal(UberManager.hiddenSpecies.Count, places.Length);
 		Assert.All(places, p => Assert.True(p.myBug.transform.parent == p.transform && p.transform.IsChildOf(monster)));
-		Assert.True(GameObject.Find("UI Root").GetComponent<GUI_Control>().menuContainers[(int)Containers.InGame].activeSelf);
+		Assert.True(Menu(Containers.InGame).activeSelf);
 	}
 }

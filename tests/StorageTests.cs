@@ -18,7 +18,7 @@ public class StorageTests : HostTest
 		}
 		GUI_Control.GuiEvent("Storage");
 		Engine.RunSeconds(3f);
-		return GameObject.Find("UI Root").GetComponent<GUI_Control>();
+		return Gui;
 	}
 
 	/// <summary>Where the bug at the row and column shows on the storage's camera.</summary>
