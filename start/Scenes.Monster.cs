@@ -33,7 +33,7 @@ public static partial class Scenes
 		Obj("_Lights", null, typeof(Light));
 		Obj("Quad_Background", null, typeof(MeshRenderer));
 		Obj("Trunk", null, typeof(MeshRenderer));
-		Obj("BugExtraEffects", null, typeof(GUI_BugExtraEffects));
+		BombEffects();
 		Obj("GUI_EyeTarget", null);
 		Obj("LocalInputPlane", null, typeof(BoxCollider)).layer = (int)Layers.LocalInput;
 		// The limiters bound a drag around the held part; each is off until a drag takes it.

@@ -1,6 +1,6 @@
 // The storage of UI Root: its bug grid (scroll view, limits, holder), the coin and cell prefabs, the
 // messages and labels it shows, the coin labels and the coin-gain pop-up; and the bombs' effects
-// object of the menu's world.
+// object of each world.
 using UnityEngine;
 
 public static partial class Scenes
@@ -91,8 +91,8 @@ public static partial class Scenes
 		gui.coinGainEffect.myTweener = gui.coinGainEffect.GetComponent<UIPlayTween>();
 	}
 
-	/// <summary>The bombs' explosions in the menu's world, where the storage shows.</summary>
-	static void StorageWorld()
+	/// <summary>The bombs' explosions; each world has them, as a bomb bug looks them up when it is set.</summary>
+	static void BombEffects()
 	{
 		GUI_BugExtraEffects effects = Obj("BugExtraEffects", null, typeof(GUI_BugExtraEffects)).GetComponent<GUI_BugExtraEffects>();
 		effects.smallBombPrt = effects.bigBombPrt = effects.lineBombPrt = Prefab("Explosion", typeof(ParticleSystem));

@@ -186,7 +186,7 @@ public static partial class Scenes
 	static void MenuWorld()
 	{
 		MainCamera();
-		StorageWorld();
+		BombEffects();
 	}
 }
 
