@@ -1,6 +1,5 @@
 // The in-game panel of UI Root: its buttons and the item, skin and colour carousels.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 

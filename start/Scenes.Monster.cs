@@ -1,6 +1,4 @@
 // Level 2: the monster's world.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 

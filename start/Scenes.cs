@@ -3,7 +3,6 @@
 // "UI Root" (kept across loads by GUI_Control) with the managers under it, and the menu's world;
 // level 1 is the menu's world again, level 2 the monster's.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 

@@ -1,10 +1,8 @@
 // Stand-in for the Unity 4 engine (the host of these scripts, not rebuilt): Object, GameObject and
 // the scene they live in. Objects compare equal to null once destroyed, as in Unity.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
