@@ -200,5 +200,6 @@ public static partial class Scenes
 		tut.armNode = GameObject.Find("Arm_R").GetComponent<AnimatedNode>();
 		Round(m, hs);
 		Reactions(m);
+		TutorialParts(m, tut);
 	}
 }

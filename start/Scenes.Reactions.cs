@@ -20,6 +20,5 @@ public static partial class Scenes
 		m.laugh_L.laughAudio = new AudioClip { name = "laugh_L" };
 		m.laugh_XL.laughAudio = new AudioClip { name = "laugh_XL" };
 		m.GetComponent<MonsterDance>().danceAnimations = new[] { new AnimationClip { name = "dance", wrapMode = WrapMode.Loop } };
-		TutorialParts(m, GameObject.Find("__Gameplay").GetComponent<TutorialManager>());
 	}
 }
