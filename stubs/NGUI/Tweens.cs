@@ -1,7 +1,7 @@
 // Stand-in for the NGUI 3 UI plug-in (a renderer, not rebuilt): tweeners and UIPlayTween. A tweener
 // advances each frame (on RealTime when ignoreTimeScale), through its curve, applies its value to the
-// transform or widget, and when a Once tween ends it calls onFinished and eventReceiver's
-// callWhenFinished, then disables itself, as NGUI does.
+// transform or widget, and when it ends it calls onFinished and eventReceiver's callWhenFinished,
+// then disables itself, as NGUI does with a Once tween (the only style the scripts use).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,14 +11,11 @@ namespace AnimationOrTween
 	public enum Trigger { OnClick, OnDoubleClick = 10 }
 	public enum Direction { Reverse = -1, Forward = 1 }
 	public enum EnableCondition { DoNothing, EnableThenPlay }
-	public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
+	public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0 }
 }
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-
-	public Style style = Style.Once;
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
 	public bool ignoreTimeScale = true;
 	public float delay;
@@ -61,17 +58,7 @@ public abstract class UITweener : MonoBehaviour
 		if (time < mStartTime)
 			return;
 		mFactor += amountPerDelta * delta;
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f)
-				mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = mFactor > 1f ? 1f - (mFactor - Mathf.Floor(mFactor)) : -mFactor - Mathf.Floor(-mFactor);
-			mAmountPerDelta = -mAmountPerDelta;
-		}
-		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);

@@ -13,7 +13,7 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public enum Crispness { Never, OnDesktop, Always }
+	public enum Crispness { OnDesktop, Always }
 
 	public string text = "";
 	public Object ambigiousFont;
