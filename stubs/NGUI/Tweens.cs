@@ -1,9 +1,7 @@
 // Stand-in for the NGUI 3 UI plug-in (a renderer, not rebuilt): tweeners and UIPlayTween. A tweener
-// advances each frame (on RealTime when ignoreTimeScale), through its curve, applies its value to the
-// transform or widget, and when it ends it calls onFinished and eventReceiver's callWhenFinished,
-// then disables itself, as NGUI does with a Once tween (the only style the scripts use).
-using System;
-using System.Collections.Generic;
+// advances each frame on RealTime (time that runs on while the game is paused), through its curve,
+// applies its value to the transform or widget, and when it ends it disables itself, as NGUI does
+// with a Once tween (the only style the scripts use).
 using UnityEngine;
 
 namespace AnimationOrTween
@@ -17,14 +15,9 @@ namespace AnimationOrTween
 public abstract class UITweener : MonoBehaviour
 {
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
-	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
 	public int tweenGroup;
-	// Called once when the tween ends, then cleared (NGUI's one-shot EventDelegates).
-	[NonSerialized] public List<Action> onFinished = new List<Action>();
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
 	bool mStarted;
 	float mStartTime, mDuration, mAmountPerDelta = 1000f, mFactor;
@@ -48,27 +41,19 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? RealTime.time : Time.time;
 		if (!mStarted)
 		{
 			mStarted = true;
-			mStartTime = time + delay;
+			mStartTime = RealTime.time + delay;
 		}
-		if (time < mStartTime)
+		if (RealTime.time < mStartTime)
 			return;
-		mFactor += amountPerDelta * delta;
+		mFactor += amountPerDelta * RealTime.deltaTime;
 		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			List<Action> calls = onFinished;
-			onFinished = new List<Action>();
-			foreach (Action call in calls)
-				call();
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 		}
 		else
 			Sample(mFactor, false);
@@ -142,23 +127,17 @@ public class TweenAlpha : UITweener
 }
 
 // Plays the tweeners of tweenTarget (or its own object) that are in tweenGroup, on a click when the
-// trigger says so, and reports once all of them have finished.
+// trigger says so, and hides the target once they have played back when disableWhenFinished says so.
 public class UIPlayTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
 	public int tweenGroup;
 	public AnimationOrTween.Trigger trigger = AnimationOrTween.Trigger.OnClick;
-	public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
-	public bool resetOnPlay;
 	public AnimationOrTween.EnableCondition ifDisabledOnPlay = AnimationOrTween.EnableCondition.DoNothing;
 	public AnimationOrTween.DisableCondition disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
 	public bool includeChildren;
-	[NonSerialized] public List<Action> onFinished = new List<Action>();
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
 	UITweener[] mTweens;
-	int mActive;
 
 	GameObject target { get { return tweenTarget != null ? tweenTarget : gameObject; } }
 
@@ -187,19 +166,8 @@ public class UIPlayTween : MonoBehaviour
 		mTweens = null;
 	}
 
-	void OnFinished()
-	{
-		if (--mActive != 0)
-			return;
-		foreach (Action call in onFinished.ToArray())
-			call();
-		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-			eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
-	}
-
 	public void Play(bool forward)
 	{
-		mActive = 0;
 		GameObject go = target;
 		if (!go.activeInHierarchy)
 		{
@@ -210,21 +178,8 @@ public class UIPlayTween : MonoBehaviour
 		mTweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
 		if (mTweens.Length == 0 && disableWhenFinished != AnimationOrTween.DisableCondition.DoNotDisable)
 			go.SetActive(false);
-		if (playDirection == AnimationOrTween.Direction.Reverse)
-			forward = !forward;
 		foreach (UITweener tw in mTweens)
-		{
-			if (tw.tweenGroup != tweenGroup)
-				continue;
-			++mActive;
-			if (resetOnPlay)
-			{
+			if (tw.tweenGroup == tweenGroup)
 				tw.Play(forward);
-				tw.ResetToBeginning();
-			}
-			if (!tw.onFinished.Contains(OnFinished))
-				tw.onFinished.Add(OnFinished);
-			tw.Play(forward);
-		}
 	}
 }
