@@ -145,7 +145,6 @@ namespace UnityEngine
 			foreach (GameObject go in scene.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList())
 				DestroyNow(go);
 			Application.loadedLevel = level;
-			Time.timeSinceLevelLoad = 0f;
 			Action build;
 			if (levels.TryGetValue(level, out build))
 				Load(build);

@@ -1,6 +1,6 @@
 // Stand-in for the Unity 4 engine (the host of these scripts, not rebuilt): colliders and ray casts.
 // Rays are cast against the boxes and spheres of the active, enabled colliders on the layers of
-// the mask (a mesh collider is the box of its mesh's bounds); triggers are hit, as in Unity 4.
+// the mask (a mesh collider, with no mesh here, is the unit box); triggers are hit, as in Unity 4.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
 	}
@@ -26,7 +26,7 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			float d = enabled ? Cast(ray, 0f) : -1f;
-			hit = new RaycastHit { collider = d >= 0f && d <= distance ? this : null, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+			hit = new RaycastHit { collider = d >= 0f && d <= distance ? this : null, distance = d, point = ray.GetPoint(d) };
 			return hit.collider != null;
 		}
 
@@ -55,23 +55,17 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider
 	{
-		public Mesh sharedMesh;
-		internal override float Cast(Ray ray, float radius)
-		{
-			Bounds b = sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one);
-			return CastBox(ray, b.center, b.size, radius);
-		}
+		internal override float Cast(Ray ray, float radius) { return CastBox(ray, Vector3.zero, Vector3.one, radius); }
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal override float Cast(Ray ray, float grow)
 		{
 			Vector3 s = transform.lossyScale;
 			float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)) + grow;
-			Vector3 oc = ray.origin - transform.TransformPoint(center);
+			Vector3 oc = ray.origin - transform.position;
 			float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - r * r;
 			float disc = b * b - c;
 			if (c <= 0f || b > 0f || disc < 0f)
@@ -107,7 +101,7 @@ namespace UnityEngine
 						continue;
 					float d = c.Cast(ray, radius);
 					if (d >= 0f && d <= distance)
-						yield return new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+						yield return new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
 				}
 			}
 		}

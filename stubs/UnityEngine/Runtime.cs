@@ -12,12 +12,12 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime, time, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+		public static float deltaTime, time, unscaledDeltaTime, realtimeSinceStartup;
 		public static float timeScale = 1f, fixedDeltaTime = 0.02f;
 		public static int frameCount;
 		internal static void Reset()
 		{
-			deltaTime = time = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f;
+			deltaTime = time = unscaledDeltaTime = realtimeSinceStartup = 0f;
 			timeScale = 1f;
 			frameCount = 0;
 		}

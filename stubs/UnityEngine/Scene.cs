@@ -14,39 +14,27 @@ namespace UnityEngine
 		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
-	public class Texture : Object
-	{
-		public int width = 2, height = 2;
-	}
+	public class Texture : Object { }
 
 	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipmap = true)
-		{
-			this.width = width;
-			this.height = height;
-		}
+		public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipmap = true) { }
 	}
 
 	public class Sprite : Object { }
 
-	public class Mesh : Object
-	{
-		public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
-	}
+	public class Mesh : Object { }
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public int renderQueue = 2000;
 		[SerializeField] Dictionary<string, object> properties = new Dictionary<string, object>();
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 		public Material(Material source)
 		{
-			shader = source.shader;
 			renderQueue = source.renderQueue;
 			properties = new Dictionary<string, object>(source.properties);
 			name = source.name;
@@ -211,18 +199,16 @@ namespace UnityEngine
 		public float time, speed = 1f, weight;
 		public bool enabled;
 		public int layer;
-		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 
 		public float normalizedTime { get { return time / clip.length; } set { time = value * clip.length; } }
-		WrapMode mode { get { return wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode; } }
 
 		internal void Advance(float dt)
 		{
 			if (!enabled)
 				return;
 			time += dt * speed;
-			if ((mode == WrapMode.Default || mode == WrapMode.Once) && (time >= clip.length || time < 0f))
+			if ((clip.wrapMode == WrapMode.Default || clip.wrapMode == WrapMode.Once) && (time >= clip.length || time < 0f))
 			{
 				enabled = false;
 				time = 0f;
@@ -233,8 +219,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		[NonSerialized] Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
 		public AnimationState this[string name]
@@ -243,7 +227,7 @@ namespace UnityEngine
 			{
 				AnimationState s;
 				if (!states.TryGetValue(name, out s))
-					states[name] = s = new AnimationState { clip = new AnimationClip { name = name }, wrapMode = wrapMode };
+					states[name] = s = new AnimationState { clip = new AnimationClip { name = name } };
 				return s;
 			}
 		}
@@ -251,7 +235,7 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string name)
 		{
-			states[name] = new AnimationState { clip = clip, wrapMode = wrapMode };
+			states[name] = new AnimationState { clip = clip };
 		}
 
 		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
@@ -296,7 +280,7 @@ namespace UnityEngine
 		}
 		public void Start()
 		{
-			if (playAutomatically && clip != null)
+			if (clip != null)
 				Play(clip.name);
 		}
 	}
