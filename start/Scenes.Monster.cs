@@ -194,7 +194,6 @@ public static partial class Scenes
 		hs.polypBugAnimParents = BugPaths(play, "PolypBugPath", 2);
 		hs.bugPathAnimations.AddRange(Enumerable.Range(0, 3).Select(i => new AnimationClip { name = "bug_path_" + i }));
 		hs.debugIndicator = Path(play, "DebugIndicator", typeof(MeshRenderer));
-		hs.bugRejecter = Path(play, "BugRejecter");
 		TutorialManager tut = play.GetComponent<TutorialManager>();
 		tut.armpitHidingPlace = GameObject.Find("HidingPlace_Arm_R").transform;
 		tut.armNode = GameObject.Find("Arm_R").GetComponent<AnimatedNode>();
