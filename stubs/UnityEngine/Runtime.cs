@@ -39,13 +39,15 @@ namespace UnityEngine
 	{
 		static List<Touch> touchList = new List<Touch>();
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		public static Vector3 mousePosition;
 
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		// As on a touch device, the mouse is the first finger.
+		public static Vector3 mousePosition { get { return touchList.Count > 0 ? (Vector3)touchList[0].position : Vector3.zero; } }
+		static bool First(params TouchPhase[] phases) { return touchList.Count > 0 && phases.Contains(touchList[0].phase); }
+		public static bool GetMouseButton(int button) { return button == 0 && First(TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary); }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && First(TouchPhase.Began); }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && First(TouchPhase.Ended); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 
 		public static void SetTouches(params Touch[] t) { touchList = t.ToList(); }
