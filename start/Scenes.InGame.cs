@@ -5,11 +5,13 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>A carousel: the panel with GUI_Carousel and its tween, the Carrier, and the first button.</summary>
+	/// <summary>A carousel the player swipes: the panel with GUI_Carousel, its tween and the
+	/// collider that takes the touches, the Carrier, and the first button.</summary>
 	static GameObject Carousel(Transform parent, string name, string button, params Type[] components)
 	{
 		GameObject btn = Path(parent, name + "/Carrier/" + button, components.Concat(new[] { typeof(UISprite), typeof(BoxCollider), typeof(GUI_CarouselBtn) }).ToArray());
 		GUI_Carousel c = Path(parent, name, typeof(GUI_Carousel), typeof(TweenPosition), typeof(BoxCollider)).GetComponent<GUI_Carousel>();
+		c.tag = "Carousel";
 		c.carrier = btn.transform.parent;
 		c.orderedButtons.Add(btn);
 		c.sideBtnsOffset = 100f;
@@ -36,7 +38,7 @@ public static partial class Scenes
 		GUI_IngameBtnsSetter set = Get<GUI_IngameBtnsSetter>(panel.gameObject);
 		set.helpBtn = Path(panel, "Btn_Help");
 		set.kamcordButton = Path(panel, "Btn_Kamcord");
-		set.storageBtn = gui.storageIcon = Path(panel, "Btn_Storage", typeof(TweenColor), typeof(UIPlayTween));
+		set.storageBtn = gui.storageIcon = Button(panel, "Btn_Storage", "Storage", typeof(TweenColor), typeof(UIPlayTween)).gameObject;
 		gui.tutorialHand = Path(panel, "Tut_Hand/Sprt_Hand");
 		Path(panel, "Confetti - Stars PS", typeof(ParticleSystem));
 		GUI_XrayBug xrayBug = Path(panel, "XrayGraphics/XrayBug", typeof(UITexture), typeof(GUI_XrayBug)).GetComponent<GUI_XrayBug>();
@@ -49,8 +51,8 @@ public static partial class Scenes
 		transformer.visibilator = Path(transformer.transform, "Visibility", typeof(GUI_BugVisibility), typeof(MeshRenderer)).GetComponent<GUI_BugVisibility>();
 		transformer.visibilator.myTransformer = transformer;
 		gui.bugTransformer = Engine.Asset(transformer.gameObject);
-		set.customizeBtn = Path(panel, "Btn_Customize", typeof(UISprite));
-		set.skinsBtn = Path(panel, "Btn_Skins");
+		set.customizeBtn = Button(panel, "Btn_Customize", "ToggleCustomizationMenu").gameObject;
+		set.skinsBtn = Button(panel, "Btn_Skins", "SwitchToSkinCustomization").gameObject;
 		set.skinSelectionIndicator = Path(panel, "Sprt_SkinSelection");
 		set.skinTutSelect = Path(panel, "Tut_SkinSelect");
 		set.message = Popup(panel, "Message", typeof(UIPlayTween), typeof(TweenScale));
@@ -95,7 +97,7 @@ public static partial class Scenes
 			color.myColorSprite = color.GetComponent<UISprite>();
 			color.myPanel = set;
 			Price(color.transform, out color.myPriceParent, out color.myCoinIcon, out color.myGemIcon, out color.myPriceLbl);
-			buttons[g - 1] = Path(panel, "Btn_Color" + n, typeof(GUI_ButtonEvent), typeof(UIPlaySound));
+			buttons[g - 1] = Button(panel, "Btn_Color" + n, "SwitchToColor" + n.Replace("0", "") + "_Customization", typeof(UIPlaySound)).gameObject;
 			Path(buttons[g - 1].transform, "SprtColor" + n, typeof(UISprite));
 			Path(buttons[g - 1].transform, "SprtNoColor" + n);
 		}

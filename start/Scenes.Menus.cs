@@ -6,11 +6,10 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>A carousel the player swipes: its collider takes the touches.</summary>
+	/// <summary>A carousel of a menu: its collider takes the touches across the screen.</summary>
 	static GUI_Carousel MenuCarousel(Transform parent, string name, string button, params Type[] components)
 	{
 		GameObject c = Carousel(parent, name, button, components);
-		c.tag = "Carousel";
 		Get<BoxCollider>(c).size = new Vector3(2.6f, 0.5f, 1f);
 		c.transform.localPosition = new Vector3(0f, -0.7f, 0f);
 		return c.GetComponent<GUI_Carousel>();
@@ -37,8 +36,11 @@ public static partial class Scenes
 			Button(panel, "Btn_Sfx", "Sfx", typeof(GUI_SoundButtons)).GetComponent<GUI_SoundButtons>().sfx = true;
 			Button(panel, "Btn_Back", "Back");
 		}
-		Button(menus[(int)Containers.Settings], "Panel_Settings/Btn_Quality", "QualitySwitch");
+		// The quality button shows the quality it switches to: its label hides with it.
+		gui.qualitySwitch = Button(menus[(int)Containers.Settings], "Panel_Settings/Btn_Quality", "QualitySwitch", typeof(UILabel), typeof(GUI_QualitySwitch)).GetComponent<GUI_QualitySwitch>();
 		Text(menus[(int)Containers.Settings], "Panel_Settings/Lbl_Quality", LabelText.Quality);
+		Button(menus[(int)Containers.MainMenu], "Panel_MainMenu/Btn_Storage", "Storage");
+		Button(menus[(int)Containers.MainMenu], "Panel_MainMenu/Btn_Facebook", "OpenFbPage");
 		Button(menus[(int)Containers.Pause], "Panel_Pause/Btn_Home", "Home");
 		Button(menus[(int)Containers.Pause], "Panel_Pause/Btn_Restart", "Restart");
 		Button(gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>().myPanels[0].transform, "Btn_Pause", "Pause");

@@ -146,23 +146,23 @@ public static partial class Scenes
 			}
 		}
 
-		// The animated nodes (arms, tongue) with their places, found by name; the tongue's is tagged so.
-		foreach (string n in new[] { "Arm_L", "Arm_R", "Tongue" })
+		// The animated nodes (arms, tongue, tail) with their places, found by name; the tongue's is
+		// tagged so. The tail and its helper collider are on only for a monster with a tail.
+		foreach (string n in new[] { "Arm_L", "Arm_R", "Tongue", "Tail" })
 		{
-			AnimatedNode node = Path(n == "Tongue" ? m.head : m.belly, n, typeof(AnimatedNode), typeof(BoxCollider)).GetComponent<AnimatedNode>();
+			AnimatedNode node = Path(n == "Tongue" ? m.head : m.belly, n == "Tail" ? "Bn_Tail_05" : n, typeof(AnimatedNode), typeof(BoxCollider)).GetComponent<AnimatedNode>();
 			node.gameObject.layer = (int)Layers.AnimNode;
 			node.actionName = n.Replace("_", "");
 			node.behaviourName = n == "Tongue" ? "" : "ArmSearchBhv";
 			node.myAnimation = new AnimationClip { name = n.ToLower() + "_pull" };
 			node.myTargetEye = node.myTargetHead = node.transform;
 			node.myHidingPlaces.Add(Place(node.transform, "HidingPlace_" + n));
-			if (n != "Tongue")
+			if (n.StartsWith("Arm"))
 				m.handColliders.Add(node.transform);
 		}
 		GameObject.Find("HidingPlace_Tongue").tag = "Tongue";
-		Place(m.belly, "Bn_Tail_05/HidingPlace_Tail");
-		Path(m.belly, "Bn_Tail_05", typeof(BoxCollider));
-		Path(m.belly, "HelperColliderTail", typeof(BoxCollider));
+		m.belly.Find("Bn_Tail_05").collider.enabled = false;
+		Path(m.belly, "HelperColliderTail", typeof(BoxCollider)).collider.enabled = false;
 
 		// Behaviours by the names the code sets them by; the face clips and browse targets they use.
 		MonsterBehaviour mb = mc.GetComponent<MonsterBehaviour>();
@@ -188,7 +188,7 @@ public static partial class Scenes
 		HideAndSeek hs = play.GetComponent<HideAndSeek>();
 		hs.totalBugsNumber = 10;
 		hs.mouthHidingPlaces = Enumerable.Range(1, 3).Select(i => Place(m.head, "Mouth/HidingPlace_Mouth_" + i)).ToArray();
-		hs.mouthBugAnimParents = BugPaths(play, "MouthBugPath", 5);	// items send out every bug through these
+		hs.mouthBugAnimParents = BugPaths(play, "MouthBugPath", hs.totalBugsNumber);	// items send out every bug through these
 		hs.eyeBugAnimParents = BugPaths(play, "EyeBugPath", 2);
 		hs.feetBugAnimParents = BugPaths(play, "FeetBugPath", 2);
 		hs.polypBugAnimParents = BugPaths(play, "PolypBugPath", 2);

@@ -63,9 +63,10 @@ public static partial class Scenes
 		At(m.belly, "Arm_L", -7f, -1f);
 		At(m.belly, "Arm_R", 7f, -1f);
 		At(m.head, "Tongue", -7f, -2f);
-		foreach (AnimatedNode node in new[] { m.belly.Find("Arm_L"), m.belly.Find("Arm_R"), m.head.Find("Tongue") }.Select(t => t.GetComponent<AnimatedNode>()))
+		At(m.belly, "Bn_Tail_05", 7f, -5f);
+		foreach (AnimatedNode node in m.GetComponentsInChildren<AnimatedNode>())
 		{
-			At(node.transform, "HidingPlace_" + node.name, 0f, 0f, -2f);
+			node.myHidingPlaces[0].transform.position = node.transform.position + new Vector3(0f, 0f, -2f);
 			node.myAnimation.wrapMode = WrapMode.ClampForever;
 			m.monster.animation.AddClip(node.myAnimation, node.myAnimation.name);
 		}
@@ -81,6 +82,12 @@ public static partial class Scenes
 		podest.AddComponent<BoxCollider>().size = new Vector3(1.5f, 8f, 1f);
 		podest.layer = (int)Layers.Podest;
 		m.rotationColliders = new[] { podest };
+		// In the head view a swipe behind the polyps turns the view, and a tap there leaves it.
+		At(m.head, "HeadSwiper", 0f, 3f, 1f);
+		MeshCollider swiper = Get<MeshCollider>(m.head.Find("HeadSwiper").gameObject);
+		swiper.transform.localScale = new Vector3(12f, 12f, 0.1f);
+		swiper.gameObject.layer = (int)Layers.Head_Search;
+		m.headSwipers = new[] { swiper };
 		m.feetReturner.gameObject.layer = (int)Layers.FeetReturner;
 
 		// The input planes are __Gameplay itself and the local one of the polyps and toes.
@@ -88,11 +95,11 @@ public static partial class Scenes
 		play.layer = (int)Layers.InputPln;
 		play.GetComponent<BoxCollider>().size = GameObject.Find("LocalInputPlane").GetComponent<BoxCollider>().size = new Vector3(200f, 200f, 0.01f);
 
-		// The flight paths, in a row above the monster, each one's clips on its Animation.
+		// The flight paths, in rows above the monster, each one's clips on its Animation.
 		Transform[] paths = hs.mouthBugAnimParents.Concat(hs.eyeBugAnimParents).Concat(hs.feetBugAnimParents).Concat(hs.polypBugAnimParents).ToArray();
 		for (int i = 0; i < paths.Length; i++)
 		{
-			paths[i].position = new Vector3(3f * i - 10f, 12f, -3f);
+			paths[i].position = new Vector3(3f * (i % 8) - 10f, 12f - 3f * (i / 8), -3f);
 			foreach (AnimationClip clip in hs.bugPathAnimations)
 				paths[i].animation.AddClip(clip, clip.name);
 		}
@@ -138,7 +145,9 @@ public static partial class Scenes
 		gui.caughtBugsSpawner = Path(f, "CaughtBugs", typeof(GUI_Star));
 		gui.finishedStars = Enumerable.Range(1, 5).Select(n => Star(f, n)).ToArray();
 		gui.finishButtons = new[] { Path(f, "Buttons") };
-		Path(f, "Buttons/Btn_Storage", typeof(UISprite));
+		Button(f, "Buttons/Btn_Storage", "Storage");
+		Button(f, "Buttons/Btn_Restart", "Restart");
+		Button(f, "Buttons/Btn_Home", "Home");
 		gui.storageAtFinished = Path(f, "Sprt_Storage", typeof(UISprite), typeof(TweenColor), typeof(UIPlayTween)).transform;
 		gui.storageLblAtFinished = StorageLabel(gui.storageAtFinished, "Lbl_Storage");
 		gui.storageTutHand = Path(f, "Tut_StorageHand");

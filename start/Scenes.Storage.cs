@@ -71,12 +71,14 @@ public static partial class Scenes
 			off.SetActive(false);
 
 		GUI_Storage storage = Get<GUI_Storage>(c.gameObject);
-		storage.storageTutMessage = Path(panel, "Message", typeof(TweenScale), typeof(UIPlayTween));
+		// The message shrinks away before the storage slides out on leaving it.
+		storage.storageTutMessage = Popup(panel, "Message", typeof(TweenScale));
+		storage.storageTutMessage.GetComponent<TweenScale>().duration = 0.3f;
 		Path(storage.storageTutMessage.transform, "Lbl_Message", typeof(UILabel), typeof(GUI_Label)).GetComponent<GUI_Label>().doSetText_ = true;
 		storage.itemLockedTut = Path(panel, "Tut_ItemLocked");
 		storage.itemGetTut = Path(panel, "Tut_ItemGet");
-		Path(panel, "Dimmer", typeof(UIPlayTween));
-		foreach (GameObject off in new[] { storage.storageTutMessage, storage.itemLockedTut, storage.itemGetTut })
+		Popup(panel, "Dimmer", typeof(UISprite), typeof(TweenAlpha));
+		foreach (GameObject off in new[] { storage.itemLockedTut, storage.itemGetTut })
 			off.SetActive(false);
 
 		Transform menu = gui.menuContainers[(int)Containers.MainMenu].transform, inGame = gui.menuContainers[(int)Containers.InGame].transform;

@@ -109,7 +109,8 @@ public static partial class Scenes
 		Obj("UnibillManager", r, typeof(UnibillManager));
 		Obj("Focuser", r);
 
-		Camera guiCam = Obj("Camera", r, typeof(Camera)).GetComponent<Camera>();
+		Camera guiCam = Obj("Camera", r, typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
+		guiCam.gameObject.layer = (int)Layers.NGUI;
 		guiCam.orthographic = true;
 		guiCam.orthographicSize = 1f;
 		GUI_Control gui = root.AddComponent<GUI_Control>();
@@ -130,16 +131,27 @@ public static partial class Scenes
 			container.GetComponent<UIPlayTween>().tweenTarget = container;
 			gui.menuContainers.Add(container);
 		}
+		// The background shows with the main menu from the start; a round shows the monster instead.
 		Transform background = (gui.backgroundContainer = gui.menuContainers[(int)Containers.Background]).transform;
+		background.GetComponent<GUI_Container>().deactivateAtStart = false;
+		gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>().displayBackground = false;
 		GUI_Background bg = Get<GUI_Background>(background.gameObject);
 		bg.logo = Path(background, "Logo", typeof(UITexture), typeof(TweenAlpha));
-		bg.mainBackground = Path(background, "MainBackground", typeof(UITexture));
+		// The menus' background fills the screen: NGUI finds it under a touch that no button takes.
+		bg.mainBackground = Path(background, "MainBackground", typeof(UITexture), typeof(BoxCollider));
+		bg.mainBackground.layer = (int)Layers.NGUI;
+		bg.mainBackground.GetComponent<BoxCollider>().size = new Vector3(4f, 2f, 0.1f);
 		bg.storageBackground = Path(background, "StorageBackground", typeof(UITexture));
 		gui.dimmer = Path(r, "Dimmer", typeof(UIPlayTween)).GetComponent<UIPlayTween>();
 		Path(gui.dimmer.transform, "Panel_Dimmer/Txtr_Logo", typeof(UITexture));
 		Path(gui.dimmer.transform, "Panel_Dimmer/Txtr_Background", typeof(UITexture));
-		gui.monsterSelectBtns = Enumerable.Range(1, 6).Select(m => Path(gui.menuContainers[(int)Containers.Monsters].transform, "Btn_Monster_" + m, typeof(UITexture), typeof(GUI_MonsterBtnTex)).GetComponent<GUI_MonsterBtnTex>()).ToArray();
-		gui.qualitySwitch = Path(r, "Lbl_Quality", typeof(UILabel), typeof(GUI_QualitySwitch)).GetComponent<GUI_QualitySwitch>();
+		gui.monsterSelectBtns = Enumerable.Range(1, 6).Select(m =>
+		{
+			GUI_ButtonEvent b = Button(gui.menuContainers[(int)Containers.Monsters].transform, "Btn_Monster_" + m, "Monster", typeof(UITexture), typeof(GUI_MonsterBtnTex));
+			b.sendArgument = true;
+			b.argument = m;
+			return b.GetComponent<GUI_MonsterBtnTex>();
+		}).ToArray();
 		GUI_Container inGame = gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>();
 		inGame.myPanels = new[] { Path(inGame.transform, "Panel_InGame"), Path(inGame.transform, "Panel_Help") };
 		gui.tutorialSwitch = Path(r, "Panel_Tutorial", typeof(GUI_AllTutorials)).GetComponent<GUI_AllTutorials>();

@@ -83,9 +83,32 @@ public abstract class HostTest
 		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
 		UberManager.stats[(int)Stat.everSeenTutorial] = 1;
 		GUI_Control.quality = "High";
-		GUI_Control.GuiEvent("Monster", monster);
+		PlayMonster(monster);
 		GameObject inGame = Menu(Containers.InGame);
 		Until(() => inGame.activeSelf && Statics.GUI_Controllable == 0, 20f);
+	}
+
+	/// <summary>From the main menu, the start button, then the monster's button.</summary>
+	protected static void PlayMonster(int monster)
+	{
+		Click(Containers.MainMenu, "Panel_MainMenu/Carousel/Carrier/Btn_Start");
+		Click(Containers.Monsters, "Btn_Monster_" + monster);
+	}
+
+	/// <summary>Presses the item, drags it to the screen point of the monster's head over 10 frames
+	/// and lets it go (what the UI camera sends the pressed item).</summary>
+	protected static void DragItemToHead(GameObject item)
+	{
+		Vector2 by = ScreenOf(GameObject.Find("Bn_Head").transform.position) - (Vector2)GUI_Control.nGuiCam.WorldToScreenPoint(item.transform.position);
+		item.SendMessage("OnPress", true);
+		Engine.Frame();
+		for (int i = 0; i < 10; i++)
+		{
+			item.SendMessage("OnDrag", by * 0.1f);
+			Engine.Frame();
+		}
+		item.SendMessage("OnPress", false);
+		Engine.RunSeconds(1f);
 	}
 
 	/// <summary>Runs frames until done, for the given game seconds at most.</summary>

@@ -17,7 +17,7 @@ public class MonsterTests : HostTest
 		Boot();
 		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
 		GUI_Control.quality = "High";
-		GUI_Control.GuiEvent("Monster", 1);
+		PlayMonster(1);
 		Until(() => Statics.tutorialActive && Statics.canControl == 0, 20f);
 	}
 
@@ -152,6 +152,25 @@ public class MonsterTests : HostTest
 	}
 
 	[Fact]
+	public void TheHeadViewTurnsWithASwipeHidingItsHelpAndATapOnTheHeadLeavesIt()
+	{
+		SecondPlay();
+		MonsterController m = Monster;
+		Tap(ScreenOf(m.head.Find("Podest").position));
+		Until(() => Statics.headSearchMode && Statics.canControl == 0);
+		Assert.True(Tutorials.headRotIcon.activeInHierarchy);
+		Vector2 head = ScreenOf(m.head.position);
+		Drag(head, head + new Vector2(Screen.width / 4f, 0f));
+		Assert.Equal(45f, Camera.main.transform.eulerAngles.y, 1);
+		Assert.False(Tutorials.headRotIcon.activeSelf);
+		Tap(ScreenOf(m.head.position));
+		Until(() => !Statics.headSearchMode && Statics.canControl == 0);
+		Assert.False(Statics.headSearchMode);
+		Assert.True(m.head.collider.enabled);
+		NoErrors();
+	}
+
+	[Fact]
 	public void TicklingTheBellyLaughsFromSmallToExtraLarge()
 	{
 		StartRound();
@@ -230,7 +249,7 @@ public class MonsterTests : HostTest
 	public void TheScriptedTutorialShowsTheArmpitBugThenTheHeadBugOnTheFirstPlayOnly()
 	{
 		Boot();
-		GUI_Control.GuiEvent("Monster", 1);
+		PlayMonster(1);
 		Until(() => Statics.scriptedTutorialActive, 20f);
 		MonsterController m = Monster;
 		HideAndSeek hunt = Tutorials.GetComponent<HideAndSeek>();

@@ -173,10 +173,70 @@ public class RoundTests : HostTest
 		Assert.Equal(seconds, UberManager.bestScores[0]);
 		Assert.Equal(hidden, UberManager.caughtColumns.Sum(c => c.Count));
 		NoErrors();
+		Click(At(Containers.Finished, "Buttons/Btn_Storage"), 3f);
+		Assert.True(Menu(Containers.Storage).activeSelf);
+		Assert.Equal(hidden, gui.guiBugs.Count);
+		NoErrors();
 
 		Restart();
 		Boot();
 		Assert.Equal(seconds, UberManager.bestScores[0]);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ABugInTheTailOfAMonsterWithATailIsFoundByPullingTheTailAndCaught()
+	{
+		Boot();
+		UberManager.stats[(int)Stat.monster_3_unlocked] = 1;
+		UberManager.SaveStats();
+		Restart();
+		StartRound(3);
+		GameObject bug = HiddenBugs().Single(b => b.transform.parent.name == "HidingPlace_Tail");
+		Assert.Same(bug, Search(bug));
+		Catch(bug);
+		Assert.Equal(1, UberManager.caughtInPlaythroughNo);
+		NoErrors();
+	}
+
+	/// <summary>Boots with two thunders owned and no other item, and starts a round.</summary>
+	static GUI_Carousel StartRoundWithThunders()
+	{
+		Boot();
+		UberManager.ownedItems[0] = new Vector2(0, 0);
+		UberManager.ownedItems[1] = new Vector2(1, 0);
+		UberManager.ownedItems[4] = new Vector2(4, 2);
+		UberManager.SaveStats();
+		Restart();
+		StartRound();
+		return Gui.itemCarousel.GetComponent<GUI_Carousel>();
+	}
+
+	[Fact]
+	public void ThunderSendsEveryHiddenBugFlyingAndTheFinishedMenuRestartsTheRoundOrGoesHome()
+	{
+		DragItemToHead(StartRoundWithThunders().focusedBtn);
+		int flying = 0;
+		for (int frames = 0; frames < 600 && !Statics.finishedPlay; frames++)
+		{
+			Engine.Frame();
+			flying = Mathf.Max(flying, Hunt.bugsFlying.Count);
+		}
+		Assert.Equal(10, flying);
+		Assert.True(Statics.finishedPlay);
+		Engine.RunSeconds(5f);
+		Assert.True(Menu(Containers.Finished).activeSelf);
+		NoErrors();
+
+		Click(At(Containers.Finished, "Buttons/Btn_Restart"), 5f);
+		Assert.True(Menu(Containers.InGame).activeSelf);
+		Assert.Equal(10, HiddenBugs().Length);
+		DragItemToHead(Gui.itemCarousel.GetComponent<GUI_Carousel>().focusedBtn);
+		Until(() => Statics.finishedPlay, 20f);
+		Engine.RunSeconds(5f);
+		Click(At(Containers.Finished, "Buttons/Btn_Home"), 5f);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.True(Menu(Containers.MainMenu).activeSelf);
 		NoErrors();
 	}
 }

@@ -109,12 +109,12 @@ public class SettingsTests : HostTest
 	public void TheFirstRoundChecksTheQualityAndTheSettingsSwitchItBetweenHighAndLow()
 	{
 		Boot();
-		Assert.False(Gui.qualitySwitch.gameObject.activeSelf);
+		Assert.False(At(Containers.Settings, "Panel_Settings/Btn_Quality").activeSelf);
 		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
 		UberManager.stats[(int)Stat.everSeenTutorial] = 1;
-		GUI_Control.GuiEvent("Monster", 1);
+		PlayMonster(1);
 		Engine.RunSeconds(10f);
-		Assert.Equal(new[] { 1, 4, 12, 5 }, Gui.menuIndexSequence);
+		Assert.Equal(new[] { 1, 3, 4, 12, 5 }, Gui.menuIndexSequence);
 		Assert.Equal("High", GUI_Control.quality);
 		Restart();
 		Boot();
@@ -204,12 +204,9 @@ public class SettingsTests : HostTest
 		NoErrors();
 	}
 
-	/// <summary>Two fingers for a frame at the points of the GUI's world, in their phases, over the
-	/// photo (the UI object the plug-in finds under them, so the monster's input leaves them).</summary>
+	/// <summary>Two fingers for a frame at the points of the GUI's world, in their phases.</summary>
 	static void Fingers(Vector3 first, TouchPhase firstPhase, Vector3 second, TouchPhase secondPhase)
 	{
-		UICamera.hoveredObject = GameObject.Find("Panel_Photo");
-		UICamera.isOverUI = true;
 		Input.SetTouches(new Touch { position = ScreenOf(first, GUI_Control.nGuiCam), phase = firstPhase }, new Touch { fingerId = 1, position = ScreenOf(second, GUI_Control.nGuiCam), phase = secondPhase });
 		Engine.Frame();
 	}

@@ -26,22 +26,6 @@ public class ShopTests : HostTest
 		Click(message.transform.Find("Btn_Yes").gameObject);
 	}
 
-	/// <summary>Presses the item, drags it to the screen point of the monster's head over 10 frames
-	/// and lets it go (what the UI camera sends the pressed item).</summary>
-	static void DragItemToHead(GameObject item)
-	{
-		Vector2 by = ScreenOf(GameObject.Find("Bn_Head").transform.position) - (Vector2)GUI_Control.nGuiCam.WorldToScreenPoint(item.transform.position);
-		item.SendMessage("OnPress", true);
-		Engine.Frame();
-		for (int i = 0; i < 10; i++)
-		{
-			item.SendMessage("OnDrag", by * 0.1f);
-			Engine.Frame();
-		}
-		item.SendMessage("OnPress", false);
-		Engine.RunSeconds(1f);
-	}
-
 	[Fact]
 	public void AMonsterBoughtWithCoinsAndGemsIsUnlockedSavedAndPlayed()
 	{
@@ -103,16 +87,14 @@ public class ShopTests : HostTest
 		Material custom = GameObject.Find("__UberManager").GetComponent<UberManager>().monsterCustomMtl;
 
 		// The next skin shows on the monster at once, and is bought.
-		GUI_Control.GuiEvent("ToggleCustomizationMenu");
-		Engine.RunSeconds(1f);
+		Click(Containers.InGame, "Panel_InGame/Btn_Customize");
 		Next(gui.skins_Carousel);
 		Assert.True(Statics.usingCustomSkin);
 		Confirm();
 		Assert.Equal(750, UberManager.stats[(int)Stat.coins]);
 		Assert.Equal(1, UberManager.customSavedSkins_Ints[0]);
 		// So is the next first colour; a colour only looked at goes away with the menu.
-		GUI_Control.GuiEvent("SwitchToColor_1_Customization");
-		Engine.RunSeconds(1f);
+		Click(Containers.InGame, "Panel_InGame/Btn_Color_01");
 		Next(gui.color_1_Carousel);
 		Assert.Equal(Color.red, custom.GetColor("_ChanelRed"));
 		Confirm();
@@ -120,8 +102,9 @@ public class ShopTests : HostTest
 		Assert.Equal(1, UberManager.customSavedColors_1_Ints[0]);
 		Next(gui.color_1_Carousel);
 		Assert.Equal(Color.green, custom.GetColor("_ChanelRed"));
-		GUI_Control.GuiEvent("ToggleCustomizationMenu");
-		Engine.RunSeconds(1f);
+		Click(Containers.InGame, "Panel_InGame/Btn_Skins");
+		Assert.True(gui.skins_Carousel.activeInHierarchy);
+		Click(Containers.InGame, "Panel_InGame/Btn_Customize");
 		Assert.Equal(Color.red, custom.GetColor("_ChanelRed"));
 		Assert.Equal(700, UberManager.stats[(int)Stat.coins]);
 
@@ -132,6 +115,8 @@ public class ShopTests : HostTest
 		Engine.RunSeconds(5f);
 		Assert.True(Statics.usingCustomSkin);
 		Assert.Equal(Color.red, custom.GetColor("_ChanelRed"));
+		Click(Containers.InGame, "Panel_InGame/Btn_Storage");
+		Assert.True(Menu(Containers.Storage).activeSelf);
 		NoErrors();
 	}
 
@@ -146,7 +131,12 @@ public class ShopTests : HostTest
 		Assert.Contains("simple fail ding", SoundManager.played);
 		Assert.Equal(new Vector2(0, 1), UberManager.ownedItems[0]);
 		Assert.Equal(2, items.carrier.GetComponentsInChildren<GUI_ItemSprite>().Length);
-		// The firecracker goes off and is used up.
+		// A swipe to the right brings the pepper back; the firecracker goes off and is used up.
+		Next(Gui.itemCarousel);
+		Vector2 at = ScreenOf(items.transform.position, GUI_Control.nGuiCam);
+		Drag(at, at + new Vector2(100f, 0f));
+		Engine.RunSeconds(1f);
+		Assert.Same(pepper, items.focusedBtn);
 		Next(Gui.itemCarousel);
 		DragItemToHead(items.focusedBtn);
 		Assert.Contains("Collect Item", SoundManager.played);

@@ -10,6 +10,10 @@ public class StartTests : HostTest
 		Boot();
 		Assert.False(UberManager.initialization);
 		Assert.True(Menu(Containers.MainMenu).activeSelf);
+		// A tap on the background under no button is the menus', and back then asks to quit.
+		Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+		Escape();
+		Assert.True(Menu(Containers.rSUR).activeSelf);
 		NoErrors();
 	}
 
@@ -19,7 +23,7 @@ public class StartTests : HostTest
 		Boot();
 		Assert.Equal("Undefined", GUI_Control.quality);
 		Assert.Equal(0f, UberManager.stats[(int)Stat.everSeenScriptedTutorial]);
-		GUI_Control.GuiEvent("Monster", 1);
+		PlayMonster(1);
 		Engine.RunSeconds(30f);
 		NoErrors();
 		Assert.Equal(2, Application.loadedLevel);

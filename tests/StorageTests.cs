@@ -5,7 +5,7 @@ using Xunit;
 public class StorageTests : HostTest
 {
 	/// <summary>Boots, puts bugs of the given types into the storage as a round's awarded bugs go
-	/// in (five to a row), and opens it with the event its button sends.</summary>
+	/// in (five to a row), and opens it with the main menu's storage button.</summary>
 	static GUI_Control OpenStorage(params int[] types)
 	{
 		Boot();
@@ -16,8 +16,7 @@ public class StorageTests : HostTest
 			UberManager.caughtSpecies.Add(species);
 			UberManager.AddToSmallestColumn(species);
 		}
-		GUI_Control.GuiEvent("Storage");
-		Engine.RunSeconds(3f);
+		Click(At(Containers.MainMenu, "Panel_MainMenu/Btn_Storage"), 3f);
 		return Gui;
 	}
 
@@ -97,13 +96,25 @@ public class StorageTests : HostTest
 	public void ATappedItemSlotTellsHowManyBugsAreStillNeededToFreeIt()
 	{
 		GUI_Control gui = OpenStorage(1, 2, 3, 4, 5);
-		GUI_BugCoin item = gui.guiBugCoins[9].GetComponent<GUI_BugCoin>();
-		item.mySpriteRenderer.SendMessage("OnClick");
+		gui.guiBugCoins[9].GetComponent<GUI_BugCoin>().mySpriteRenderer.SendMessage("OnClick");
 		Engine.RunSeconds(1f);
 		NoErrors();
 		GameObject message = gui.menuContainers[(int)Containers.Storage].GetComponent<GUI_Storage>().storageTutMessage;
 		Assert.True(message.activeSelf);
 		Assert.Equal("Collect\n5 more bugs", message.transform.Find("Lbl_Message").GetComponent<UILabel>().text);
+		// Leaving the storage hides it and gives the touches back; the next visit shows it again.
+		Escape();
+		Engine.RunSeconds(2f);
+		Assert.False(message.activeSelf);
+		Assert.Equal(0, Statics.canControl);
+		Click(At(Containers.MainMenu, "Panel_MainMenu/Btn_Storage"), 3f);
+		gui.guiBugCoins[9].GetComponent<GUI_BugCoin>().mySpriteRenderer.SendMessage("OnClick");
+		Engine.RunSeconds(1f);
+		Assert.True(message.activeSelf);
+		Escape();
+		Engine.RunSeconds(2f);
+		Assert.Equal(0, Statics.canControl);
+		NoErrors();
 	}
 
 	[Fact]

@@ -78,9 +78,23 @@ public class UIProgressBar : MonoBehaviour
 
 public class UIScrollBar : UIProgressBar { }
 
-// What the touch is over is the host's to say: plain statics.
+// On the UI camera: what the first finger is over is the nearest collider on the camera's own
+// layer (the UI layer) that the camera's ray meets there; over none, it is fallThrough.
 public class UICamera : MonoBehaviour
 {
-	public static GameObject hoveredObject, fallThrough;
-	public static bool isOverUI;
+	public static GameObject fallThrough;
+
+	public static GameObject hoveredObject
+	{
+		get
+		{
+			RaycastHit hit;
+			foreach (UICamera ui in FindObjectsOfType(typeof(UICamera)))
+				if (Physics.Raycast(ui.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, 1 << ui.gameObject.layer))
+					return hit.collider.gameObject;
+			return fallThrough;
+		}
+	}
+
+	public static bool isOverUI { get { return hoveredObject != fallThrough; } }
 }
