@@ -334,6 +334,7 @@ public class UberManager : MonoBehaviour
 	{
 		stats[(int)Stat.sfxOn] = on ? 0 : -1;
 		SaveStats();
+		SoundManager.SetSFXOn(on);
 	}
 	
 	public static void SetMusicAndSfx()

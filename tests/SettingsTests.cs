@@ -5,6 +5,16 @@ using Xunit;
 
 public class SettingsTests : HostTest
 {
+	/// <summary>Rates from the prompt the rating SDK asks for; whether its thanks played a sound.</summary>
+	static bool ThanksHeard()
+	{
+		int played = SoundManager.played.Count;
+		GUI_Control.GuiEvent("PromptedForRating");
+		Engine.RunSeconds(1f);
+		Click(At(Containers.Rate, "Panel_Rate/Btn_Rate"), 3f);
+		return SoundManager.played.Skip(played).Contains("Neeko_Yeah");
+	}
+
 	[Fact]
 	public void TheMusicAndSoundButtonsTurnThemOffAndOnAndTheSettingIsKept()
 	{
@@ -20,6 +30,7 @@ public class SettingsTests : HostTest
 		Assert.False(music.isPlaying);
 		Assert.Equal(0.5f, Alpha(At(Containers.Settings, "Panel_Settings/Btn_Music")));
 		Assert.Equal(0.5f, Alpha(At(Containers.Settings, "Panel_Settings/Btn_Sfx")));
+		Assert.False(ThanksHeard());
 		Restart();
 		Boot();
 		music = GameObject.Find("MusicManager").GetComponent<AudioSource>();
@@ -31,6 +42,9 @@ public class SettingsTests : HostTest
 		Assert.True(music.isPlaying);
 		Assert.Equal(0, UberManager.stats[(int)Stat.musicOn]);
 		Assert.Equal(1f, Alpha(At(Containers.Settings, "Panel_Settings/Btn_Music")));
+		Assert.False(ThanksHeard());
+		Click(Containers.Settings, "Panel_Settings/Btn_Sfx");
+		Assert.True(ThanksHeard());
 		NoErrors();
 	}
 

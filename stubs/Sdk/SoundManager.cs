@@ -1,5 +1,6 @@
 // Stand-in for the sound manager SDK (not here): clips by name, sound effects played on audio
-// sources, and a pause that holds what plays and lets nothing new start.
+// sources, a pause that holds what plays and lets nothing new start, and the effects turned off
+// and on: while off, no effect plays.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,7 +9,7 @@ public static class SoundManager
 	// Names of the clips played, in order, so tests can see a sound was played.
 	public static List<string> played = new List<string>();
 	static List<AudioSource> sources = new List<AudioSource>(), held = new List<AudioSource>();
-	static bool paused;
+	static bool paused, sfxOff;
 
 	// No sound files here: a placeholder clip named after the sound.
 	public static AudioClip Load(string name) { return new AudioClip { name = name }; }
@@ -24,7 +25,7 @@ public static class SoundManager
 
 	public static void PlaySFX(GameObject obj, AudioClip clip, bool loop, float volume, float pitch)
 	{
-		if (paused || !clip)
+		if (paused || sfxOff || !clip)
 			return;
 		AudioSource source = obj.GetComponent<AudioSource>() ?? obj.AddComponent<AudioSource>();
 		source.clip = clip;
@@ -36,6 +37,8 @@ public static class SoundManager
 			sources.Add(source);
 		played.Add(clip.name);
 	}
+
+	public static void SetSFXOn(bool on) { sfxOff = !on; }
 
 	public static void StopSFXObject(GameObject obj)
 	{
