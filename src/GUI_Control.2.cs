@@ -361,7 +361,10 @@ public partial class GUI_Control : MonoBehaviour
 					}
 					
 					//ηα τραβαμε το bug στη συσλοθηκη, μαζι ορισμενη χρονικα περια της εμφανισης του
-					if (awardedBug)
+					// The last flight is waited for, so that FinishPlay saves the storage with every bug in it.
+					if (awardedBug && bugNo == UberManager.awardedBugsGos.Count - 1)
+						yield return StartCoroutine(MoveAwardedBug(awardedBug, bugNo));
+					else if (awardedBug)
 						StartCoroutine(MoveAwardedBug(awardedBug, bugNo));
 				}
 			}

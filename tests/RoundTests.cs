@@ -159,6 +159,7 @@ public class RoundTests : HostTest
 		Assert.True(Statics.finishedPlay);
 		float seconds = Statics.secondsPlayed;
 		Until(() => UberManager.caughtSpecies.Count == hidden, 30f);
+		Engine.RunSeconds(1f);	// the finished menu stays, and the round is saved
 
 		GUI_Control gui = Gui;
 		Assert.True(gui.menuContainers[(int)Containers.Finished].activeSelf);
@@ -177,6 +178,7 @@ public class RoundTests : HostTest
 		Restart();
 		Boot();
 		Assert.Equal(seconds, UberManager.bestScores[0]);
+		Assert.Equal(hidden, UberManager.caughtColumns.Sum(c => c.Count));
 		NoErrors();
 	}
 }
