@@ -21,12 +21,11 @@ public class GUI_ClearLabel : MonoBehaviour {
 			spacing = chineseSpacing;
 		} 
 		clearLocalized = GUI_LabelReader.labels[(int)LabelText.Clear];
-		// The loop runs i < t, so the final character is never placed.
-		int t          = clearLocalized.Length-1;
+		int t          = clearLocalized.Length;
 		float initialX = (float) ((t*1.0f)/2);
 		int   part1    = Mathf.FloorToInt(initialX);
 		float x        = 0;
-		// Example: a 5-letter word gives t = 4, part1 = 2, start x = -1.5 spacing.
+		// Example: a 5-letter word gives t = 5, part1 = 2, start x = -2 spacing.
 		if(t % 2 == 0) {
 			x = -(spacing/2 + (part1 - 1) * spacing);
 		}

@@ -74,6 +74,12 @@ public static partial class Scenes
 			Path(gui.itemCarousel.transform, "Carrier/" + item + "/Sprt_ItemAmtBkgnd", typeof(UISprite));
 			Label(gui.itemCarousel.transform, "Carrier/" + item + "/Lbl_ItemAmt");
 		}
+		// The hints to swipe the items and to drag one onto the monster, until the player has.
+		GUI_ItemCarouselTut itemTuts = Get<GUI_ItemCarouselTut>(gui.itemCarousel);
+		itemTuts.selectTut = Path(gui.itemCarousel.transform, "Tut_ItemSelect", typeof(UISprite));
+		itemTuts.useTut = Path(gui.itemCarousel.transform, "Tut_ItemUse", typeof(UISprite));
+		itemTuts.selectTut.SetActive(false);
+		itemTuts.useTut.SetActive(false);
 		TweenPosition itemsTwn = gui.itemCarousel.GetComponent<TweenPosition>();
 		set.itemCarouselTween = itemsTwn;
 		// The items sit at the bottom of the screen; the menus slide them out below it.

@@ -40,7 +40,7 @@ public static partial class Scenes
 		gui.qualitySwitch = Button(menus[(int)Containers.Settings], "Panel_Settings/Btn_Quality", "QualitySwitch", typeof(UILabel), typeof(GUI_QualitySwitch)).GetComponent<GUI_QualitySwitch>();
 		Text(menus[(int)Containers.Settings], "Panel_Settings/Lbl_Quality", LabelText.Quality);
 		Button(menus[(int)Containers.MainMenu], "Panel_MainMenu/Btn_Storage", "Storage");
-		Button(menus[(int)Containers.MainMenu], "Panel_MainMenu/Btn_Facebook", "OpenFbPage");
+		Get<GUI_MainMenuContainer>(menus[(int)Containers.MainMenu].gameObject).facebookBtn = Button(menus[(int)Containers.MainMenu], "Panel_MainMenu/Btn_Facebook", "OpenFbPage").gameObject;
 		Button(menus[(int)Containers.Pause], "Panel_Pause/Btn_Home", "Home");
 		Button(menus[(int)Containers.Pause], "Panel_Pause/Btn_Restart", "Restart");
 		Button(gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>().myPanels[0].transform, "Btn_Pause", "Pause");

@@ -52,8 +52,11 @@ public static partial class Scenes
 		m.eyeTgt = Path(mc, "EyeTarget").transform;
 		m.staticTargetFront = Path(mc, "StaticTargetFront").transform;
 		m.staticTargetFront.position = new Vector3(0f, 0f, -10f);
-		m.playerHeadTarget = Path(mc, "PlayerHeadTarget").transform;
-		m.playerEyesTarget = Path(mc, "PlayerEyesTarget").transform;
+		// The player's targets follow the camera round the monster; turned past the z limit, they hold
+		// at the limit on its side.
+		m.playerHeadTarget = Path(mc, "PlayerHeadTarget", typeof(PlayerTargetFollow)).transform;
+		m.playerEyesTarget = Path(mc, "PlayerEyesTarget", typeof(PlayerTargetFollow)).transform;
+		m.playerHeadTarget.GetComponent<PlayerTargetFollow>().zLimit = m.playerEyesTarget.GetComponent<PlayerTargetFollow>().zLimit = Path(mc, "PlayerZLimit").transform;
 		m.fingerEyeTgt = Path(mc, "FingerEyeTarget").transform;
 		m.headTgt = Path(mc, "HeadTarget").transform;
 		m.head_eye_tgt = Path(mc, "Head-Eye_Target", typeof(HeadTarget)).transform;

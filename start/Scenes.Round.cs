@@ -22,10 +22,11 @@ public static partial class Scenes
 		m.blinkingSpeed = 5f;
 		m.eyeSpringSpeed = 3f;
 		m.headBobSpeed = 2f;
-		// The player's targets stand between the face and the camera: HeadTarget mirrors the eyes'
-		// target through the front one, which from the camera's depth would land level with the head.
+		// The targets stand two thirds of the way to the camera, which the player's targets follow
+		// (PlayerTargetFollow): HeadTarget mirrors the eyes' target through the front one, and from
+		// the camera's depth the mirror then lands in front of the face, not level with the head.
 		foreach (string target in new[] { "EyeTarget", "StaticTargetFront", "FingerEyeTarget", "HeadTarget", "Head-Eye_Target", "Head-Eye_OffsetTarget", "Browse_Room_1", "Browse_Room_2", "Browse_Ceiling_1", "Browse_Ceiling_2", "PlayerHeadTarget", "PlayerEyesTarget" })
-			At(m.transform, target, target.EndsWith("_1") ? -5f : target.EndsWith("_2") ? 5f : 0f, target.StartsWith("Browse_Ceiling") ? 9f : 4f, target.StartsWith("Player") ? -20f : -10f);
+			At(m.transform, target, target.EndsWith("_1") ? -5f : target.EndsWith("_2") ? 5f : 0f, target.StartsWith("Browse_Ceiling") ? 9f : 4f, -20f);
 		for (int i = 1; i <= 7; i++)
 		{
 			At(m.upperLipsParent, "Lip_" + i, 1.5f * i - 6f, -2.5f);
@@ -60,6 +61,7 @@ public static partial class Scenes
 			}
 		}
 		m.staticCamTargets = new[] { View(m.transform), View(m.head) };
+		At(m.transform, "PlayerZLimit", 20f, 4f, -10f);
 		At(m.belly, "Arm_L", -7f, -1f);
 		At(m.belly, "Arm_R", 7f, -1f);
 		At(m.head, "Tongue", -7f, -2f);
@@ -151,6 +153,10 @@ public static partial class Scenes
 		gui.storageAtFinished = Path(f, "Sprt_Storage", typeof(UISprite), typeof(TweenColor), typeof(UIPlayTween)).transform;
 		gui.storageLblAtFinished = StorageLabel(gui.storageAtFinished, "Lbl_Storage");
 		gui.storageTutHand = Path(f, "Tut_StorageHand");
+		// The monster's picture, from the art of each monster (blank placeholders).
+		Path(f, "Txtr_Monster", typeof(UITexture), typeof(GUI_MonsterFinishTexture));
+		foreach (MonsterDef monster in gui.transform.Find("__UberManager").GetComponent<UberManager>().monsterDefs)
+			Resources.assets["MonsterButtons_SD/MenuSelect_" + monster.name] = Resources.assets["MonsterFinishImages_SD/MenuSelect_" + monster.name] = new Texture2D(2, 2);
 		gui.guiBugsLookAt = Path(f, "BugsLookAt").transform;
 
 		// The hand the tutorials point at a flying bug with.

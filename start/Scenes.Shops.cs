@@ -19,6 +19,11 @@ public static partial class Scenes
 		items[0].conditionTrue = "MouthOpen";
 		items[0].animationTrue = new AnimationClip { name = "eat_pepper" };
 		items[0].bhvTrue = "ChewingPepperBhv";
+		// The rain falls for its clip's length; the clip's end tells its controller the rain stopped.
+		GameObject rain = Prefab("Rain", typeof(ParticleSystem), typeof(Animation), typeof(RainController));
+		rain.animation.clip = new AnimationClip { name = "rain", length = items[2].effectDuration };
+		rain.animation.clip.AddEvent(new AnimationEvent { time = items[2].effectDuration, functionName = "RainStopped" });
+		items[2].particleTrue = rain;
 		items[5].objectTrue = FrozenScreen();
 		items[6].objectTrue = Prefab("DiscoBall", typeof(DiscoRotate));
 		return items;

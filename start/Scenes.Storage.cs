@@ -1,6 +1,8 @@
 // The storage of UI Root: its bug grid (scroll view, limits, holder), the coin and cell prefabs, the
 // messages and labels it shows, the coin labels and the coin-gain pop-up; and the bombs' effects
 // object of each world.
+using System;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -16,9 +18,9 @@ public static partial class Scenes
 	static UILabel TweenedLabel(Transform parent, string path) { return Path(parent, path, typeof(UILabel), typeof(UIPlayTween)).GetComponent<UILabel>(); }
 
 	/// <summary>A storage slot: coin, gem or item sprite, glow, burst and the amount badge.</summary>
-	static GameObject BugCoin()
+	static GameObject BugCoin(params Type[] components)
 	{
-		GameObject go = new GameObject("BugCoin", typeof(GUI_BugCoin));
+		GameObject go = new GameObject("BugCoin", components.Concat(new[] { typeof(GUI_BugCoin) }).ToArray());
 		Transform t = go.transform;
 		GUI_BugCoin coin = go.GetComponent<GUI_BugCoin>();
 		coin.myCoinTween = Path(t, "Coin", typeof(MeshRenderer), typeof(UIPlayTween)).GetComponent<UIPlayTween>();
@@ -67,6 +69,19 @@ public static partial class Scenes
 		gui.clearanceCoinsLbl = Label(panel, "Clearance/Lbl_Coins");
 		gui.clearanceGemsLbl = Label(panel, "Clearance/Lbl_Gems");
 		gui.clearanceGemIcon = Path(panel, "Clearance/Sprt_Gem");
+		// The storage tutorial's hands point along the grid's first row, then down its last column.
+		GUI_StorageTut row = Path(gui.storageBugTut.transform, "Hand_Row", typeof(UISprite), typeof(TweenPosition), typeof(GUI_StorageTut)).GetComponent<GUI_StorageTut>();
+		GUI_StorageTut column = Path(gui.storageBugTut.transform, "Hand_Column", typeof(UISprite), typeof(TweenPosition), typeof(GUI_StorageTut)).GetComponent<GUI_StorageTut>();
+		row.verticalHand = column.gameObject;
+		column.horizontalHand = row.gameObject;
+		column.gameObject.SetActive(false);
+		// A cleared storage spells its word a letter at a time and shows the items the clearance gained.
+		GUI_ClearLabel clear = Get<GUI_ClearLabel>(gui.clearLabel);
+		clear.characterGo = Path(gui.clearLabel.transform, "Lbl_Character", typeof(UILabel), typeof(TweenScale));
+		clear.spacing = 0.15f;
+		GUI_DiscoItemsSpawner disco = Get<GUI_DiscoItemsSpawner>(gui.discoStuff);
+		disco.spawner = Path(gui.discoStuff.transform, "Items").transform;
+		disco.guiItemPrefab = BugCoin(typeof(TweenScale));
 		foreach (GameObject off in new[] { gui.noComboLbl, gui.storageBugTut, gui.clearLabel, gui.discoStuff })
 			off.SetActive(false);
 

@@ -145,13 +145,21 @@ public static partial class Scenes
 		gui.dimmer = Path(r, "Dimmer", typeof(UIPlayTween)).GetComponent<UIPlayTween>();
 		Path(gui.dimmer.transform, "Panel_Dimmer/Txtr_Logo", typeof(UITexture));
 		Path(gui.dimmer.transform, "Panel_Dimmer/Txtr_Background", typeof(UITexture));
+		// The monsters' carousel, as the main menu's; the Monsters menu shows its hint until it is swiped.
+		Transform monsters = gui.menuContainers[(int)Containers.Monsters].transform;
+		GUI_Carousel carousel = MenuCarousel(Path(monsters, "Panel_Monsters").transform, "Carousel", "Btn_Monster_1", typeof(UITexture), typeof(GUI_MonsterBtnTex));
 		gui.monsterSelectBtns = Enumerable.Range(1, 6).Select(m =>
 		{
-			GUI_ButtonEvent b = Button(gui.menuContainers[(int)Containers.Monsters].transform, "Btn_Monster_" + m, "Monster", typeof(UITexture), typeof(GUI_MonsterBtnTex));
+			GUI_ButtonEvent b = Button(carousel.carrier, "Btn_Monster_" + m, "Monster", typeof(UITexture), typeof(GUI_MonsterBtnTex), typeof(GUI_CarouselBtn));
 			b.sendArgument = true;
 			b.argument = m;
+			if (m > 1)
+				carousel.orderedButtons.Add(b.gameObject);
 			return b.GetComponent<GUI_MonsterBtnTex>();
 		}).ToArray();
+		GUI_CarouselTut carouselTut = Get<GUI_CarouselTut>(monsters.gameObject);
+		carouselTut.carouselTut = Path(monsters, "Tut_Carousel", typeof(UISprite));
+		carouselTut.carouselTut.SetActive(false);
 		GUI_Container inGame = gui.menuContainers[(int)Containers.InGame].GetComponent<GUI_Container>();
 		inGame.myPanels = new[] { Path(inGame.transform, "Panel_InGame"), Path(inGame.transform, "Panel_Help") };
 		gui.tutorialSwitch = Path(r, "Panel_Tutorial", typeof(GUI_AllTutorials)).GetComponent<GUI_AllTutorials>();

@@ -55,6 +55,19 @@ public class GemStoreTests : HostTest
 	}
 
 	[Fact]
+	public void TheMainMenusFacebookButtonOpensThePageAndTheChineseBuildHidesIt()
+	{
+		Boot();
+		Click(Containers.MainMenu, "Panel_MainMenu/Btn_Facebook");
+		Assert.Contains(GameObject.Find("__UberManager").GetComponent<UberManager>().fbPageUrl, Application.openedUrls);
+		Restart();
+		UberManager.buildInfo = new BuildInfo { chineseVersion = true };
+		Boot();
+		Assert.False(At(Containers.MainMenu, "Panel_MainMenu/Btn_Facebook").activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
 	public void ALikeAndAShareEachPayTheirGemsOnceAndARestartPaysNothingMore()
 	{
 		Boot();

@@ -80,8 +80,8 @@ public abstract class HostTest
 	protected static void StartRound(int monster = 1)
 	{
 		Boot();
-		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
-		UberManager.stats[(int)Stat.everSeenTutorial] = 1;
+		foreach (Stat seen in new[] { Stat.everSeenScriptedTutorial, Stat.everSeenTutorial, Stat.everSeenStorageTutorial })
+			UberManager.stats[(int)seen] = 1;
 		GUI_Control.quality = "High";
 		PlayMonster(monster);
 		GameObject inGame = Menu(Containers.InGame);
@@ -92,7 +92,7 @@ public abstract class HostTest
 	protected static void PlayMonster(int monster)
 	{
 		Click(Containers.MainMenu, "Panel_MainMenu/Carousel/Carrier/Btn_Start");
-		Click(Containers.Monsters, "Btn_Monster_" + monster);
+		Click(Containers.Monsters, "Panel_Monsters/Carousel/Carrier/Btn_Monster_" + monster);
 	}
 
 	/// <summary>Presses the item, drags it to the screen point of the monster's head over 10 frames

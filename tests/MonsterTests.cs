@@ -197,6 +197,8 @@ public class MonsterTests : HostTest
 		Assert.Equal(30f, (cam.position - target).magnitude, 3);
 		Assert.True(Vector3.Angle(cam.forward, target - cam.position) < 0.1f);
 		Assert.False(Statics.rotateCam);
+		Engine.RunSeconds(1f);
+		Assert.True((m.playerEyesTarget.position - cam.position).magnitude < 0.1f);
 		Tap(ScreenOf(m.lipsNodes[3].position));
 		Until(() => !Statics.mouthClosed && Statics.canControl == 0);
 		Assert.Equal(0f, cam.eulerAngles.y, 1);

@@ -201,13 +201,12 @@ public class RoundTests : HostTest
 		NoErrors();
 	}
 
-	/// <summary>Boots with two thunders owned and no other item, and starts a round.</summary>
-	static GUI_Carousel StartRoundWithThunders()
+	/// <summary>Boots with two of the item owned and no other, and starts a round.</summary>
+	static GUI_Carousel StartRoundWithTwo(int item)
 	{
 		Boot();
-		UberManager.ownedItems[0] = new Vector2(0, 0);
-		UberManager.ownedItems[1] = new Vector2(1, 0);
-		UberManager.ownedItems[4] = new Vector2(4, 2);
+		for (int i = 0; i < UberManager.ownedItems.Count; i++)
+			UberManager.ownedItems[i] = new Vector2(i, i == item ? 2 : 0);
 		UberManager.SaveStats();
 		Restart();
 		StartRound();
@@ -217,7 +216,7 @@ public class RoundTests : HostTest
 	[Fact]
 	public void ThunderSendsEveryHiddenBugFlyingAndTheFinishedMenuRestartsTheRoundOrGoesHome()
 	{
-		DragItemToHead(StartRoundWithThunders().focusedBtn);
+		DragItemToHead(StartRoundWithTwo(4).focusedBtn);
 		int flying = 0;
 		for (int frames = 0; frames < 600 && !Statics.finishedPlay; frames++)
 		{
@@ -228,6 +227,7 @@ public class RoundTests : HostTest
 		Assert.True(Statics.finishedPlay);
 		Engine.RunSeconds(5f);
 		Assert.True(Menu(Containers.Finished).activeSelf);
+		Assert.NotNull(At(Containers.Finished, "Txtr_Monster").GetComponent<UITexture>().mainTexture);
 		NoErrors();
 
 		Click(At(Containers.Finished, "Buttons/Btn_Restart"), 5f);
@@ -239,6 +239,20 @@ public class RoundTests : HostTest
 		Click(At(Containers.Finished, "Buttons/Btn_Home"), 5f);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.True(Menu(Containers.MainMenu).activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ARainStopsWhenItsClipEndsAndASecondRainFallsInTheSameRound()
+	{
+		GUI_Carousel items = StartRoundWithTwo(2);
+		DragItemToHead(items.focusedBtn);
+		Assert.True(Statics.raining);
+		Assert.Equal(new Vector2(2, 1), UberManager.ownedItems[2]);
+		Until(() => !Statics.raining && Statics.bugHunt == 0 && Statics.canControl == 0);
+		Assert.False(Statics.raining);
+		DragItemToHead(items.focusedBtn);
+		Assert.Equal(new Vector2(2, 0), UberManager.ownedItems[2]);
 		NoErrors();
 	}
 }

@@ -125,14 +125,18 @@ public class ShopTests : HostTest
 	{
 		StartRound();
 		GUI_Carousel items = Carousel(Gui.itemCarousel);
+		GUI_ItemCarouselTut hints = items.GetComponent<GUI_ItemCarouselTut>();
+		Assert.True(hints.selectTut.activeSelf && hints.useTut.activeSelf);
 		// The pepper wants the mouth open: turned down, it comes back.
 		GameObject pepper = items.focusedBtn;
 		DragItemToHead(pepper);
+		Assert.False(hints.useTut.activeSelf);
 		Assert.Contains("simple fail ding", SoundManager.played);
 		Assert.Equal(new Vector2(0, 1), UberManager.ownedItems[0]);
 		Assert.Equal(2, items.carrier.GetComponentsInChildren<GUI_ItemSprite>().Length);
 		// A swipe to the right brings the pepper back; the firecracker goes off and is used up.
 		Next(Gui.itemCarousel);
+		Assert.False(hints.selectTut.activeSelf);
 		Vector2 at = ScreenOf(items.transform.position, GUI_Control.nGuiCam);
 		Drag(at, at + new Vector2(100f, 0f));
 		Engine.RunSeconds(1f);
@@ -142,6 +146,14 @@ public class ShopTests : HostTest
 		Assert.Contains("Collect Item", SoundManager.played);
 		Assert.Equal(new Vector2(1, 0), UberManager.ownedItems[1]);
 		Assert.Equal(new[] { pepper }, items.orderedButtons);
+		NoErrors();
+		// Done once, the item hints stay hidden in the next game.
+		Click(Containers.InGame, "Panel_InGame/Btn_Pause");
+		Click(Containers.Pause, "Panel_Pause/Btn_Home");
+		Restart();
+		StartRound();
+		hints = Carousel(Gui.itemCarousel).GetComponent<GUI_ItemCarouselTut>();
+		Assert.False(hints.selectTut.activeSelf || hints.useTut.activeSelf);
 		NoErrors();
 	}
 

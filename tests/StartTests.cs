@@ -23,7 +23,14 @@ public class StartTests : HostTest
 		Boot();
 		Assert.Equal("Undefined", GUI_Control.quality);
 		Assert.Equal(0f, UberManager.stats[(int)Stat.everSeenScriptedTutorial]);
-		PlayMonster(1);
+		// The monsters' carousel shows its hint until the player first swipes it.
+		Click(Containers.MainMenu, "Panel_MainMenu/Carousel/Carrier/Btn_Start");
+		GameObject hint = At(Containers.Monsters, "Tut_Carousel");
+		Assert.True(hint.activeSelf);
+		Vector2 at = ScreenOf(At(Containers.Monsters, "Panel_Monsters/Carousel").transform.position, GUI_Control.nGuiCam);
+		Drag(at, at - new Vector2(100f, 0f));
+		Assert.False(hint.activeSelf);
+		Click(Containers.Monsters, "Panel_Monsters/Carousel/Carrier/Btn_Monster_1");
 		Engine.RunSeconds(30f);
 		NoErrors();
 		Assert.Equal(2, Application.loadedLevel);

@@ -33,6 +33,10 @@ public class StorageTests : HostTest
 	{
 		GUI_Control gui = OpenStorage(1, 1, 1, 2, 3, 4, 5, 2, 3, 4);
 		Assert.Equal(10, gui.guiBugs.Count);
+		// On the first visit the tutorial's hand points along the grid's first row.
+		Transform hand = gui.storageBugTut.transform.Find("Hand_Row");
+		Assert.Equal(gui.guiBugs[4].transform.position.x, hand.position.x, 3);
+		Assert.Equal(gui.guiBugs[0].transform.position.y, hand.position.y, 3);
 		float coins = UberManager.stats[(int)Stat.coins];
 		Drag(At(gui, 0, 0), At(gui, 0, 2));
 		Engine.RunSeconds(3f);
@@ -90,6 +94,8 @@ public class StorageTests : HostTest
 		Assert.Equal(new[] { new Vector2(0, 1) }, UberManager.gainedItems);
 		Assert.All(UberManager.bugCoinsActives, a => Assert.Equal(0, a));
 		Assert.True(gui.clearLabel.activeSelf);
+		Assert.Equal(GUI_LabelReader.labels[(int)LabelText.Clear], string.Concat(gui.clearLabel.transform.Cast<Transform>().OrderBy(c => c.localPosition.x).Select(c => c.GetComponent<UILabel>().text)));
+		Assert.Equal(new[] { 0 }, gui.discoStuff.GetComponentsInChildren<GUI_BugCoin>().Select(c => c.itemTypeIndex));
 	}
 
 	[Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the Unity 4 engine (the host of these scripts, not rebuilt): the scene's components.
 // Nothing is drawn or heard: renderers keep their materials, sounds and particles keep their
-// playing state, the legacy Animation advances its states with time (every clip that the code
-// names is a blank clip of one second unless the start gives it another length).
+// playing state, the legacy Animation advances its states with time and calls their clips' events
+// (every clip that the code names is a blank clip of one second unless the start gives it another
+// length).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -191,6 +192,16 @@ namespace UnityEngine
 	{
 		public float length = 1f;
 		public WrapMode wrapMode;
+		internal List<AnimationEvent> events = new List<AnimationEvent>();
+
+		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+	}
+
+	/// <summary>When its clip's time passes it, the function is called on the animated object.</summary>
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 
 	public class AnimationState
@@ -203,11 +214,15 @@ namespace UnityEngine
 
 		public float normalizedTime { get { return time / clip.length; } set { time = value * clip.length; } }
 
-		internal void Advance(float dt)
+		internal void Advance(float dt, GameObject animated)
 		{
 			if (!enabled)
 				return;
+			float was = time;
 			time += dt * speed;
+			foreach (AnimationEvent e in clip.events)
+				if (was < e.time && time >= e.time)
+					animated.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
 			if ((clip.wrapMode == WrapMode.Default || clip.wrapMode == WrapMode.Once) && (time >= clip.length || time < 0f))
 			{
 				enabled = false;
@@ -276,12 +291,15 @@ namespace UnityEngine
 		public void Update()
 		{
 			foreach (AnimationState s in states.Values.ToList())
-				s.Advance(Time.deltaTime);
+				s.Advance(Time.deltaTime, gameObject);
 		}
 		public void Start()
 		{
 			if (clip != null)
+			{
+				AddClip(clip, clip.name);
 				Play(clip.name);
+			}
 		}
 	}
 }
