@@ -51,7 +51,6 @@ public static partial class Scenes
 		m.dynamicPolyp = mc.GetComponent<DynamicBone>();
 		m.eyeTgt = Path(mc, "EyeTarget").transform;
 		m.staticTargetFront = Path(mc, "StaticTargetFront").transform;
-		m.staticTargetFront.position = new Vector3(0f, 0f, -10f);
 		// The player's targets follow the camera round the monster; turned past the z limit, they hold
 		// at the limit on its side.
 		m.playerHeadTarget = Path(mc, "PlayerHeadTarget", typeof(PlayerTargetFollow)).transform;
