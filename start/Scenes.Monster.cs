@@ -28,7 +28,6 @@ public static partial class Scenes
 		GameObject cam = MainCamera();
 		Path(cam.transform, "prt_snow", typeof(ParticleSystem));
 		CameraControl camControl = Get<CameraControl>(cam);
-		Obj("_Lights", null, typeof(Light));
 		Obj("Quad_Background", null, typeof(MeshRenderer));
 		Obj("Trunk", null, typeof(MeshRenderer));
 		BombEffects();

@@ -1,7 +1,7 @@
 // What the scenes hold: the objects the scripts find by name, with their real components and the
 // inspector fields their jobs read. Art is a blank placeholder. Level 0 is the first scene: the
-// "UI Root" (kept across loads by GUI_Control) with the managers under it, and the menu's world;
-// level 1 is the menu's world again, level 2 the monster's.
+// "UI Root" (kept across loads by GUI_Control) with the managers under it, the lights (kept too),
+// and the menu's world; level 1 is the menu's world again, level 2 the monster's.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -108,6 +108,9 @@ public static partial class Scenes
 		Obj("KamcordPrefab", r, typeof(Kamcord));
 		Obj("UnibillManager", r, typeof(UnibillManager));
 		Obj("Focuser", r);
+		// The lights outlive level loads: a round hangs them on its camera, and each load first
+		// takes them off it.
+		GameObject.DontDestroyOnLoad(Obj("_Lights", null, typeof(Light)));
 
 		Camera guiCam = Obj("Camera", r, typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
 		guiCam.gameObject.layer = (int)Layers.NGUI;

@@ -243,6 +243,24 @@ public class RoundTests : HostTest
 	}
 
 	[Fact]
+	public void TheStorageOpenedAtTheFinishedMenuGoesBackHomeAndTheNextRoundHasItsLights()
+	{
+		DragItemToHead(StartRoundWithTwo(4).focusedBtn);
+		Until(() => Statics.finishedPlay, 20f);
+		Engine.RunSeconds(5f);
+		Click(At(Containers.Finished, "Buttons/Btn_Storage"), 3f);
+		Assert.True(Menu(Containers.Storage).activeSelf);
+		Escape();
+		Engine.RunSeconds(3f);
+		Assert.True(Menu(Containers.MainMenu).activeSelf);
+		NoErrors();
+		PlayMonster(1);
+		Until(() => Menu(Containers.InGame).activeSelf && Statics.GUI_Controllable == 0, 20f);
+		Assert.Same(Camera.main.transform, GameObject.Find("_Lights").transform.parent);
+		NoErrors();
+	}
+
+	[Fact]
 	public void ARainStopsWhenItsClipEndsAndASecondRainFallsInTheSameRound()
 	{
 		GUI_Carousel items = StartRoundWithTwo(2);
