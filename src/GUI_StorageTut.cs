@@ -20,7 +20,7 @@ public class GUI_StorageTut : MonoBehaviour
 		if(verticalHand)
 		{
 			// Converted into the parent's local space because TweenPosition animates
-			// localPosition; guiBugs must hold at least 15 entries.
+			// localPosition; guiBugs must hold at least 11 entries.
 			Vector3 x0 = transform.parent.InverseTransformPoint(control.guiBugs[0].transform.position);
 			Vector3 x4 = transform.parent.InverseTransformPoint(control.guiBugs[4].transform.position);
 			(gameObject.GetComponent(typeof(TweenPosition))as TweenPosition).from.x=x0.x;
@@ -31,11 +31,11 @@ public class GUI_StorageTut : MonoBehaviour
 		if(horizontalHand)
 		{
 			Vector3 x44 = transform.parent.InverseTransformPoint(control.guiBugs[4].transform.position);
-			Vector3 x14 = transform.parent.InverseTransformPoint(control.guiBugs[14].transform.position);
+			Vector3 x10 = transform.parent.InverseTransformPoint(control.guiBugs[10].transform.position);
 			(gameObject.GetComponent(typeof(TweenPosition))as TweenPosition).from.x=x44.x;
 			(gameObject.GetComponent(typeof(TweenPosition))as TweenPosition).from.y=x44.y;
 			(gameObject.GetComponent(typeof(TweenPosition))as TweenPosition).to.x=x44.x;
-			(gameObject.GetComponent(typeof(TweenPosition))as TweenPosition).to.y=x14.y;
+			(gameObject.GetComponent(typeof(TweenPosition))as TweenPosition).to.y=x10.y;
 		}
 	}
 	

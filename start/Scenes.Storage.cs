@@ -74,6 +74,12 @@ public static partial class Scenes
 		GUI_StorageTut column = Path(gui.storageBugTut.transform, "Hand_Column", typeof(UISprite), typeof(TweenPosition), typeof(GUI_StorageTut)).GetComponent<GUI_StorageTut>();
 		row.verticalHand = column.gameObject;
 		column.horizontalHand = row.gameObject;
+		// Each hand's tween, once it ends, hands over to the other.
+		foreach (GUI_StorageTut hand in new[] { row, column })
+		{
+			hand.GetComponent<TweenPosition>().eventReceiver = hand.gameObject;
+			hand.GetComponent<TweenPosition>().callWhenFinished = "SwitchHands";
+		}
 		column.gameObject.SetActive(false);
 		// A cleared storage spells its word a letter at a time and shows the items the clearance gained.
 		GUI_ClearLabel clear = Get<GUI_ClearLabel>(gui.clearLabel);

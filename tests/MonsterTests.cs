@@ -247,8 +247,9 @@ public class MonsterTests : HostTest
 		NoErrors();
 	}
 
-	[Fact]
-	public void TheScriptedTutorialShowsTheArmpitBugThenTheHeadBugOnTheFirstPlayOnly()
+	/// <summary>Boots as a new player and plays the first round's scripted tutorial: the armpit bug,
+	/// then the head bug; returns once the round has awarded its bugs.</summary>
+	static void PlayScriptedTutorial()
 	{
 		Boot();
 		PlayMonster(1);
@@ -280,11 +281,38 @@ public class MonsterTests : HostTest
 		Catch(headBug);
 		Until(() => UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 1f, 30f);
 		Assert.Equal(1f, UberManager.stats[(int)Stat.everSeenScriptedTutorial]);
+	}
 
+	[Fact]
+	public void TheScriptedTutorialShowsTheArmpitBugThenTheHeadBugOnTheFirstPlayOnly()
+	{
+		PlayScriptedTutorial();
 		GUI_Control.GuiEvent("Restart");
 		Engine.RunSeconds(5f);
 		Assert.False(Statics.scriptedTutorialActive);
 		Assert.True(Statics.tutorialActive);
+		NoErrors();
+	}
+
+	/// <summary>The storage the tutorial's hand points to shows its own tutorial: a hand along the
+	/// grid's first row, then one down its last column to the third row, in turn.</summary>
+	[Fact]
+	public void AfterTheScriptedTutorialTheStoragesHandsPointAlongTheFirstRowThenDownTheColumnInTurn()
+	{
+		PlayScriptedTutorial();
+		Until(() => Gui.storageTutHand.activeInHierarchy, 30f);
+		Click(At(Containers.Finished, "Buttons/Btn_Storage"));
+		GUI_Control gui = Gui;
+		GameObject row = gui.storageBugTut.transform.Find("Hand_Row").gameObject, column = gui.storageBugTut.transform.Find("Hand_Column").gameObject;
+		Until(() => row.activeInHierarchy);
+		Until(() => column.activeInHierarchy, 2f);
+		Assert.False(row.activeSelf);
+		Assert.Equal(gui.guiBugs[4].transform.position.x, row.transform.position.x, 3);
+		Assert.Equal(gui.guiBugs[0].transform.position.y, row.transform.position.y, 3);
+		Until(() => row.activeSelf, 2f);
+		Assert.False(column.activeSelf);
+		Assert.Equal(gui.guiBugs[4].transform.position.x, column.transform.position.x, 3);
+		Assert.Equal(gui.guiBugs[10].transform.position.y, column.transform.position.y, 3);
 		NoErrors();
 	}
 

@@ -4,12 +4,13 @@ using Xunit;
 
 public class StorageTests : HostTest
 {
-	/// <summary>Boots, puts bugs of the given types into the storage as a round's awarded bugs go
-	/// in (five to a row), and opens it with the main menu's storage button.</summary>
+	/// <summary>Boots as a player who has seen the tutorials, puts bugs of the given types into the
+	/// storage as a round's awarded bugs go in (five to a row), and opens it with the main menu's
+	/// storage button.</summary>
 	static GUI_Control OpenStorage(params int[] types)
 	{
 		Boot();
-		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
+		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = UberManager.stats[(int)Stat.everSeenStorageTutorial] = 1;
 		foreach (int type in types)
 		{
 			BugSpecies species = new BugSpecies(type, -1, -1, -1, false);
@@ -33,10 +34,6 @@ public class StorageTests : HostTest
 	{
 		GUI_Control gui = OpenStorage(1, 1, 1, 2, 3, 4, 5, 2, 3, 4);
 		Assert.Equal(10, gui.guiBugs.Count);
-		// On the first visit the tutorial's hand points along the grid's first row.
-		Transform hand = gui.storageBugTut.transform.Find("Hand_Row");
-		Assert.Equal(gui.guiBugs[4].transform.position.x, hand.position.x, 3);
-		Assert.Equal(gui.guiBugs[0].transform.position.y, hand.position.y, 3);
 		float coins = UberManager.stats[(int)Stat.coins];
 		Drag(At(gui, 0, 0), At(gui, 0, 2));
 		Engine.RunSeconds(3f);

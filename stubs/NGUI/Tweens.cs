@@ -1,7 +1,7 @@
 // Stand-in for the NGUI 3 UI plug-in (a renderer, not rebuilt): tweeners and UIPlayTween. A tweener
 // advances each frame on RealTime (time that runs on while the game is paused), through its curve,
 // applies its value to the transform or widget, and when it ends it disables itself, as NGUI does
-// with a Once tween (the only style the scripts use).
+// with a Once tween (the only style the scripts use), and sends callWhenFinished to eventReceiver.
 using UnityEngine;
 
 namespace AnimationOrTween
@@ -18,6 +18,8 @@ public abstract class UITweener : MonoBehaviour
 	public float delay;
 	public float duration = 1f;
 	public int tweenGroup;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
 
 	bool mStarted;
 	float mStartTime, mDuration, mAmountPerDelta = 1000f, mFactor;
@@ -54,6 +56,8 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 		}
 		else
 			Sample(mFactor, false);
