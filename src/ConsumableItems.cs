@@ -7,8 +7,7 @@ public class ConsumableItems : MonoBehaviour {
 	
 	public ConsumableItem[] consumableItems;
 	/// <summary>
-	/// Static list shared by all instances; each Awake appends again, so a second instance or
-	/// reload leaves duplicates.
+	/// Static list shared by all instances; each Awake fills it again with its own items.
 	/// </summary>
 	[NonSerialized]
 	public static List<ConsumableItem> items = new List<ConsumableItem>();
@@ -16,6 +15,7 @@ public class ConsumableItems : MonoBehaviour {
 	
 	public void Awake()
 	{
+		items.Clear();
 		foreach(ConsumableItem item in consumableItems)
 			items.Add(item);
 	}

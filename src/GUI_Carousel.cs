@@ -869,9 +869,8 @@ public class GUI_Carousel : MonoBehaviour
 				}
 				i++;
 			}
-			// Only the Start lookup is tested. The swap also needs Btn_ItemStore in the list,
-			// because itemStoreIdx is used as an index.
-			if (startIdx > -50)
+			// The swap needs both buttons in the list, because both indices are used.
+			if (startIdx > -50 && itemStoreIdx > -50)
 			{
 				orderedButtons[startIdx] = itemStoreBtn;
 				orderedButtons[itemStoreIdx] = startBtn;

@@ -13,7 +13,7 @@ public partial class GUI_Control : MonoBehaviour {
 	IEnumerator BlinkBugs(){
 		while(Statics.atBugsMenu && UberManager.visibleGuiBugs.Count > 0){
 			int randBugIndex = UnityEngine.Random.Range(0, UberManager.visibleGuiBugs.Count);
-			int behaviourNo = NGUITools.RandomRange(0, 4);
+			int behaviourNo = NGUITools.RandomRange(0, 3);
 			if(UberManager.visibleGuiBugs[randBugIndex] != null){
 				if(behaviourNo == 0)
 					StartCoroutine(UberManager.visibleGuiBugs[randBugIndex].GetComponent<Bug>().Blink());

@@ -330,6 +330,7 @@ public partial class GUI_Control : MonoBehaviour
 			// and AddRemainingAwardedSpecies rely on that pairing.
 			for (int bugNo = 0; bugNo < UberManager.awardedBugsGos.Count; bugNo++){
 				if (Statics.stopAwardBugsAnim == false){
+					awardedBug = null;
 					//make the bug visible and play it around
 					if (UberManager.awardedBugsGos[bugNo] != null){
 						awardedBug = UberManager.awardedBugsGos[bugNo];
@@ -456,9 +457,9 @@ public partial class GUI_Control : MonoBehaviour
 	
 		ShakeRejectStorage();
 			
-		GameObject bugRejecterFinished = null;
+		GameObject bugRejecterFinished = bugRejectersFinished[0];
 		// This takes the last rejecter whose animation is not running. If all of them are playing,
-		// bugRejecterFinished stays null.
+		// the first one is started again.
 		foreach(GameObject bugRejecter in bugRejectersFinished)
 			if (bugRejecter.animation.isPlaying == false)
 				bugRejecterFinished = bugRejecter;			

@@ -459,7 +459,7 @@ public virtual IEnumerator GuiBugsBehaviour() {
 	// one of four animations.
 	while(Statics.atBugsMenu && UberManager.visibleGuiBugs.Count > 0){
 		int randomBugIndex = Random.Range(0, (int)UberManager.visibleGuiBugs.Count);
-		int randomAction = NGUITools.RandomRange(0, 4);
+		int randomAction = NGUITools.RandomRange(0, 3);
 		if(UberManager.visibleGuiBugs[randomBugIndex] != null){
 			if(randomAction == 0)
 				StartCoroutine(((Bug)UberManager.visibleGuiBugs[randomBugIndex].GetComponent(typeof(Bug))).Blink());

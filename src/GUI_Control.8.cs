@@ -829,8 +829,8 @@ public partial class GUI_Control : MonoBehaviour
 							}
 							return WaitBeforeMove();
 						}
-						// A null entry still goes through MoveBug, which reuses the previous
-						// awardedBug if it is still alive.
+						// A null entry still goes through MoveBug, which then moves nothing.
+						awardedBug = null;
 						MoveBug();
 					}
 					awardedIndex++;

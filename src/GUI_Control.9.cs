@@ -25,12 +25,12 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 					// rejected bug is destroyed.
 					Statics.canControl--;
 					wk.ShakeRejectStorage();
-					vz = null;
+					vz = wk.bugRejectersFinished[0];
 					wc = 0;
 					wd = wk.bugRejectersFinished;
 					we = ((System.Array)wd).Length;
-					// Picks the last rejecter whose animation is idle; if none is idle vz stays
-					// null and the GetComponent call below fails.
+					// Picks the last rejecter whose animation is idle; if none is idle the first
+					// one is started again.
 					for (; wc < we; wc++)
 						if (!wd[wc].animation.isPlaying) vz = wd[wc];
 					wb = (UnityEngine.Animation)(object)vz.GetComponent(typeof(UnityEngine.Animation));

@@ -124,20 +124,24 @@ public class GUI_ImageTouchControl : MonoBehaviour
 	public virtual void OnClickDownSecond(Vector2 clickedAt)
 	{
 		ignoreInputHoldAndRelease = false;
-		t2clickSequenceInProgress = true;
+		t2clickSequenceInProgress = false;
 		t2screenHeldLastTimeAt = clickedAt;
 		
 		Ray whereClicked = GUI_Control.nGuiCam.ScreenPointToRay(clickedAt);
 		int? inputMask2 = inputMask;
 		if (Physics.Raycast(whereClicked, out hit, (float) 100, inputMask2 == null ? Physics.DefaultRaycastLayers : (int) inputMask2))
 		{
+			t2clickSequenceInProgress = true;
 			secondTouchObj.position = hit.point;
 			
 			// Distance and angle are measured in x and y only, ignoring depth.
 			t2InitialDistance = ((new Vector2(secondTouchObj.position.x, secondTouchObj.position.y) - new Vector2(firstTouchObj.position.x, firstTouchObj.position.y))).magnitude;
 			Vector3 diff = secondTouchObj.position - firstTouchObj.position;
 			// Atan2(x, y) gives the angle from the y axis; 57.29578 converts radians to degrees.
-			t2InitialAngle = Mathf.Atan2(diff.x, diff.y) * 57.29578f;
+			// The marker's present turn and size are the base, so a finger placed again goes on
+			// from them.
+			t2InitialAngle = Mathf.Atan2(diff.x, diff.y) * 57.29578f + firstTouchObj.eulerAngles.z;
+			initialScale = firstTouchObj.localScale;
 		}
 	}
 	public virtual void OnClickHeldSecond(Vector2 holdAt)
@@ -153,7 +157,7 @@ public class GUI_ImageTouchControl : MonoBehaviour
 				float t2Dist = ((new Vector2(secondTouchObj.position.x, secondTouchObj.position.y) - new Vector2(firstTouchObj.position.x, firstTouchObj.position.y))).magnitude;
 				Vector3 diff = secondTouchObj.position - firstTouchObj.position;
 				// Rotation is the change since the second finger landed, e.g. 30 at start and 10
-				// now rotates by 20.
+				// now turns the marker 20 further.
 				float t2Angle = (t2InitialAngle - Mathf.Atan2(diff.x, diff.y) * 57.29578f);
 				
 				float distProportion;

@@ -73,9 +73,12 @@ public class GUI_ItemSprite : MonoBehaviour {
 			
 			float yDif = transform.position.y - myOriginalParent.transform.position.y;
 		
-			// A release less than 0.12 world units above the carousel slot counts as no drag, and
-			// the item just returns.
+			// A release less than 0.12 world units above the carousel slot counts as no drag: the
+			// behaviour from before the drag comes back and the item returns.
 			if(yDif < 0.12f){
+				GameObject.Find("__MonsterController").GetComponent<MonsterBehaviour>().SetBehaviour(behaviourWas);
+				if(Statics.mouthClosed)
+					Statics.pauseBehaviours = false;
 				StartCoroutine(ReturnItem());
 			}
 			else{				

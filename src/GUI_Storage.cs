@@ -94,7 +94,8 @@ public class GUI_Storage : MonoBehaviour
 	}
 	
 	public virtual void  HideItemTutMessage (){
-		if(storageTutMessage.activeSelf)
+		// While the message shrinks away it is still active; its tween then plays in reverse.
+		if(storageTutMessage.activeSelf && (storageTutMessage.GetComponent(typeof(TweenScale))as TweenScale).direction==AnimationOrTween.Direction.Forward)
 		{
 			Statics.canControl++;
 			GameObject dimmer=transform.Find("Panel_Storage/Dimmer").gameObject;

@@ -28,6 +28,7 @@ public class GUI_Xray : MonoBehaviour {
 			this.xRayBugs[0].SetActive(true);
 			((GUI_XrayBug)this.xRayBugs[0].GetComponent(typeof(GUI_XrayBug))).myBug = ((HidingPlace)usedHidingPlaces[0].GetComponent(typeof(HidingPlace))).myBug.transform;
 		}
+		else this.xRayBugs[0].SetActive(false);
 		// Start at 1 because the first hiding place reuses the template marker instead of a clone.
 		for (int i = 1;i < usedHidingPlaces.Count;i++) {
 			GameObject bugClone = NGUITools.AddChild(gameObject, this.xRayBugs[0]);

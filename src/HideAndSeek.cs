@@ -222,6 +222,7 @@ public class HideAndSeek : MonoBehaviour {
 					SoundManager.PlaySFX(SoundManager.Load("slide_59_bugFound"), 1, randomPitch);
 					
 					bugFound = true;
+					break;
 				}
 			}
 		}
@@ -250,9 +251,8 @@ public class HideAndSeek : MonoBehaviour {
 				foundBug.transform.localScale = Vector3.one;
 				bugActivated = true;
 				
-				// The hit object is cleared rather than the bug's own place. The bug's hiding
-				// place is whatever is in front along the ray.
-				hit.collider.gameObject.GetComponent<HidingPlace>().myBug = null;
+				// The bug's own place, its parent, is cleared, whatever is in front along the ray.
+				foundBug.transform.parent.GetComponent<HidingPlace>().myBug = null;
 				// The parent is added to chosenAnimParents here. BugHunt removes it when the hunt
 				// ends.
 				Transform animParent = ChooseAnimParent(foundBug.GetComponent<Bug>().hiddenAt);

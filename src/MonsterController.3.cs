@@ -419,7 +419,7 @@ public partial class MonsterController : MonoBehaviour
 			}
 			if (Statics.tutorialActive)((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneMouthStretchTut();
 		}
-		else if (draggedObj.layer == 10 && eyeScripts[draggedIndex].eyePoked)
+		else if (draggedObj != null && draggedObj.layer == 10 && eyeScripts[draggedIndex].eyePoked)
 		{
 			Statics.dragDistanceNormalized = dragDistance / 2;
 			if (!Statics.dragTriggered)

@@ -76,7 +76,7 @@ public partial class MonsterController : MonoBehaviour {
 		eyeTgtFollow = null ;
 		Statics.stopEyeTgting = false ;
         float  lerp  =  0;
-		while(lerp <= 1 && !Statics.stopEyeTgting && !Statics.stopWhiles && toTarget != null) {
+		while(lerp < 1 && !Statics.stopEyeTgting && !Statics.stopWhiles && toTarget != null) {
             lerp += (Time.deltaTime * speed);
             lerp = Mathf.Clamp(lerp, 0, 1);
             // Slerp from the current position each frame by an eased fraction, so the motion eases

@@ -187,12 +187,12 @@ public partial class MonsterController : MonoBehaviour {
                         self.monsterAnimation[animName].normalizedTime = animTime;
                         yield return null;
                     }
+                    // The rebound lands with a fresh random sound at half the volume of the first
+                    // impact.
+                    pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+                    soundIndex = UnityEngine.Random.Range(1, 10);
+                    SoundManager.PlaySFX(SoundManager.Load("Tup_0" + soundIndex), 0.38f, pitch);
                 }
-                // The rebound lands with a fresh random sound at half the volume of the first
-                // impact.
-                pitch = UnityEngine.Random.Range(0.8f, 1.2f);
-                soundIndex = UnityEngine.Random.Range(1, 10);
-                SoundManager.PlaySFX(SoundManager.Load("Tup_0" + soundIndex), 0.38f, pitch);
             }
             self.monsterAnimation.Stop(animName);
             if (Statics.mouthClosed && Statics.bugHunt == 0) Statics.pauseBehaviours = false;

@@ -312,8 +312,8 @@ public virtual IEnumerator SetMonsterMtl(Material toMaterial, string environment
 	// White keeps the tint from changing the loaded texture colours.
 	toMaterial.color = Color.white;
 
-	//Hides all monster meshes
-	foreach(GameObject x in monsterMeshes) if(x != usedMonsterMesh)x.SetActive(false);
+	//Shows the used monster mesh and hides all others
+	foreach(GameObject x in monsterMeshes) x.SetActive(x == usedMonsterMesh);
 
 	//Select skeleton to hide/show -Skeleton will be auto set everytime you change mesh library (polyp number, specialy).
 	skeletonMeshes.Clear();

@@ -351,6 +351,7 @@ public class TutorialManager : MonoBehaviour {
 		if(tongueIcon ){	tongueIcon.SetActive(true); }
 		if(headCircle ){	headCircle.SetActive(true); }
 		if(mouthCircle ){	mouthCircle.SetActive(true); }
+		if(bellyCircle ){	bellyCircle.SetActive(true); }
 		if(footLCircle ){	footLCircle.SetActive(true); }
 		if(footRCircle ){	footRCircle.SetActive(true); }
 		if(trunkIcon ){	trunkIcon.SetActive(true); }

@@ -152,6 +152,13 @@ public static partial class Scenes
 		Button(f, "Buttons/Btn_Home", "Home");
 		gui.storageAtFinished = Path(f, "Sprt_Storage", typeof(UISprite), typeof(TweenColor), typeof(UIPlayTween)).transform;
 		gui.storageLblAtFinished = StorageLabel(gui.storageAtFinished, "Lbl_Storage");
+		// What a bug flies into when the storage is full: each rejecter plays its clip (blank) once.
+		gui.bugRejectersFinished = Enumerable.Range(1, 3).Select(n => Path(f, "BugRejecter_" + n, typeof(Animation))).ToArray();
+		foreach (GameObject rejecter in gui.bugRejectersFinished)
+		{
+			rejecter.animation.clip = new AnimationClip { name = "bug_reject", length = 1f };
+			rejecter.animation.playAutomatically = false;
+		}
 		gui.storageTutHand = Path(f, "Tut_StorageHand");
 		// The monster's picture, from the art of each monster (blank placeholders).
 		Path(f, "Txtr_Monster", typeof(UITexture), typeof(GUI_MonsterFinishTexture));

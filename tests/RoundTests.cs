@@ -243,6 +243,28 @@ public class RoundTests : HostTest
 	}
 
 	[Fact]
+	public void AFullStorageRejectsTheAwardedBugsWhileEveryRejecterIsBusyAndGivesControlBack()
+	{
+		GUI_Carousel items = StartRoundWithTwo(4);
+		while (UberManager.caughtSpecies.Count < Statics.storageLimit)
+			UberManager.caughtSpecies.Add(UberManager.hiddenSpecies[0]);
+		DragItemToHead(items.focusedBtn);
+		Until(() => Hunt.bugsFlying.Count == 10);
+		for (int taps = 0; taps < 40; taps++)
+			foreach (GameObject bug in Hunt.bugsFlying.Where(b => b && !b.GetComponent<Bug>().caught).Take(1))
+				Tap(ScreenOf(bug.transform.position));
+		Until(() => Statics.finishedPlay, 20f);
+		Assert.Equal(10, UberManager.caughtInPlaythroughNo);
+		Engine.RunSeconds(2f);
+		int control = Statics.canControl;	// what the finished menu holds
+		Engine.RunSeconds(12f);
+		Assert.DoesNotContain(UberManager.awardedBugsGos, b => b);
+		Assert.Equal(Statics.storageLimit, UberManager.caughtSpecies.Count);
+		Assert.Equal(control, Statics.canControl);
+		NoErrors();
+	}
+
+	[Fact]
 	public void TheStorageOpenedAtTheFinishedMenuGoesBackHomeAndTheNextRoundHasItsLights()
 	{
 		DragItemToHead(StartRoundWithTwo(4).focusedBtn);

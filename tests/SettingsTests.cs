@@ -237,6 +237,17 @@ public class SettingsTests : HostTest
 		Fingers(first, TouchPhase.Began, second, TouchPhase.Began);
 		for (int i = 1; i <= 10; i++)
 			Fingers(first, TouchPhase.Stationary, Vector3.Lerp(second, turned, i / 10f), TouchPhase.Moved);
+		// The second finger lifted and placed again where it was, then one placed off the photo
+		// and moved onto it: neither turns nor sizes the photo anew.
+		Vector3 off = new Vector3(3f, -0.4f, 0f);
+		foreach (Vector3 at in new[] { turned, off })
+		{
+			Fingers(first, TouchPhase.Stationary, turned, TouchPhase.Ended);
+			Fingers(first, TouchPhase.Stationary, at, TouchPhase.Began);
+			Fingers(first, TouchPhase.Stationary, at == off ? second : turned, TouchPhase.Moved);
+			Assert.Equal(2f, photo.lossyScale.x, 3);
+			Assert.Equal(90f, photo.eulerAngles.z, 2);
+		}
 		Fingers(first, TouchPhase.Ended, turned, TouchPhase.Ended);
 		Assert.Equal(2f, photo.lossyScale.x, 3);
 		Assert.Equal(90f, photo.eulerAngles.z, 2);

@@ -234,6 +234,7 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
+		public bool playAutomatically = true;
 		[NonSerialized] Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
 		public AnimationState this[string name]
@@ -298,7 +299,8 @@ namespace UnityEngine
 			if (clip != null)
 			{
 				AddClip(clip, clip.name);
-				Play(clip.name);
+				if (playAutomatically)
+					Play(clip.name);
 			}
 		}
 	}
