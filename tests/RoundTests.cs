@@ -106,6 +106,27 @@ public class RoundTests : HostTest
 	}
 
 	[Fact]
+	public void OfTheBugsInAStretchedMouthOneShowsAndItHidesAgainWhenTheLipIsLetGoTooSoon()
+	{
+		StartRound();
+		Bug[] inMouth = Hunt.usedMouthPlaces.Select(p => p.GetComponent<HidingPlace>().myBug.GetComponent<Bug>()).ToArray();
+		Assert.Equal(2, inMouth.Length);
+		Until(() => !Statics.playingLaughAnimation);
+		Transform lip = GameObject.Find("__MonsterController").GetComponent<MonsterController>().lipsNodes[3];
+		Tap(ScreenOf(lip.position));
+		Until(() => Statics.canControl == 0 && !Statics.mouthClosed);
+		Vector2 at = ScreenOf(lip.position);
+		Press(at, new Vector2(0f, 10f), 5);
+		Touch(at + new Vector2(0f, 50f), TouchPhase.Stationary, 5);
+		Assert.Single(inMouth, b => b.isVisible);
+		Touch(at + new Vector2(0f, 50f), TouchPhase.Ended);
+		Engine.RunSeconds(1f);
+		Assert.DoesNotContain(inMouth, b => b.isVisible);
+		Assert.Equal(2, Hunt.usedMouthPlaces.Count(p => p.GetComponent<HidingPlace>().myBug));
+		NoErrors();
+	}
+
+	[Fact]
 	public void AFlyingBugTappedTwiceIsUnpackedThenCaughtAndCounted()
 	{
 		StartRound();
@@ -261,6 +282,30 @@ public class RoundTests : HostTest
 		Assert.DoesNotContain(UberManager.awardedBugsGos, b => b);
 		Assert.Equal(Statics.storageLimit, UberManager.caughtSpecies.Count);
 		Assert.Equal(control, Statics.canControl);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AnXrayWhileThunderSendsEveryBugFlyingMarksNoBug()
+	{
+		Boot();
+		for (int i = 0; i < UberManager.ownedItems.Count; i++)
+			UberManager.ownedItems[i] = new Vector2(i, i == 3 ? 2 : i == 4 ? 1 : 0);
+		UberManager.SaveStats();
+		Restart();
+		StartRound();
+		GUI_Carousel items = Gui.itemCarousel.GetComponent<GUI_Carousel>();
+		GUI_Xray xray = Object.FindObjectOfType<GUI_Xray>();
+		DragItemToHead(items.focusedBtn);
+		Assert.True(xray.xRayBugs[0].activeSelf);
+		Until(() => !Statics.xRayTrue && Statics.canControl == 0);
+		Click(items.focusedBtn);
+		DragItemToHead(items.focusedBtn);
+		Until(() => Hunt.bugsFlying.Count == 10);
+		Click(items.focusedBtn);
+		DragItemToHead(items.focusedBtn);
+		Assert.True(Statics.xRayTrue);
+		Assert.False(xray.xRayBugs[0].activeSelf);
 		NoErrors();
 	}
 
