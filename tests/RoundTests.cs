@@ -222,16 +222,22 @@ public class RoundTests : HostTest
 		NoErrors();
 	}
 
-	/// <summary>Boots with two of the item owned and no other, and starts a round.</summary>
-	static GUI_Carousel StartRoundWithTwo(int item)
+	/// <summary>Boots owning the given amount of each item, by its index, and starts a round.</summary>
+	static GUI_Carousel StartRoundOwning(System.Func<int, int> amount)
 	{
 		Boot();
 		for (int i = 0; i < UberManager.ownedItems.Count; i++)
-			UberManager.ownedItems[i] = new Vector2(i, i == item ? 2 : 0);
+			UberManager.ownedItems[i] = new Vector2(i, amount(i));
 		UberManager.SaveStats();
 		Restart();
 		StartRound();
 		return Gui.itemCarousel.GetComponent<GUI_Carousel>();
+	}
+
+	/// <summary>Boots with two of the item owned and no other, and starts a round.</summary>
+	static GUI_Carousel StartRoundWithTwo(int item)
+	{
+		return StartRoundOwning(i => i == item ? 2 : 0);
 	}
 
 	[Fact]
@@ -288,13 +294,7 @@ public class RoundTests : HostTest
 	[Fact]
 	public void AnXrayWhileThunderSendsEveryBugFlyingMarksNoBug()
 	{
-		Boot();
-		for (int i = 0; i < UberManager.ownedItems.Count; i++)
-			UberManager.ownedItems[i] = new Vector2(i, i == 3 ? 2 : i == 4 ? 1 : 0);
-		UberManager.SaveStats();
-		Restart();
-		StartRound();
-		GUI_Carousel items = Gui.itemCarousel.GetComponent<GUI_Carousel>();
+		GUI_Carousel items = StartRoundOwning(i => i == 3 ? 2 : i == 4 ? 1 : 0);
 		GUI_Xray xray = Object.FindObjectOfType<GUI_Xray>();
 		DragItemToHead(items.focusedBtn);
 		Assert.True(xray.xRayBugs[0].activeSelf);
