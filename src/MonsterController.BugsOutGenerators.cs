@@ -4,9 +4,9 @@ using UnityEngine;
 using System.Collections;
 public partial class MonsterController : MonoBehaviour
 {
-    internal sealed partial class jh : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class FreezeBugsGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal sealed partial class ji : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class FreezeBugsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             public override bool MoveNext()
             {
@@ -162,21 +162,21 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jj : Boo.Lang.GenericGenerator<object>
+    internal sealed class DiscoGraphicsGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal UnityEngine.GameObject discoBallPfab;
         internal MonsterController self_;
-        public jj(UnityEngine.GameObject discoBallPfab, MonsterController self_) : base()
+        public DiscoGraphicsGenerator(UnityEngine.GameObject discoBallPfab, MonsterController self_) : base()
         {
             this.discoBallPfab = discoBallPfab;
             this.self_ = self_;
         }
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new DiscoDanceEnumerator(discoBallPfab, self_);
+            return new DiscoGraphicsEnumerator(discoBallPfab, self_);
         }
         [System.Serializable]
-        internal sealed class DiscoDanceEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class DiscoGraphicsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal UnityEngine.GameObject discoBall;
             internal UberManager uberManager;
@@ -187,7 +187,7 @@ public partial class MonsterController : MonoBehaviour
             internal int colorIndex = 0;
             internal UnityEngine.GameObject discoBallPfab;
             internal MonsterController self_;
-            public DiscoDanceEnumerator(UnityEngine.GameObject discoBallPfab, MonsterController self_) : base()
+            public DiscoGraphicsEnumerator(UnityEngine.GameObject discoBallPfab, MonsterController self_) : base()
             {
                 this.discoBallPfab = discoBallPfab;
                 this.self_ = self_;
@@ -250,11 +250,11 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jl : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class PolypBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal float waitFor;
         internal MonsterController self_;
-        public jl(float waitFor, MonsterController self_) : base()
+        public PolypBugsOutGenerator(float waitFor, MonsterController self_) : base()
         {
             this.waitFor = waitFor;
             this.self_ = self_;
@@ -315,12 +315,12 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jn : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class EyesBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal System.Collections.Generic.List<UnityEngine.GameObject> eyesHidingPlaces;
         internal float waitFor;
         internal MonsterController self_;
-        public jn(System.Collections.Generic.List<UnityEngine.GameObject> eyesHidingPlaces, float waitFor, MonsterController self_) : base()
+        public EyesBugsOutGenerator(System.Collections.Generic.List<UnityEngine.GameObject> eyesHidingPlaces, float waitFor, MonsterController self_) : base()
         {
             this.eyesHidingPlaces = eyesHidingPlaces;
             this.waitFor = waitFor;
@@ -384,12 +384,12 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jp : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class AnimBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal System.Collections.Generic.List<UnityEngine.GameObject> animHidingPlaces;
         internal float waitFor;
         internal MonsterController self_;
-        public jp(System.Collections.Generic.List<UnityEngine.GameObject> animHidingPlaces, float waitFor, MonsterController self_) : base()
+        public AnimBugsOutGenerator(System.Collections.Generic.List<UnityEngine.GameObject> animHidingPlaces, float waitFor, MonsterController self_) : base()
         {
             this.animHidingPlaces = animHidingPlaces;
             this.waitFor = waitFor;
@@ -449,12 +449,12 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jr : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class FootBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal System.Collections.Generic.List<UnityEngine.GameObject> footHidingPlaces;
         internal float waitFor;
         internal MonsterController self_;
-        public jr(System.Collections.Generic.List<UnityEngine.GameObject> footHidingPlaces, float waitFor, MonsterController self_) : base()
+        public FootBugsOutGenerator(System.Collections.Generic.List<UnityEngine.GameObject> footHidingPlaces, float waitFor, MonsterController self_) : base()
         {
             this.footHidingPlaces = footHidingPlaces;
             this.waitFor = waitFor;
@@ -514,11 +514,11 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jt : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class UsedFootBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal float waitFor;
         internal MonsterController self_;
-        public jt(float waitFor, MonsterController self_) : base()
+        public UsedFootBugsOutGenerator(float waitFor, MonsterController self_) : base()
         {
             this.waitFor = waitFor;
             this.self_ = self_;
@@ -572,11 +572,11 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jv : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class UsedAnimBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal float waitFor;
         internal MonsterController self_;
-        public jv(float waitFor, MonsterController self_) : base()
+        public UsedAnimBugsOutGenerator(float waitFor, MonsterController self_) : base()
         {
             this.waitFor = waitFor;
             this.self_ = self_;
@@ -630,11 +630,11 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jx : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class UsedEyeBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal float waitFor;
         internal MonsterController self_;
-        public jx(float waitFor, MonsterController self_) : base()
+        public UsedEyeBugsOutGenerator(float waitFor, MonsterController self_) : base()
         {
             this.waitFor = waitFor;
             this.self_ = self_;
@@ -688,11 +688,11 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed class jz : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class MouthBugsOutGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal float waitFor;
         internal MonsterController self_;
-        public jz(float waitFor, MonsterController self_) : base()
+        public MouthBugsOutGenerator(float waitFor, MonsterController self_) : base()
         {
             this.waitFor = waitFor;
             this.self_ = self_;
@@ -767,7 +767,7 @@ public partial class MonsterController : MonoBehaviour
         }
     }
     [System.Serializable]
-    internal sealed partial class kb : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class XrayInteriorGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal float azh;
         internal MonsterController azi;
@@ -775,7 +775,7 @@ public partial class MonsterController : MonoBehaviour
         /// The duration and owner are only stored; this generator does nothing more in the code
         /// shown here.
         /// </summary>
-        public kb(float xRayDuration, MonsterController self_) : base()
+        public XrayInteriorGenerator(float xRayDuration, MonsterController self_) : base()
         {
             this.azh = xRayDuration;
             this.azi = self_;

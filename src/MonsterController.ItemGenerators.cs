@@ -6,19 +6,19 @@ using UnityScript.Lang;
 public partial class MonsterController : MonoBehaviour
 {
 
-    internal sealed partial class iq : Boo.Lang.GenericGenerator<YieldInstruction>
+    internal sealed partial class FartGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
     {
         internal MonsterController self;
 
-        public iq(MonsterController self_) => self = self_;
+        public FartGenerator(MonsterController self_) => self = self_;
 
-        public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator() => new ir(self);
+        public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator() => new FartEnumerator(self);
 
-        internal sealed partial class ir : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
+        internal sealed partial class FartEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
             internal MonsterController asj;
 
-            public ir(MonsterController self_) => asj = self_;
+            public FartEnumerator(MonsterController self_) => asj = self_;
 
             /// <summary>
             /// Resumable state machine driven by _state. Entry (state 0) takes one lock on
@@ -82,7 +82,7 @@ public partial class MonsterController : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed class it : Boo.Lang.GenericGenerator<object>
+    internal sealed class ColorizeGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal float speed;
 
@@ -96,7 +96,7 @@ public partial class MonsterController : MonoBehaviour
 
         internal MonsterController self;
 
-        public it(float speed, UnityEngine.Color toColor, bool withCooldown, float cooldownDelay, float cooldownSpeed, MonsterController self_)
+        public ColorizeGenerator(float speed, UnityEngine.Color toColor, bool withCooldown, float cooldownDelay, float cooldownSpeed, MonsterController self_)
         {
             this.speed = speed;
             this.toColor = toColor;
@@ -108,11 +108,11 @@ public partial class MonsterController : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new iu(speed, toColor, withCooldown, cooldownDelay, cooldownSpeed, self);
+            return new ColorizeEnumerator(speed, toColor, withCooldown, cooldownDelay, cooldownSpeed, self);
         }
 
         [System.Serializable]
-        internal sealed class iu : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class ColorizeEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal UberManager uberManager;
 
@@ -138,7 +138,7 @@ public partial class MonsterController : MonoBehaviour
 
             internal MonsterController self;
 
-            public iu(float speed, UnityEngine.Color toColor, bool withCooldown, float cooldownDelay, float cooldownSpeed, MonsterController self_)
+            public ColorizeEnumerator(float speed, UnityEngine.Color toColor, bool withCooldown, float cooldownDelay, float cooldownSpeed, MonsterController self_)
             {
                 this.speed = speed;
                 this.toColor = toColor;
@@ -256,13 +256,13 @@ public partial class MonsterController : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed class ix : Boo.Lang.GenericGenerator<YieldInstruction>
+    internal sealed class UseItemGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
     {
         internal GameObject usedItemGo;
 
         internal MonsterController self;
 
-        public ix(UnityEngine.GameObject usedItemGo, MonsterController self_)
+        public UseItemGenerator(UnityEngine.GameObject usedItemGo, MonsterController self_)
         {
             this.usedItemGo = usedItemGo;
             self = self_;
@@ -270,11 +270,11 @@ public partial class MonsterController : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.YieldInstruction> GetEnumerator()
         {
-            return new iy(usedItemGo, self);
+            return new UseItemEnumerator(usedItemGo, self);
         }
 
         [System.Serializable]
-        internal sealed class iy : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
+        internal sealed class UseItemEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
             internal Vector3 itemPosition;
 
@@ -284,7 +284,7 @@ public partial class MonsterController : MonoBehaviour
 
             internal MonsterController self;
 
-            public iy(UnityEngine.GameObject usedItemGo, MonsterController self_)
+            public UseItemEnumerator(UnityEngine.GameObject usedItemGo, MonsterController self_)
             {
                 this.usedItemGo = usedItemGo;
                 self = self_;
@@ -386,13 +386,13 @@ public partial class MonsterController : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed class iz : Boo.Lang.GenericGenerator<Coroutine>
+    internal sealed class RejectItemGenerator : Boo.Lang.GenericGenerator<Coroutine>
     {
         internal GameObject rejectedItemGo;
 
         internal MonsterController self;
 
-        public iz(UnityEngine.GameObject rejectedItemGo, MonsterController self_)
+        public RejectItemGenerator(UnityEngine.GameObject rejectedItemGo, MonsterController self_)
         {
             this.rejectedItemGo = rejectedItemGo;
             self = self_;
@@ -400,11 +400,11 @@ public partial class MonsterController : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> GetEnumerator()
         {
-            return new ja(rejectedItemGo, self);
+            return new RejectItemEnumerator(rejectedItemGo, self);
         }
 
         [System.Serializable]
-        internal sealed class ja : Boo.Lang.GenericGeneratorEnumerator<Coroutine>, System.Collections.IEnumerator
+        internal sealed class RejectItemEnumerator : Boo.Lang.GenericGeneratorEnumerator<Coroutine>, System.Collections.IEnumerator
         {
             internal Vector3 itemPosition;
 
@@ -414,7 +414,7 @@ public partial class MonsterController : MonoBehaviour
 
             internal MonsterController self;
 
-            public ja(UnityEngine.GameObject rejectedItemGo, MonsterController self_)
+            public RejectItemEnumerator(UnityEngine.GameObject rejectedItemGo, MonsterController self_)
             {
                 this.rejectedItemGo = rejectedItemGo;
                 self = self_;
@@ -482,7 +482,7 @@ public partial class MonsterController : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed class jd : Boo.Lang.GenericGenerator<Coroutine>
+    internal sealed class ItemActionGenerator : Boo.Lang.GenericGenerator<Coroutine>
     {
         internal string actionName;
 
@@ -496,7 +496,7 @@ public partial class MonsterController : MonoBehaviour
 
         internal MonsterController self;
 
-        public jd(string actionName, UnityEngine.Vector3 itemPosition, float waitFor, float effectDuration, ConsumableItem thisItem, MonsterController self_)
+        public ItemActionGenerator(string actionName, UnityEngine.Vector3 itemPosition, float waitFor, float effectDuration, ConsumableItem thisItem, MonsterController self_)
         {
             this.actionName = actionName;
             this.itemPosition = itemPosition;
@@ -508,11 +508,11 @@ public partial class MonsterController : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> GetEnumerator()
         {
-            return new je(actionName, itemPosition, waitFor, effectDuration, thisItem, self);
+            return new ItemActionEnumerator(actionName, itemPosition, waitFor, effectDuration, thisItem, self);
         }
 
         [System.Serializable]
-        internal sealed class je : Boo.Lang.GenericGeneratorEnumerator<Coroutine>, System.Collections.IEnumerator
+        internal sealed class ItemActionEnumerator : Boo.Lang.GenericGeneratorEnumerator<Coroutine>, System.Collections.IEnumerator
         {
             internal System.Collections.Generic.List<GameObject> itemObjects;
 
@@ -538,7 +538,7 @@ public partial class MonsterController : MonoBehaviour
 
             internal MonsterController self;
 
-            public je(string actionName, UnityEngine.Vector3 itemPosition, float waitFor, float effectDuration, ConsumableItem thisItem, MonsterController self_)
+            public ItemActionEnumerator(string actionName, UnityEngine.Vector3 itemPosition, float waitFor, float effectDuration, ConsumableItem thisItem, MonsterController self_)
             {
                 this.actionName = actionName;
                 this.itemPosition = itemPosition;
@@ -704,22 +704,22 @@ public partial class MonsterController : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed class jf : Boo.Lang.GenericGenerator<WaitForSeconds>
+    internal sealed class NeekoDiscoDanceGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
     {
         internal MonsterController self;
 
-        public jf(MonsterController self_)
+        public NeekoDiscoDanceGenerator(MonsterController self_)
         {
             self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new jg(self);
+            return new NeekoDiscoDanceEnumerator(self);
         }
 
         [System.Serializable]
-        internal sealed class jg : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class NeekoDiscoDanceEnumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal string animationName;
 
@@ -747,7 +747,7 @@ public partial class MonsterController : MonoBehaviour
 
             internal MonsterController self;
 
-            public jg(MonsterController self_)
+            public NeekoDiscoDanceEnumerator(MonsterController self_)
             {
                 self = self_;
             }
@@ -906,7 +906,7 @@ public partial class MonsterController : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed partial class jh : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class FreezeBugsGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal float avn;
 
@@ -918,7 +918,7 @@ public partial class MonsterController : MonoBehaviour
         /// Holds the freeze duration, the freeze-screen prefab and the controller for each
         /// enumerator it creates.
         /// </summary>
-        public jh(float freezeDuration, UnityEngine.GameObject freezeScreenPfab, MonsterController self_)
+        public FreezeBugsGenerator(float freezeDuration, UnityEngine.GameObject freezeScreenPfab, MonsterController self_)
         {
             avn = freezeDuration;
             avo = freezeScreenPfab;
@@ -927,11 +927,11 @@ public partial class MonsterController : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new ji(avn, avo, avp);
+            return new FreezeBugsEnumerator(avn, avo, avp);
         }
 
         [System.Serializable]
-        internal sealed partial class ji : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class FreezeBugsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float avq;
 
@@ -975,7 +975,7 @@ public partial class MonsterController : MonoBehaviour
 
             internal MonsterController awk;
 
-            public ji(float freezeDuration, UnityEngine.GameObject freezeScreenPfab, MonsterController self_)
+            public FreezeBugsEnumerator(float freezeDuration, UnityEngine.GameObject freezeScreenPfab, MonsterController self_)
             {
                 awi = freezeDuration;
                 awj = freezeScreenPfab;

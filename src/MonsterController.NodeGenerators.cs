@@ -3,19 +3,19 @@ using System.Collections;
 using System.Collections.Generic;
 
 public partial class MonsterController : MonoBehaviour {
-    internal sealed partial class fy : Boo.Lang.GenericGenerator<UnityEngine.Coroutine> {
+    internal sealed partial class DefaultSearchGenerator : Boo.Lang.GenericGenerator<UnityEngine.Coroutine> {
         internal bool checkIfShouldLookAtCam;
         internal MonsterController self;
-        public fy(bool checkIfShouldLookAtCam, MonsterController self_) { this.checkIfShouldLookAtCam = checkIfShouldLookAtCam; self = self_; }
-        public override IEnumerator<UnityEngine.Coroutine> GetEnumerator() => new fz(checkIfShouldLookAtCam, self);
-        internal sealed partial class fz : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator {
+        public DefaultSearchGenerator(bool checkIfShouldLookAtCam, MonsterController self_) { this.checkIfShouldLookAtCam = checkIfShouldLookAtCam; self = self_; }
+        public override IEnumerator<UnityEngine.Coroutine> GetEnumerator() => new DefaultSearchEnumerator(checkIfShouldLookAtCam, self);
+        internal sealed partial class DefaultSearchEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator {
             internal int akn, akp, akq, aks, akt, akv;
             internal GameObject[] ako;
             internal MeshCollider[] akr;
             internal BoxCollider[] aku;
             internal bool akw;
             internal MonsterController akx;
-            public fz(bool checkIfShouldLookAtCam, MonsterController self_) { akw = checkIfShouldLookAtCam; akx = self_; }
+            public DefaultSearchEnumerator(bool checkIfShouldLookAtCam, MonsterController self_) { akw = checkIfShouldLookAtCam; akx = self_; }
             public override bool MoveNext() {
                 switch (_state) {
                 case 0:

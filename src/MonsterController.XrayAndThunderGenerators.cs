@@ -7,7 +7,7 @@ using UnityScript.Lang;
 
 public partial class MonsterController : MonoBehaviour
 {
-	internal sealed partial class kb : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class XrayInteriorGenerator : Boo.Lang.GenericGenerator<object>
 	{
 		/// <summary>
 		/// Each enumeration starts a fresh X-ray pass, built from the duration and controller held
@@ -242,7 +242,7 @@ public partial class MonsterController : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class kd : Boo.Lang.GenericGenerator<WaitForSeconds>
+	internal sealed class ThunderGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
 		internal bool thunderOn;
 
@@ -250,7 +250,7 @@ public partial class MonsterController : MonoBehaviour
 
 		internal MonsterController controller;
 
-		public kd(bool on, float waitFor, MonsterController self_)
+		public ThunderGenerator(bool on, float waitFor, MonsterController self_)
 		{
 			thunderOn = on;
 			thunderDelay = waitFor;
