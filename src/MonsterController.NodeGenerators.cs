@@ -9,57 +9,57 @@ public partial class MonsterController : MonoBehaviour {
         public DefaultSearchGenerator(bool checkIfShouldLookAtCam, MonsterController self_) { this.checkIfShouldLookAtCam = checkIfShouldLookAtCam; self = self_; }
         public override IEnumerator<UnityEngine.Coroutine> GetEnumerator() => new DefaultSearchEnumerator(checkIfShouldLookAtCam, self);
         internal sealed partial class DefaultSearchEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator {
-            internal int akn, akp, akq, aks, akt, akv;
-            internal GameObject[] ako;
-            internal MeshCollider[] akr;
-            internal BoxCollider[] aku;
-            internal bool akw;
-            internal MonsterController akx;
-            public DefaultSearchEnumerator(bool checkIfShouldLookAtCam, MonsterController self_) { akw = checkIfShouldLookAtCam; akx = self_; }
+            internal int rotationColliderIndex, rotationColliderCount, headSwiperIndex, headSwiperCount, feetTrunkReturnerIndex, feetTrunkReturnerCount;
+            internal GameObject[] rotationColliders;
+            internal MeshCollider[] headSwipers;
+            internal BoxCollider[] feetTrunkReturners;
+            internal bool checkIfShouldLookAtCam;
+            internal MonsterController self;
+            public DefaultSearchEnumerator(bool checkIfShouldLookAtCam, MonsterController self_) { this.checkIfShouldLookAtCam = checkIfShouldLookAtCam; self = self_; }
             public override bool MoveNext() {
                 switch (_state) {
                 case 0:
                     // canControl is lowered for the camera move and raised again only inside the
                     // stopWhiles check below, so a stop during the move leaves it lowered.
                     Statics.canControl--;
-                    akn = 0;
-                    ako = akx.rotationColliders;
-                    akp = ako.Length;
-                    for (; akn < akp; akn++) ako[akn].collider.enabled = true;
+                    rotationColliderIndex = 0;
+                    rotationColliders = self.rotationColliders;
+                    rotationColliderCount = rotationColliders.Length;
+                    for (; rotationColliderIndex < rotationColliderCount; rotationColliderIndex++) rotationColliders[rotationColliderIndex].collider.enabled = true;
                     Statics.pauseBehaviours = false;
-                    akx.guiControl.SwitchGuiViewToNone();
-                    akx.monsterBehaviour.SetBehaviour("DefaultBhv");
+                    self.guiControl.SwitchGuiViewToNone();
+                    self.monsterBehaviour.SetBehaviour("DefaultBhv");
                     // State 2 resumes only after the camera has reached staticCamTargets[0].
-                    return Yield(2, akx.StartCoroutine_Auto(akx.camTarget.MoveOnDemand(akx.staticCamTargets[0], akx.smoothCurve, false)));
+                    return Yield(2, self.StartCoroutine_Auto(self.camTarget.MoveOnDemand(self.staticCamTargets[0], self.smoothCurve, false)));
                 case 2:
                     if (!Statics.stopWhiles) {
-                        akx.dynamicPolyp.enabled = true;
-                        akx.head.collider.enabled = true;
-                        akq = 0;
-                        akr = akx.headSwipers;
-                        aks = akr.Length;
-                        for (; akq < aks; akq++) akr[akq].enabled = false;
-                        akx.feetReturner.enabled = false;
-                        akt = 0;
-                        aku = akx.feetTrunkReturners;
-                        akv = aku.Length;
-                        for (; akt < akv; akt++) aku[akt].enabled = false;
+                        self.dynamicPolyp.enabled = true;
+                        self.head.collider.enabled = true;
+                        headSwiperIndex = 0;
+                        headSwipers = self.headSwipers;
+                        headSwiperCount = headSwipers.Length;
+                        for (; headSwiperIndex < headSwiperCount; headSwiperIndex++) headSwipers[headSwiperIndex].enabled = false;
+                        self.feetReturner.enabled = false;
+                        feetTrunkReturnerIndex = 0;
+                        feetTrunkReturners = self.feetTrunkReturners;
+                        feetTrunkReturnerCount = feetTrunkReturners.Length;
+                        for (; feetTrunkReturnerIndex < feetTrunkReturnerCount; feetTrunkReturnerIndex++) feetTrunkReturners[feetTrunkReturnerIndex].enabled = false;
                         Statics.canControl++;
                         Statics.headSearchMode = false;
                         Statics.feetSearchMode = false;
-                        akx.EnableHandsColliders(true);
-                        akx.EnableEyesColliders(true);
-                        akx.EnableLipsColliders(true);
+                        self.EnableHandsColliders(true);
+                        self.EnableEyesColliders(true);
+                        self.EnableLipsColliders(true);
                         // The default layout keeps polyp, mouth cavity and feet colliders off
                         // while hands, eyes, lips, body and belly stay touchable.
-                        akx.EnablePolypColliders(false);
-                        akx.EnableMouthCavityColliders(false);
-                        akx.EnableFeetColliders(false);
-                        akx.EnableBodyColliders(true);
-                        akx.EnableBellyCollider(true);
-                        akx.EnableFeetSearchs(true);
-                        akx.guiControl.SwitchGuiViewToMain();
-                        if (akw) ((CameraControl)UnityEngine.Camera.main.gameObject.GetComponent(typeof(CameraControl))).CheckIfShouldLookAtCam();
+                        self.EnablePolypColliders(false);
+                        self.EnableMouthCavityColliders(false);
+                        self.EnableFeetColliders(false);
+                        self.EnableBodyColliders(true);
+                        self.EnableBellyCollider(true);
+                        self.EnableFeetSearchs(true);
+                        self.guiControl.SwitchGuiViewToMain();
+                        if (checkIfShouldLookAtCam) ((CameraControl)UnityEngine.Camera.main.gameObject.GetComponent(typeof(CameraControl))).CheckIfShouldLookAtCam();
                     }
                     YieldDefault(1);
                     break;
