@@ -14,7 +14,7 @@ public partial class MonsterController : MonoBehaviour
                     return false;
                 if (_state != 2 && _state != 3)
                 {
-                    avq = 0;
+                    freezeDurationCurrent = 0;
                     // Only one freeze may run at a time; a second request while Statics.freeze is
                     // set ends at once without touching the screen, light or bugs.
                     if (Statics.freeze)
@@ -25,91 +25,93 @@ public partial class MonsterController : MonoBehaviour
                     // The flag is set before any yield so that a freeze started in the same frame
                     // sees it and backs out.
                     Statics.freeze = true;
-                    avr = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(awj, UnityEngine.Camera.main.transform.position, UnityEngine.Quaternion.identity);
+                    frozenScreen = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(freezeScreenPfab, UnityEngine.Camera.main.transform.position, UnityEngine.Quaternion.identity);
                     // The overlay is parented to the main camera so it follows the view for the
                     // whole freeze; it is destroyed at the end rather than hidden.
-                    avr.transform.parent = UnityEngine.Camera.main.transform;
-                    avr.transform.localEulerAngles = new UnityEngine.Vector3(0, -180, 0);
-                    avs = (FrozenScreen) avr.GetComponent(typeof(FrozenScreen));
-                    avt = UnityEngine.Resources.Load("FrozenScreen") as UnityEngine.Material;
-                    avu = null;
+                    frozenScreen.transform.parent = UnityEngine.Camera.main.transform;
+                    frozenScreen.transform.localEulerAngles = new UnityEngine.Vector3(0, -180, 0);
+                    frozenScript = (FrozenScreen) frozenScreen.GetComponent(typeof(FrozenScreen));
+                    frozenMtl = UnityEngine.Resources.Load("FrozenScreen") as UnityEngine.Material;
+                    frozenTxtr = null;
                     if (GUI_Control.resDef == "HD")
-                        avu = UnityEngine.Resources.Load("menu_frozen_screen_HD") as UnityEngine.Texture2D;
+                        frozenTxtr = UnityEngine.Resources.Load("menu_frozen_screen_HD") as UnityEngine.Texture2D;
                     else
-                        avu = UnityEngine.Resources.Load("menu_frozen_screen_SD") as UnityEngine.Texture2D;
+                        frozenTxtr = UnityEngine.Resources.Load("menu_frozen_screen_SD") as UnityEngine.Texture2D;
                     // The tint material is a shared resource, so this texture and the tint alpha
                     // set below change it for every user of the material, not just this overlay.
-                    avt.mainTexture = avu;
+                    frozenMtl.mainTexture = frozenTxtr;
                     // The starting tint colour is captured once; later frames reuse its RGB and
                     // only change alpha, so the fade never drifts in hue.
-                    avv = avt.GetColor("_TintColor");
-                    avs.SetMaterialTo(avt, avv);
-                    avs.SetTransforms();
-                    avw = null;
-                    avx = null;
-                    avy = default(float);
+                    tintColor = frozenMtl.GetColor("_TintColor");
+                    frozenScript.SetMaterialTo(frozenMtl, tintColor);
+                    frozenScript.SetTransforms();
+                    flyingBug = null;
+                    bugAnimation = null;
+                    bugFlyingSpeedWas = default(float);
                     // The base speed is read once here and is also used to restore the bugs, so
                     // bugs end at this value even if their speed was different before the freeze.
-                    avy = UberManager.monster.bugFlyingSpeedAndroid;
-                    awb = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(awk.hideAndSeek.bugsFlying);
-                    while (awb.MoveNext())
+                    bugFlyingSpeedWas = UberManager.monster.bugFlyingSpeedAndroid;
+                    bugEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(self.hideAndSeek.bugsFlying);
+                    while (bugEnumerator.MoveNext())
                     {
-                        object flyingBug = awb.Current;
-                        if (!(flyingBug is UnityEngine.GameObject))
-                            flyingBug = Boo.Lang.Runtime.RuntimeServices.Coerce(flyingBug, typeof(UnityEngine.GameObject));
-                        avw = (UnityEngine.GameObject) flyingBug;
+                        object bug = bugEnumerator.Current;
+                        if (!(bug is UnityEngine.GameObject))
+                            bug = Boo.Lang.Runtime.RuntimeServices.Coerce(bug, typeof(UnityEngine.GameObject));
+                        flyingBug = (UnityEngine.GameObject) bug;
                         // The Animation is taken from the bug's grandparent, so every flying bug
                         // must sit two levels under an object that has one; otherwise this throws.
-                        avx = avw.transform.parent.parent.GetComponent<UnityEngine.Animation>();
-                        UnityScript.Lang.UnityRuntimeServices.Update(awb, avw);
-                        awa = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(avx);
-                        while (awa.MoveNext())
+                        bugAnimation = flyingBug.transform.parent.parent.GetComponent<UnityEngine.Animation>();
+                        UnityScript.Lang.UnityRuntimeServices.Update(bugEnumerator, flyingBug);
+                        stateEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(bugAnimation);
+                        while (stateEnumerator.MoveNext())
                         {
-                            object animState = awa.Current;
+                            object animState = stateEnumerator.Current;
                             if (!(animState is UnityEngine.AnimationState))
                                 animState = Boo.Lang.Runtime.RuntimeServices.Coerce(animState, typeof(UnityEngine.AnimationState));
-                            avz = (UnityEngine.AnimationState) animState;
+                            state = (UnityEngine.AnimationState) animState;
                             // Every clip on that Animation is slowed by the same factor, not just
                             // the flying clip.
-                            avz.speed = avy * Statics.freezeSlowdownFactor;
-                            UnityScript.Lang.UnityRuntimeServices.Update(awa, avz);
+                            state.speed = bugFlyingSpeedWas * Statics.freezeSlowdownFactor;
+                            UnityScript.Lang.UnityRuntimeServices.Update(stateEnumerator, state);
                         }
-                        ((Bug) avw.GetComponent(typeof(Bug))).Freeze(true);
-                        UnityScript.Lang.UnityRuntimeServices.Update(awb, avw);
+                        ((Bug) flyingBug.GetComponent(typeof(Bug))).Freeze(true);
+                        UnityScript.Lang.UnityRuntimeServices.Update(bugEnumerator, flyingBug);
                     }
-                    awc = default(float);
-                    awd = (UberManager) UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager));
+                    lerp = default(float);
+                    uberManager = (UberManager) UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager));
                 }
-                // First half of the freeze: avq runs from 0 to awi/2, so awc ramps 0 to 1; e.g.
-                // awi = 4 gives awc = 0.5 after 1 s. The tint alpha is awc/2, so it peaks at 0.5,
-                // not full opacity.
-                if (_state != 3 && !(avq >= awi / 2f) && null != ((UnityEngine.Component) awk).gameObject)
+                // First half of the freeze: freezeDurationCurrent runs from 0 to freezeDuration/2, so
+                // lerp ramps 0 to 1; e.g. freezeDuration = 4 gives lerp = 0.5 after 1 s. The tint
+                // alpha is lerp/2, so it peaks at 0.5, not full opacity.
+                if (_state != 3 && !(freezeDurationCurrent >= freezeDuration / 2f) && null != ((UnityEngine.Component) self).gameObject)
                 {
-                    avq += UnityEngine.Time.deltaTime;
-                    awc = avq / (awi / 2f);
-                    avt.SetColor("_TintColor", new UnityEngine.Color(avv.r, avv.g, avv.b, awc / 2));
+                    freezeDurationCurrent += UnityEngine.Time.deltaTime;
+                    lerp = freezeDurationCurrent / (freezeDuration / 2f);
+                    frozenMtl.SetColor("_TintColor", new UnityEngine.Color(tintColor.r, tintColor.g, tintColor.b, lerp / 2));
                     // While the disco show runs it owns the main light, so the freeze leaves the
                     // light alone and only tints the screen.
                     if (!Statics.neekoDiscoDancing)
                     {
-                        awd.mainLight.intensity = UnityEngine.Mathf.Lerp(awk.mainLightIntensityWas, 0.35f, awc);
-                        awd.mainLight.color = UnityEngine.Color.Lerp(UnityEngine.Color.white, new UnityEngine.Color(0.41f, 0.43f, 1, 1), awc);
+                        uberManager.mainLight.intensity = UnityEngine.Mathf.Lerp(self.mainLightIntensityWas, 0.35f, lerp);
+                        uberManager.mainLight.color = UnityEngine.Color.Lerp(UnityEngine.Color.white, new UnityEngine.Color(0.41f, 0.43f, 1, 1), lerp);
                     }
                     return YieldDefault(2);
                 }
-                // This is reached straight from the first phase in the same frame that avq crosses
-                // awi/2, so the fade-back starts without an extra idle frame.
-                if (!(avq >= awi) && null != ((UnityEngine.Component) awk).gameObject)
+                // This is reached straight from the first phase in the same frame that
+                // freezeDurationCurrent crosses freezeDuration/2, so the fade-back starts without an
+                // extra idle frame.
+                if (!(freezeDurationCurrent >= freezeDuration) && null != ((UnityEngine.Component) self).gameObject)
                 {
-                    avq += UnityEngine.Time.deltaTime;
-                    // Second half mirrors the first: awc falls from 1 back to 0 as avq goes from
-                    // awi/2 to awi; with awi = 4 and avq = 3, awc = 1 - (3 - 2)/2 = 0.5.
-                    awc = 1f - (avq - awi / 2f) / (awi / 2f);
-                    avt.SetColor("_TintColor", new UnityEngine.Color(avv.r, avv.g, avv.b, awc / 2));
+                    freezeDurationCurrent += UnityEngine.Time.deltaTime;
+                    // Second half mirrors the first: lerp falls from 1 back to 0 as
+                    // freezeDurationCurrent goes from freezeDuration/2 to freezeDuration; with
+                    // freezeDuration = 4 and freezeDurationCurrent = 3, lerp = 1 - (3 - 2)/2 = 0.5.
+                    lerp = 1f - (freezeDurationCurrent - freezeDuration / 2f) / (freezeDuration / 2f);
+                    frozenMtl.SetColor("_TintColor", new UnityEngine.Color(tintColor.r, tintColor.g, tintColor.b, lerp / 2));
                     if (!Statics.neekoDiscoDancing)
                     {
-                        awd.mainLight.intensity = UnityEngine.Mathf.Lerp(awk.mainLightIntensityWas, 0.35f, awc);
-                        awd.mainLight.color = UnityEngine.Color.Lerp(UnityEngine.Color.white, new UnityEngine.Color(0.41f, 0.43f, 1, 1), awc);
+                        uberManager.mainLight.intensity = UnityEngine.Mathf.Lerp(self.mainLightIntensityWas, 0.35f, lerp);
+                        uberManager.mainLight.color = UnityEngine.Color.Lerp(UnityEngine.Color.white, new UnityEngine.Color(0.41f, 0.43f, 1, 1), lerp);
                     }
                     return YieldDefault(3);
                 }
@@ -117,44 +119,44 @@ public partial class MonsterController : MonoBehaviour
                 // value stored on the controller, and the colour goes back to plain white.
                 if (!Statics.neekoDiscoDancing)
                 {
-                    awd.mainLight.intensity = awk.mainLightIntensityWas;
-                    awd.mainLight.color = UnityEngine.Color.white;
+                    uberManager.mainLight.intensity = self.mainLightIntensityWas;
+                    uberManager.mainLight.color = UnityEngine.Color.white;
                 }
-                UnityEngine.Object.Destroy(avr);
+                UnityEngine.Object.Destroy(frozenScreen);
                 // The flag is cleared even when the controller is gone, so a later freeze is never
                 // blocked by a destroyed owner.
                 Statics.freeze = false;
                 // Bugs are only thawed when the controller still exists; the overlay and the flag
                 // are already handled above.
-                if (null == ((UnityEngine.Component) awk).gameObject)
+                if (null == ((UnityEngine.Component) self).gameObject)
                     return false;
                 // This walks the current flying list, so bugs that started flying during the
                 // freeze are thawed too, even though they were never slowed.
-                awh = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(awk.hideAndSeek.bugsFlying);
-                while (awh.MoveNext())
+                thawedBugEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(self.hideAndSeek.bugsFlying);
+                while (thawedBugEnumerator.MoveNext())
                 {
-                    object flyingBug = awh.Current;
-                    if (!(flyingBug is UnityEngine.GameObject))
-                        flyingBug = Boo.Lang.Runtime.RuntimeServices.Coerce(flyingBug, typeof(UnityEngine.GameObject));
-                    avw = (UnityEngine.GameObject) flyingBug;
-                    avx = avw.transform.parent.parent.GetComponent<UnityEngine.Animation>();
-                    UnityScript.Lang.UnityRuntimeServices.Update(awh, avw);
-                    awf = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(avx);
-                    while (awf.MoveNext())
+                    object bug = thawedBugEnumerator.Current;
+                    if (!(bug is UnityEngine.GameObject))
+                        bug = Boo.Lang.Runtime.RuntimeServices.Coerce(bug, typeof(UnityEngine.GameObject));
+                    flyingBug = (UnityEngine.GameObject) bug;
+                    bugAnimation = flyingBug.transform.parent.parent.GetComponent<UnityEngine.Animation>();
+                    UnityScript.Lang.UnityRuntimeServices.Update(thawedBugEnumerator, flyingBug);
+                    thawedStateEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(bugAnimation);
+                    while (thawedStateEnumerator.MoveNext())
                     {
-                        object animState = awf.Current;
+                        object animState = thawedStateEnumerator.Current;
                         if (!(animState is UnityEngine.AnimationState))
                             animState = Boo.Lang.Runtime.RuntimeServices.Coerce(animState, typeof(UnityEngine.AnimationState));
-                        awe = (UnityEngine.AnimationState) animState;
-                        awe.speed = avy;
-                        UnityScript.Lang.UnityRuntimeServices.Update(awf, awe);
+                        thawedState = (UnityEngine.AnimationState) animState;
+                        thawedState.speed = bugFlyingSpeedWas;
+                        UnityScript.Lang.UnityRuntimeServices.Update(thawedStateEnumerator, thawedState);
                     }
                     // A random pitch between 0.85 and 1.15 keeps several bugs cracking at once
                     // from sounding identical.
-                    awg = UnityEngine.Random.Range(0.85f, 1.15f);
-                    SoundManager.PlaySFX(SoundManager.Load("Ice Cracking 05"), 1f, awg);
-                    ((Bug) avw.GetComponent(typeof(Bug))).Freeze(false);
-                    UnityScript.Lang.UnityRuntimeServices.Update(awh, avw);
+                    randomPitch = UnityEngine.Random.Range(0.85f, 1.15f);
+                    SoundManager.PlaySFX(SoundManager.Load("Ice Cracking 05"), 1f, randomPitch);
+                    ((Bug) flyingBug.GetComponent(typeof(Bug))).Freeze(false);
+                    UnityScript.Lang.UnityRuntimeServices.Update(thawedBugEnumerator, flyingBug);
                 }
                 YieldDefault(1);
                 return false;
@@ -769,16 +771,16 @@ public partial class MonsterController : MonoBehaviour
     [System.Serializable]
     internal sealed partial class XrayInteriorGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal float azh;
-        internal MonsterController azi;
+        internal float xRayDuration;
+        internal MonsterController self;
         /// <summary>
         /// The duration and owner are only stored; this generator does nothing more in the code
         /// shown here.
         /// </summary>
         public XrayInteriorGenerator(float xRayDuration, MonsterController self_) : base()
         {
-            this.azh = xRayDuration;
-            this.azi = self_;
+            this.xRayDuration = xRayDuration;
+            this.self = self_;
         }
     }
 }

@@ -16,9 +16,9 @@ public partial class MonsterController : MonoBehaviour
 
         internal sealed partial class FartEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
-            internal MonsterController asj;
+            internal MonsterController self;
 
-            public FartEnumerator(MonsterController self_) => asj = self_;
+            public FartEnumerator(MonsterController self_) => self = self_;
 
             /// <summary>
             /// Resumable state machine driven by _state. Entry (state 0) takes one lock on
@@ -33,10 +33,10 @@ public partial class MonsterController : MonoBehaviour
                     case 1:
                         return false;
                     case 3:
-                        asj.monsterBehaviour.SetBehaviour("FartBhv");
+                        self.monsterBehaviour.SetBehaviour("FartBhv");
                         return Yield(4, new WaitForSeconds(0.7f));
                     case 4:
-                        asj.StartCoroutine_Auto(asj.PlayLaugh(asj.laugh_S, 0));
+                        self.StartCoroutine_Auto(self.PlayLaugh(self.laugh_S, 0));
                         // Releases the lock taken on entry. The laugh keeps playing on its own,
                         // because this routine does not wait for it.
                         Statics.canControl++;
@@ -72,11 +72,11 @@ public partial class MonsterController : MonoBehaviour
                 // pauseBehaviours back.
                 Statics.pauseBehaviours = true;
                 SoundManager.PlaySFX(SoundManager.Load("Fart 4"), 0.9f, 1.1f);
-                asj.StartCoroutine_Auto(asj.WiggleDilation());
-                asj.WiggleEyes(3f, 0.2f);
+                self.StartCoroutine_Auto(self.WiggleDilation());
+                self.WiggleEyes(3f, 0.2f);
                 // State 3 resumes only after BellyHop has fully finished, so FartBhv starts once
                 // the hop ends.
-                return Yield(3, asj.StartCoroutine_Auto(asj.BellyHop()));
+                return Yield(3, self.StartCoroutine_Auto(self.BellyHop()));
             }
         }
     }
@@ -908,11 +908,11 @@ public partial class MonsterController : MonoBehaviour
     [System.Serializable]
     internal sealed partial class FreezeBugsGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal float avn;
+        internal float freezeDuration;
 
-        internal GameObject avo;
+        internal GameObject freezeScreenPfab;
 
-        internal MonsterController avp;
+        internal MonsterController self;
 
         /// <summary>
         /// Holds the freeze duration, the freeze-screen prefab and the controller for each
@@ -920,66 +920,66 @@ public partial class MonsterController : MonoBehaviour
         /// </summary>
         public FreezeBugsGenerator(float freezeDuration, UnityEngine.GameObject freezeScreenPfab, MonsterController self_)
         {
-            avn = freezeDuration;
-            avo = freezeScreenPfab;
-            avp = self_;
+            this.freezeDuration = freezeDuration;
+            this.freezeScreenPfab = freezeScreenPfab;
+            self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new FreezeBugsEnumerator(avn, avo, avp);
+            return new FreezeBugsEnumerator(freezeDuration, freezeScreenPfab, self);
         }
 
         [System.Serializable]
         internal sealed partial class FreezeBugsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
-            internal float avq;
+            internal float freezeDurationCurrent;
 
-            internal GameObject avr;
+            internal GameObject frozenScreen;
 
-            internal FrozenScreen avs;
+            internal FrozenScreen frozenScript;
 
-            internal Material avt;
+            internal Material frozenMtl;
 
-            internal Texture2D avu;
+            internal Texture2D frozenTxtr;
 
-            internal Color avv;
+            internal Color tintColor;
 
-            internal GameObject avw;
+            internal GameObject flyingBug;
 
-            internal Animation avx;
+            internal Animation bugAnimation;
 
-            internal float avy;
+            internal float bugFlyingSpeedWas;
 
-            internal AnimationState avz;
+            internal AnimationState state;
 
-            internal System.Collections.IEnumerator awa;
+            internal System.Collections.IEnumerator stateEnumerator;
 
-            internal System.Collections.IEnumerator awb;
+            internal System.Collections.IEnumerator bugEnumerator;
 
-            internal float awc;
+            internal float lerp;
 
-            internal UberManager awd;
+            internal UberManager uberManager;
 
-            internal AnimationState awe;
+            internal AnimationState thawedState;
 
-            internal System.Collections.IEnumerator awf;
+            internal System.Collections.IEnumerator thawedStateEnumerator;
 
-            internal float awg;
+            internal float randomPitch;
 
-            internal System.Collections.IEnumerator awh;
+            internal System.Collections.IEnumerator thawedBugEnumerator;
 
-            internal float awi;
+            internal float freezeDuration;
 
-            internal GameObject awj;
+            internal GameObject freezeScreenPfab;
 
-            internal MonsterController awk;
+            internal MonsterController self;
 
             public FreezeBugsEnumerator(float freezeDuration, UnityEngine.GameObject freezeScreenPfab, MonsterController self_)
             {
-                awi = freezeDuration;
-                awj = freezeScreenPfab;
-                awk = self_;
+                this.freezeDuration = freezeDuration;
+                this.freezeScreenPfab = freezeScreenPfab;
+                self = self_;
             }
         }
     }

@@ -15,7 +15,7 @@ public partial class MonsterController : MonoBehaviour
 		/// </summary>
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new XrayInteriorEnumerator(azh, azi);
+			return new XrayInteriorEnumerator(xRayDuration, self);
 		}
 
 		[Serializable]
