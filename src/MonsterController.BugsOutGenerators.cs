@@ -83,7 +83,7 @@ public partial class MonsterController : MonoBehaviour
                 // First half of the freeze: freezeDurationCurrent runs from 0 to freezeDuration/2, so
                 // lerp ramps 0 to 1; e.g. freezeDuration = 4 gives lerp = 0.5 after 1 s. The tint
                 // alpha is lerp/2, so it peaks at 0.5, not full opacity.
-                if (_state != 3 && !(freezeDurationCurrent >= freezeDuration / 2f) && null != ((UnityEngine.Component) self).gameObject)
+                if (_state != 3 && !(freezeDurationCurrent >= freezeDuration / 2f) && null != self.gameObject)
                 {
                     freezeDurationCurrent += UnityEngine.Time.deltaTime;
                     lerp = freezeDurationCurrent / (freezeDuration / 2f);
@@ -100,7 +100,7 @@ public partial class MonsterController : MonoBehaviour
                 // This is reached straight from the first phase in the same frame that
                 // freezeDurationCurrent crosses freezeDuration/2, so the fade-back starts without an
                 // extra idle frame.
-                if (!(freezeDurationCurrent >= freezeDuration) && null != ((UnityEngine.Component) self).gameObject)
+                if (!(freezeDurationCurrent >= freezeDuration) && null != self.gameObject)
                 {
                     freezeDurationCurrent += UnityEngine.Time.deltaTime;
                     // Second half mirrors the first: lerp falls from 1 back to 0 as
@@ -128,7 +128,7 @@ public partial class MonsterController : MonoBehaviour
                 Statics.freeze = false;
                 // Bugs are only thawed when the controller still exists; the overlay and the flag
                 // are already handled above.
-                if (null == ((UnityEngine.Component) self).gameObject)
+                if (null == self.gameObject)
                     return false;
                 // This walks the current flying list, so bugs that started flying during the
                 // freeze are thawed too, even though they were never slowed.
@@ -211,7 +211,7 @@ public partial class MonsterController : MonoBehaviour
                         UnityEngine.GameObject.Find("Quad_Background").renderer.sharedMaterial = thunderMaterial;
                         uberManager.mainLight.intensity = 0.5f;
                         self_.guiControl.StartInGameConfetti();
-                        discoColors = ((DiscoLightColors) ((UnityEngine.Component) uberManager.mainLight).gameObject.GetComponent(typeof(DiscoLightColors))).discoColors;
+                        discoColors = ((DiscoLightColors) uberManager.mainLight.gameObject.GetComponent(typeof(DiscoLightColors))).discoColors;
                         // Starting at 1 makes the first step an odd one, so the show opens on
                         // colour 0.
                         colorStep = 1;

@@ -347,7 +347,7 @@ public partial class MonsterController : MonoBehaviour
                         {
                             // The voice clip path is monsterAudioDef with the item's clip name
                             // appended. The delay is applied inside PlaySfxDelayed, not here.
-                            self.StartCoroutine_Auto(self.PlaySfxDelayed(item.monsterSoundDelay, ((object)Statics.monsterAudioDef) + item.monsterSoundTrue, 1, 1));
+                            self.StartCoroutine_Auto(self.PlaySfxDelayed(item.monsterSoundDelay, Statics.monsterAudioDef + item.monsterSoundTrue, 1, 1));
                         }
                         // A zero or negative animTrueWait skips the wait and animates in the same
                         // frame.
@@ -460,7 +460,7 @@ public partial class MonsterController : MonoBehaviour
                         }
                         if (item.monsterSoundFalse != string.Empty && item.monsterSoundFalse != null)
                         {
-                            self.StartCoroutine_Auto(self.PlaySfxDelayed(item.monsterRejectSoundDelay, ((object)Statics.monsterAudioDef) + item.monsterSoundFalse, 1, 1));
+                            self.StartCoroutine_Auto(self.PlaySfxDelayed(item.monsterRejectSoundDelay, Statics.monsterAudioDef + item.monsterSoundFalse, 1, 1));
                         }
                         if (item.animationFalse != null)
                         {
@@ -763,7 +763,7 @@ public partial class MonsterController : MonoBehaviour
                     case 1:
                         return false;
                     case 2:
-                        animationName = ((UnityEngine.Object)self.discoDanceAnimation).name;
+                        animationName = self.discoDanceAnimation.name;
                         timeScale = 1;
                         behaviourName = "SmileBhv";
                         self.monsterAnimation.Stop();
@@ -778,7 +778,7 @@ public partial class MonsterController : MonoBehaviour
                         musicSource = (AudioSource)musicManager.GetComponent(typeof(AudioSource));
                         // The disco track plays only when the musicOn stat equals 0. It does not
                         // loop.
-                        if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0)
+                        if (UberManager.stats[(int)Stat.musicOn] == 0)
                         {
                             musicSource.clip = ((MusicPlayer)musicManager.GetComponent(typeof(MusicPlayer))).discoMusic;
                             musicSource.loop = false;

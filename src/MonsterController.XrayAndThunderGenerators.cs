@@ -154,7 +154,7 @@ public partial class MonsterController : MonoBehaviour
 						mouthPlace = (GameObject)current;
 						// A place counts as occupied only when its HidingPlace has a bug; each
 						// place must carry a HidingPlace component or this line throws.
-						if ((UnityEngine.Object)((HidingPlace)mouthPlace.GetComponent(typeof(HidingPlace))).myBug != null)
+						if (((HidingPlace)mouthPlace.GetComponent(typeof(HidingPlace))).myBug != null)
 						{
 							occupiedPlaces.Add(mouthPlace);
 							UnityRuntimeServices.Update(mouthEnumerator, mouthPlace);
@@ -169,7 +169,7 @@ public partial class MonsterController : MonoBehaviour
 							current = RuntimeServices.Coerce(current, typeof(GameObject));
 						}
 						eyePlace = (GameObject)current;
-						if ((UnityEngine.Object)((HidingPlace)eyePlace.GetComponent(typeof(HidingPlace))).myBug != null)
+						if (((HidingPlace)eyePlace.GetComponent(typeof(HidingPlace))).myBug != null)
 						{
 							occupiedPlaces.Add(eyePlace);
 							UnityRuntimeServices.Update(eyeEnumerator, eyePlace);
@@ -184,7 +184,7 @@ public partial class MonsterController : MonoBehaviour
 							current = RuntimeServices.Coerce(current, typeof(GameObject));
 						}
 						footPlace = (GameObject)current;
-						if ((UnityEngine.Object)((HidingPlace)footPlace.GetComponent(typeof(HidingPlace))).myBug != null)
+						if (((HidingPlace)footPlace.GetComponent(typeof(HidingPlace))).myBug != null)
 						{
 							occupiedPlaces.Add(footPlace);
 							UnityRuntimeServices.Update(footEnumerator, footPlace);
@@ -199,7 +199,7 @@ public partial class MonsterController : MonoBehaviour
 							current = RuntimeServices.Coerce(current, typeof(GameObject));
 						}
 						polypPlace = (GameObject)current;
-						if ((UnityEngine.Object)((HidingPlace)polypPlace.GetComponent(typeof(HidingPlace))).myBug != null)
+						if (((HidingPlace)polypPlace.GetComponent(typeof(HidingPlace))).myBug != null)
 						{
 							occupiedPlaces.Add(polypPlace);
 							UnityRuntimeServices.Update(polypEnumerator, polypPlace);
@@ -214,7 +214,7 @@ public partial class MonsterController : MonoBehaviour
 							current = RuntimeServices.Coerce(current, typeof(GameObject));
 						}
 						animPlace = (GameObject)current;
-						if ((UnityEngine.Object)((HidingPlace)animPlace.GetComponent(typeof(HidingPlace))).myBug != null)
+						if (((HidingPlace)animPlace.GetComponent(typeof(HidingPlace))).myBug != null)
 						{
 							occupiedPlaces.Add(animPlace);
 							UnityRuntimeServices.Update(animEnumerator, animPlace);
