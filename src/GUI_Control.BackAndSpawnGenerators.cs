@@ -8,8 +8,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 		{
 			public RejectAwardedBugEnumerator(UnityEngine.GameObject rejectedBug, GUI_Control self_)
 			{
-				wj = rejectedBug;
-				wk = self_;
+				this.rejectedBug = rejectedBug;
+				control = self_;
 			}
 
 			public override bool MoveNext()
@@ -24,42 +24,42 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 					// Blocks control for the whole reject animation; it is given back after the
 					// rejected bug is destroyed.
 					Statics.canControl--;
-					wk.ShakeRejectStorage();
-					vz = wk.bugRejectersFinished[0];
-					wc = 0;
-					wd = wk.bugRejectersFinished;
-					we = ((System.Array)wd).Length;
+					control.ShakeRejectStorage();
+					bugRejecterFinished = control.bugRejectersFinished[0];
+					rejecterIndex = 0;
+					rejecters = control.bugRejectersFinished;
+					rejectersLength = ((System.Array)rejecters).Length;
 					// Picks the last rejecter whose animation is idle; if none is idle the first
 					// one is started again.
-					for (; wc < we; wc++)
-						if (!wd[wc].animation.isPlaying) vz = wd[wc];
-					wb = (UnityEngine.Animation)(object)vz.GetComponent(typeof(UnityEngine.Animation));
-					wb.Stop();
-					wb.Rewind();
-					wb.Play();
+					for (; rejecterIndex < rejectersLength; rejecterIndex++)
+						if (!rejecters[rejecterIndex].animation.isPlaying) bugRejecterFinished = rejecters[rejecterIndex];
+					bugRejecterAnim = (UnityEngine.Animation)(object)bugRejecterFinished.GetComponent(typeof(UnityEngine.Animation));
+					bugRejecterAnim.Stop();
+					bugRejecterAnim.Rewind();
+					bugRejecterAnim.Play();
 					break;
 				}
 
 				// Each frame the rejected bug follows the rejecter's x and y, leaving z alone,
 				// until the animation ends or is stopped globally.
-				if (wb.isPlaying && !Statics.stopAwardBugsAnim)
+				if (bugRejecterAnim.isPlaying && !Statics.stopAwardBugsAnim)
 				{
-					wf = vz.transform.position.x;
-					wg = wj.transform.position;
-					wg.x = wf;
-					wj.transform.position = wg;
-					wh = vz.transform.position.y;
-					wi = wj.transform.position;
-					wi.y = wh;
-					wj.transform.position = wi;
+					rejecterX = bugRejecterFinished.transform.position.x;
+					bugPosition = rejectedBug.transform.position;
+					bugPosition.x = rejecterX;
+					rejectedBug.transform.position = bugPosition;
+					rejecterY = bugRejecterFinished.transform.position.y;
+					bugPosition2 = rejectedBug.transform.position;
+					bugPosition2.y = rejecterY;
+					rejectedBug.transform.position = bugPosition2;
 					return YieldDefault(2);
 				}
 
-				wb.Stop();
-				wb.Rewind();
+				bugRejecterAnim.Stop();
+				bugRejecterAnim.Rewind();
 				// The bug may already be gone, so it is destroyed only while the Unity object
 				// still exists.
-				if ((bool)(UnityEngine.Object)wj) UnityEngine.Object.Destroy((UnityEngine.Object)wj);
+				if ((bool)(UnityEngine.Object)rejectedBug) UnityEngine.Object.Destroy((UnityEngine.Object)rejectedBug);
 				Statics.canControl++;
 				YieldDefault(1);
 				return false;
@@ -74,10 +74,10 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 		public GoBackGenerator(GUI_Control self_) => this.self_ = self_;
 
-        public override System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> GetEnumerator() => new BoGenericGeneratorEnumerator(self_);
+        public override System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> GetEnumerator() => new GoBackEnumerator(self_);
 
         [System.Serializable]
-		internal sealed class BoGenericGeneratorEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator
+		internal sealed class GoBackEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator
 		{
 			internal UnityEngine.GameObject button;
 
@@ -89,7 +89,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 			internal GUI_Control self_;
 
-			public BoGenericGeneratorEnumerator(GUI_Control self_) => this.self_ = self_;
+			public GoBackEnumerator(GUI_Control self_) => this.self_ = self_;
 
             public override bool MoveNext()
 			{
@@ -233,14 +233,14 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 		public StartTutorialGenerator(GUI_Control self_) => this.self_ = self_;
 
-        public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator() => new BoGenericGeneratorEnumerator(self_);
+        public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator() => new StartTutorialEnumerator(self_);
 
         [System.Serializable]
-		internal sealed class BoGenericGeneratorEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class StartTutorialEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal GUI_Control self_;
 
-			public BoGenericGeneratorEnumerator(GUI_Control self_) => this.self_ = self_;
+			public StartTutorialEnumerator(GUI_Control self_) => this.self_ = self_;
 
             public override bool MoveNext()
 			{
@@ -273,10 +273,10 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 		public SpawnGuiBugsGenerator(GUI_Control self_) => this.self_ = self_;
 
-        public override System.Collections.Generic.IEnumerator<object> GetEnumerator() => new BoGenericGeneratorEnumerator(self_);
+        public override System.Collections.Generic.IEnumerator<object> GetEnumerator() => new SpawnGuiBugsEnumerator(self_);
 
         [System.Serializable]
-		internal sealed class BoGenericGeneratorEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed class SpawnGuiBugsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			internal float delayToBeat;
 
@@ -310,7 +310,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 			internal UnityEngine.GameObject newBug;
 
-			internal GUI_BugCoin gbc;
+			internal GUI_BugCoin thisCoinScript;
 
 			internal System.Collections.IEnumerator columnsEnumerator;
 
@@ -320,7 +320,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 			internal GUI_Control self_;
 
-			public BoGenericGeneratorEnumerator(GUI_Control self_) => this.self_ = self_;
+			public SpawnGuiBugsEnumerator(GUI_Control self_) => this.self_ = self_;
 
             public override bool MoveNext()
 			{
@@ -461,9 +461,9 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							bug.SetAsGuiBug();
 							((GUI_BugTransformer)(object)bugTrans.GetComponent(typeof(GUI_BugTransformer))).myBug = newBug;
 							((GUI_BugTransformer)(object)bugTrans.GetComponent(typeof(GUI_BugTransformer))).visibilator.CheckVisibility();
-							gbc = (GUI_BugCoin)(object)thisCoin.GetComponent(typeof(GUI_BugCoin));
-							gbc.activated = true;
-							gbc.CheckGlow();
+							thisCoinScript = (GUI_BugCoin)(object)thisCoin.GetComponent(typeof(GUI_BugCoin));
+							thisCoinScript.activated = true;
+							thisCoinScript.CheckGlow();
 							// Fade speed is 0.15 divided by the current delay, so quicker spawns
 							// fade in faster; once the delay is clamped to zero this divides by
 							// zero.
@@ -471,22 +471,22 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							// Flat index into bugCoinsActives with five entries per row, e.g. x =
 							// 2, y = 3 gives 2 * 5 + 3 = 13; the "+ 1 - 1" cancels out.
 							UberManager.bugCoinsActives[x * 5 + y + 1 - 1] = 1;
-							if (gbc.itemTypeIndex == -1)
+							if (thisCoinScript.itemTypeIndex == -1)
 							{
-								gbc.ChangeMtl(self_.bugCoinActiveMtl);
+								thisCoinScript.ChangeMtl(self_.bugCoinActiveMtl);
 							}
-							else if (gbc.itemTypeIndex == -2)
+							else if (thisCoinScript.itemTypeIndex == -2)
 							{
-								gbc.ChangeMtl(self_.bugGemActiveMtl);
+								thisCoinScript.ChangeMtl(self_.bugGemActiveMtl);
 							}
 							else
 							{
-								gbc.SetSpriteAlpha(0.7f);
-								((GUI_BugCoin)(object)((UnityEngine.Component)gbc).GetComponent(typeof(GUI_BugCoin))).Free(false);
+								thisCoinScript.SetSpriteAlpha(0.7f);
+								((GUI_BugCoin)(object)((UnityEngine.Component)thisCoinScript).GetComponent(typeof(GUI_BugCoin))).Free(false);
 							}
 
-							gbc.activated = true;
-							gbc.CheckGlow();
+							thisCoinScript.activated = true;
+							thisCoinScript.CheckGlow();
 						}
 
 						resuming = false;
@@ -530,10 +530,10 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 		public SpawnHiddenBugsGenerator(GUI_Control self_) => this.self_ = self_;
 
-        public override System.Collections.Generic.IEnumerator<object> GetEnumerator() => new BoGenericGeneratorEnumerator(self_);
+        public override System.Collections.Generic.IEnumerator<object> GetEnumerator() => new SpawnHiddenBugsEnumerator(self_);
 
         [System.Serializable]
-		internal sealed class BoGenericGeneratorEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed class SpawnHiddenBugsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			internal float delayToBeat;
 
@@ -561,7 +561,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 			internal GUI_Control self_;
 
-			public BoGenericGeneratorEnumerator(GUI_Control self_) => this.self_ = self_;
+			public SpawnHiddenBugsEnumerator(GUI_Control self_) => this.self_ = self_;
 
             public override bool MoveNext()
 			{

@@ -10,13 +10,13 @@ public partial class GUI_Control : MonoBehaviour
 {
 	internal sealed partial class OpenGemShopGenerator : GenericGenerator<Coroutine>
 	{
-		internal GUI_Control tg;
+		internal GUI_Control control;
 
-		public OpenGemShopGenerator(GUI_Control self_) => tg = self_;
+		public OpenGemShopGenerator(GUI_Control self_) => control = self_;
 
 		public override IEnumerator<Coroutine> GetEnumerator()
 		{
-			return new OpenGemShopEnumerator(tg);
+			return new OpenGemShopEnumerator(control);
 		}
 
 		[Serializable]
@@ -1020,29 +1020,29 @@ public partial class GUI_Control : MonoBehaviour
 		[Serializable]
 		internal sealed partial class RejectAwardedBugEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
-			internal GameObject vz;
+			internal GameObject bugRejecterFinished;
 
-			internal GameObject obj;
+			internal GameObject bugRejecter;
 
-			internal Animation wb;
+			internal Animation bugRejecterAnim;
 
-			internal int wc;
+			internal int rejecterIndex;
 
-			internal GameObject[] wd;
+			internal GameObject[] rejecters;
 
-			internal int we;
+			internal int rejectersLength;
 
-			internal float wf;
+			internal float rejecterX;
 
-			internal Vector3 wg;
+			internal Vector3 bugPosition;
 
-			internal float wh;
+			internal float rejecterY;
 
-			internal Vector3 wi;
+			internal Vector3 bugPosition2;
 
-			internal GameObject wj;
+			internal GameObject rejectedBug;
 
-			internal GUI_Control wk;
+			internal GUI_Control control;
 		}
 	}
 }
