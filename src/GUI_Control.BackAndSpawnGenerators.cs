@@ -407,7 +407,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							thisCoin = self_.coinRows[x].bugCoins[y];
 							self_.columns[y].bugCells.Add(bugCell);
 							self_.guiBugCells.Add(bugCell);
-							bugCell.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(bugCell.name, Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(x.ToString(), ", "), y.ToString()));
+							bugCell.name = bugCell.name + (x.ToString() + ", " + y.ToString());
 							((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new UnityEngine.Vector2((float)x, (float)y);
 							((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myCoin = thisCoin;
 							newBug = null;
@@ -440,7 +440,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 								continue;
 							}
 
-							newBug.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(newBug.name, Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(x.ToString(), ", "), y.ToString()));
+							newBug.name = newBug.name + (x.ToString() + ", " + y.ToString());
 							self_.guiBugs.Add(newBug);
 							((UnityEngine.SphereCollider)(object)newBug.GetComponent(typeof(UnityEngine.SphereCollider))).radius = 0.6f;
 							UberManager.SetLayerRecursively(newBug, ((System.Enum)Layers.GuiBugs).GetHashCode());
@@ -602,7 +602,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 						newCellPos = firstBugPos;
 						bugCell = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)self_.bugCell, newCellPos, UnityEngine.Quaternion.identity);
 						self_.hiddenBugCells.Add(bugCell);
-						bugCell.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(bugCell.name, Boo.Lang.Runtime.RuntimeServices.op_Addition("0, ", (object)i));
+						bugCell.name = bugCell.name + ("0, " + i);
 						((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new UnityEngine.Vector2((float)0, (float)i);
 						newBug = null;
 						bugTrans = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)self_.bugTransformer, bugCell.transform.position, UnityEngine.Quaternion.identity);
