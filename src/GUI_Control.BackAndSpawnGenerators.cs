@@ -28,12 +28,12 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 					bugRejecterFinished = control.bugRejectersFinished[0];
 					rejecterIndex = 0;
 					rejecters = control.bugRejectersFinished;
-					rejectersLength = ((System.Array)rejecters).Length;
+					rejectersLength = rejecters.Length;
 					// Picks the last rejecter whose animation is idle; if none is idle the first
 					// one is started again.
 					for (; rejecterIndex < rejectersLength; rejecterIndex++)
 						if (!rejecters[rejecterIndex].animation.isPlaying) bugRejecterFinished = rejecters[rejecterIndex];
-					bugRejecterAnim = (UnityEngine.Animation)(object)bugRejecterFinished.GetComponent(typeof(UnityEngine.Animation));
+					bugRejecterAnim = (UnityEngine.Animation)bugRejecterFinished.GetComponent(typeof(UnityEngine.Animation));
 					bugRejecterAnim.Stop();
 					bugRejecterAnim.Rewind();
 					bugRejecterAnim.Play();
@@ -59,7 +59,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 				bugRejecterAnim.Rewind();
 				// The bug may already be gone, so it is destroyed only while the Unity object
 				// still exists.
-				if ((bool)(UnityEngine.Object)rejectedBug) UnityEngine.Object.Destroy((UnityEngine.Object)rejectedBug);
+				if ((bool)rejectedBug) UnityEngine.Object.Destroy(rejectedBug);
 				Statics.canControl++;
 				YieldDefault(1);
 				return false;
@@ -98,8 +98,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 				    case 1:
 						return false;
 				    case 2:
-						((UnityEngine.Component)self_.bugScrollBar).gameObject.SetActive(true);
-						((GUI_Background)(object)self_.menuContainers[((System.Enum)Containers.Background).GetHashCode()].GetComponent(typeof(GUI_Background))).ToMainBackground();
+						self_.bugScrollBar.gameObject.SetActive(true);
+						((GUI_Background)self_.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).ToMainBackground();
 						self_.DeleteGuiBugs();
 						UberManager.RemoveCollected();
 						Statics.atBugsMenu = false;
@@ -108,8 +108,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 						self_.StartCoroutine_Auto(self_.Home());
 						return false;
 				    case 3:
-						((GUI_Background)(object)self_.menuContainers[((System.Enum)Containers.Background).GetHashCode()].GetComponent(typeof(GUI_Background))).ToMainBackground();
-						((UnityEngine.Component)self_.bugScrollBar).gameObject.SetActive(true);
+						((GUI_Background)self_.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).ToMainBackground();
+						self_.bugScrollBar.gameObject.SetActive(true);
 						self_.DeleteGuiBugs();
 						UberManager.RemoveCollected();
 						Statics.atBugsMenu = false;
@@ -120,7 +120,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 						// A rating prompt appears only when returning to the main menu right after
 						// a clear, after more than one total clear, when not yet rated this
 						// version and the build allows it.
-						if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 1] == ((System.Enum)Containers.MainMenu).GetHashCode() && self_.justCleared && !(UnityEngine.Mathf.Round(UberManager.stats[((System.Enum)Stat.totalClearedTimes).GetHashCode()]) <= 1) && UniRate.Instance.ratedThisVersion == false && UberManager.buildInfo.rate) UniRate.Instance.PromptIfNetworkAvailable();
+						if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 1] == (int)Containers.MainMenu && self_.justCleared && !(UnityEngine.Mathf.Round(UberManager.stats[(int)Stat.totalClearedTimes]) <= 1) && UniRate.Instance.ratedThisVersion == false && UberManager.buildInfo.rate) UniRate.Instance.PromptIfNetworkAvailable();
 						self_.justCleared = false;
 						break;
 				    case 4:
@@ -132,11 +132,11 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 					default:
 						// Leaving storage reads the previous menu at Count - 2, so
 						// menuIndexSequence must hold at least two entries here.
-						if (self_.currentContainerIndex == ((System.Enum)Containers.Storage).GetHashCode())
+						if (self_.currentContainerIndex == (int)Containers.Storage)
 						{
 							// Recording is ended unless storage was opened from the game, where a
 							// running recording is only flagged.
-							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] != ((System.Enum)Containers.InGame).GetHashCode()) self_.ForceFinishKamcord();
+							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] != (int)Containers.InGame) self_.ForceFinishKamcord();
 							else if (Kamcord.IsRecording()) UberManager.kamcordDidRecordMonster = true;
 							UberManager.visibleGuiBugs.Clear();
 							self_.HideNoCombo();
@@ -148,13 +148,13 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							if (Statics.playingBugsDiscoDance) self_.StopBugsDiscoDance();
 							// -2 lets the screen sleep by system setting; in game the earlier
 							// never-sleep setting is kept.
-							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] != ((System.Enum)Containers.InGame).GetHashCode()) UnityEngine.Screen.sleepTimeout = -2;
-							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] == ((System.Enum)Containers.Finished).GetHashCode())
+							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] != (int)Containers.InGame) UnityEngine.Screen.sleepTimeout = -2;
+							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] == (int)Containers.Finished)
 							{
 								self_.finishedScoreParent.SetActive(false);
 								i = 0;
 								buttons = self_.finishButtons;
-								buttonCount = ((System.Array)buttons).Length;
+								buttonCount = buttons.Length;
 								for (; i < buttonCount; i++) buttons[i].SetActive(false);
 								// Coming from the finish screen, its score and buttons are hidden
 								// before switching back, and the resume path skips the save and
@@ -165,47 +165,47 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							return Yield(3, self_.StartCoroutine_Auto(self_.SwitchContainers(self_.menuIndexSequence[self_.menuIndexSequence.Count - 2], -1)));
 						}
 
-						if (self_.currentContainerIndex == ((System.Enum)Containers.InGame).GetHashCode())
+						if (self_.currentContainerIndex == (int)Containers.InGame)
 						{
 							if (Statics.inCustomizationMenu) self_.ToggleCustomizationMenu();
 							else self_.StartCoroutine_Auto(self_.Pause());
 						}
-						else if (self_.currentContainerIndex == ((System.Enum)Containers.MainMenu).GetHashCode())
+						else if (self_.currentContainerIndex == (int)Containers.MainMenu)
 						{
-							self_.SetRusr(GUI_LabelReader.labels[((System.Enum)LabelText.QuitGame).GetHashCode()], "QuitApp", "Back");
+							self_.SetRusr(GUI_LabelReader.labels[(int)LabelText.QuitGame], "QuitApp", "Back");
 						}
-						else if (self_.currentContainerIndex == ((System.Enum)Containers.Pause).GetHashCode())
+						else if (self_.currentContainerIndex == (int)Containers.Pause)
 						{
 							// -1 keeps the screen awake and time scale is restored before leaving
 							// pause; state 4 then unpauses sound and control.
 							UnityEngine.Screen.sleepTimeout = -1;
-							UnityEngine.Time.timeScale = (float)1;
+							UnityEngine.Time.timeScale = 1f;
 							return Yield(4, self_.StartCoroutine_Auto(self_.SwitchContainers(self_.menuIndexSequence[self_.menuIndexSequence.Count - 2], -1)));
 						}
-						else if (self_.currentContainerIndex == ((System.Enum)Containers.Finished).GetHashCode())
+						else if (self_.currentContainerIndex == (int)Containers.Finished)
 						{
 							self_.justCleared = false;
 							self_.StartCoroutine_Auto(self_.Home());
 						}
-						else if (self_.currentContainerIndex != ((System.Enum)Containers.Loading).GetHashCode() && self_.currentContainerIndex != ((System.Enum)Containers.QualityCheck).GetHashCode())
+						else if (self_.currentContainerIndex != (int)Containers.Loading && self_.currentContainerIndex != (int)Containers.QualityCheck)
 						{
-							if (self_.currentContainerIndex == ((System.Enum)Containers.Rate).GetHashCode()) self_.CancelRate();
-							else if (self_.currentContainerIndex == ((System.Enum)Containers.ItemStore).GetHashCode())
+							if (self_.currentContainerIndex == (int)Containers.Rate) self_.CancelRate();
+							else if (self_.currentContainerIndex == (int)Containers.ItemStore)
 							{
 								self_.HideItemMessage(0);
 								UberManager.SaveStats();
 								self_.StartCoroutine_Auto(self_.SwitchContainers(self_.menuIndexSequence[self_.menuIndexSequence.Count - 2], -1));
 								self_.HideNoCoins();
 							}
-							else if (self_.currentContainerIndex == ((System.Enum)Containers.GemStore).GetHashCode())
+							else if (self_.currentContainerIndex == (int)Containers.GemStore)
 							{
 								self_.HideKamcordShareInstructions();
 								self_.HideGotGems();
 								self_.StartCoroutine_Auto(self_.SwitchContainers(self_.menuIndexSequence[self_.menuIndexSequence.Count - 2], -1));
 								self_.HideNoCoins();
-								if ((bool)(UnityEngine.Object)UnityEngine.GameObject.Find("AdManager")) UnityEngine.GameObject.Find("AdManager").SendMessage("CheckAvailability");
+								if ((bool)UnityEngine.GameObject.Find("AdManager")) UnityEngine.GameObject.Find("AdManager").SendMessage("CheckAvailability");
 							}
-							else if (self_.currentContainerIndex == ((System.Enum)Containers.CrossPromo).GetHashCode())
+							else if (self_.currentContainerIndex == (int)Containers.CrossPromo)
 							{
 								self_.StartCoroutine_Auto(self_.SwitchContainers(self_.menuIndexSequence[self_.menuIndexSequence.Count - 2], -1));
 								self_.pauseFinishMenu = false;
@@ -249,8 +249,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 				    case 1:
 						return false;
 				    case 2:
-						((GUI_Container)(object)self_.menuContainers[((System.Enum)Containers.InGame).GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
-						UberManager.stats[((System.Enum)Stat.everSeenTutorial).GetHashCode()] = (float)1;
+						((GUI_Container)self_.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
+						UberManager.stats[(int)Stat.everSeenTutorial] = 1f;
 						Statics.tutorialActive = true;
 						self_.SwitchGuiViewToMain();
 						Statics.canControl++;
@@ -345,7 +345,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 					hMargin = GUI_Control.guiPlaygroundSize.x * self_.guiBugRowOffset;
 					pgSpaceX = GUI_Control.guiPlaygroundSize.x - hMargin * 2;
 					cellSize = pgSpaceX / self_.guiBugsInRow;
-					firstBugPos = new UnityEngine.Vector3(GUI_Control.pgTopLeft.x - cellSize / 2, GUI_Control.pgTopLeft.y - cellSize * 1.5f + cellSize, (float)0);
+					firstBugPos = new UnityEngine.Vector3(GUI_Control.pgTopLeft.x - cellSize / 2, GUI_Control.pgTopLeft.y - cellSize * 1.5f + cellSize, 0f);
 					bugCell = null;
 					thisCoin = null;
 					bugTrans = null;
@@ -377,7 +377,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 						firstBugPos.x = GUI_Control.pgTopLeft.x - cellSize / 2;
 						firstBugPos.y = firstBugPos.y - cellSize;
 						y = 0;
-						columnsEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)UberManager.caughtColumns);
+						columnsEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UberManager.caughtColumns);
 					}
 
 					while (resuming || columnsEnumerator.MoveNext())
@@ -389,7 +389,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							// 0..10, so the grid fills faster as it goes; starting at 0.05 it
 							// reaches zero after fifty cells and later cells no longer yield.
 							delayToBeat = delayAfterEachSpawn - 0.001f;
-							delayToBeat = UnityEngine.Mathf.Clamp(delayToBeat, (float)0, 10f);
+							delayToBeat = UnityEngine.Mathf.Clamp(delayToBeat, 0f, 10f);
 							delayAfterEachSpawn = delayToBeat;
 							firstBugPos.x += cellSize;
 							newCellPos = firstBugPos;
@@ -401,27 +401,27 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							// before it is indexed.
 							if (self_.columns.Count <= y)
 								self_.columns.Add(new Column(y, new System.Collections.Generic.List<UnityEngine.GameObject>(), new System.Collections.Generic.List<UnityEngine.GameObject>()));
-							bugCell = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)self_.bugCell, newCellPos, UnityEngine.Quaternion.identity);
+							bugCell = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(self_.bugCell, newCellPos, UnityEngine.Quaternion.identity);
 							// Coins are read by row x and column y, so coinRows must hold at least
 							// longestColumn rows each with a coin per column.
 							thisCoin = self_.coinRows[x].bugCoins[y];
 							self_.columns[y].bugCells.Add(bugCell);
 							self_.guiBugCells.Add(bugCell);
 							bugCell.name = bugCell.name + (x.ToString() + ", " + y.ToString());
-							((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new UnityEngine.Vector2((float)x, (float)y);
-							((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myCoin = thisCoin;
+							((GUI_BugCell)bugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new UnityEngine.Vector2((float)x, (float)y);
+							((GUI_BugCell)bugCell.GetComponent(typeof(GUI_BugCell))).myCoin = thisCoin;
 							newBug = null;
 							// Columns shorter than the longest still get an empty cell and a null
 							// bug entry, keeping every Column's lists aligned by row index.
 							if (currentColumn.Count > x)
 							{
-								bugTrans = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)self_.bugTransformer, bugCell.transform.position, UnityEngine.Quaternion.identity);
+								bugTrans = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(self_.bugTransformer, bugCell.transform.position, UnityEngine.Quaternion.identity);
 								newBug = BugsManager.CreateBug(bugCell.transform.position, currentColumn[x], true);
-								UnityScript.Lang.UnityRuntimeServices.Update(columnsEnumerator, (object)currentColumn);
+								UnityScript.Lang.UnityRuntimeServices.Update(columnsEnumerator, currentColumn);
 							}
 
 							self_.columns[y].bugs.Add(newBug);
-							if ((bool)(UnityEngine.Object)newBug) newBug.transform.localScale = UnityEngine.Vector3.one * (cellSize * self_.guiBugRelativeSize);
+							if ((bool)newBug) newBug.transform.localScale = UnityEngine.Vector3.one * (cellSize * self_.guiBugRelativeSize);
 							// Pushes the bottom scroll limit down to the lowest cell placed so
 							// far; it is never moved up here.
 							if (!(self_.bugsLimitBottom.position.y <= newCellPos.y))
@@ -434,7 +434,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 							// Empty cells stop here, after their cell and null placeholder are
 							// recorded, and advance y without yielding.
-							if (!(bool)(UnityEngine.Object)newBug)
+							if (!(bool)newBug)
 							{
 								y++;
 								continue;
@@ -442,26 +442,26 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 
 							newBug.name = newBug.name + (x.ToString() + ", " + y.ToString());
 							self_.guiBugs.Add(newBug);
-							((UnityEngine.SphereCollider)(object)newBug.GetComponent(typeof(UnityEngine.SphereCollider))).radius = 0.6f;
-							UberManager.SetLayerRecursively(newBug, ((System.Enum)Layers.GuiBugs).GetHashCode());
+							((UnityEngine.SphereCollider)newBug.GetComponent(typeof(UnityEngine.SphereCollider))).radius = 0.6f;
+							UberManager.SetLayerRecursively(newBug, (int)Layers.GuiBugs);
 							bugCell.transform.parent = self_.guiBugsHolder;
 							bugTrans.transform.parent = bugCell.transform;
 							newBug.transform.parent = bugTrans.transform;
-							((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myBug = newBug;
-							bug = (Bug)(object)newBug.GetComponent(typeof(Bug));
+							((GUI_BugCell)bugCell.GetComponent(typeof(GUI_BugCell))).myBug = newBug;
+							bug = (Bug)newBug.GetComponent(typeof(Bug));
 							bug.myPlaceInGrid = new UnityEngine.Vector2((float)x, (float)y);
 							currentColumn[x].row = x;
-							UnityScript.Lang.UnityRuntimeServices.Update(columnsEnumerator, (object)currentColumn);
+							UnityScript.Lang.UnityRuntimeServices.Update(columnsEnumerator, currentColumn);
 							currentColumn[x].column = y;
-							UnityScript.Lang.UnityRuntimeServices.Update(columnsEnumerator, (object)currentColumn);
+							UnityScript.Lang.UnityRuntimeServices.Update(columnsEnumerator, currentColumn);
 							bug.myTransformer = bugTrans.transform;
 							bug.WingsVisible(false);
 							bug.ConnectActivate(false);
 							bug.SetParticles(0.2f);
 							bug.SetAsGuiBug();
-							((GUI_BugTransformer)(object)bugTrans.GetComponent(typeof(GUI_BugTransformer))).myBug = newBug;
-							((GUI_BugTransformer)(object)bugTrans.GetComponent(typeof(GUI_BugTransformer))).visibilator.CheckVisibility();
-							thisCoinScript = (GUI_BugCoin)(object)thisCoin.GetComponent(typeof(GUI_BugCoin));
+							((GUI_BugTransformer)bugTrans.GetComponent(typeof(GUI_BugTransformer))).myBug = newBug;
+							((GUI_BugTransformer)bugTrans.GetComponent(typeof(GUI_BugTransformer))).visibilator.CheckVisibility();
+							thisCoinScript = (GUI_BugCoin)thisCoin.GetComponent(typeof(GUI_BugCoin));
 							thisCoinScript.activated = true;
 							thisCoinScript.CheckGlow();
 							// Fade speed is 0.15 divided by the current delay, so quicker spawns
@@ -482,7 +482,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							else
 							{
 								thisCoinScript.SetSpriteAlpha(0.7f);
-								((GUI_BugCoin)(object)((UnityEngine.Component)thisCoinScript).GetComponent(typeof(GUI_BugCoin))).Free(false);
+								((GUI_BugCoin)thisCoinScript.GetComponent(typeof(GUI_BugCoin))).Free(false);
 							}
 
 							thisCoinScript.activated = true;
@@ -508,14 +508,14 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 				// Runs only after every row is built, then restores the control counters taken at
 				// the start so input returns exactly once.
 				self_.ClearUnusedCells(false);
-				((UIScrollView)(object)self_.bugScrollView.GetComponent(typeof(UIScrollView))).UpdateScrollbars(true);
+				((UIScrollView)self_.bugScrollView.GetComponent(typeof(UIScrollView))).UpdateScrollbars(true);
 				Statics.GUI_Controllable++;
 				Statics.canControl++;
 				self_.SetActiveCoinRows();
 				// The item unlock tutorial is shown only when the storage tutorial has been seen
 				// and the unlock one has not.
-				if (UberManager.stats[((System.Enum)Stat.doneItemUnlockTut).GetHashCode()] == 0 && UberManager.stats[((System.Enum)Stat.everSeenStorageTutorial).GetHashCode()] == 1)
-					((GUI_Storage)(object)self_.menuContainers[((System.Enum)Containers.Storage).GetHashCode()].GetComponent(typeof(GUI_Storage))).ShowItemUnlockTut(self_.SetItemInactiveTut());
+				if (UberManager.stats[(int)Stat.doneItemUnlockTut] == 0 && UberManager.stats[(int)Stat.everSeenStorageTutorial] == 1)
+					((GUI_Storage)self_.menuContainers[(int)Containers.Storage].GetComponent(typeof(GUI_Storage))).ShowItemUnlockTut(self_.SetItemInactiveTut());
 				self_.StartCoroutine_Auto(self_.GuiBugsBehaviour());
 				YieldDefault(1);
 				return false;
@@ -579,7 +579,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 					cellSize = pgSpaceX / self_.hiddenBugsInRow;
 					// Hidden bugs are laid out right to left from the top right corner; each step
 					// subtracts a cell width before the first placement.
-					firstBugPos = new UnityEngine.Vector3(GUI_Control.pgTopRight.x - hMargin + cellSize / 2, GUI_Control.pgTopRight.y - hMargin - cellSize / 2, (float)0);
+					firstBugPos = new UnityEngine.Vector3(GUI_Control.pgTopRight.x - hMargin + cellSize / 2, GUI_Control.pgTopRight.y - hMargin - cellSize / 2, 0f);
 					i = 0;
 					bugCell = null;
 					bugTrans = null;
@@ -596,41 +596,41 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 						// after eight spawns; the fade rate 0.64 / delay below follows the same
 						// shortening.
 						delayToBeat = delayAfterEachSpawn - 0.01f;
-						delayToBeat = UnityEngine.Mathf.Clamp(delayToBeat, (float)0, 10f);
+						delayToBeat = UnityEngine.Mathf.Clamp(delayToBeat, 0f, 10f);
 						delayAfterEachSpawn = delayToBeat;
 						firstBugPos.x -= cellSize;
 						newCellPos = firstBugPos;
-						bugCell = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)self_.bugCell, newCellPos, UnityEngine.Quaternion.identity);
+						bugCell = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(self_.bugCell, newCellPos, UnityEngine.Quaternion.identity);
 						self_.hiddenBugCells.Add(bugCell);
 						bugCell.name = bugCell.name + ("0, " + i);
-						((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new UnityEngine.Vector2((float)0, (float)i);
+						((GUI_BugCell)bugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new UnityEngine.Vector2(0f, (float)i);
 						newBug = null;
-						bugTrans = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)self_.bugTransformer, bugCell.transform.position, UnityEngine.Quaternion.identity);
+						bugTrans = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(self_.bugTransformer, bugCell.transform.position, UnityEngine.Quaternion.identity);
 						newBug = BugsManager.CreateBug(bugCell.transform.position, UberManager.hiddenSpecies[i], true);
-						if ((bool)(UnityEngine.Object)newBug) newBug.transform.localScale = UnityEngine.Vector3.one * (cellSize * self_.hiddenBugRelativeSize);
+						if ((bool)newBug) newBug.transform.localScale = UnityEngine.Vector3.one * (cellSize * self_.hiddenBugRelativeSize);
 						// A failed CreateBug skips to the next species without waiting; its cell
 						// and transformer stay in place.
-						if (!(bool)(UnityEngine.Object)newBug)
+						if (!(bool)newBug)
 						{
 							i++;
 							continue;
 						}
 
 						UberManager.hiddenGuiBugs.Add(newBug);
-						((UnityEngine.Collider)(UnityEngine.SphereCollider)(object)newBug.GetComponent(typeof(UnityEngine.SphereCollider))).enabled = false;
-						UberManager.SetLayerRecursively(newBug, ((System.Enum)Layers.GuiBugs).GetHashCode());
+						((UnityEngine.SphereCollider)newBug.GetComponent(typeof(UnityEngine.SphereCollider))).enabled = false;
+						UberManager.SetLayerRecursively(newBug, (int)Layers.GuiBugs);
 						bugCell.transform.parent = self_.hiddenBugsHolder;
 						bugTrans.transform.parent = bugCell.transform;
 						newBug.transform.parent = bugTrans.transform;
-						((GUI_BugCell)(object)bugCell.GetComponent(typeof(GUI_BugCell))).myBug = newBug;
-						bug = (Bug)(object)newBug.GetComponent(typeof(Bug));
+						((GUI_BugCell)bugCell.GetComponent(typeof(GUI_BugCell))).myBug = newBug;
+						bug = (Bug)newBug.GetComponent(typeof(Bug));
 						bug.myTransformer = bugTrans.transform;
 						bug.WingsVisible(false);
 						bug.ConnectActivate(false);
 						bug.SetAsGuiBug();
 						bug.GuiIndicatorBug(true);
-						((GUI_BugTransformer)(object)bugTrans.GetComponent(typeof(GUI_BugTransformer))).myBug = newBug;
-						((GUI_BugTransformer)(object)bugTrans.GetComponent(typeof(GUI_BugTransformer))).visibilator.doVisibility = false;
+						((GUI_BugTransformer)bugTrans.GetComponent(typeof(GUI_BugTransformer))).myBug = newBug;
+						((GUI_BugTransformer)bugTrans.GetComponent(typeof(GUI_BugTransformer))).visibilator.doVisibility = false;
 						self_.StartCoroutine_Auto(bug.Fade(1, 0.64f / delayAfterEachSpawn, false));
 					}
 
@@ -649,9 +649,9 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 				Statics.canControl++;
 				// The scripted tutorial starts once the hidden bugs are shown, only if it has
 				// never been seen.
-				if (UberManager.stats[((System.Enum)Stat.everSeenScriptedTutorial).GetHashCode()] == 0)
+				if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0)
 				{
-					self_.StartCoroutine_Auto(((TutorialManager)(object)UnityEngine.GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).BeginScriptedTutorial());
+					self_.StartCoroutine_Auto(((TutorialManager)UnityEngine.GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).BeginScriptedTutorial());
 					self_.tutorialLbl.SetActive(true);
 				}
 

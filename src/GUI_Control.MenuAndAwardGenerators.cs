@@ -39,7 +39,7 @@ public partial class GUI_Control : MonoBehaviour
 					YieldDefault(1);
 					return false;
 				default:
-					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers(Containers.GemStore.GetHashCode(), 1)));
+					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.GemStore, 1)));
 				}
 			}
 		}
@@ -80,7 +80,7 @@ public partial class GUI_Control : MonoBehaviour
 					YieldDefault(1);
 					return false;
 				default:
-					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers(Containers.ItemStore.GetHashCode(), 1)));
+					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.ItemStore, 1)));
 				}
 			}
 		}
@@ -175,7 +175,7 @@ public partial class GUI_Control : MonoBehaviour
 					return Yield(6, control.StartCoroutine_Auto(control.SetGuiBugs()));
 				case 6:
 					// The storage tutorial shows only if its stat is still zero.
-					if (UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()] == 0f)
+					if (UberManager.stats[(int)Stat.everSeenStorageTutorial] == 0f)
 					{
 						control.storageBugTut.SetActive(true);
 						Statics.bugTutActive = true;
@@ -199,7 +199,7 @@ public partial class GUI_Control : MonoBehaviour
 					uberManager.mainLight.color = Color.white;
 					// Until the scripted tutorial has been seen, storage shows a "check back
 					// later" message on every visible storage label instead of opening.
-					if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0f)
+					if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0f)
 					{
 						if (control.storageLblAtFinished.gameObject.activeInHierarchy)
 						{
@@ -220,7 +220,7 @@ public partial class GUI_Control : MonoBehaviour
 					control.noComboLbl.SetActive(false);
 					// From the results screen, the award animation is stopped first and the state
 					// advances by one step before storage shows.
-					if (control.currentContainerIndex != Containers.Finished.GetHashCode())
+					if (control.currentContainerIndex != (int)Containers.Finished)
 					{
 						return ShowStorage();
 					}
@@ -240,8 +240,8 @@ public partial class GUI_Control : MonoBehaviour
 
 			private bool ShowStorage()
 			{
-				((GUI_Background)control.menuContainers[Containers.Background.GetHashCode()].GetComponent(typeof(GUI_Background))).ToStorageBackground();
-				return Yield(5, control.StartCoroutine_Auto(control.SwitchContainers(Containers.Storage.GetHashCode(), 1)));
+				((GUI_Background)control.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).ToStorageBackground();
+				return Yield(5, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.Storage, 1)));
 			}
 		}
 	}
@@ -287,7 +287,7 @@ public partial class GUI_Control : MonoBehaviour
 					Statics.GUI_Controllable++;
 					Time.timeScale = 1f;
 					control.ForceFinishKamcord();
-					if (control.currentContainerIndex == Containers.Finished.GetHashCode())
+					if (control.currentContainerIndex == (int)Containers.Finished)
 					{
 						Statics.stopAwardBugsAnim = true;
 					}
@@ -315,7 +315,7 @@ public partial class GUI_Control : MonoBehaviour
 					}
 					UberManager.loadedMonster = 1;
 					control.UpdateStorageLabels();
-					return Yield(3, control.StartCoroutine_Auto(control.SwitchContainers(Containers.MainMenu.GetHashCode(), 1)));
+					return Yield(3, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.MainMenu, 1)));
 				case 3:
 					if (typeof(SoundManager) != null)
 					{
@@ -333,7 +333,7 @@ public partial class GUI_Control : MonoBehaviour
 					// The rating prompt is offered only right after a clear, once
 					// totalClearedTimes exceeds 1, and only if this version is unrated and the
 					// build allows it.
-					if (control.justCleared && Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()]) > 1f)
+					if (control.justCleared && Mathf.Round(UberManager.stats[(int)Stat.totalClearedTimes]) > 1f)
 					{
 						if (!UniRate.Instance.ratedThisVersion && UberManager.buildInfo.rate)
 						{
@@ -530,7 +530,7 @@ public partial class GUI_Control : MonoBehaviour
 					oldBugFound = false;
 					// oldBugFound mirrors the tutorial-seen stat and controls whether the best
 					// score is checked and shown.
-					if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 1f)
+					if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 1f)
 					{
 						oldBugFound = true;
 					}
@@ -596,7 +596,7 @@ public partial class GUI_Control : MonoBehaviour
 				control.caughtBugsLabel.text = "0";
 				caughtBugsWidget = (UIWidget)control.caughtBugsLabel.gameObject.GetComponent(typeof(UIWidget));
 				caughtBugsWidget.color = Color.red;
-				return Yield(4, control.StartCoroutine_Auto(control.SwitchContainers(Containers.Finished.GetHashCode(), 1)));
+				return Yield(4, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.Finished, 1)));
 			}
 
 			private bool CountCaughtBugs()
@@ -717,9 +717,9 @@ public partial class GUI_Control : MonoBehaviour
 					return Finish();
 				}
 				// Marks the scripted tutorial as seen once the first award animation plays.
-				if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0f)
+				if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0f)
 				{
-					UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] = 1f;
+					UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1f;
 				}
 				return Yield(12, control.StartCoroutine_Auto(control.AnimateAwardedBugs()));
 			}
