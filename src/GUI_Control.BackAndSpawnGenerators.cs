@@ -146,9 +146,9 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 							self_.FadeGuiBugs();
 							self_.FadeGuiBugCoins();
 							if (Statics.playingBugsDiscoDance) self_.StopBugsDiscoDance();
-							// -2 lets the screen sleep by system setting; in game the earlier
+							// SystemSetting lets the screen sleep as the system sets; in game the earlier
 							// never-sleep setting is kept.
-							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] != (int)Containers.InGame) UnityEngine.Screen.sleepTimeout = -2;
+							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] != (int)Containers.InGame) UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.SystemSetting;
 							if (self_.menuIndexSequence[self_.menuIndexSequence.Count - 2] == (int)Containers.Finished)
 							{
 								self_.finishedScoreParent.SetActive(false);
@@ -176,9 +176,9 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
 						}
 						else if (self_.currentContainerIndex == (int)Containers.Pause)
 						{
-							// -1 keeps the screen awake and time scale is restored before leaving
+							// NeverSleep keeps the screen awake and time scale is restored before leaving
 							// pause; state 4 then unpauses sound and control.
-							UnityEngine.Screen.sleepTimeout = -1;
+							UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
 							UnityEngine.Time.timeScale = 1f;
 							return Yield(4, self_.StartCoroutine_Auto(self_.SwitchContainers(self_.menuIndexSequence[self_.menuIndexSequence.Count - 2], -1)));
 						}

@@ -215,7 +215,7 @@ public partial class GUI_Control : MonoBehaviour
 						}
 						return false;
 					}
-					Screen.sleepTimeout = -1;
+					Screen.sleepTimeout = SleepTimeout.NeverSleep;
 					control.storageBugTut.SetActive(false);
 					control.noComboLbl.SetActive(false);
 					// From the results screen, the award animation is stopped first and the state
