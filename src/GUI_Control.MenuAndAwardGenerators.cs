@@ -39,7 +39,7 @@ public partial class GUI_Control : MonoBehaviour
 					YieldDefault(1);
 					return false;
 				default:
-					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.GemStore, 1)));
+					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.GemStore, (int)SwitchContainersType.Change)));
 				}
 			}
 		}
@@ -80,7 +80,7 @@ public partial class GUI_Control : MonoBehaviour
 					YieldDefault(1);
 					return false;
 				default:
-					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.ItemStore, 1)));
+					return Yield(2, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.ItemStore, (int)SwitchContainersType.Change)));
 				}
 			}
 		}
@@ -241,7 +241,7 @@ public partial class GUI_Control : MonoBehaviour
 			private bool ShowStorage()
 			{
 				((GUI_Background)control.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).ToStorageBackground();
-				return Yield(5, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.Storage, 1)));
+				return Yield(5, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.Storage, (int)SwitchContainersType.Change)));
 			}
 		}
 	}
@@ -315,7 +315,7 @@ public partial class GUI_Control : MonoBehaviour
 					}
 					UberManager.loadedMonster = 1;
 					control.UpdateStorageLabels();
-					return Yield(3, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.MainMenu, 1)));
+					return Yield(3, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.MainMenu, (int)SwitchContainersType.Change)));
 				case 3:
 					if (typeof(SoundManager) != null)
 					{
@@ -596,7 +596,7 @@ public partial class GUI_Control : MonoBehaviour
 				control.caughtBugsLabel.text = "0";
 				caughtBugsWidget = (UIWidget)control.caughtBugsLabel.gameObject.GetComponent(typeof(UIWidget));
 				caughtBugsWidget.color = Color.red;
-				return Yield(4, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.Finished, 1)));
+				return Yield(4, control.StartCoroutine_Auto(control.SwitchContainers((int)Containers.Finished, (int)SwitchContainersType.Change)));
 			}
 
 			private bool CountCaughtBugs()
