@@ -77,7 +77,7 @@ public class InputController : MonoBehaviour
 
 	public ParticleSystem fingerParticles;
 
-	private int bellyMask = ((int)1);
+	private int bellyMask = 1;
 
 	private GameObject uiRoot;
 
@@ -101,7 +101,7 @@ public class InputController : MonoBehaviour
 	public virtual void ResetVars()
 	{
 		Statics.canControl -= 1;
-		this.clickedObj = (GameObject) null;
+		this.clickedObj = null;
 		this.touchDistance = 0.0f;
 		this.dragging = false;
 		return;
@@ -125,27 +125,27 @@ public class InputController : MonoBehaviour
 		this.limit_Toes = GameObject.Find("Limit_Toes");
 		// Each layer index is turned into a bit for the physics masks. The & 31 keeps the shift
 		// within an int's 32 bits.
-		int mouthMask = ((int)1) << ((((int)Layers.Mouth)) & 31);
-		int eyeMask = ((int)1) << ((((int)Layers.Eyes)) & 31);
-		int podestMask = ((int)1) << ((((int)Layers.Podest)) & 31);
-		int returnerMask = ((int)1) << ((((int)Layers.FeetReturner)) & 31);
-		int animNodeMask = ((int)1) << ((((int)Layers.AnimNode)) & 31);
-		int headMask = ((int)1) << ((((int)Layers.Head)) & 31);
-		int polypMask = ((int)1) << ((((int)Layers.Polyps)) & 31);
-		int input_blockMask = ((int)1) << ((((int)Layers.InputBlocker)) & 31);
-		int footSearchMask = ((int)1) << ((((int)Layers.FootSearch)) & 31);
-		int mouthCloserMask = ((int)1) << ((((int)Layers.MouthCloser)) & 31);
-		int toesMask = ((int)1) << ((((int)Layers.Toes)) & 31);
-		int bellyColliderMask = ((int)1) << ((((int)Layers.Belly)) & 31);
+		int mouthMask = 1 << ((int)Layers.Mouth & 31);
+		int eyeMask = 1 << ((int)Layers.Eyes & 31);
+		int podestMask = 1 << ((int)Layers.Podest & 31);
+		int returnerMask = 1 << ((int)Layers.FeetReturner & 31);
+		int animNodeMask = 1 << ((int)Layers.AnimNode & 31);
+		int headMask = 1 << ((int)Layers.Head & 31);
+		int polypMask = 1 << ((int)Layers.Polyps & 31);
+		int input_blockMask = 1 << ((int)Layers.InputBlocker & 31);
+		int footSearchMask = 1 << ((int)Layers.FootSearch & 31);
+		int mouthCloserMask = 1 << ((int)Layers.MouthCloser & 31);
+		int toesMask = 1 << ((int)Layers.Toes & 31);
+		int bellyColliderMask = 1 << ((int)Layers.Belly & 31);
 		this.bellyMask = input_blockMask | bellyColliderMask;
-		this.bugMask = ((int)1) << ((((int)Layers.Bugs)) & 31);
-		this.guiBugMask = ((int)1) << ((((int)Layers.GuiBugs)) & 31);
+		this.bugMask = 1 << ((int)Layers.Bugs & 31);
+		this.guiBugMask = 1 << ((int)Layers.GuiBugs & 31);
 		// The press mask includes the belly and input-blocker layers, so those catch touches that
 		// miss the creature's parts.
 		this.rCastMask = mouthMask | eyeMask | podestMask | returnerMask | animNodeMask | headMask | polypMask | input_blockMask | footSearchMask | toesMask | mouthCloserMask | this.bellyMask;
-		this.inputMask = ((int)1) << ((((int)Layers.InputPln)) & 31);
-		this.localInputMask = ((int)1) << ((((int)Layers.LocalInput)) & 31);
-		this.clickedObj = (GameObject) null;
+		this.inputMask = 1 << ((int)Layers.InputPln & 31);
+		this.localInputMask = 1 << ((int)Layers.LocalInput & 31);
+		this.clickedObj = null;
 		this.touchDistance = 0.0f;
 		return;
 	}
@@ -188,7 +188,7 @@ public class InputController : MonoBehaviour
 	{
 		// canControl acts as a lock counter: input runs only when it is exactly 0. ResetVars adds
 		// one lock and InputReady removes it, so Start leaves it balanced.
-		if (Statics.inputEnabled && Statics.canControl == ((int)0))
+		if (Statics.inputEnabled && Statics.canControl == 0)
 		{
 			DoTouches();
 		}
@@ -196,9 +196,9 @@ public class InputController : MonoBehaviour
 		{
 			// When input is locked, any touch in progress is dropped without release handling.
 			// Limiter colliders and node flags stay as they are.
-			if (this.clickedObj != (UnityEngine.Object)null)
+			if (this.clickedObj != null)
 			{
-				this.clickedObj = (GameObject) null;
+				this.clickedObj = null;
 				this.clickSequenceInProgress = false;
 				this.connectedBugs.Clear();
 				return;
@@ -216,11 +216,11 @@ public class InputController : MonoBehaviour
 
 	public virtual void DoClicks()
 	{
-		if (Input.GetMouseButtonDown(((int)0)))
+		if (Input.GetMouseButtonDown(0))
 		{
 			// A press starts gameplay input only when NGUI sees no UI widget under the pointer. A
 			// press on the UI is marked so the holds that follow are ignored until release.
-			if (!Statics.atBugsMenu && UICamera.hoveredObject == (UnityEngine.Object)UICamera.fallThrough)
+			if (!Statics.atBugsMenu && UICamera.hoveredObject == UICamera.fallThrough)
 			{
 				OnClickDown((Vector2) Input.mousePosition);
 			}
@@ -241,9 +241,9 @@ public class InputController : MonoBehaviour
 		}
 		else
 		{
-			if (Input.GetMouseButton(((int)0)) && !(bool) this.ignoreInputHoldAndRelease)
+			if (Input.GetMouseButton(0) && !this.ignoreInputHoldAndRelease)
 			{
-				if (!Statics.atBugsMenu && !(bool) this.clickedAtGUI)
+				if (!Statics.atBugsMenu && !this.clickedAtGUI)
 				{
 					OnClickHeld((Vector2) Input.mousePosition);
 				}
@@ -257,7 +257,7 @@ public class InputController : MonoBehaviour
 			}
 			else
 			{
-				if (Input.GetMouseButtonUp(((int)0)) && !(bool) this.ignoreInputHoldAndRelease)
+				if (Input.GetMouseButtonUp(0) && !this.ignoreInputHoldAndRelease)
 				{
 					if (!Statics.atBugsMenu)
 					{
@@ -276,13 +276,13 @@ public class InputController : MonoBehaviour
 	public virtual void DoTouches()
 	{
 		// Only the first touch is read. Canceled touches fall through without a release.
-		if (((int)Input.touchCount) > 0)
+		if (Input.touchCount > 0)
 		{
-			Touch touch = Input.GetTouch(((int)0));
+			Touch touch = Input.GetTouch(0);
 			TouchPhase touchPhase1 = touch.phase;
 			if (touchPhase1 == TouchPhase.Began)
 			{
-				if (!Statics.atBugsMenu && UICamera.hoveredObject == (UnityEngine.Object)UICamera.fallThrough)
+				if (!Statics.atBugsMenu && UICamera.hoveredObject == UICamera.fallThrough)
 				{
 					OnClickDown(touch.position);
 				}
@@ -305,9 +305,9 @@ public class InputController : MonoBehaviour
 			{
 				if (touchPhase1 == TouchPhase.Stationary)
 				{
-					if (!(bool) this.ignoreInputHoldAndRelease)
+					if (!this.ignoreInputHoldAndRelease)
 					{
-						if (!Statics.atBugsMenu && !(bool) this.clickedAtGUI)
+						if (!Statics.atBugsMenu && !this.clickedAtGUI)
 						{
 							OnClickHeld(touch.position);
 						}
@@ -324,9 +324,9 @@ public class InputController : MonoBehaviour
 				{
 					if (touchPhase1 == TouchPhase.Moved)
 					{
-						if (!(bool) this.ignoreInputHoldAndRelease)
+						if (!this.ignoreInputHoldAndRelease)
 						{
-							if (!Statics.atBugsMenu && !(bool) this.clickedAtGUI)
+							if (!Statics.atBugsMenu && !this.clickedAtGUI)
 							{
 								OnClickHeld(touch.position);
 							}
@@ -343,7 +343,7 @@ public class InputController : MonoBehaviour
 					{
 						if (touchPhase1 == TouchPhase.Ended)
 						{
-							if (!(bool) this.ignoreInputHoldAndRelease)
+							if (!this.ignoreInputHoldAndRelease)
 							{
 								if (!Statics.atBugsMenu)
 								{
@@ -372,14 +372,14 @@ public class InputController : MonoBehaviour
 		this.clickSequenceInProgress = true;
 		this.screenHeldLastTimeAt = clickedAt;
 		this.dragging = false;
-		this.clickedObj = (GameObject) null;
+		this.clickedObj = null;
 		this.clickStartPos = clickedAt;
 		Statics.dragTriggered = false;
 		Vector3 z = default(Vector3);
 		Vector3 movementDir = default(Vector3);
 		Ray ray = Camera.main.ScreenPointToRay((Vector3) clickedAt);
-		int raycastMask = ((int)0);
-		if (Statics.bugHunt == ((int)0))
+		int raycastMask = 0;
+		if (Statics.bugHunt == 0)
 		{
 			raycastMask = this.rCastMask;
 			if (Physics.Raycast(ray, out this.hit, 100.0f, raycastMask))
@@ -413,41 +413,41 @@ public class InputController : MonoBehaviour
 		}
 		// Touching an animation node during the laugh stops the whole animation and cancels this
 		// touch completely through BreakInput.
-		if (Statics.playingLaughAnimation && this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.AnimNode))
+		if (Statics.playingLaughAnimation && this.clickedObj != null && this.clickedObj.layer == (int)Layers.AnimNode)
 		{
 			Statics.stopFullAnimation = true;
-			this.clickedObj = (GameObject) null;
+			this.clickedObj = null;
 			BreakInput();
 			Statics.pauseBehaviours = false;
 		}
 		else
 		{
-			if (this.clickedObj != (UnityEngine.Object)null)
+			if (this.clickedObj != null)
 			{
 				this.monsterController.Clicked(this.clickedObj);
 			}
-			if (Statics.playingLaughAnimation && this.clickedObj != (UnityEngine.Object)null)
+			if (Statics.playingLaughAnimation && this.clickedObj != null)
 			{
-				if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+				if (this.clickedObj.layer == (int)Layers.Eyes)
 				{
 					Statics.stopFullAnimation = true;
 				}
 				else
 				{
-					if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+					if (this.clickedObj.layer == (int)Layers.Mouth)
 					{
 						Statics.stopFullAnimation = true;
 					}
 					else
 					{
-						if (((int)this.clickedObj.layer) == ((int)Layers.Podest_Inv) || ((int)this.clickedObj.layer) == ((int)Layers.Podest))
+						if (this.clickedObj.layer == (int)Layers.Podest_Inv || this.clickedObj.layer == (int)Layers.Podest)
 						{
 							Statics.stopFullAnimation = true;
 						}
 					}
 				}
 			}
-			if (this.clickedObj != (UnityEngine.Object)null)
+			if (this.clickedObj != null)
 			{
 				// The gameplay plane is moved to the depth of the touched part, so later
 				// input-plane raycasts hit at that depth. OnClickRelease puts it back at z 0.
@@ -460,7 +460,7 @@ public class InputController : MonoBehaviour
 				}
 				// The mouth limiter is centred on the node at the plane's depth, and its right
 				// axis points from the node back toward the plane's centre in XY.
-				if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+				if (this.clickedObj.layer == (int)Layers.Mouth)
 				{
 					this.clickedObjInitPos = this.clickedObj.transform.position;
 					this.limiter = this.limit_Mouth;
@@ -478,7 +478,7 @@ public class InputController : MonoBehaviour
 					position3.z = num3;
 					this.limit_Mouth.transform.position = position3;
 					z = this.clickedObj.transform.position - this.gameplayObj.transform.position;
-					movementDir = new Vector3(z.x, z.y, (float)0);
+					movementDir = new Vector3(z.x, z.y, 0f);
 					this.limit_Mouth.transform.right = -movementDir.normalized;
 					Statics.clickedNode = true;
 					this.clickedIndex = this.monsterController.lipsNodes.IndexOf(this.clickedObj.transform);
@@ -486,7 +486,7 @@ public class InputController : MonoBehaviour
 				}
 				else
 				{
-					if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+					if (this.clickedObj.layer == (int)Layers.Eyes)
 					{
 						if (this.gameplayObj.collider.enabled)
 						{
@@ -524,17 +524,17 @@ public class InputController : MonoBehaviour
 						// the node and share its rotation. Polyps then also roll the limiter about
 						// z to match the polyp's facing projected onto that plane. The sign of the
 						// cross product picks the roll direction.
-						if (((int)this.clickedObj.layer) == ((int)Layers.Polyps) || ((int)this.clickedObj.layer) == ((int)Layers.Toes))
+						if (this.clickedObj.layer == (int)Layers.Polyps || this.clickedObj.layer == (int)Layers.Toes)
 						{
 							this.localInputPlane.transform.position = this.clickedObj.transform.position;
 							this.clickedObjInitPos = this.clickedObj.transform.position;
-							if (((int)this.clickedObj.layer) == ((int)Layers.Polyps))
+							if (this.clickedObj.layer == (int)Layers.Polyps)
 							{
 								this.limiter = this.limit_Polyps;
 							}
 							else
 							{
-								if (((int)this.clickedObj.layer) == ((int)Layers.Toes))
+								if (this.clickedObj.layer == (int)Layers.Toes)
 								{
 									this.limiter = this.limit_Toes;
 								}
@@ -555,7 +555,7 @@ public class InputController : MonoBehaviour
 							position10.z = num10;
 							this.limiter.transform.position = position10;
 							this.limiter.transform.rotation = this.localInputPlane.transform.rotation;
-							if (((int)this.clickedObj.layer) == ((int)Layers.Polyps))
+							if (this.clickedObj.layer == (int)Layers.Polyps)
 							{
 								movementDir = this.ProjectVectorOnPlane(this.localInputPlane.transform.forward, -this.clickedObj.transform.forward);
 								float num11 = Vector3.Angle(this.localInputPlane.transform.up, movementDir);
@@ -563,22 +563,22 @@ public class InputController : MonoBehaviour
 								Quaternion quaternion = default(Quaternion);
 								if (!(vector3.y >= 0))
 								{
-									quaternion = Quaternion.Euler((float)0, (float)0, num11);
+									quaternion = Quaternion.Euler(0f, 0f, num11);
 								}
 								else
 								{
-									quaternion = Quaternion.Euler((float)0, (float)0, -num11);
+									quaternion = Quaternion.Euler(0f, 0f, -num11);
 								}
 								this.limiter.transform.rotation = this.limiter.transform.rotation * quaternion;
 							}
 							Statics.clickedNode = true;
-							if (((int)this.clickedObj.layer) == ((int)Layers.Polyps))
+							if (this.clickedObj.layer == (int)Layers.Polyps)
 							{
 								this.clickedIndex = this.monsterController.polyps.IndexOf(this.clickedObj.transform);
 							}
 							else
 							{
-								if (((int)this.clickedObj.layer) == ((int)Layers.Toes))
+								if (this.clickedObj.layer == (int)Layers.Toes)
 								{
 									this.clickedIndex = this.monsterController.toes.IndexOf(this.clickedObj.transform);
 								}
@@ -587,20 +587,20 @@ public class InputController : MonoBehaviour
 						}
 						else
 						{
-							if (((int)this.clickedObj.layer) == ((int)Layers.ChestCollider))
+							if (this.clickedObj.layer == (int)Layers.ChestCollider)
 							{
 								((HideAndSeek) this.gameplayObj.GetComponent(typeof(HideAndSeek))).BugTapped(this.clickedObj);
-								this.clickedObj = (GameObject) null;
+								this.clickedObj = null;
 							}
 							else
 							{
-								if (((int)this.clickedObj.layer) == ((int)Layers.Head_Search) || ((int)this.clickedObj.layer) == ((int)Layers.Eye_Search))
+								if (this.clickedObj.layer == (int)Layers.Head_Search || this.clickedObj.layer == (int)Layers.Eye_Search)
 								{
 									Statics.rotateCam = true;
 								}
 								else
 								{
-									if (((int)this.clickedObj.layer) == ((int)Layers.AnimNode))
+									if (this.clickedObj.layer == (int)Layers.AnimNode)
 									{
 										Statics.animatingNode = true;
 									}
@@ -613,12 +613,12 @@ public class InputController : MonoBehaviour
 				// position can be stored. In bug hunt the mask is bugMask, but this is a plain
 				// ray, not the 0.3 sphere cast, so a sphere-only hit leaves the old values in
 				// place.
-				if (this.clickedObj && Physics.Raycast(ray, out this.hit, 100.0f, raycastMask) && !(bool) Statics.rotateCam)
+				if (this.clickedObj && Physics.Raycast(ray, out this.hit, 100.0f, raycastMask) && !Statics.rotateCam)
 				{
 					this.initialHit = new Vector2(this.hit.point.x, this.hit.point.y);
 					this.initialClickedObjPos = new Vector2(this.clickedObj.transform.position.x, this.clickedObj.transform.position.y);
 					this.clickedOffset = this.hit.point - this.clickedObj.transform.position;
-					this.clickedOffset.z = (float)0;
+					this.clickedOffset.z = 0f;
 				}
 			}
 		}
@@ -633,10 +633,10 @@ public class InputController : MonoBehaviour
 			this.screenHeldLastTimeAt = holdAt;
 			Vector2 vector = holdAt - this.clickStartPos;
 			float num = vector.magnitude;
-			if (num > this.swipeScreenLimit && !(bool) this.dragging)
+			if (num > this.swipeScreenLimit && !this.dragging)
 			{
 				this.dragging = true;
-				if (this.clickedObj != (UnityEngine.Object)null)
+				if (this.clickedObj != null)
 				{
 					CheckHorizontalSwipe(Mathf.Abs(vector.y));
 				}
@@ -645,10 +645,10 @@ public class InputController : MonoBehaviour
 			// raycasts onto the input plane. If the hit is on a "Limit" collider, it drags there
 			// directly. Otherwise it casts back from the hit toward the limiter centre to find the
 			// nearest point on the limiter.
-			if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.clickedNode && (bool) this.gameplayObj.collider.enabled)
+			if (this.clickedObj != null && Statics.clickedNode && this.gameplayObj.collider.enabled)
 			{
 				Ray ray = Camera.main.ScreenPointToRay((Vector3) holdAt);
-				if (Physics.Raycast(ray, out this.hit, 100.0f, this.inputMask) && (bool) this.dragging)
+				if (Physics.Raycast(ray, out this.hit, 100.0f, this.inputMask) && this.dragging)
 				{
 					// num1 is the 2D world distance the pointer has moved from the node's start
 					// position. It pushes the node toward the camera by num1 * toFrontModifier,
@@ -662,7 +662,7 @@ public class InputController : MonoBehaviour
 					this.hit.point = point;
 					if (this.hit.collider.gameObject.tag == "Limit")
 					{
-						if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+						if (this.clickedObj.layer == (int)Layers.Mouth)
 						{
 							float num3 = this.originalNodePos.z - num1;
 							Vector3 position = this.gameplayObj.transform.position;
@@ -679,7 +679,7 @@ public class InputController : MonoBehaviour
 						}
 						else
 						{
-							if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+							if (this.clickedObj.layer == (int)Layers.Eyes)
 							{
 								float num6 = this.gameplayObj.transform.position.z;
 								Vector3 position2 = this.limiter.transform.position;
@@ -688,14 +688,14 @@ public class InputController : MonoBehaviour
 								this.originalNodePos = this.limiter.transform.position;
 							}
 						}
-						this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3((float)0, (float)0, num1 * this.toFrontModifier), num1, vector);
+						this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3(0f, 0f, num1 * this.toFrontModifier), num1, vector);
 					}
 					else
 					{
 						Vector3 vector2 = new Vector3(this.limiter.transform.position.x, this.limiter.transform.position.y, this.gameplayObj.transform.position.z);
 						Vector3 vector3 = this.hit.point - vector2;
 						// Subtracting a zero vector leaves the origin at the hit point itself.
-						Ray ray2 = new Ray(this.hit.point - new Vector3((float)0, (float)0, (float)0), -vector3);
+						Ray ray2 = new Ray(this.hit.point - new Vector3(0f, 0f, 0f), -vector3);
 						if (Physics.Raycast(ray2, out this.hit, 100.0f, this.inputMask))
 						{
 							float num7 = this.gameplayObj.transform.position.z;
@@ -703,7 +703,7 @@ public class InputController : MonoBehaviour
 							point2.z = num7;
 							this.hit.point = point2;
 							num1 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
-							if (((int)this.clickedObj.layer) == ((int)Layers.Mouth))
+							if (this.clickedObj.layer == (int)Layers.Mouth)
 							{
 								float num8 = this.originalNodePos.z - num1;
 								Vector3 position3 = this.gameplayObj.transform.position;
@@ -716,7 +716,7 @@ public class InputController : MonoBehaviour
 							}
 							else
 							{
-								if (((int)this.clickedObj.layer) == ((int)Layers.Eyes))
+								if (this.clickedObj.layer == (int)Layers.Eyes)
 								{
 									float num10 = this.gameplayObj.transform.position.z;
 									Vector3 position5 = this.limiter.transform.position;
@@ -725,7 +725,7 @@ public class InputController : MonoBehaviour
 									this.originalNodePos = this.limiter.transform.position;
 								}
 							}
-							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3((float)0, (float)0, num1 * this.toFrontModifier), num1, vector);
+							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3(0f, 0f, num1 * this.toFrontModifier), num1, vector);
 						}
 					}
 				}
@@ -735,12 +735,12 @@ public class InputController : MonoBehaviour
 				// With the gameplay collider off, the node follows the input plane directly.
 				// Failing that, it falls back to the local input plane and casts back toward the
 				// limiter.
-				if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.clickedNode && !(bool) this.gameplayObj.collider.enabled)
+				if (this.clickedObj != null && Statics.clickedNode && !this.gameplayObj.collider.enabled)
 				{
 					Ray ray1 = Camera.main.ScreenPointToRay((Vector3) holdAt);
-					if ((bool) this.dragging)
+					if (this.dragging)
 					{
-						float num11 = (float)0;
+						float num11 = 0f;
 						if (Physics.Raycast(ray1, out this.hit, 100.0f, this.inputMask))
 						{
 							num11 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
@@ -765,17 +765,17 @@ public class InputController : MonoBehaviour
 				}
 				else
 				{
-					if (this.clickedObj != (UnityEngine.Object)null && (bool) this.dragging && Statics.animatingNode)
+					if (this.clickedObj != null && this.dragging && Statics.animatingNode)
 					{
 						if (this.clickedObj.tag == "Tongue")
 						{
-							if (vector.y >= (float)0)
+							if (vector.y >= 0f)
 							{
 								// Animated nodes are driven by vertical finger motion scaled by
 								// screen width. For example, a 54 px move on a 1080 px screen
 								// gives 0.05. A downward drag on the tongue switches instead to
 								// dragging the nearest lips node.
-								this.monsterController.AnimateNode((AnimatedNode) this.clickedObj.GetComponent(typeof(AnimatedNode)), 1f / ((float) Screen.width) * 1f * changeSinceLast.y);
+								this.monsterController.AnimateNode((AnimatedNode) this.clickedObj.GetComponent(typeof(AnimatedNode)), 1f / ((float) Screen.width) * changeSinceLast.y);
 							}
 							else
 							{
@@ -785,36 +785,36 @@ public class InputController : MonoBehaviour
 						}
 						else
 						{
-							this.monsterController.AnimateNode((AnimatedNode) this.clickedObj.GetComponent(typeof(AnimatedNode)), 1f / ((float) Screen.width) * 1f * changeSinceLast.y);
+							this.monsterController.AnimateNode((AnimatedNode) this.clickedObj.GetComponent(typeof(AnimatedNode)), 1f / ((float) Screen.width) * changeSinceLast.y);
 						}
 					}
 					else
 					{
-						if (this.clickedObj != (UnityEngine.Object)null && (bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.TongueCollider))
+						if (this.clickedObj != null && this.dragging && this.clickedObj.layer == (int)Layers.TongueCollider)
 						{
 							DragClosestLipsNode(this.hit.point);
 						}
 						else
 						{
-							if (this.clickedObj != (UnityEngine.Object)null && (bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Birdhouse) && !(bool) Statics.playingLaughAnimation)
+							if (this.clickedObj != null && this.dragging && this.clickedObj.layer == (int)Layers.Birdhouse && !Statics.playingLaughAnimation)
 							{
 								this.monsterController.DoLaugh();
 							}
 							else
 							{
-								if ((bool) Statics.rotateCam)
+								if (Statics.rotateCam)
 								{
-									float num12 = 1f / ((float) Screen.width) * 1f * changeSinceLast.x;
+									float num12 = 1f / ((float) Screen.width) * changeSinceLast.x;
 									Statics.CamInputHorizontal = num12;
 									Statics.camAtDefaultPos = false;
 								}
 								else
 								{
-									if (Statics.bugHunt == ((int)0))
+									if (Statics.bugHunt == 0)
 									{
 										// A touch that hit nothing, or only the input blocker, is
 										// retried every held frame as a belly touch.
-										if (this.clickedObj == (UnityEngine.Object)null || this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.InputBlocker))
+										if (this.clickedObj == null || this.clickedObj != null && this.clickedObj.layer == (int)Layers.InputBlocker)
 										{
 											OnClickCheckBelly(holdAt);
 										}
@@ -830,7 +830,7 @@ public class InputController : MonoBehaviour
 		{
 			// A hold that arrives with no active sequence, such as after BreakInput or a press on
 			// the UI, is turned into a belly check. That check opens a new sequence.
-			if (Statics.bugHunt == ((int)0))
+			if (Statics.bugHunt == 0)
 			{
 				OnClickCheckBelly(holdAt);
 			}
@@ -852,7 +852,7 @@ public class InputController : MonoBehaviour
 		this.clickSequenceInProgress = true;
 		this.screenHeldLastTimeAt = clickedAt;
 		this.dragging = false;
-		this.clickedObj = (GameObject) null;
+		this.clickedObj = null;
 		this.clickStartPos = clickedAt;
 		Statics.dragTriggered = false;
 		Ray ray = Camera.main.ScreenPointToRay((Vector3) clickedAt);
@@ -862,7 +862,7 @@ public class InputController : MonoBehaviour
 			this.clickedObj = this.hit.collider.gameObject;
 			this.monsterController.Clicked(this.clickedObj);
 		}
-		if (this.clickedObj != (UnityEngine.Object)null)
+		if (this.clickedObj != null)
 		{
 			if (this.gameplayObj.collider.enabled)
 			{
@@ -871,7 +871,7 @@ public class InputController : MonoBehaviour
 				position.z = num;
 				this.gameplayObj.transform.position = position;
 			}
-			if (((int)this.clickedObj.layer) == ((int)Layers.Birdhouse) && !(bool) Statics.playingLaughAnimation)
+			if (this.clickedObj.layer == (int)Layers.Birdhouse && !Statics.playingLaughAnimation)
 			{
 				this.monsterController.DoLaugh();
 			}
@@ -887,33 +887,33 @@ public class InputController : MonoBehaviour
 		{
 			// num is the swipe length as a fraction of screen width. For example, 540 px on a 1080
 			// px screen gives 0.5.
-			float num = (releasedAt - this.clickStartPos).magnitude / ((float) Screen.width * 1f);
+			float num = (releasedAt - this.clickStartPos).magnitude / (float) Screen.width;
 			if (Statics.rotateCam)
 			{
 				Statics.rotateCam = false;
-				Statics.CamInputHorizontal = (float)0;
+				Statics.CamInputHorizontal = 0f;
 				if (Statics.tutorialActive)
 				{
 					GUI_AllTutorials gUI_AllTutorials = (GUI_AllTutorials) GameObject.Find("Panel_Tutorial").GetComponent(typeof(GUI_AllTutorials));
-					if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutMain)
+					if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutMain)
 					{
 						((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneTrunkTut();
 					}
 					else
 					{
-						if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutFootL)
+						if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutFootL)
 						{
 							((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneFootTrunkLTut();
 						}
 						else
 						{
-							if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutFootR)
+							if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutFootR)
 							{
 								((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneFootTrunkRTut();
 							}
 							else
 							{
-								if (gUI_AllTutorials.currentTut == (UnityEngine.Object)gUI_AllTutorials.tutHead)
+								if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutHead)
 								{
 									((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneHeadRotTut();
 								}
@@ -924,49 +924,49 @@ public class InputController : MonoBehaviour
 			}
 			// All limiter colliders are turned off on release, whichever one was used. limit_Toes
 			// is the only one checked for null.
-			if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.clickedNode)
+			if (this.clickedObj != null && Statics.clickedNode)
 			{
 				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
 				this.limit_Mouth.collider.enabled = false;
 				this.limit_Eyes.collider.enabled = false;
 				this.limit_Eyes_Small.collider.enabled = false;
 				this.limit_Polyps.collider.enabled = false;
-				if (this.limit_Toes != (UnityEngine.Object)null)
+				if (this.limit_Toes != null)
 				{
 					this.limit_Toes.collider.enabled = false;
 				}
 				Statics.clickedNode = false;
 			}
-			if (this.clickedObj != (UnityEngine.Object)null && (bool) Statics.animatingNode)
+			if (this.clickedObj != null && Statics.animatingNode)
 			{
 				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
 			}
-			if (this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.Podest))
+			if (this.clickedObj != null && this.clickedObj.layer == (int)Layers.Podest)
 			{
 				StartCoroutine(this.monsterController.GoToHeadSearch());
 			}
 			else
 			{
-				if (this.clickedObj != (UnityEngine.Object)null && !(bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Head_Search) && (bool) Statics.headSearchMode)
+				if (this.clickedObj != null && !this.dragging && this.clickedObj.layer == (int)Layers.Head_Search && Statics.headSearchMode)
 				{
 					// Leaving head-search by tapping the head is allowed only when canExitPolyps
 					// is 0.
-					if (((int)Statics.canExitPolyps) == ((int)0))
+					if (Statics.canExitPolyps == 0)
 					{
 						StartCoroutine(this.monsterController.GoToDefaultSearch(true));
 					}
 				}
 				else
 				{
-					if (this.clickedObj != (UnityEngine.Object)null && !(bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Eye_Search) && (bool) Statics.feetSearchMode)
+					if (this.clickedObj != null && !this.dragging && this.clickedObj.layer == (int)Layers.Eye_Search && Statics.feetSearchMode)
 					{
 						StartCoroutine(this.monsterController.GoToDefaultSearch(true));
 					}
 					else
 					{
-						if (this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.Podest_Inv))
+						if (this.clickedObj != null && this.clickedObj.layer == (int)Layers.Podest_Inv)
 						{
-							if (!(bool) Statics.feetSearchMode)
+							if (!Statics.feetSearchMode)
 							{
 								StartCoroutine(this.monsterController.GoToFootSearch((FootInfo) this.clickedObj.GetComponent(typeof(FootInfo))));
 							}
@@ -977,13 +977,13 @@ public class InputController : MonoBehaviour
 						}
 						else
 						{
-							if (this.clickedObj != (UnityEngine.Object)null && ((int)this.clickedObj.layer) == ((int)Layers.TongueCollider))
+							if (this.clickedObj != null && this.clickedObj.layer == (int)Layers.TongueCollider)
 							{
 								this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
 							}
 							else
 							{
-								if (this.clickedObj != (UnityEngine.Object)null && !(bool) this.dragging && ((int)this.clickedObj.layer) == ((int)Layers.Birdhouse) && !(bool) Statics.playingLaughAnimation)
+								if (this.clickedObj != null && !this.dragging && this.clickedObj.layer == (int)Layers.Birdhouse && !Statics.playingLaughAnimation)
 								{
 									this.monsterController.DoLaugh();
 								}
@@ -992,7 +992,7 @@ public class InputController : MonoBehaviour
 					}
 				}
 			}
-			float num1 = (float)0;
+			float num1 = 0f;
 			Vector3 position = this.gameplayObj.transform.position;
 			position.z = num1;
 			this.gameplayObj.transform.position = position;
@@ -1008,7 +1008,7 @@ public class InputController : MonoBehaviour
 		this.clickSequenceInProgress = true;
 		this.screenHeldLastTimeAt = clickedAt;
 		this.dragging = false;
-		this.clickedObj = (GameObject) null;
+		this.clickedObj = null;
 		this.clickStartPos = clickedAt;
 		Statics.dragTriggered = false;
 		Ray ray = this.nguiCam.ScreenPointToRay((Vector3) clickedAt);
@@ -1018,11 +1018,11 @@ public class InputController : MonoBehaviour
 			this.touchDistance = 0.0f;
 			this.clickedObj = this.hit.collider.gameObject;
 		}
-		if (this.clickedObj != (UnityEngine.Object)null)
+		if (this.clickedObj != null)
 		{
 			// A new chain only starts when the list is empty. That keeps a stray second press from
 			// adding a first bug twice.
-			if (((int)this.clickedObj.layer) == ((int)Layers.GuiBugs) && this.connectedBugs.Count == ((int)0))
+			if (this.clickedObj.layer == (int)Layers.GuiBugs && this.connectedBugs.Count == 0)
 			{
 				Statics.draggingBug = true;
 				this.scrollCollider.enabled = false;
@@ -1035,12 +1035,12 @@ public class InputController : MonoBehaviour
 				Vector3 vector2 = this.nguiCam.ScreenToWorldPoint(new Vector3(clickedAt.x, clickedAt.y, this.nguiCam.nearClipPlane));
 				this.fingerParticles.transform.position = new Vector3(vector2.x, vector2.y, this.fingerParticles.transform.position.z);
 			}
-			if ((bool) this.clickedObj && Physics.Raycast(ray, out this.hit, 100.0f, raycastMask) && !(bool) Statics.rotateCam)
+			if ((bool) this.clickedObj && Physics.Raycast(ray, out this.hit, 100.0f, raycastMask) && !Statics.rotateCam)
 			{
 				this.initialHit = new Vector2(this.hit.point.x, this.hit.point.y);
 				this.initialClickedObjPos = new Vector2(this.clickedObj.transform.position.x, this.clickedObj.transform.position.y);
 				this.clickedOffset = this.hit.point - this.clickedObj.transform.position;
-				this.clickedOffset.z = (float)0;
+				this.clickedOffset.z = 0f;
 			}
 		}
 		return;
@@ -1048,9 +1048,9 @@ public class InputController : MonoBehaviour
 
 	public virtual void OnClickHeldStorage(Vector2 heldAt)
 	{
-		if (this.clickSequenceInProgress && (bool) Statics.draggingBug)
+		if (this.clickSequenceInProgress && Statics.draggingBug)
 		{
-			if (!(bool) this.fingerParticles.enableEmission)
+			if (!this.fingerParticles.enableEmission)
 			{
 				this.fingerParticles.enableEmission = true;
 			}
@@ -1062,18 +1062,18 @@ public class InputController : MonoBehaviour
 				GameObject gameObject = this.hit.collider.gameObject;
 				// A chain cannot be extended once its last bug is any kind of bomb, so a bomb can
 				// only ever be the first and only entry.
-				if (gameObject != (UnityEngine.Object)this.lastConnectedBug.gameObject && this.lastConnectedBug.gameObject.tag != "Bomb" && this.lastConnectedBug.gameObject.tag != "BigBomb" && this.lastConnectedBug.gameObject.tag != "LineBomb" && this.lastConnectedBug.gameObject.tag != "ColorBomb")
+				if (gameObject != this.lastConnectedBug.gameObject && this.lastConnectedBug.gameObject.tag != "Bomb" && this.lastConnectedBug.gameObject.tag != "BigBomb" && this.lastConnectedBug.gameObject.tag != "LineBomb" && this.lastConnectedBug.gameObject.tag != "ColorBomb")
 				{
 					Bug bug = (Bug) gameObject.GetComponent(typeof(Bug));
 					NeighbourInfo neighbourInfo = CheckNeighbourhood(bug, this.lastConnectedBug);
-					if (!(bool) bug.connectActivated)
+					if (!bug.connectActivated)
 					{
 						// Two bugs link only if they share a tag, or if either one is tagged
 						// "JokerBug". A bomb is never linked onto an existing chain, and the
 						// target must be a grid neighbour of the last linked bug.
 						if (gameObject.tag == this.lastConnectedBug.tag || gameObject.tag == "JokerBug" || this.lastConnectedBug.tag == "JokerBug")
 						{
-							if (gameObject.tag != "Bomb" && gameObject.tag != "BigBomb" && gameObject.tag != "LineBomb" && gameObject.tag != "ColorBomb" && (bool) neighbourInfo.isNeighbour)
+							if (gameObject.tag != "Bomb" && gameObject.tag != "BigBomb" && gameObject.tag != "LineBomb" && gameObject.tag != "ColorBomb" && neighbourInfo.isNeighbour)
 							{
 								bug.ConnectActivate(true, this.lastConnectedBug.gameObject, neighbourInfo.direction);
 								this.lastConnectedBug = bug;
@@ -1087,10 +1087,10 @@ public class InputController : MonoBehaviour
 						// link: the current last bug is deactivated and dropped from the list.
 						// With chain [A, B, C] and the finger moving back onto B, C is unlinked
 						// and the chain becomes [A, B].
-						if (((int)this.connectedBugs.Count) > ((int)1) && gameObject == (UnityEngine.Object)((GameObject) this.connectedBugs[this.connectedBugs.Count - ((int)1) - ((int)1)]))
+						if (this.connectedBugs.Count > 1 && gameObject == this.connectedBugs[this.connectedBugs.Count - 1 - 1])
 						{
-							this.lastConnectedBug.ConnectActivate(false, (GameObject) this.connectedBugs[this.connectedBugs.Count - ((int)1) - ((int)1)], (float)0);
-							this.connectedBugs.RemoveAt(this.connectedBugs.Count - ((int)1));
+							this.lastConnectedBug.ConnectActivate(false, this.connectedBugs[this.connectedBugs.Count - 1 - 1], 0f);
+							this.connectedBugs.RemoveAt(this.connectedBugs.Count - 1);
 							this.lastConnectedBug = bug;
 						}
 					}
@@ -1111,7 +1111,7 @@ public class InputController : MonoBehaviour
 			// Two or more linked bugs are collected together by their grid places, in the order
 			// they were linked. A single bug only acts if the release lands back on that same bug:
 			// a bomb explodes, and anything else is unlinked.
-			if (((int)this.connectedBugs.Count) > ((int)1))
+			if (this.connectedBugs.Count > 1)
 			{
 				foreach (GameObject connectedBug in this.connectedBugs)
 				{
@@ -1121,27 +1121,27 @@ public class InputController : MonoBehaviour
 			}
 			else
 			{
-				if (((int)this.connectedBugs.Count) == ((int)1))
+				if (this.connectedBugs.Count == 1)
 				{
-					Bug bug = (Bug) ((GameObject) this.connectedBugs[((int)0)]).GetComponent(typeof(Bug));
+					Bug bug = (Bug) this.connectedBugs[0].GetComponent(typeof(Bug));
 					Ray ray = this.nguiCam.ScreenPointToRay((Vector3) releasedAt);
 					if (Physics.Raycast(ray, out this.hit, 100.0f, this.guiBugMask))
 					{
-						if (this.hit.collider.gameObject == (UnityEngine.Object)((GameObject) this.connectedBugs[((int)0)]).gameObject)
+						if (this.hit.collider.gameObject == this.connectedBugs[0].gameObject)
 						{
-							if (this.connectedBugs[((int)0)].tag == "Bomb" || this.connectedBugs[((int)0)].tag == "BigBomb")
+							if (this.connectedBugs[0].tag == "Bomb" || this.connectedBugs[0].tag == "BigBomb")
 							{
 								bug.BombExplode();
 							}
 							else
 							{
-								if (((GameObject) this.connectedBugs[((int)0)]).tag == "LineBomb")
+								if (this.connectedBugs[0].tag == "LineBomb")
 								{
 									bug.LineBombExplode();
 								}
 								else
 								{
-									if (((GameObject) this.connectedBugs[((int)0)]).tag == "ColorBomb")
+									if (this.connectedBugs[0].tag == "ColorBomb")
 									{
 										bug.ColorBombExplode();
 									}
@@ -1180,24 +1180,24 @@ public class InputController : MonoBehaviour
 	/// </summary>
 	public virtual NeighbourInfo CheckNeighbourhood(Bug firstBug, Bug secondBug)
 	{
-		NeighbourInfo result = new NeighbourInfo(false, ((int)0));
+		NeighbourInfo result = new NeighbourInfo(false, 0);
 		int num = (int)firstBug.myPlaceInGrid.x;
 		int num1 = (int)firstBug.myPlaceInGrid.y;
 		int num2 = (int)secondBug.myPlaceInGrid.x;
 		int num3 = (int)secondBug.myPlaceInGrid.y;
-		if (num == num2 + ((int)1) && num1 == num3 || (num == num2 - ((int)1) && num1 == num3))
+		if (num == num2 + 1 && num1 == num3 || (num == num2 - 1 && num1 == num3))
 		{
 			result.isNeighbour = true;
 		}
 		else
 		{
-			if (num1 == num3 + ((int)1) && num == num2)
+			if (num1 == num3 + 1 && num == num2)
 			{
 				result.isNeighbour = true;
 			}
 			else
 			{
-				if (num1 == num3 - ((int)1) && num == num2)
+				if (num1 == num3 - 1 && num == num2)
 				{
 					result.isNeighbour = true;
 				}
@@ -1206,16 +1206,16 @@ public class InputController : MonoBehaviour
 		if (result.isNeighbour)
 		{
 			// num4 stays 0, so "num4 - 90f" is -90.
-			float num4 = (float)0;
+			float num4 = 0f;
 			if (num1 == num3)
 			{
-				if (num == num2 + ((int)1))
+				if (num == num2 + 1)
 				{
 					result.direction = num4 - 90f;
 				}
 				else
 				{
-					if (num == num2 - ((int)1))
+					if (num == num2 - 1)
 					{
 						result.direction = 90f;
 					}
@@ -1223,13 +1223,13 @@ public class InputController : MonoBehaviour
 			}
 			else
 			{
-				if (num1 == num3 + ((int)1))
+				if (num1 == num3 + 1)
 				{
 					result.direction = num4;
 				}
 				else
 				{
-					if (num1 == num3 - ((int)1))
+					if (num1 == num3 - 1)
 					{
 						result.direction = 180f;
 					}
@@ -1246,11 +1246,11 @@ public class InputController : MonoBehaviour
 	/// </summary>
 	public virtual void CheckHorizontalSwipe(float verticalMovement)
 	{
-		if (((int)Statics.bugHunt) > ((int)0))
+		if (Statics.bugHunt > 0)
 		{
 			return;
 		}
-		if (!(bool) Statics.mouthClosed)
+		if (!Statics.mouthClosed)
 		{
 			return;
 		}
@@ -1258,7 +1258,7 @@ public class InputController : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool) this.clickedObj && (((int)this.clickedObj.layer) == ((int)Layers.Polyps) || ((int)this.clickedObj.layer) == ((int)Layers.Toes)))
+		if ((bool) this.clickedObj && (this.clickedObj.layer == (int)Layers.Polyps || this.clickedObj.layer == (int)Layers.Toes))
 		{
 			return;
 		}
@@ -1270,7 +1270,7 @@ public class InputController : MonoBehaviour
 		{
 			Statics.animatingNode = false;
 			Statics.clickedNode = false;
-			this.clickedObj = (GameObject) null;
+			this.clickedObj = null;
 			Statics.rotateCam = true;
 		}
 		return;
