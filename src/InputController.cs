@@ -453,9 +453,8 @@ public class InputController : MonoBehaviour
 				// input-plane raycasts hit at that depth. OnClickRelease puts it back at z 0.
 				if (this.gameplayObj.collider.enabled)
 				{
-					float num = this.clickedObj.transform.position.z;
 					Vector3 position = this.gameplayObj.transform.position;
-					position.z = num;
+					position.z = this.clickedObj.transform.position.z;
 					this.gameplayObj.transform.position = position;
 				}
 				// The mouth limiter is centred on the node at the plane's depth, and its right
@@ -465,17 +464,14 @@ public class InputController : MonoBehaviour
 					this.clickedObjInitPos = this.clickedObj.transform.position;
 					this.limiter = this.limit_Mouth;
 					this.limit_Mouth.collider.enabled = true;
-					float num1 = this.clickedObj.transform.position.x;
 					Vector3 position1 = this.limit_Mouth.transform.position;
-					position1.x = num1;
+					position1.x = this.clickedObj.transform.position.x;
 					this.limit_Mouth.transform.position = position1;
-					float num2 = this.clickedObj.transform.position.y;
 					Vector3 position2 = this.limit_Mouth.transform.position;
-					position2.y = num2;
+					position2.y = this.clickedObj.transform.position.y;
 					this.limit_Mouth.transform.position = position2;
-					float num3 = this.gameplayObj.transform.position.z;
 					Vector3 position3 = this.limit_Mouth.transform.position;
-					position3.z = num3;
+					position3.z = this.gameplayObj.transform.position.z;
 					this.limit_Mouth.transform.position = position3;
 					z = this.clickedObj.transform.position - this.gameplayObj.transform.position;
 					movementDir = new Vector3(z.x, z.y, 0f);
@@ -491,27 +487,23 @@ public class InputController : MonoBehaviour
 						if (this.gameplayObj.collider.enabled)
 						{
 							// Eyes force the plane to a fixed depth of -1.68.
-							float num4 = -1.68f;
 							Vector3 position4 = this.gameplayObj.transform.position;
-							position4.z = num4;
+							position4.z = -1.68f;
 							this.gameplayObj.transform.position = position4;
 						}
 						this.clickedObjInitPos = this.clickedObj.transform.position;
 						this.limiter = this.limit_Eyes;
 						this.limit_Eyes.collider.enabled = true;
-						float num5 = this.clickedObj.transform.position.x;
 						Vector3 position5 = this.limit_Eyes.transform.position;
-						position5.x = num5;
+						position5.x = this.clickedObj.transform.position.x;
 						this.limit_Eyes.transform.position = position5;
 						// The eye limiter sits 1.5 units above the eye and is aligned with the
 						// plane's up axis.
-						float num6 = this.clickedObj.transform.position.y + 1.5f;
 						Vector3 position6 = this.limit_Eyes.transform.position;
-						position6.y = num6;
+						position6.y = this.clickedObj.transform.position.y + 1.5f;
 						this.limit_Eyes.transform.position = position6;
-						float num7 = this.gameplayObj.transform.position.z;
 						Vector3 position7 = this.limit_Eyes.transform.position;
-						position7.z = num7;
+						position7.z = this.gameplayObj.transform.position.z;
 						this.limit_Eyes.transform.position = position7;
 						this.limit_Eyes.transform.right = this.gameplayObj.transform.up;
 						Statics.clickedNode = true;
@@ -542,17 +534,14 @@ public class InputController : MonoBehaviour
 							// limiter is only assigned for polyps or toes, and this branch admits
 							// only those two layers.
 							this.limiter.collider.enabled = true;
-							float num8 = this.clickedObj.transform.position.x;
 							Vector3 position8 = this.limiter.transform.position;
-							position8.x = num8;
+							position8.x = this.clickedObj.transform.position.x;
 							this.limiter.transform.position = position8;
-							float num9 = this.clickedObj.transform.position.y;
 							Vector3 position9 = this.limiter.transform.position;
-							position9.y = num9;
+							position9.y = this.clickedObj.transform.position.y;
 							this.limiter.transform.position = position9;
-							float num10 = this.clickedObj.transform.position.z;
 							Vector3 position10 = this.limiter.transform.position;
-							position10.z = num10;
+							position10.z = this.clickedObj.transform.position.z;
 							this.limiter.transform.position = position10;
 							this.limiter.transform.rotation = this.localInputPlane.transform.rotation;
 							if (this.clickedObj.layer == (int)Layers.Polyps)
@@ -632,8 +621,7 @@ public class InputController : MonoBehaviour
 			Vector2 changeSinceLast = holdAt - this.screenHeldLastTimeAt;
 			this.screenHeldLastTimeAt = holdAt;
 			Vector2 vector = holdAt - this.clickStartPos;
-			float num = vector.magnitude;
-			if (num > this.swipeScreenLimit && !this.dragging)
+			if (vector.magnitude > this.swipeScreenLimit && !this.dragging)
 			{
 				this.dragging = true;
 				if (this.clickedObj != null)
@@ -656,34 +644,29 @@ public class InputController : MonoBehaviour
 					// originalNodePos.z - num1. For example, with a start at (0,0), a hit at (3,4)
 					// and toFrontModifier 0.5, num1 is 5 and the target z is offset by 2.5.
 					float num1 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
-					float num2 = this.gameplayObj.transform.position.z;
 					Vector3 point = this.hit.point;
-					point.z = num2;
+					point.z = this.gameplayObj.transform.position.z;
 					this.hit.point = point;
 					if (this.hit.collider.gameObject.tag == "Limit")
 					{
 						if (this.clickedObj.layer == (int)Layers.Mouth)
 						{
-							float num3 = this.originalNodePos.z - num1;
 							Vector3 position = this.gameplayObj.transform.position;
-							position.z = num3;
+							position.z = this.originalNodePos.z - num1;
 							this.gameplayObj.transform.position = position;
-							float num4 = this.originalNodePos.z - num1;
 							Vector3 position1 = this.limiter.transform.position;
-							position1.z = num4;
+							position1.z = this.originalNodePos.z - num1;
 							this.limiter.transform.position = position1;
-							float num5 = this.gameplayObj.transform.position.z;
 							Vector3 point1 = this.hit.point;
-							point1.z = num5;
+							point1.z = this.gameplayObj.transform.position.z;
 							this.hit.point = point1;
 						}
 						else
 						{
 							if (this.clickedObj.layer == (int)Layers.Eyes)
 							{
-								float num6 = this.gameplayObj.transform.position.z;
 								Vector3 position2 = this.limiter.transform.position;
-								position2.z = num6;
+								position2.z = this.gameplayObj.transform.position.z;
 								this.limiter.transform.position = position2;
 								this.originalNodePos = this.limiter.transform.position;
 							}
@@ -698,29 +681,25 @@ public class InputController : MonoBehaviour
 						Ray ray2 = new Ray(this.hit.point - new Vector3(0f, 0f, 0f), -vector3);
 						if (Physics.Raycast(ray2, out this.hit, 100.0f, this.inputMask))
 						{
-							float num7 = this.gameplayObj.transform.position.z;
 							Vector3 point2 = this.hit.point;
-							point2.z = num7;
+							point2.z = this.gameplayObj.transform.position.z;
 							this.hit.point = point2;
 							num1 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
 							if (this.clickedObj.layer == (int)Layers.Mouth)
 							{
-								float num8 = this.originalNodePos.z - num1;
 								Vector3 position3 = this.gameplayObj.transform.position;
-								position3.z = num8;
+								position3.z = this.originalNodePos.z - num1;
 								this.gameplayObj.transform.position = position3;
-								float num9 = this.originalNodePos.z - num1;
 								Vector3 position4 = this.limiter.transform.position;
-								position4.z = num9;
+								position4.z = this.originalNodePos.z - num1;
 								this.limiter.transform.position = position4;
 							}
 							else
 							{
 								if (this.clickedObj.layer == (int)Layers.Eyes)
 								{
-									float num10 = this.gameplayObj.transform.position.z;
 									Vector3 position5 = this.limiter.transform.position;
-									position5.z = num10;
+									position5.z = this.gameplayObj.transform.position.z;
 									this.limiter.transform.position = position5;
 									this.originalNodePos = this.limiter.transform.position;
 								}
@@ -804,8 +783,7 @@ public class InputController : MonoBehaviour
 							{
 								if (Statics.rotateCam)
 								{
-									float num12 = 1f / ((float) Screen.width) * changeSinceLast.x;
-									Statics.CamInputHorizontal = num12;
+									Statics.CamInputHorizontal = 1f / ((float) Screen.width) * changeSinceLast.x;
 									Statics.camAtDefaultPos = false;
 								}
 								else
@@ -866,9 +844,8 @@ public class InputController : MonoBehaviour
 		{
 			if (this.gameplayObj.collider.enabled)
 			{
-				float num = this.clickedObj.transform.position.z;
 				Vector3 position = this.gameplayObj.transform.position;
-				position.z = num;
+				position.z = this.clickedObj.transform.position.z;
 				this.gameplayObj.transform.position = position;
 			}
 			if (this.clickedObj.layer == (int)Layers.Birdhouse && !Statics.playingLaughAnimation)
@@ -992,9 +969,8 @@ public class InputController : MonoBehaviour
 					}
 				}
 			}
-			float num1 = 0f;
 			Vector3 position = this.gameplayObj.transform.position;
-			position.z = num1;
+			position.z = 0f;
 			this.gameplayObj.transform.position = position;
 			this.dragging = false;
 		}
