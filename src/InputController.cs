@@ -279,8 +279,8 @@ public class InputController : MonoBehaviour
 		if (Input.touchCount > 0)
 		{
 			Touch touch = Input.GetTouch(0);
-			TouchPhase touchPhase1 = touch.phase;
-			if (touchPhase1 == TouchPhase.Began)
+			TouchPhase phase = touch.phase;
+			if (phase == TouchPhase.Began)
 			{
 				if (!Statics.atBugsMenu && UICamera.hoveredObject == UICamera.fallThrough)
 				{
@@ -303,7 +303,7 @@ public class InputController : MonoBehaviour
 			}
 			else
 			{
-				if (touchPhase1 == TouchPhase.Stationary)
+				if (phase == TouchPhase.Stationary)
 				{
 					if (!this.ignoreInputHoldAndRelease)
 					{
@@ -322,7 +322,7 @@ public class InputController : MonoBehaviour
 				}
 				else
 				{
-					if (touchPhase1 == TouchPhase.Moved)
+					if (phase == TouchPhase.Moved)
 					{
 						if (!this.ignoreInputHoldAndRelease)
 						{
@@ -341,7 +341,7 @@ public class InputController : MonoBehaviour
 					}
 					else
 					{
-						if (touchPhase1 == TouchPhase.Ended)
+						if (phase == TouchPhase.Ended)
 						{
 							if (!this.ignoreInputHoldAndRelease)
 							{
@@ -375,7 +375,7 @@ public class InputController : MonoBehaviour
 		this.clickedObj = null;
 		this.clickStartPos = clickedAt;
 		Statics.dragTriggered = false;
-		Vector3 z = default(Vector3);
+		Vector3 nodeOffset = default(Vector3);
 		Vector3 movementDir = default(Vector3);
 		Ray ray = Camera.main.ScreenPointToRay((Vector3) clickedAt);
 		int raycastMask = 0;
@@ -464,17 +464,17 @@ public class InputController : MonoBehaviour
 					this.clickedObjInitPos = this.clickedObj.transform.position;
 					this.limiter = this.limit_Mouth;
 					this.limit_Mouth.collider.enabled = true;
-					Vector3 position1 = this.limit_Mouth.transform.position;
-					position1.x = this.clickedObj.transform.position.x;
-					this.limit_Mouth.transform.position = position1;
-					Vector3 position2 = this.limit_Mouth.transform.position;
-					position2.y = this.clickedObj.transform.position.y;
-					this.limit_Mouth.transform.position = position2;
-					Vector3 position3 = this.limit_Mouth.transform.position;
-					position3.z = this.gameplayObj.transform.position.z;
-					this.limit_Mouth.transform.position = position3;
-					z = this.clickedObj.transform.position - this.gameplayObj.transform.position;
-					movementDir = new Vector3(z.x, z.y, 0f);
+					Vector3 limiterPosX = this.limit_Mouth.transform.position;
+					limiterPosX.x = this.clickedObj.transform.position.x;
+					this.limit_Mouth.transform.position = limiterPosX;
+					Vector3 limiterPosY = this.limit_Mouth.transform.position;
+					limiterPosY.y = this.clickedObj.transform.position.y;
+					this.limit_Mouth.transform.position = limiterPosY;
+					Vector3 limiterPosZ = this.limit_Mouth.transform.position;
+					limiterPosZ.z = this.gameplayObj.transform.position.z;
+					this.limit_Mouth.transform.position = limiterPosZ;
+					nodeOffset = this.clickedObj.transform.position - this.gameplayObj.transform.position;
+					movementDir = new Vector3(nodeOffset.x, nodeOffset.y, 0f);
 					this.limit_Mouth.transform.right = -movementDir.normalized;
 					Statics.clickedNode = true;
 					this.clickedIndex = this.monsterController.lipsNodes.IndexOf(this.clickedObj.transform);
@@ -487,24 +487,24 @@ public class InputController : MonoBehaviour
 						if (this.gameplayObj.collider.enabled)
 						{
 							// Eyes force the plane to a fixed depth of -1.68.
-							Vector3 position4 = this.gameplayObj.transform.position;
-							position4.z = -1.68f;
-							this.gameplayObj.transform.position = position4;
+							Vector3 position = this.gameplayObj.transform.position;
+							position.z = -1.68f;
+							this.gameplayObj.transform.position = position;
 						}
 						this.clickedObjInitPos = this.clickedObj.transform.position;
 						this.limiter = this.limit_Eyes;
 						this.limit_Eyes.collider.enabled = true;
-						Vector3 position5 = this.limit_Eyes.transform.position;
-						position5.x = this.clickedObj.transform.position.x;
-						this.limit_Eyes.transform.position = position5;
+						Vector3 limiterPosX = this.limit_Eyes.transform.position;
+						limiterPosX.x = this.clickedObj.transform.position.x;
+						this.limit_Eyes.transform.position = limiterPosX;
 						// The eye limiter sits 1.5 units above the eye and is aligned with the
 						// plane's up axis.
-						Vector3 position6 = this.limit_Eyes.transform.position;
-						position6.y = this.clickedObj.transform.position.y + 1.5f;
-						this.limit_Eyes.transform.position = position6;
-						Vector3 position7 = this.limit_Eyes.transform.position;
-						position7.z = this.gameplayObj.transform.position.z;
-						this.limit_Eyes.transform.position = position7;
+						Vector3 limiterPosY = this.limit_Eyes.transform.position;
+						limiterPosY.y = this.clickedObj.transform.position.y + 1.5f;
+						this.limit_Eyes.transform.position = limiterPosY;
+						Vector3 limiterPosZ = this.limit_Eyes.transform.position;
+						limiterPosZ.z = this.gameplayObj.transform.position.z;
+						this.limit_Eyes.transform.position = limiterPosZ;
 						this.limit_Eyes.transform.right = this.gameplayObj.transform.up;
 						Statics.clickedNode = true;
 						this.clickedIndex = this.monsterController.eyeScripts.IndexOf((Eye) this.clickedObj.GetComponent(typeof(Eye)));
@@ -534,31 +534,31 @@ public class InputController : MonoBehaviour
 							// limiter is only assigned for polyps or toes, and this branch admits
 							// only those two layers.
 							this.limiter.collider.enabled = true;
-							Vector3 position8 = this.limiter.transform.position;
-							position8.x = this.clickedObj.transform.position.x;
-							this.limiter.transform.position = position8;
-							Vector3 position9 = this.limiter.transform.position;
-							position9.y = this.clickedObj.transform.position.y;
-							this.limiter.transform.position = position9;
-							Vector3 position10 = this.limiter.transform.position;
-							position10.z = this.clickedObj.transform.position.z;
-							this.limiter.transform.position = position10;
+							Vector3 limiterPosX = this.limiter.transform.position;
+							limiterPosX.x = this.clickedObj.transform.position.x;
+							this.limiter.transform.position = limiterPosX;
+							Vector3 limiterPosY = this.limiter.transform.position;
+							limiterPosY.y = this.clickedObj.transform.position.y;
+							this.limiter.transform.position = limiterPosY;
+							Vector3 limiterPosZ = this.limiter.transform.position;
+							limiterPosZ.z = this.clickedObj.transform.position.z;
+							this.limiter.transform.position = limiterPosZ;
 							this.limiter.transform.rotation = this.localInputPlane.transform.rotation;
 							if (this.clickedObj.layer == (int)Layers.Polyps)
 							{
 								movementDir = this.ProjectVectorOnPlane(this.localInputPlane.transform.forward, -this.clickedObj.transform.forward);
-								float num11 = Vector3.Angle(this.localInputPlane.transform.up, movementDir);
-								Vector3 vector3 = Vector3.Cross(this.localInputPlane.transform.up, movementDir);
-								Quaternion quaternion = default(Quaternion);
-								if (!(vector3.y >= 0))
+								float angle = Vector3.Angle(this.localInputPlane.transform.up, movementDir);
+								Vector3 cross = Vector3.Cross(this.localInputPlane.transform.up, movementDir);
+								Quaternion roll = default(Quaternion);
+								if (!(cross.y >= 0))
 								{
-									quaternion = Quaternion.Euler(0f, 0f, num11);
+									roll = Quaternion.Euler(0f, 0f, angle);
 								}
 								else
 								{
-									quaternion = Quaternion.Euler(0f, 0f, -num11);
+									roll = Quaternion.Euler(0f, 0f, -angle);
 								}
-								this.limiter.transform.rotation = this.limiter.transform.rotation * quaternion;
+								this.limiter.transform.rotation = this.limiter.transform.rotation * roll;
 							}
 							Statics.clickedNode = true;
 							if (this.clickedObj.layer == (int)Layers.Polyps)
@@ -620,13 +620,13 @@ public class InputController : MonoBehaviour
 		{
 			Vector2 changeSinceLast = holdAt - this.screenHeldLastTimeAt;
 			this.screenHeldLastTimeAt = holdAt;
-			Vector2 vector = holdAt - this.clickStartPos;
-			if (vector.magnitude > this.swipeScreenLimit && !this.dragging)
+			Vector2 screenDragVector = holdAt - this.clickStartPos;
+			if (screenDragVector.magnitude > this.swipeScreenLimit && !this.dragging)
 			{
 				this.dragging = true;
 				if (this.clickedObj != null)
 				{
-					CheckHorizontalSwipe(Mathf.Abs(vector.y));
+					CheckHorizontalSwipe(Mathf.Abs(screenDragVector.y));
 				}
 			}
 			// Dragging a node while the gameplay collider is on works in two passes. It first
@@ -638,12 +638,13 @@ public class InputController : MonoBehaviour
 				Ray ray = Camera.main.ScreenPointToRay((Vector3) holdAt);
 				if (Physics.Raycast(ray, out this.hit, 100.0f, this.inputMask) && this.dragging)
 				{
-					// num1 is the 2D world distance the pointer has moved from the node's start
-					// position. It pushes the node toward the camera by num1 * toFrontModifier,
-					// and for the mouth it also pulls the gameplay plane and limiter back to
-					// originalNodePos.z - num1. For example, with a start at (0,0), a hit at (3,4)
-					// and toFrontModifier 0.5, num1 is 5 and the target z is offset by 2.5.
-					float num1 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+					// dragDistance is the 2D world distance the pointer has moved from the node's
+					// start position. It pushes the node toward the camera by dragDistance *
+					// toFrontModifier, and for the mouth it also pulls the gameplay plane and
+					// limiter back to originalNodePos.z - dragDistance. For example, with a start at
+					// (0,0), a hit at (3,4) and toFrontModifier 0.5, dragDistance is 5 and the target
+					// z is offset by 2.5.
+					float dragDistance = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
 					Vector3 point = this.hit.point;
 					point.z = this.gameplayObj.transform.position.z;
 					this.hit.point = point;
@@ -652,59 +653,59 @@ public class InputController : MonoBehaviour
 						if (this.clickedObj.layer == (int)Layers.Mouth)
 						{
 							Vector3 position = this.gameplayObj.transform.position;
-							position.z = this.originalNodePos.z - num1;
+							position.z = this.originalNodePos.z - dragDistance;
 							this.gameplayObj.transform.position = position;
-							Vector3 position1 = this.limiter.transform.position;
-							position1.z = this.originalNodePos.z - num1;
-							this.limiter.transform.position = position1;
-							Vector3 point1 = this.hit.point;
-							point1.z = this.gameplayObj.transform.position.z;
-							this.hit.point = point1;
+							Vector3 limiterPos = this.limiter.transform.position;
+							limiterPos.z = this.originalNodePos.z - dragDistance;
+							this.limiter.transform.position = limiterPos;
+							Vector3 hitPoint = this.hit.point;
+							hitPoint.z = this.gameplayObj.transform.position.z;
+							this.hit.point = hitPoint;
 						}
 						else
 						{
 							if (this.clickedObj.layer == (int)Layers.Eyes)
 							{
-								Vector3 position2 = this.limiter.transform.position;
-								position2.z = this.gameplayObj.transform.position.z;
-								this.limiter.transform.position = position2;
+								Vector3 limiterPos = this.limiter.transform.position;
+								limiterPos.z = this.gameplayObj.transform.position.z;
+								this.limiter.transform.position = limiterPos;
 								this.originalNodePos = this.limiter.transform.position;
 							}
 						}
-						this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3(0f, 0f, num1 * this.toFrontModifier), num1, vector);
+						this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3(0f, 0f, dragDistance * this.toFrontModifier), dragDistance, screenDragVector);
 					}
 					else
 					{
-						Vector3 vector2 = new Vector3(this.limiter.transform.position.x, this.limiter.transform.position.y, this.gameplayObj.transform.position.z);
-						Vector3 vector3 = this.hit.point - vector2;
+						Vector3 limiterCentre = new Vector3(this.limiter.transform.position.x, this.limiter.transform.position.y, this.gameplayObj.transform.position.z);
+						Vector3 fromLimiter = this.hit.point - limiterCentre;
 						// Subtracting a zero vector leaves the origin at the hit point itself.
-						Ray ray2 = new Ray(this.hit.point - new Vector3(0f, 0f, 0f), -vector3);
-						if (Physics.Raycast(ray2, out this.hit, 100.0f, this.inputMask))
+						Ray backRay = new Ray(this.hit.point - new Vector3(0f, 0f, 0f), -fromLimiter);
+						if (Physics.Raycast(backRay, out this.hit, 100.0f, this.inputMask))
 						{
-							Vector3 point2 = this.hit.point;
-							point2.z = this.gameplayObj.transform.position.z;
-							this.hit.point = point2;
-							num1 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+							Vector3 hitPoint = this.hit.point;
+							hitPoint.z = this.gameplayObj.transform.position.z;
+							this.hit.point = hitPoint;
+							dragDistance = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
 							if (this.clickedObj.layer == (int)Layers.Mouth)
 							{
-								Vector3 position3 = this.gameplayObj.transform.position;
-								position3.z = this.originalNodePos.z - num1;
-								this.gameplayObj.transform.position = position3;
-								Vector3 position4 = this.limiter.transform.position;
-								position4.z = this.originalNodePos.z - num1;
-								this.limiter.transform.position = position4;
+								Vector3 position = this.gameplayObj.transform.position;
+								position.z = this.originalNodePos.z - dragDistance;
+								this.gameplayObj.transform.position = position;
+								Vector3 limiterPos = this.limiter.transform.position;
+								limiterPos.z = this.originalNodePos.z - dragDistance;
+								this.limiter.transform.position = limiterPos;
 							}
 							else
 							{
 								if (this.clickedObj.layer == (int)Layers.Eyes)
 								{
-									Vector3 position5 = this.limiter.transform.position;
-									position5.z = this.gameplayObj.transform.position.z;
-									this.limiter.transform.position = position5;
+									Vector3 limiterPos = this.limiter.transform.position;
+									limiterPos.z = this.gameplayObj.transform.position.z;
+									this.limiter.transform.position = limiterPos;
 									this.originalNodePos = this.limiter.transform.position;
 								}
 							}
-							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3(0f, 0f, num1 * this.toFrontModifier), num1, vector);
+							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point - new Vector3(0f, 0f, dragDistance * this.toFrontModifier), dragDistance, screenDragVector);
 						}
 					}
 				}
@@ -716,27 +717,27 @@ public class InputController : MonoBehaviour
 				// limiter.
 				if (this.clickedObj != null && Statics.clickedNode && !this.gameplayObj.collider.enabled)
 				{
-					Ray ray1 = Camera.main.ScreenPointToRay((Vector3) holdAt);
+					Ray ray = Camera.main.ScreenPointToRay((Vector3) holdAt);
 					if (this.dragging)
 					{
-						float num11 = 0f;
-						if (Physics.Raycast(ray1, out this.hit, 100.0f, this.inputMask))
+						float dragDistance = 0f;
+						if (Physics.Raycast(ray, out this.hit, 100.0f, this.inputMask))
 						{
-							num11 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
-							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point, num11, vector);
+							dragDistance = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+							this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point, dragDistance, screenDragVector);
 						}
 						else
 						{
-							if (Physics.Raycast(ray1, out this.hit, 100.0f, this.localInputMask))
+							if (Physics.Raycast(ray, out this.hit, 100.0f, this.localInputMask))
 							{
-								num11 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
-								Vector3 vector4 = new Vector3(this.limiter.transform.position.x, this.limiter.transform.position.y, this.limiter.transform.position.z);
-								Vector3 vector5 = this.hit.point - vector4;
-								Ray ray3 = new Ray(this.hit.point, -vector5);
-								if (Physics.Raycast(ray3, out this.hit, 100.0f, this.inputMask))
+								dragDistance = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+								Vector3 limiterPos = new Vector3(this.limiter.transform.position.x, this.limiter.transform.position.y, this.limiter.transform.position.z);
+								Vector3 fromLimiter = this.hit.point - limiterPos;
+								Ray backRay = new Ray(this.hit.point, -fromLimiter);
+								if (Physics.Raycast(backRay, out this.hit, 100.0f, this.inputMask))
 								{
-									num11 = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
-									this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point, num11, vector);
+									dragDistance = (this.initialClickedObjPos - new Vector2(this.hit.point.x, this.hit.point.y)).magnitude;
+									this.monsterController.DragNode(this.clickedObj, this.clickedIndex, this.originalNodePos, this.hit.point, dragDistance, screenDragVector);
 								}
 							}
 						}
@@ -748,7 +749,7 @@ public class InputController : MonoBehaviour
 					{
 						if (this.clickedObj.tag == "Tongue")
 						{
-							if (vector.y >= 0f)
+							if (screenDragVector.y >= 0f)
 							{
 								// Animated nodes are driven by vertical finger motion scaled by
 								// screen width. For example, a 54 px move on a 1080 px screen
@@ -862,35 +863,35 @@ public class InputController : MonoBehaviour
 		this.clickedAtGUI = false;
 		if (this.clickSequenceInProgress)
 		{
-			// num is the swipe length as a fraction of screen width. For example, 540 px on a 1080
+			// swipeLength is the swipe as a fraction of screen width. For example, 540 px on a 1080
 			// px screen gives 0.5.
-			float num = (releasedAt - this.clickStartPos).magnitude / (float) Screen.width;
+			float swipeLength = (releasedAt - this.clickStartPos).magnitude / (float) Screen.width;
 			if (Statics.rotateCam)
 			{
 				Statics.rotateCam = false;
 				Statics.CamInputHorizontal = 0f;
 				if (Statics.tutorialActive)
 				{
-					GUI_AllTutorials gUI_AllTutorials = (GUI_AllTutorials) GameObject.Find("Panel_Tutorial").GetComponent(typeof(GUI_AllTutorials));
-					if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutMain)
+					GUI_AllTutorials tutorials = (GUI_AllTutorials) GameObject.Find("Panel_Tutorial").GetComponent(typeof(GUI_AllTutorials));
+					if (tutorials.currentTut == tutorials.tutMain)
 					{
 						((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneTrunkTut();
 					}
 					else
 					{
-						if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutFootL)
+						if (tutorials.currentTut == tutorials.tutFootL)
 						{
 							((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneFootTrunkLTut();
 						}
 						else
 						{
-							if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutFootR)
+							if (tutorials.currentTut == tutorials.tutFootR)
 							{
 								((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneFootTrunkRTut();
 							}
 							else
 							{
-								if (gUI_AllTutorials.currentTut == gUI_AllTutorials.tutHead)
+								if (tutorials.currentTut == tutorials.tutHead)
 								{
 									((TutorialManager) GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneHeadRotTut();
 								}
@@ -903,7 +904,7 @@ public class InputController : MonoBehaviour
 			// is the only one checked for null.
 			if (this.clickedObj != null && Statics.clickedNode)
 			{
-				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
+				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, swipeLength);
 				this.limit_Mouth.collider.enabled = false;
 				this.limit_Eyes.collider.enabled = false;
 				this.limit_Eyes_Small.collider.enabled = false;
@@ -916,7 +917,7 @@ public class InputController : MonoBehaviour
 			}
 			if (this.clickedObj != null && Statics.animatingNode)
 			{
-				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
+				this.monsterController.ReleaseNode(this.clickedObj, this.dragging, swipeLength);
 			}
 			if (this.clickedObj != null && this.clickedObj.layer == (int)Layers.Podest)
 			{
@@ -956,7 +957,7 @@ public class InputController : MonoBehaviour
 						{
 							if (this.clickedObj != null && this.clickedObj.layer == (int)Layers.TongueCollider)
 							{
-								this.monsterController.ReleaseNode(this.clickedObj, this.dragging, num);
+								this.monsterController.ReleaseNode(this.clickedObj, this.dragging, swipeLength);
 							}
 							else
 							{
@@ -1008,8 +1009,8 @@ public class InputController : MonoBehaviour
 				this.connectedBugs.Add(this.clickedObj);
 				// The finger particles are placed at the near clip plane under the touch. Their
 				// own z is kept, so they stay on their drawing depth.
-				Vector3 vector2 = this.nguiCam.ScreenToWorldPoint(new Vector3(clickedAt.x, clickedAt.y, this.nguiCam.nearClipPlane));
-				this.fingerParticles.transform.position = new Vector3(vector2.x, vector2.y, this.fingerParticles.transform.position.z);
+				Vector3 fingerWorldPos = this.nguiCam.ScreenToWorldPoint(new Vector3(clickedAt.x, clickedAt.y, this.nguiCam.nearClipPlane));
+				this.fingerParticles.transform.position = new Vector3(fingerWorldPos.x, fingerWorldPos.y, this.fingerParticles.transform.position.z);
 			}
 			if ((bool) this.clickedObj && Physics.Raycast(ray, out this.hit, 100.0f, raycastMask) && !Statics.rotateCam)
 			{
@@ -1030,30 +1031,30 @@ public class InputController : MonoBehaviour
 			{
 				this.fingerParticles.enableEmission = true;
 			}
-			Vector3 vector = this.nguiCam.ScreenToWorldPoint(new Vector3(heldAt.x, heldAt.y, this.nguiCam.nearClipPlane));
-			this.fingerParticles.transform.position = new Vector3(vector.x, vector.y, this.fingerParticles.transform.position.z);
+			Vector3 fingerWorldPos = this.nguiCam.ScreenToWorldPoint(new Vector3(heldAt.x, heldAt.y, this.nguiCam.nearClipPlane));
+			this.fingerParticles.transform.position = new Vector3(fingerWorldPos.x, fingerWorldPos.y, this.fingerParticles.transform.position.z);
 			Ray ray = this.nguiCam.ScreenPointToRay((Vector3) heldAt);
 			if (Physics.Raycast(ray, out this.hit, 100.0f, this.guiBugMask))
 			{
-				GameObject gameObject = this.hit.collider.gameObject;
+				GameObject hitObj = this.hit.collider.gameObject;
 				// A chain cannot be extended once its last bug is any kind of bomb, so a bomb can
 				// only ever be the first and only entry.
-				if (gameObject != this.lastConnectedBug.gameObject && this.lastConnectedBug.gameObject.tag != "Bomb" && this.lastConnectedBug.gameObject.tag != "BigBomb" && this.lastConnectedBug.gameObject.tag != "LineBomb" && this.lastConnectedBug.gameObject.tag != "ColorBomb")
+				if (hitObj != this.lastConnectedBug.gameObject && this.lastConnectedBug.gameObject.tag != "Bomb" && this.lastConnectedBug.gameObject.tag != "BigBomb" && this.lastConnectedBug.gameObject.tag != "LineBomb" && this.lastConnectedBug.gameObject.tag != "ColorBomb")
 				{
-					Bug bug = (Bug) gameObject.GetComponent(typeof(Bug));
+					Bug bug = (Bug) hitObj.GetComponent(typeof(Bug));
 					NeighbourInfo neighbourInfo = CheckNeighbourhood(bug, this.lastConnectedBug);
 					if (!bug.connectActivated)
 					{
 						// Two bugs link only if they share a tag, or if either one is tagged
 						// "JokerBug". A bomb is never linked onto an existing chain, and the
 						// target must be a grid neighbour of the last linked bug.
-						if (gameObject.tag == this.lastConnectedBug.tag || gameObject.tag == "JokerBug" || this.lastConnectedBug.tag == "JokerBug")
+						if (hitObj.tag == this.lastConnectedBug.tag || hitObj.tag == "JokerBug" || this.lastConnectedBug.tag == "JokerBug")
 						{
-							if (gameObject.tag != "Bomb" && gameObject.tag != "BigBomb" && gameObject.tag != "LineBomb" && gameObject.tag != "ColorBomb" && neighbourInfo.isNeighbour)
+							if (hitObj.tag != "Bomb" && hitObj.tag != "BigBomb" && hitObj.tag != "LineBomb" && hitObj.tag != "ColorBomb" && neighbourInfo.isNeighbour)
 							{
 								bug.ConnectActivate(true, this.lastConnectedBug.gameObject, neighbourInfo.direction);
 								this.lastConnectedBug = bug;
-								this.connectedBugs.Add(gameObject);
+								this.connectedBugs.Add(hitObj);
 							}
 						}
 					}
@@ -1063,7 +1064,7 @@ public class InputController : MonoBehaviour
 						// link: the current last bug is deactivated and dropped from the list.
 						// With chain [A, B, C] and the finger moving back onto B, C is unlinked
 						// and the chain becomes [A, B].
-						if (this.connectedBugs.Count > 1 && gameObject == this.connectedBugs[this.connectedBugs.Count - 1 - 1])
+						if (this.connectedBugs.Count > 1 && hitObj == this.connectedBugs[this.connectedBugs.Count - 1 - 1])
 						{
 							this.lastConnectedBug.ConnectActivate(false, this.connectedBugs[this.connectedBugs.Count - 1 - 1], 0f);
 							this.connectedBugs.RemoveAt(this.connectedBugs.Count - 1);
@@ -1157,23 +1158,23 @@ public class InputController : MonoBehaviour
 	public virtual NeighbourInfo CheckNeighbourhood(Bug firstBug, Bug secondBug)
 	{
 		NeighbourInfo result = new NeighbourInfo(false, 0);
-		int num = (int)firstBug.myPlaceInGrid.x;
-		int num1 = (int)firstBug.myPlaceInGrid.y;
-		int num2 = (int)secondBug.myPlaceInGrid.x;
-		int num3 = (int)secondBug.myPlaceInGrid.y;
-		if (num == num2 + 1 && num1 == num3 || (num == num2 - 1 && num1 == num3))
+		int firstX = (int)firstBug.myPlaceInGrid.x;
+		int firstY = (int)firstBug.myPlaceInGrid.y;
+		int secondX = (int)secondBug.myPlaceInGrid.x;
+		int secondY = (int)secondBug.myPlaceInGrid.y;
+		if (firstX == secondX + 1 && firstY == secondY || (firstX == secondX - 1 && firstY == secondY))
 		{
 			result.isNeighbour = true;
 		}
 		else
 		{
-			if (num1 == num3 + 1 && num == num2)
+			if (firstY == secondY + 1 && firstX == secondX)
 			{
 				result.isNeighbour = true;
 			}
 			else
 			{
-				if (num1 == num3 - 1 && num == num2)
+				if (firstY == secondY - 1 && firstX == secondX)
 				{
 					result.isNeighbour = true;
 				}
@@ -1181,17 +1182,17 @@ public class InputController : MonoBehaviour
 		}
 		if (result.isNeighbour)
 		{
-			// num4 stays 0, so "num4 - 90f" is -90.
-			float num4 = 0f;
-			if (num1 == num3)
+			// rowAboveDirection stays 0, so "rowAboveDirection - 90f" is -90.
+			float rowAboveDirection = 0f;
+			if (firstY == secondY)
 			{
-				if (num == num2 + 1)
+				if (firstX == secondX + 1)
 				{
-					result.direction = num4 - 90f;
+					result.direction = rowAboveDirection - 90f;
 				}
 				else
 				{
-					if (num == num2 - 1)
+					if (firstX == secondX - 1)
 					{
 						result.direction = 90f;
 					}
@@ -1199,13 +1200,13 @@ public class InputController : MonoBehaviour
 			}
 			else
 			{
-				if (num1 == num3 + 1)
+				if (firstY == secondY + 1)
 				{
-					result.direction = num4;
+					result.direction = rowAboveDirection;
 				}
 				else
 				{
-					if (num1 == num3 - 1)
+					if (firstY == secondY - 1)
 					{
 						result.direction = 180f;
 					}
@@ -1254,21 +1255,21 @@ public class InputController : MonoBehaviour
 
 	public virtual void DragClosestLipsNode(Vector3 hitPoint)
 	{
-		Transform transform = null;
-		float num = 10000f;
-		foreach (Transform transform2 in this.monsterController.lipsNodes)
+		Transform closestNode = null;
+		float closestSqrDistance = 10000f;
+		foreach (Transform lipsNode in this.monsterController.lipsNodes)
 		{
-			float num1 = (new Vector2(hitPoint.x, hitPoint.y) - new Vector2(transform2.position.x, transform2.position.y)).sqrMagnitude;
-			if (num1 < num)
+			float sqrDistance = (new Vector2(hitPoint.x, hitPoint.y) - new Vector2(lipsNode.position.x, lipsNode.position.y)).sqrMagnitude;
+			if (sqrDistance < closestSqrDistance)
 			{
-				num = num1;
-				transform = transform2;
+				closestSqrDistance = sqrDistance;
+				closestNode = lipsNode;
 			}
 		}
 		// This assumes lipsNodes is not empty. The press is replayed at the nearest node's screen
 		// position, so the drag continues as a normal mouth grab.
-		Vector3 vector2 = Camera.main.WorldToScreenPoint(transform.position);
-		OnClickDown(new Vector2(vector2.x, vector2.y));
+		Vector3 nodeScreenPos = Camera.main.WorldToScreenPoint(closestNode.position);
+		OnClickDown(new Vector2(nodeScreenPos.x, nodeScreenPos.y));
 		return;
 	}
 
