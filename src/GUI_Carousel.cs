@@ -713,7 +713,7 @@ public class GUI_Carousel : MonoBehaviour
 					carouselBtn = (GUI_CarouselBtn)orderedButtons[0].GetComponent(typeof(GUI_CarouselBtn));
 					carouselBtn.focused = false;
 					carouselBtn.Reorder(sideBtnsOrder);
-					orderedButtons[0].name = RuntimeServices.op_Addition("Item_", itemId.ToString());
+					orderedButtons[0].name = "Item_" + itemId.ToString();
 					((GUI_ItemSprite)orderedButtons[0].GetComponent(typeof(GUI_ItemSprite))).DefineItemTo(itemId, itemAmount);
 					shownCount++;
 					firstItemSet = true;
@@ -725,7 +725,7 @@ public class GUI_Carousel : MonoBehaviour
 					carouselBtn = (GUI_CarouselBtn)itemButton.GetComponent(typeof(GUI_CarouselBtn));
 					carouselBtn.focused = false;
 					carouselBtn.Reorder(sideBtnsOrder);
-					itemButton.name = RuntimeServices.op_Addition("Item_", itemId.ToString());
+					itemButton.name = "Item_" + itemId.ToString();
 					((GUI_ItemSprite)itemButton.GetComponent(typeof(GUI_ItemSprite))).DefineItemTo(itemId, itemAmount);
 					((UIWidget)itemButton.GetComponent(typeof(UIWidget))).depth = sideBtnsOrder;
 					shownCount++;
@@ -903,7 +903,7 @@ public class GUI_Carousel : MonoBehaviour
 		skinBtn = (GUI_SkinBtn)firstButton.GetComponent(typeof(GUI_SkinBtn));
 		skinBtn.mySkinItem = CustomizationSkins.customSkins[0];
 		// The first skin's swatch name follows the current monster's name.
-		skinBtn.mySkinItem.skin = RuntimeServices.op_Addition("swatch_skin_", UberManager.monster.name);
+		skinBtn.mySkinItem.skin = "swatch_skin_" + UberManager.monster.name;
 		skinBtn.SetSkinBtn();
 		carouselBtn = (GUI_CarouselBtn)firstButton.GetComponent(typeof(GUI_CarouselBtn));
 		carouselBtn.focused = false;
@@ -921,7 +921,7 @@ public class GUI_Carousel : MonoBehaviour
 				carouselBtn.focused = false;
 				carouselBtn.Reorder(sideBtnsOrder);
 				// i = 1 gives "Skin_02", so names count from 1.
-				newButton.name = RuntimeServices.op_Addition("Skin_0", (i + 1).ToString());
+				newButton.name = "Skin_0" + (i + 1).ToString();
 				((UIWidget)newButton.GetComponent(typeof(UIWidget))).depth = sideBtnsOrder;
 			}
 		}
@@ -970,7 +970,7 @@ public class GUI_Carousel : MonoBehaviour
 				carouselBtn = (GUI_CarouselBtn)newButton.GetComponent(typeof(GUI_CarouselBtn));
 				carouselBtn.focused = false;
 				carouselBtn.Reorder(sideBtnsOrder);
-				newButton.name = RuntimeServices.op_Addition("Color_0", (i + 1).ToString());
+				newButton.name = "Color_0" + (i + 1).ToString();
 				((UIWidget)newButton.GetComponent(typeof(UIWidget))).depth = sideBtnsOrder;
 			}
 		}
@@ -1005,7 +1005,7 @@ public class GUI_Carousel : MonoBehaviour
 				carouselBtn = (GUI_CarouselBtn)newButton.GetComponent(typeof(GUI_CarouselBtn));
 				carouselBtn.focused = false;
 				carouselBtn.Reorder(sideBtnsOrder);
-				newButton.name = RuntimeServices.op_Addition("Promo_0", (i + 1).ToString());
+				newButton.name = "Promo_0" + (i + 1).ToString();
 				((UIWidget)newButton.GetComponent(typeof(UIWidget))).depth = sideBtnsOrder;
 			}
 		}

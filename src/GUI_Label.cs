@@ -142,16 +142,16 @@ public class GUI_Label : MonoBehaviour
 			lastLine = labelUI.text.Substring(labelUI.text.IndexOf(replaceChar) + 1);
 			if (lineBreak)
 			{
-				labelUI.text = (string)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((string)firstLine, (string)"\n"), (string)replaceWith), (string)lastLine);
+				labelUI.text = firstLine + "\n" + replaceWith + lastLine;
 			}
 			else
 			{
-				labelUI.text = (string)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((string)firstLine, (string)" "), (string)replaceWith), (string)lastLine);
+				labelUI.text = firstLine + " " + replaceWith + lastLine;
 			}
 		}
 		else
 		{
-			Debug.LogWarning(RuntimeServices.op_Addition((string)"no character: ", (string)replaceChar));
+			Debug.LogWarning("no character: " + replaceChar);
 		}
 		((Behaviour)labelUI).enabled = true;
 	}

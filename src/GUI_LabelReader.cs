@@ -38,7 +38,7 @@ public class GUI_LabelReader : MonoBehaviour
 		IEnumerator runtimeArrayIterator;
 		labelsTxt = null;
 		// Loads the resource "L_" plus the language name, for example "L_Chinese".
-		labelsTxt = (TextAsset)Resources.Load(RuntimeServices.op_Addition((string)"L_", (string)UberManager.language));
+		labelsTxt = (TextAsset)Resources.Load("L_" + UberManager.language);
 		linesInFile = null;
 		// Splits only on '\n', so any '\r' stays at the end of each line.
 		linesInFile = ((Enumerable.ToList((IEnumerable<string>)labelsTxt.text.Split(new char[]{"\n"[0]}))));

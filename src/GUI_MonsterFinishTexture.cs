@@ -20,11 +20,11 @@ public class GUI_MonsterFinishTexture : MonoBehaviour
 			// HD loads from the SD button folder, while SD loads from the finish-image folder.
 			if (GUI_Control.resDef == "HD")
 			{
-				finishImg = Resources.Load(RuntimeServices.op_Addition((string)"MonsterButtons_SD/MenuSelect_", (string)UberManager.monster.name)) as Texture2D;
+				finishImg = Resources.Load("MonsterButtons_SD/MenuSelect_" + UberManager.monster.name) as Texture2D;
 			}
 			else if (GUI_Control.resDef == "SD")
 			{
-				finishImg = Resources.Load(RuntimeServices.op_Addition((string)"MonsterFinishImages_SD/MenuSelect_", (string)UberManager.monster.name)) as Texture2D;
+				finishImg = Resources.Load("MonsterFinishImages_SD/MenuSelect_" + UberManager.monster.name) as Texture2D;
 			}
 		}
 		((UITexture)((Component)this).gameObject.GetComponent(typeof(UITexture))).mainTexture = finishImg;

@@ -30,7 +30,7 @@ public class GUI_SkinBtn : MonoBehaviour
 		}
 		else
 		{
-			this.mySkinSprite.spriteName = (string)RuntimeServices.op_Addition((string)"swatch_", this.mySkinItem.skin);
+			this.mySkinSprite.spriteName = "swatch_" + this.mySkinItem.skin;
 		}
 		// Ownership is read from the shared customSkins list at this skin's index, not from
 		// mySkinItem. SetSkin reads mySkinItem.isBought instead.

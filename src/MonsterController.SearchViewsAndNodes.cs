@@ -392,7 +392,7 @@ public partial class MonsterController : MonoBehaviour
         if (!Statics.animNodeSearch && monsterAnimation[aNode.myAnimation.name].normalizedTime > animNodeBeginSearch)
         {
             float random = UnityEngine.Random.Range(0.9f, 1.1f);
-            SoundManager.PlaySFX(SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Eee")), 1,
+            SoundManager.PlaySFX(SoundManager.Load(Statics.monsterAudioDef + "_Eee"), 1,
                 random);
             if (aNode.behaviourName != string.Empty)
             {
@@ -476,7 +476,7 @@ public partial class MonsterController : MonoBehaviour
                     yield return null;
                 }
 
-                SoundManager.PlaySFX(SoundManager.Load(RuntimeServices.op_Addition("Tup_0", randomTap.ToString())),
+                SoundManager.PlaySFX(SoundManager.Load("Tup_0" + randomTap.ToString()),
                     0.75f, randomPitchT);
             }
             else
@@ -492,7 +492,7 @@ public partial class MonsterController : MonoBehaviour
 
                     yield return null;
                 }
-                SoundManager.PlaySFX(SoundManager.Load(RuntimeServices.op_Addition("Tup_0", randomTap.ToString())),
+                SoundManager.PlaySFX(SoundManager.Load("Tup_0" + randomTap.ToString()),
                     0.75f, randomPitchT);
                 // After a fast return, a small bounce follows: the limb rises at 2/s until just
                 // past 0.1 (about 0.05 s), then falls back to 0 at 3/s.
@@ -515,7 +515,7 @@ public partial class MonsterController : MonoBehaviour
 
 				randomPitchT = UnityEngine.Random.Range(0.8f, 1.2f);
 				randomTap = UnityEngine.Random.Range(1, 10);
-				SoundManager.PlaySFX(SoundManager.Load(RuntimeServices.op_Addition("Tup_0", randomTap.ToString())), 0.38f, randomPitchT);
+				SoundManager.PlaySFX(SoundManager.Load("Tup_0" + randomTap.ToString()), 0.38f, randomPitchT);
             }
 
             // The clip is stopped only after the loops, so an interrupted return (stopWhiles)
