@@ -22,8 +22,8 @@ public partial class GUI_Control : MonoBehaviour
         // coroutine is stopped partway, they are never restored and input stays locked.
         Statics.GUI_Controllable-=1;
         Statics.canControl-=1;
-        GameObject currentContainer = ((GameObject)menuContainers[currentContainerIndex]);
-        GameObject nextContainer = ((GameObject)menuContainers[nextContainerIndex]);
+        GameObject currentContainer = menuContainers[currentContainerIndex];
+        GameObject nextContainer = menuContainers[nextContainerIndex];
         nextContainer.SetActive(true);
         // The next container is reset to the origin, so a transform left over from an earlier
         // tween does not offset it.
@@ -52,8 +52,8 @@ public partial class GUI_Control : MonoBehaviour
         // A tweener shared by both containers is skipped on both sides, so a panel common to the
         // two screens stays still instead of leaving and coming back.
         for(tweenerIdx = 0; tweenerIdx < maxCount; tweenerIdx++){
-            if(currentContTweeners.Count > tweenerIdx && !nextContTweeners.Contains(currentContTweeners[tweenerIdx])) currentTweeners.Add(((UIPlayTween)currentContTweeners[tweenerIdx]));
-            if(nextContTweeners.Count > tweenerIdx && !currentContTweeners.Contains(nextContTweeners[tweenerIdx])) nextTweeners.Add(((UIPlayTween)nextContTweeners[tweenerIdx]));
+            if(currentContTweeners.Count > tweenerIdx && !nextContTweeners.Contains(currentContTweeners[tweenerIdx])) currentTweeners.Add(currentContTweeners[tweenerIdx]);
+            if(nextContTweeners.Count > tweenerIdx && !currentContTweeners.Contains(nextContTweeners[tweenerIdx])) nextTweeners.Add(nextContTweeners[tweenerIdx]);
         }
         // The base tweener is already in each list, so maxCount is counted again over the combined
         // lists.
@@ -70,7 +70,7 @@ public partial class GUI_Control : MonoBehaviour
                     if(removePrevious){
                     currentTweeners[tweenerIdx].tweenGroup = 0;
                     currentTweeners[tweenerIdx].includeChildren = false;
-                    currentTweeners[tweenerIdx].disableWhenFinished =((AnimationOrTween.DisableCondition)((int)AnimationOrTween.DisableCondition.DoNotDisable));
+                    currentTweeners[tweenerIdx].disableWhenFinished =AnimationOrTween.DisableCondition.DoNotDisable;
                     currentTweeners[tweenerIdx].Play(true);
                     }
                 }
@@ -83,7 +83,7 @@ public partial class GUI_Control : MonoBehaviour
                     nextTweeners[tweenerIdx].enabled = true;
                     nextTweeners[tweenerIdx].tweenGroup = 5;
                     nextTweeners[tweenerIdx].includeChildren = true;
-                    nextTweeners[tweenerIdx].disableWhenFinished =((AnimationOrTween.DisableCondition)((int)AnimationOrTween.DisableCondition.DoNotDisable));
+                    nextTweeners[tweenerIdx].disableWhenFinished =AnimationOrTween.DisableCondition.DoNotDisable;
                     nextTweeners[tweenerIdx].Play(true);
                 }
             }else{
@@ -96,7 +96,7 @@ public partial class GUI_Control : MonoBehaviour
                     // from the forward groups 0 and 5.
                     currentTweeners[tweenerIdx].tweenGroup = 6;
                     currentTweeners[tweenerIdx].includeChildren = true;
-                    currentTweeners[tweenerIdx].disableWhenFinished =((AnimationOrTween.DisableCondition)((int)AnimationOrTween.DisableCondition.DoNotDisable));
+                    currentTweeners[tweenerIdx].disableWhenFinished =AnimationOrTween.DisableCondition.DoNotDisable;
                     currentTweeners[tweenerIdx].Play(true);
                 }
                 if(nextTweeners.Count > tweenerIdx){
@@ -107,15 +107,15 @@ public partial class GUI_Control : MonoBehaviour
                         // Group 1 plays the return of the earlier container.
                         nextTweeners[tweenerIdx].tweenGroup = 1;
                         nextTweeners[tweenerIdx].includeChildren = false;
-                        nextTweeners[tweenerIdx].disableWhenFinished =((AnimationOrTween.DisableCondition)((int)AnimationOrTween.DisableCondition.DoNotDisable));
+                        nextTweeners[tweenerIdx].disableWhenFinished =AnimationOrTween.DisableCondition.DoNotDisable;
                         nextTweeners[tweenerIdx].Play(true);
                     }
                 }
             }
             // The logo and background handling below sits inside the tweener loop, so it runs once
             // per tweener index. It only retweens when the alpha is not yet at its target.
-            GameObject bkgndLogo = ((GameObject)((GUI_Background)menuContainers[((int)((Containers)Containers.Background))].GetComponent(typeof(GUI_Background))).logo);
-            TweenAlpha logoTween = ((TweenAlpha)((UITweener)bkgndLogo.GetComponent(typeof(UITweener))));
+            GameObject bkgndLogo = ((GUI_Background)menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo;
+            TweenAlpha logoTween = ((TweenAlpha)bkgndLogo.GetComponent(typeof(UITweener)));
             UIWidget logoWidget = ((UIWidget)bkgndLogo.GetComponent(typeof(UIWidget)));
             if(displayLogo){
                 if(bkgndLogo.activeInHierarchy){
@@ -155,13 +155,13 @@ public partial class GUI_Control : MonoBehaviour
             if(displayBackground && !backgroundContainer.activeSelf){
                 ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).tweenGroup = 0;
                 ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).includeChildren = false;
-                ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).disableWhenFinished =((AnimationOrTween.DisableCondition)((int)AnimationOrTween.DisableCondition.DoNotDisable));
+                ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).disableWhenFinished =AnimationOrTween.DisableCondition.DoNotDisable;
                 ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).Play(true);
             }else{
                 if(!displayBackground && backgroundContainer.activeSelf){
                     ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).tweenGroup = 0;
                     ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).includeChildren = false;
-                    ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).disableWhenFinished =((AnimationOrTween.DisableCondition)((int)AnimationOrTween.DisableCondition.DoNotDisable));
+                    ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).disableWhenFinished =AnimationOrTween.DisableCondition.DoNotDisable;
                     ((UIPlayTween)backgroundContainer.GetComponent(typeof(UIPlayTween))).Play(false);
                 }
             }
@@ -178,8 +178,8 @@ public partial class GUI_Control : MonoBehaviour
         // containers are hidden only when the incoming one asked to remove them.
         foreach(UIPlayTween currentContainerDsbl in currentTweeners){
             if(currentContainerDsbl){
-                if(removePrevious && ((UIPlayTween)currentContainerDsbl).gameObject){
-                    ((UIPlayTween)currentContainerDsbl).gameObject.SetActive(false);
+                if(removePrevious && currentContainerDsbl.gameObject){
+                    currentContainerDsbl.gameObject.SetActive(false);
                 }
             }
         }
@@ -294,7 +294,7 @@ public partial class GUI_Control : MonoBehaviour
     /// </summary>
     public virtual void Music()
     {
-        if(UberManager.stats[(int)((Stat)Stat.musicOn)] == 0){
+        if(UberManager.stats[(int)Stat.musicOn] == 0){
             UberManager.TurnMusic(false);
         }else{
             UberManager.TurnMusic(true);
@@ -303,7 +303,7 @@ public partial class GUI_Control : MonoBehaviour
 
     public virtual void Sfx()
     {
-        if(UberManager.stats[(int)((Stat)Stat.sfxOn)] == 0){
+        if(UberManager.stats[(int)Stat.sfxOn] == 0){
             UberManager.TurnSfx(false);
         }else{
             UberManager.TurnSfx(true);
@@ -322,65 +322,65 @@ public partial class GUI_Control : MonoBehaviour
             StartCoroutine(StartGame());
         }else{
             if(!UberManager.fv){
-                if(((int)UberManager.monsterPrices[monsterNo]) <= 0){
+                if(UberManager.monsterPrices[monsterNo] <= 0){
                     UberManager.loadedMonster = monsterNo;
                     StartCoroutine(StartGame());
                 }else{
                     // The coin price must be no more than the coin balance. The price is formatted
                     // with "### ###", so 12500 reads "12 500".
-                    if((((int)UberManager.monsterPrices[monsterNo]) <= UberManager.stats[(int)((Stat)Stat.coins)])){
+                    if((UberManager.monsterPrices[monsterNo] <= UberManager.stats[(int)Stat.coins])){
                         // The Chinese text drops one blank line and ends in a full-width question
                         // mark.
                         if(UberManager.language != "Chinese"){
-                            SetRusr(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((GUI_LabelReader.labels))[(int)((LabelText)LabelText.BuyMonster)], "\n"), "\n"), ((int)UberManager.monsterPrices[monsterNo]).ToString("### ###")), "\n"), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.Coins)]), "?"), "BuyMonster", monsterNo, "Back");
+                            SetRusr(GUI_LabelReader.labels[(int)LabelText.BuyMonster] + "\n" + "\n" + UberManager.monsterPrices[monsterNo].ToString("### ###") + "\n" + GUI_LabelReader.labels[(int)LabelText.Coins] + "?", "BuyMonster", monsterNo, "Back");
                         }else{
-                            SetRusr(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((GUI_LabelReader.labels))[(int)((LabelText)LabelText.BuyMonster)], "\n"), ((int)UberManager.monsterPrices[monsterNo]).ToString("### ###")), "\n"), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.Coins)]), "？"), "BuyMonster", monsterNo, "Back");
+                            SetRusr(GUI_LabelReader.labels[(int)LabelText.BuyMonster] + "\n" + UberManager.monsterPrices[monsterNo].ToString("### ###") + "\n" + GUI_LabelReader.labels[(int)LabelText.Coins] + "？", "BuyMonster", monsterNo, "Back");
                         }
                     }else{
                         // Shows how many coins are missing. For example, a price of 3000 with 1200
                         // coins fills "#" with "1 800".
-                        if(((int)UberManager.monsterPrices[monsterNo]) > UberManager.stats[(int)((Stat)Stat.coins)]){
+                        if(UberManager.monsterPrices[monsterNo] > UberManager.stats[(int)Stat.coins]){
                             ShowNoCoins();
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).label = LabelText.NoCoins;
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).SetText();
-                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (((int)UberManager.monsterPrices[monsterNo]) - UberManager.stats[(int)((Stat)Stat.coins)]).ToString("### ###"), true));
+                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monsterPrices[monsterNo] - UberManager.stats[(int)Stat.coins]).ToString("### ###"), true));
                         }
                     }
                 }
             }else{
-                if(((int)UberManager.monsterFreePrices[monsterNo]) <= 0){
+                if(UberManager.monsterFreePrices[monsterNo] <= 0){
                     UberManager.loadedMonster = monsterNo;
                     StartCoroutine(StartGame());
                 }else{
-                    if(((((int)UberManager.monsterFreePrices[monsterNo]) <= UberManager.stats[(int)((Stat)Stat.coins)])) && ((((int)UberManager.monsterGemPrices[monsterNo]) <= UberManager.stats[(int)((Stat)Stat.gems)]))){
+                    if(((UberManager.monsterFreePrices[monsterNo] <= UberManager.stats[(int)Stat.coins])) && ((UberManager.monsterGemPrices[monsterNo] <= UberManager.stats[(int)Stat.gems]))){
                         if(UberManager.language != "Chinese"){
-                            SetRusr(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((GUI_LabelReader.labels))[(int)((LabelText)LabelText.BuyMonster)], "\n"), "\n"), ((int)UberManager.monsterFreePrices[monsterNo]).ToString("### ###")), " "), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.Coins)]), " "), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.And)]), "\n"), " "), ((int)UberManager.monsterGemPrices[monsterNo]).ToString("### ###")), " "), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.Gems)]), "?"), "BuyMonster", monsterNo, "Back");
+                            SetRusr(GUI_LabelReader.labels[(int)LabelText.BuyMonster] + "\n" + "\n" + UberManager.monsterFreePrices[monsterNo].ToString("### ###") + " " + GUI_LabelReader.labels[(int)LabelText.Coins] + " " + GUI_LabelReader.labels[(int)LabelText.And] + "\n" + " " + UberManager.monsterGemPrices[monsterNo].ToString("### ###") + " " + GUI_LabelReader.labels[(int)LabelText.Gems] + "?", "BuyMonster", monsterNo, "Back");
                         }else{
-                            SetRusr(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((GUI_LabelReader.labels))[(int)((LabelText)LabelText.BuyMonster)], "\n"), ((int)UberManager.monsterFreePrices[monsterNo]).ToString("### ###")), " "), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.Coins)]), " "), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.And)]), "\n"), " "), ((int)UberManager.monsterGemPrices[monsterNo]).ToString("### ###")), " "), ((GUI_LabelReader.labels))[(int)((LabelText)LabelText.Gems)]), "？"), "BuyMonster", monsterNo, "Back");
+                            SetRusr(GUI_LabelReader.labels[(int)LabelText.BuyMonster] + "\n" + UberManager.monsterFreePrices[monsterNo].ToString("### ###") + " " + GUI_LabelReader.labels[(int)LabelText.Coins] + " " + GUI_LabelReader.labels[(int)LabelText.And] + "\n" + " " + UberManager.monsterGemPrices[monsterNo].ToString("### ###") + " " + GUI_LabelReader.labels[(int)LabelText.Gems] + "？", "BuyMonster", monsterNo, "Back");
                         }
                     }else{
                         // Each missing-currency case has its own label. The coin shortfall goes in
                         // "#" and the gem shortfall in "*", or in "#" when only gems are short.
-                        if((((int)UberManager.monsterFreePrices[monsterNo]) > UberManager.stats[(int)((Stat)Stat.coins)]) && (((int)UberManager.monsterGemPrices[monsterNo]) <= UberManager.stats[(int)((Stat)Stat.gems)])){
+                        if((UberManager.monsterFreePrices[monsterNo] > UberManager.stats[(int)Stat.coins]) && (UberManager.monsterGemPrices[monsterNo] <= UberManager.stats[(int)Stat.gems])){
                             ShowNoCoins();
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).label = LabelText.NoCoins;
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).SetText();
-                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (((int)UberManager.monsterFreePrices[monsterNo]) - UberManager.stats[(int)((Stat)Stat.coins)]).ToString("### ###"), true));
+                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monsterFreePrices[monsterNo] - UberManager.stats[(int)Stat.coins]).ToString("### ###"), true));
                         }else{
-                        if((((int)UberManager.monsterFreePrices[monsterNo]) > UberManager.stats[(int)((Stat)Stat.coins)])  && (((int)UberManager.monsterGemPrices[monsterNo]) > UberManager.stats[(int)((Stat)Stat.gems)])){
+                        if((UberManager.monsterFreePrices[monsterNo] > UberManager.stats[(int)Stat.coins])  && (UberManager.monsterGemPrices[monsterNo] > UberManager.stats[(int)Stat.gems])){
                             ShowNoCoins();
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).label = LabelText.NoCoinsAndGems;
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).SetText();
-                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (((int)UberManager.monsterFreePrices[monsterNo]) - UberManager.stats[(int)((Stat)Stat.coins)]).ToString("### ###"), true));
-                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("*", (((int)UberManager.monsterGemPrices[monsterNo]) - UberManager.stats[(int)((Stat)Stat.gems)]).ToString("### ###"), true));
+                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monsterFreePrices[monsterNo] - UberManager.stats[(int)Stat.coins]).ToString("### ###"), true));
+                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("*", (UberManager.monsterGemPrices[monsterNo] - UberManager.stats[(int)Stat.gems]).ToString("### ###"), true));
                         }else{
                             // Only gems are short, so "#" holds the gem shortfall and not a coin
                             // amount.
-                            if(((((int)UberManager.monsterFreePrices[monsterNo]) <= UberManager.stats[(int)((Stat)Stat.coins)])) && ((((int)UberManager.monsterGemPrices[monsterNo]) > UberManager.stats[(int)((Stat)Stat.gems)]))){
+                            if(((UberManager.monsterFreePrices[monsterNo] <= UberManager.stats[(int)Stat.coins])) && ((UberManager.monsterGemPrices[monsterNo] > UberManager.stats[(int)Stat.gems]))){
                             ShowNoCoins();
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).label = LabelText.NoGems;
                             ((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).SetText();
-                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (((int)UberManager.monsterGemPrices[monsterNo]) - UberManager.stats[(int)((Stat)Stat.gems)]).ToString("### ###"), true));
+                            StartCoroutine(((GUI_Label)noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monsterGemPrices[monsterNo] - UberManager.stats[(int)Stat.gems]).ToString("### ###"), true));
                             }
                         }
                         }
@@ -397,15 +397,15 @@ public partial class GUI_Control : MonoBehaviour
     /// </summary>
     public virtual void BuyMonster(int monsterNo)
     {
-        Debug.Log(RuntimeServices.op_Addition("Buying Monster: ", monsterNo));
+        Debug.Log("Buying Monster: " + monsterNo);
         
         if(!UberManager.fv){
             // The charge is a negative award, so the balance goes down through the same path that
             // adds coins.
-            AwardCoins(-((int)UberManager.monsterPrices[monsterNo]));
+            AwardCoins(-UberManager.monsterPrices[monsterNo]);
         }else{
-            AwardCoins(-((int)UberManager.monsterFreePrices[monsterNo]));
-            AwardGems(-((int)UberManager.monsterGemPrices[monsterNo]));
+            AwardCoins(-UberManager.monsterFreePrices[monsterNo]);
+            AwardGems(-UberManager.monsterGemPrices[monsterNo]);
         }
 
         // Both price tables are cleared whichever mode was charged, so switching fv later cannot
@@ -414,19 +414,19 @@ public partial class GUI_Control : MonoBehaviour
         UberManager.monsterFreePrices[monsterNo] = 0;
         // Only characters 2 to 6 have an unlock stat. Other numbers are charged but get no flag.
         if(monsterNo == 2){
-            UberManager.stats[(int)((Stat)Stat.monster_2_unlocked)] = (float)(1);
+            UberManager.stats[(int)Stat.monster_2_unlocked] = 1f;
         }
         if(monsterNo == 3){
-            UberManager.stats[(int)((Stat)Stat.monster_3_unlocked)] = (float)(1);
+            UberManager.stats[(int)Stat.monster_3_unlocked] = 1f;
         }
         if(monsterNo == 4){
-            UberManager.stats[(int)((Stat)Stat.monster_4_unlocked)] = (float)(1);
+            UberManager.stats[(int)Stat.monster_4_unlocked] = 1f;
         }
         if(monsterNo == 5){
-            UberManager.stats[(int)((Stat)Stat.monster_5_unlocked)] = (float)(1);
+            UberManager.stats[(int)Stat.monster_5_unlocked] = 1f;
         }
         if(monsterNo == 6){
-            UberManager.stats[(int)((Stat)Stat.monster_6_unlocked)] = (float)(1);
+            UberManager.stats[(int)Stat.monster_6_unlocked] = 1f;
         }
         // Saving comes before Monster, so the unlock and the charge are stored before the game
         // starts.
@@ -474,11 +474,11 @@ public partial class GUI_Control : MonoBehaviour
         // Swapping the reference atlas's replacement moves every widget that uses it over to the
         // chosen resolution.
         referenceAtlas.replacement = ((UIAtlas)myAtlasChoice.GetComponent(typeof(UIAtlas)));
-        ((UITexture)((GUI_Background)menuContainers[((int)((Containers)Containers.Background))].GetComponent(typeof(GUI_Background))).logo.GetComponent(typeof(UITexture))).mainTexture = ((Texture)myLogo);
-        ((UITexture)((GUI_Background)menuContainers[((int)((Containers)Containers.Background))].GetComponent(typeof(GUI_Background))).mainBackground.GetComponent(typeof(UITexture))).mainTexture = ((Texture)myBackground);
-        ((UITexture)((GUI_Background)menuContainers[((int)((Containers)Containers.Background))].GetComponent(typeof(GUI_Background))).storageBackground.GetComponent(typeof(UITexture))).mainTexture = ((Texture)guiStorageBackgroundTexture);
-        ((UITexture)dimmer.transform.Find("Panel_Dimmer/Txtr_Logo").gameObject.GetComponent(typeof(UITexture))).mainTexture = ((Texture)myLogo);
-        ((UITexture)dimmer.transform.Find("Panel_Dimmer/Txtr_Background").gameObject.GetComponent(typeof(UITexture))).mainTexture = ((Texture)myBackground);
+        ((UITexture)((GUI_Background)menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.GetComponent(typeof(UITexture))).mainTexture = myLogo;
+        ((UITexture)((GUI_Background)menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).mainBackground.GetComponent(typeof(UITexture))).mainTexture = myBackground;
+        ((UITexture)((GUI_Background)menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).storageBackground.GetComponent(typeof(UITexture))).mainTexture = guiStorageBackgroundTexture;
+        ((UITexture)dimmer.transform.Find("Panel_Dimmer/Txtr_Logo").gameObject.GetComponent(typeof(UITexture))).mainTexture = myLogo;
+        ((UITexture)dimmer.transform.Find("Panel_Dimmer/Txtr_Background").gameObject.GetComponent(typeof(UITexture))).mainTexture = myBackground;
         // Each character button loads its own texture for the chosen resolution.
         for(int koik = 0, goik = monsterSelectBtns.Length; koik < goik; koik++){
             monsterSelectBtns[koik].SetMyTexture(resDef);
@@ -573,7 +573,7 @@ public partial class GUI_Control : MonoBehaviour
 
     public virtual void RateButton()
     {
-        ((UniRate)UniRate.Instance).PromptIfNetworkAvailable();
+        UniRate.Instance.PromptIfNetworkAvailable();
     }
 
     public virtual IEnumerator PromptedForRating()
@@ -586,7 +586,7 @@ public partial class GUI_Control : MonoBehaviour
             UberManager.buildInfo.rate){
             // Set before switching, so a second call during the transition does not prompt again.
             Statics.promptedRating = true;
-            yield return StartCoroutine(SwitchContainers(((int)((Containers)Containers.Rate)), 1));
+            yield return StartCoroutine(SwitchContainers((int)Containers.Rate, 1));
         }
     }
 
@@ -615,9 +615,9 @@ public partial class GUI_Control : MonoBehaviour
     public virtual IEnumerator ThanksAndRate()
     {
         Statics.GUI_Controllable-=1;
-        SoundManager.PlaySFX(((AudioClip)SoundManager.Load("Neeko_Yeah")), 0.85f, 1.0f);
-        ((GUI_RateDialog)((GUI_Container)menuContainers[((int)((Containers)Containers.Rate))].GetComponent(typeof(GUI_Container))).myPanels[(int)0].GetComponent(typeof(GUI_RateDialog))).SayThanks();
-        yield return new WaitForSeconds((float)(2));
+        SoundManager.PlaySFX(SoundManager.Load("Neeko_Yeah"), 0.85f, 1.0f);
+        ((GUI_RateDialog)((GUI_Container)menuContainers[(int)Containers.Rate].GetComponent(typeof(GUI_Container))).myPanels[0].GetComponent(typeof(GUI_RateDialog))).SayThanks();
+        yield return new WaitForSeconds(2f);
         UniRate.Instance.SendMessage("UniRateUserWantToRate");
         Statics.promptedRating = false;
         // The back switch is started but not awaited, so input comes back by this coroutine's own
