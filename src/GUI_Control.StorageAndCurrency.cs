@@ -26,7 +26,7 @@ public partial class GUI_Control : MonoBehaviour
 		foreach (GameObject scheduledBomb_loopVariable in theseScheduledBombs)
 		{
 			scheduledBomb = scheduledBomb_loopVariable;
-			if ((scheduledBomb as GameObject) && ((scheduledBomb.tag == "Bomb") || (scheduledBomb.tag == "BigBomb")))
+			if (scheduledBomb && ((scheduledBomb.tag == "Bomb") || (scheduledBomb.tag == "BigBomb")))
 			{
 				Bug scheduledBombScpt = (Bug)scheduledBomb.GetComponent(typeof(Bug));
 				// The bomb's own cell is added here. GetNeighbours also returns the bomb itself,
@@ -43,7 +43,7 @@ public partial class GUI_Control : MonoBehaviour
 					// goes off in the next wave. Every other bug in range is collected now.
 					if (!scheduledBombs.Contains(neighbour) && !((Bug)neighbour.GetComponent(typeof(Bug))).collected)
 					{
-						if (((neighbour.tag == "Bomb") || (neighbour.tag == "BigBomb") || (neighbour.tag == "LineBomb")) && ((neighbour as GameObject) != scheduledBomb))
+						if (((neighbour.tag == "Bomb") || (neighbour.tag == "BigBomb") || (neighbour.tag == "LineBomb")) && (neighbour != scheduledBomb))
 						{
 							if (!theseScheduledBombs.Contains(neighbour))
 							{
@@ -58,7 +58,7 @@ public partial class GUI_Control : MonoBehaviour
 					}
 				}
 			}
-			else if (((scheduledBomb as GameObject) && (scheduledBomb.tag == "LineBomb")))
+			else if ((scheduledBomb && (scheduledBomb.tag == "LineBomb")))
 			{
 				// Grid coordinates are (row, column): myPlaceInGrid.x is the index inside a column
 				// and .y is the column index, so a cell is columns[y].bugs[x]. A line bomb clears
@@ -71,9 +71,9 @@ public partial class GUI_Control : MonoBehaviour
 					if (!(columns[columnNo].bugs.Count <= atRow))
 					{
 						GameObject bugInRow = columns[columnNo].bugs[((int)atRow)];
-						if (((bugInRow as GameObject) && !((Bug)bugInRow.GetComponent(typeof(Bug))).collected) && !scheduledBombs.Contains(bugInRow))
+						if ((bugInRow && !((Bug)bugInRow.GetComponent(typeof(Bug))).collected) && !scheduledBombs.Contains(bugInRow))
 						{
-							if (((bugInRow.tag == "Bomb") || (bugInRow.tag == "BigBomb") || (bugInRow.tag == "LineBomb")) && ((bugInRow as GameObject) != scheduledBomb))
+							if (((bugInRow.tag == "Bomb") || (bugInRow.tag == "BigBomb") || (bugInRow.tag == "LineBomb")) && (bugInRow != scheduledBomb))
 							{
 								if (!theseScheduledBombs.Contains(bugInRow))
 								{
@@ -83,7 +83,7 @@ public partial class GUI_Control : MonoBehaviour
 							}
 							else
 							{
-								collectedBugsCoords.Add(new Vector2(atRow, ((int)columnNo)));
+								collectedBugsCoords.Add(new Vector2(atRow, columnNo));
 							}
 						}
 					}
@@ -118,7 +118,7 @@ public partial class GUI_Control : MonoBehaviour
 					if ((hor >= 0) && (hor <= (columns[ver].bugs.Count - 1)))
 					{
 						GameObject queriedBug = columns[ver].bugs[hor];
-						if ((queriedBug as GameObject) && queriedBug.activeSelf)
+						if (queriedBug && queriedBug.activeSelf)
 						{
 							bugsWithinGeneration.Add(queriedBug);
 						}
@@ -144,7 +144,7 @@ public partial class GUI_Control : MonoBehaviour
 			if (!(columns[columnNo].bugs.Count <= atRow))
 			{
 				GameObject bugInRow = columns[columnNo].bugs[((int)atRow)];
-				if (((bugInRow as GameObject) && !((Bug)bugInRow.GetComponent(typeof(Bug))).collected))
+				if ((bugInRow && !((Bug)bugInRow.GetComponent(typeof(Bug))).collected))
 				{
 					// Only Bomb and BigBomb are chained here. Any other bug in the row, other line
 					// bombs included, is collected straight away.
@@ -158,7 +158,7 @@ public partial class GUI_Control : MonoBehaviour
 					}
 					else
 					{
-						collectedBugsCoords.Add(new Vector2(atRow, ((int)columnNo)));
+						collectedBugsCoords.Add(new Vector2(atRow, columnNo));
 					}
 				}
 			}
@@ -186,7 +186,7 @@ public partial class GUI_Control : MonoBehaviour
 		foreach (GameObject visibleBug_loopVariable in UberManager.visibleGuiBugs)
 		{
 			visibleBug = visibleBug_loopVariable;
-			if ((visibleBug as GameObject))
+			if (visibleBug)
 			{
 				visibleBugScpt = (Bug)visibleBug.GetComponent(typeof(Bug));
 				if (((visibleBugScpt.mySpeciesDef.specieType == color) || (visibleBugScpt.mySpeciesDef.specieType == colorBombScpt.mySpeciesDef.specieType)))
@@ -221,7 +221,7 @@ public partial class GUI_Control : MonoBehaviour
 			GameObject cellContainingCollectedBug = columns[((int)targetCoord.y)].bugCells[((int)targetCoord.x)];
 			// A coordinate whose cell is already empty is ignored. This makes duplicate
 			// coordinates, and cells cleared in an earlier wave, harmless.
-			if ((collectedBug as GameObject))
+			if (collectedBug)
 			{
 				// The grid slot and the cell are emptied at once, before the fade finishes. Later
 				// waves and the drop-down then treat the cell as free.
@@ -305,7 +305,7 @@ public partial class GUI_Control : MonoBehaviour
 			{
 				if (moveByPlaces > 0)
 				{
-					if ((((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug as GameObject))
+					if (((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug)
 					{
 						StartCoroutine_Auto(MoveBug(((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug, sortColumn.bugCells[colSortIdx], sortColumn.bugCells[(colSortIdx - moveByPlaces)]));
 						// The old index in `bugs` is not emptied here. The entry is overwritten by
@@ -313,7 +313,7 @@ public partial class GUI_Control : MonoBehaviour
 						sortColumn.bugs[(colSortIdx - moveByPlaces)] = ((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug;
 					}
 				}
-				if (!(((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug as GameObject))
+				if (!((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug)
 				{
 					moveByPlaces += 1;
 				}
@@ -572,7 +572,7 @@ public partial class GUI_Control : MonoBehaviour
 		TweenScale tweeny = null;
 		tweeny = (TweenScale)noComboLbl.GetComponent(typeof(TweenScale));
 		tweeny.from = new Vector3(0.1f, 0.1f, 0.1f);
-		tweeny.to = new Vector3(((int)1), ((int)1), ((int)1));
+		tweeny.to = new Vector3(1, 1, 1);
 		noComboLbl.SetActive(true);
 		((UIPlayTween)noComboLbl.GetComponent(typeof(UIPlayTween))).Play(true);
 	}
@@ -582,7 +582,7 @@ public partial class GUI_Control : MonoBehaviour
 		TweenScale tweeny = null;
 		tweeny = (TweenScale)noCoinsSprt.GetComponent(typeof(TweenScale));
 		tweeny.from = new Vector3(0.1f, 0.1f, 0.1f);
-		tweeny.to = new Vector3(((int)1), ((int)1), ((int)1));
+		tweeny.to = new Vector3(1, 1, 1);
 		noCoinsDimmer.SetActive(true);
 		noCoinsSprt.SetActive(true);
 		((UIPlayTween)noCoinsSprt.GetComponent(typeof(UIPlayTween))).Play(true);
