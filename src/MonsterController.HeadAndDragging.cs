@@ -34,11 +34,11 @@ public partial class MonsterController : MonoBehaviour
 				// forced return to front.
 				if (randomTgt != 0) Statics.browseAways++;
 				monsterBehaviour.SetFace(Statics.browsingFace, false);
-				StartCoroutine_Auto(ChangeEyeTarget((Transform)Statics.browseEyeTgts[randomTgt], 0.2f, 2f));
+				StartCoroutine_Auto(ChangeEyeTarget(Statics.browseEyeTgts[randomTgt], 0.2f, 2f));
 				// When the head is not independent it reuses the eye index, so browseHeadTgts must
 				// have at least as many entries as browseEyeTgts.
 				if (Statics.headIndependent) randomTgt = UnityEngine.Random.Range(0, Statics.browseHeadTgts.Count);
-				StartCoroutine_Auto(ChangeHeadOffsetTgt((Transform)Statics.browseHeadTgts[randomTgt], 0.2f));
+				StartCoroutine_Auto(ChangeHeadOffsetTgt(Statics.browseHeadTgts[randomTgt], 0.2f));
 				additionalWait = 0;
 			}
 			else
@@ -50,7 +50,7 @@ public partial class MonsterController : MonoBehaviour
 				{
 					int randomTgt2;
 					randomTgt2 = UnityEngine.Random.Range(0, Statics.browseHeadTgts.Count);
-					StartCoroutine_Auto(ChangeHeadOffsetTgt((Transform)Statics.browseHeadTgts[randomTgt2], 0.2f));
+					StartCoroutine_Auto(ChangeHeadOffsetTgt(Statics.browseHeadTgts[randomTgt2], 0.2f));
 				}
 				else StartCoroutine_Auto(ChangeHeadOffsetTgt(staticTargetFront, 0.2f));
 				// Extra hold added to the random wait after returning to front, giving a pause of
@@ -261,15 +261,15 @@ public partial class MonsterController : MonoBehaviour
 	}
 	public virtual void SetAnimations()
 	{
-		monsterAnimation[(mouthOpenAnimation as UnityEngine.Object).name].blendMode = AnimationBlendMode.Blend;
-		monsterAnimation[(mouthCloseAnimation as UnityEngine.Object).name].blendMode = AnimationBlendMode.Blend;
-		monsterAnimation[(tongueIn_OutAnimation as UnityEngine.Object).name].blendMode = AnimationBlendMode.Blend;
+		monsterAnimation[mouthOpenAnimation.name].blendMode = AnimationBlendMode.Blend;
+		monsterAnimation[mouthCloseAnimation.name].blendMode = AnimationBlendMode.Blend;
+		monsterAnimation[tongueIn_OutAnimation.name].blendMode = AnimationBlendMode.Blend;
         // Layer 3 with Blend lets the mouth and tongue clips mix over other animation. Tongue
         // speed 0 lets AnimateTongue scrub normalizedTime by hand.
-        monsterAnimation[(mouthOpenAnimation as UnityEngine.Object).name].layer = 3;
-        monsterAnimation[(mouthCloseAnimation as UnityEngine.Object).name].layer = 3;
-        monsterAnimation[(tongueIn_OutAnimation as UnityEngine.Object).name].layer = 3;
-        monsterAnimation[(tongueIn_OutAnimation as UnityEngine.Object).name].speed = 0;
+        monsterAnimation[mouthOpenAnimation.name].layer = 3;
+        monsterAnimation[mouthCloseAnimation.name].layer = 3;
+        monsterAnimation[tongueIn_OutAnimation.name].layer = 3;
+        monsterAnimation[tongueIn_OutAnimation.name].speed = 0;
 	}
 	public virtual IEnumerator SetStartupAnimations()
 	{
@@ -376,7 +376,7 @@ public partial class MonsterController : MonoBehaviour
 		lastDragDistance = dragDistance;
 		// Layers used here: 8 mouth, 10 eye, 15 polyp, 19 toe. dragDistanceNormalized is half the
 		// drag distance in each branch.
-		if (draggedObj != null && draggedObj.layer == 8 && !Statics.mouthClosed)
+		if (draggedObj != null && draggedObj.layer == (int)Layers.Mouth && !Statics.mouthClosed)
 		{
 			// The tongue comes out once the mouth is pulled past 0.5.
 			if (!(dragDistance <= 0.5f) && !Statics.tongueIn && !Statics.mouthClosed) StartCoroutine_Auto(AnimateTongue(1, 3));
@@ -419,7 +419,7 @@ public partial class MonsterController : MonoBehaviour
 			}
 			if (Statics.tutorialActive)((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneMouthStretchTut();
 		}
-		else if (draggedObj != null && draggedObj.layer == 10 && eyeScripts[draggedIndex].eyePoked)
+		else if (draggedObj != null && draggedObj.layer == (int)Layers.Eyes && eyeScripts[draggedIndex].eyePoked)
 		{
 			Statics.dragDistanceNormalized = dragDistance / 2;
 			if (!Statics.dragTriggered)
@@ -437,7 +437,7 @@ public partial class MonsterController : MonoBehaviour
 			dragVector2 = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
 			eyeScripts[draggedIndex].MoveEyelids(dragVector2, 1, dragVector2.magnitude * eyelidNodeRotAmt, screenDragVector);
 		}
-		else if (draggedObj != null && draggedObj.layer == 15)
+		else if (draggedObj != null && draggedObj.layer == (int)Layers.Polyps)
 		{
 			Statics.dragging = true;
 			Statics.dragDistanceNormalized = dragDistance / 2;
@@ -450,7 +450,7 @@ public partial class MonsterController : MonoBehaviour
 			dragVector3 = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
 			polypNodeScripts[draggedIndex].MoveNode(dragVector3, 1, 0);
 		}
-		else if (draggedObj != null && draggedObj.layer == 19)
+		else if (draggedObj != null && draggedObj.layer == (int)Layers.Toes)
 		{
 			Statics.dragging = true;
 			Statics.dragDistanceNormalized = dragDistance / 2;
@@ -470,7 +470,7 @@ public partial class MonsterController : MonoBehaviour
 	{
 		lastDragDistance = 0;
 		// Layer 22 is treated like the mouth on click and release.
-		if (clickedObj.layer == 8 || clickedObj.layer == 22)
+		if (clickedObj.layer == (int)Layers.Mouth || clickedObj.layer == (int)Layers.MouthCloser)
 		{
 			if (!Statics.mouthClosed)
 			{
@@ -478,7 +478,7 @@ public partial class MonsterController : MonoBehaviour
 				StartCoroutine_Auto(((MonsterDance)gameObject.GetComponent(typeof(MonsterDance))).StopDance());
 			}
 		}
-		else if (clickedObj.layer == 10)
+		else if (clickedObj.layer == (int)Layers.Eyes)
 		{
 			SetEyesNodesOriginalPositions();
 			if (clickedObj.GetComponent<Eye>().eyePoked == false)
@@ -490,8 +490,8 @@ public partial class MonsterController : MonoBehaviour
 				ignoreEyeRelease = true;
 			}
 		}
-		else if (clickedObj.layer == 15) clickedObj.GetComponent<Node>().SetOriginalPos();
-		else if (clickedObj.layer == 19) clickedObj.GetComponent<Node>().SetOriginalPos();
+		else if (clickedObj.layer == (int)Layers.Polyps) clickedObj.GetComponent<Node>().SetOriginalPos();
+		else if (clickedObj.layer == (int)Layers.Toes) clickedObj.GetComponent<Node>().SetOriginalPos();
 	}
 	public virtual void ReleaseNode(GameObject releasedObj, object dragged, float dragDistance)
 	{
@@ -502,12 +502,12 @@ public partial class MonsterController : MonoBehaviour
 			// the part back.
 			if (!RuntimeServices.ToBool(dragged))
 			{
-				if (releasedObj.layer == 8 || releasedObj.layer == 22)
+				if (releasedObj.layer == (int)Layers.Mouth || releasedObj.layer == (int)Layers.MouthCloser)
 				{
 					StartCoroutine_Auto(MouthOpenClose());
 					laughTimer = 0;
 				}
-				else if (releasedObj.layer == 10)
+				else if (releasedObj.layer == (int)Layers.Eyes)
 				{
 					if (releasedObj.GetComponent<Eye>().eyePoked && !ignoreEyeRelease)
 					{
@@ -516,49 +516,49 @@ public partial class MonsterController : MonoBehaviour
 					}
 					ignoreEyeRelease = false;
 				}
-				else if (releasedObj.layer == 13)
+				else if (releasedObj.layer == (int)Layers.AnimNode)
 				{
 					// Cleared before the nudge starts.
 					Statics.animatingNode = false;
 					StartCoroutine_Auto(NudgeAnimatedNode((AnimatedNode)releasedObj.GetComponent(typeof(AnimatedNode)), 0.26f));
 					laughTimer = 0;
 				}
-				else if (releasedObj.layer == 15)
+				else if (releasedObj.layer == (int)Layers.Polyps)
 				{
 					NudgePolypNode(releasedObj);
 					if (Statics.tutorialActive)((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DonePolypTut();
 				}
-				else if (releasedObj.layer == 19) StartCoroutine_Auto(NudgeToeNode(releasedObj));
+				else if (releasedObj.layer == (int)Layers.Toes) StartCoroutine_Auto(NudgeToeNode(releasedObj));
 			}
 			else if (RuntimeServices.ToBool(dragged))
 			{
-				if (releasedObj.layer == 8 && Statics.mouthStretched) ReleaseMouthStretch(dragDistance);
-				else if (releasedObj.layer == 8 && !Statics.mouthStretched && Statics.mouthClosed)
+				if (releasedObj.layer == (int)Layers.Mouth && Statics.mouthStretched) ReleaseMouthStretch(dragDistance);
+				else if (releasedObj.layer == (int)Layers.Mouth && !Statics.mouthStretched && Statics.mouthClosed)
 				{
 					StartCoroutine_Auto(MouthOpenClose());
 					laughTimer = 0;
 				}
-				else if (releasedObj.layer == 10 && Statics.eyeStretched)
+				else if (releasedObj.layer == (int)Layers.Eyes && Statics.eyeStretched)
 				{
 					StartCoroutine_Auto(ReleaseEyeStretch());
 					ignoreEyeRelease = false;
 				}
-				else if (releasedObj.layer == 13)
+				else if (releasedObj.layer == (int)Layers.AnimNode)
 				{
 					StartCoroutine_Auto(ReleaseAnimatedNode((AnimatedNode)releasedObj.GetComponent(typeof(AnimatedNode))));
 					laughTimer = 0;
 				}
-				else if (releasedObj.layer == 10 && !Statics.eyeStretched)
+				else if (releasedObj.layer == (int)Layers.Eyes && !Statics.eyeStretched)
 				{
 					StartCoroutine_Auto(PokeEye(releasedObj));
 					laughTimer = 0;
 				}
-				else if (releasedObj.layer == 15)
+				else if (releasedObj.layer == (int)Layers.Polyps)
 				{
 					ReleasePolypStretch(releasedObj);
 					if (Statics.tutorialActive)((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DonePolypTut();
 				}
-				else if (releasedObj.layer == 19) ReleaseToeStretch(releasedObj);
+				else if (releasedObj.layer == (int)Layers.Toes) ReleaseToeStretch(releasedObj);
 			}
 		}
 	}
