@@ -180,7 +180,7 @@ public class HideAndSeek : MonoBehaviour {
 		Debug.DrawRay(Camera.main.transform.position, (hidingPlaceToSearch.transform.position - Camera.main.transform.position), Color.green); //works
 		
 		// Happens to parent
-		if (Physics.Raycast(ray, out hit, 100, rCastMask) && hit.collider.gameObject.layer == 20) {
+		if (Physics.Raycast(ray, out hit, 100, rCastMask) && hit.collider.gameObject.layer == (int)Layers.HidingPlaces) {
 			GameObject hiddenAt = hit.collider.gameObject;
 			
 			// check if the mouth is holding a bug. if 'falls out' or destroyed, deregister.
@@ -207,7 +207,7 @@ public class HideAndSeek : MonoBehaviour {
 			Debug.DrawRay(Camera.main.transform.position, (usedPlace.transform.position - Camera.main.transform.position), Color.green); //works
 			
 			// Happens to parent
-			if (Physics.Raycast(ray, out hit, 100, rCastMask) && hit.collider.gameObject.layer == 20) {
+			if (Physics.Raycast(ray, out hit, 100, rCastMask) && hit.collider.gameObject.layer == (int)Layers.HidingPlaces) {
 				GameObject hiddenAt = hit.collider.gameObject;
 				
 				// check if the mouth is holding a bug. if 'falls out' or destroyed, deregister.
@@ -238,7 +238,7 @@ public class HideAndSeek : MonoBehaviour {
 		Debug.DrawRay(Camera.main.transform.position, (foundBug.transform.position - Camera.main.transform.position), Color.green); //works
 		
 		// Happens to parent
-		if (Physics.Raycast(ray, out hit, 100, rCastMask) && hit.collider.gameObject.layer == 20) {
+		if (Physics.Raycast(ray, out hit, 100, rCastMask) && hit.collider.gameObject.layer == (int)Layers.HidingPlaces) {
 		
 			// The timer only advances on frames where the line of sight is clear. It is not reset
 			// when the view is blocked, so progress carries over.
@@ -789,7 +789,7 @@ public class HideAndSeek : MonoBehaviour {
 			place.collider.enabled = false;
 			place.GetComponent<SphereCollider>().radius = 0.3f;
 			place.renderer.enabled = false;
-			place.layer = 20; // hiding places
+			place.layer = (int)Layers.HidingPlaces; // hiding places
 			
 			availableAnimPlaces.Add(place);
 		}
@@ -850,7 +850,7 @@ public class HideAndSeek : MonoBehaviour {
 			place.collider.enabled = false;
 			place.GetComponent<SphereCollider>().radius = 0.3f;
 			place.renderer.enabled = false;
-			place.layer = 20; // hiding places
+			place.layer = (int)Layers.HidingPlaces; // hiding places
 			
 			availableFootPlaces.Add(place);
 		}
@@ -896,7 +896,7 @@ public class HideAndSeek : MonoBehaviour {
 			place.collider.enabled = false;
 			place.GetComponent<SphereCollider>().radius = 0.1f;
 			place.renderer.enabled = false;
-			place.layer = 20; // hiding places
+			place.layer = (int)Layers.HidingPlaces; // hiding places
 			
 			availableEyePlaces.Add(place);
 		}
@@ -947,7 +947,7 @@ public class HideAndSeek : MonoBehaviour {
 			place.GetComponent<SphereCollider>().enabled = false;
 			place.GetComponent<SphereCollider>().radius = 0.1f;
 			place.renderer.enabled = false;
-			place.layer = 20; // hiding places
+			place.layer = (int)Layers.HidingPlaces; // hiding places
 			
 			// Flips each place to face opposite its parent. This runs before the list is filled,
 			// so every place, used or not, is oriented the same way.
@@ -1010,7 +1010,7 @@ public class HideAndSeek : MonoBehaviour {
 			place.collider.enabled = false;
 			place.GetComponent<SphereCollider>().radius = 0.1f;
 			place.renderer.enabled = false;
-			place.layer = 20; // hiding places
+			place.layer = (int)Layers.HidingPlaces; // hiding places
 			
 			availableMouthPlaces.Add(place);
 		}

@@ -332,7 +332,7 @@ public partial class MonsterController : MonoBehaviour {
             laNode.gameObject.AddComponent<Node>();
             // Lip nodes go on layer 8, and eyes and their nodes on layer 10, so touch raycasts can
             // tell them apart.
-            laNode.gameObject.layer = 8;
+            laNode.gameObject.layer = (int)Layers.Mouth;
             if(debuggingMouth){
                 laNode.gameObject.AddComponent<MeshFilter>();
                 laNode.gameObject.AddComponent<MeshRenderer>();
@@ -435,7 +435,7 @@ public partial class MonsterController : MonoBehaviour {
 					polyp.gameObject.GetComponent<BoxCollider>().size = new Vector3(0.69f, 0.69f, 0.69f);
 					polyp.gameObject.AddComponent<Node>();
 					polyp.GetComponent<Node>().myLookAt = polypBase;
-					polyp.gameObject.layer = Layers.Polyps.GetHashCode();
+					polyp.gameObject.layer = (int)Layers.Polyps;
 					hideAndSeek.polypHidingPlaces.Add(polyp.GetChild(0).gameObject);
 					polyps.Add(polyp);
 					polypHats.Add(polyp.GetChild(1).gameObject);

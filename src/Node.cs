@@ -98,7 +98,7 @@ public class Node : MonoBehaviour
 
         // Layer 8 is offset from the parent's origin; other layers are offset from their own
         // original local position, converted to world space.
-        if (gameObject.layer == 8)
+        if (gameObject.layer == (int)Layers.Mouth)
         {
             transform.position = transform.parent.position + direction * multiplier;
         }
@@ -107,17 +107,17 @@ public class Node : MonoBehaviour
             transform.position = transform.parent.TransformPoint(originalLocalPos) + direction * multiplier;
         }
 
-        if (gameObject.layer == 8)
+        if (gameObject.layer == (int)Layers.Mouth)
         {
             // The angle subtracted is rotateAmt times multiplier in degrees, for example 30 × 0.5
             // = 15 about Y. Layer 10 turns about Z instead.
             transform.localEulerAngles = originalLocalRot - new Vector3(0, 1, 0) * (rotateAmt * multiplier);
         }
-        else if (gameObject.layer == 10)
+        else if (gameObject.layer == (int)Layers.Eyes)
         {
             transform.localEulerAngles = originalLocalRot - new Vector3(0, 0, 1) * (rotateAmt * multiplier);
         }
-        else if (gameObject.layer == 19)
+        else if (gameObject.layer == (int)Layers.Toes)
         {
         }
     }
@@ -193,7 +193,7 @@ public class Node : MonoBehaviour
                 renderer.material = debugMat3;
             }
 
-            if (gameObject.layer == (Layers.Polyps).GetHashCode())
+            if (gameObject.layer == (int)Layers.Polyps)
             {
                 float randomPitch = UnityEngine.Random.Range(1.1f, 1.3f);
                 // The integer Random.Range excludes the upper bound, so polyps pick clips 1–4 and
@@ -201,7 +201,7 @@ public class Node : MonoBehaviour
                 int randomPoing = UnityEngine.Random.Range(1, 5);
                 SoundManager.PlaySFX(SoundManager.Load("poing_0" + randomPoing), 1, randomPitch);
             }
-            else if (gameObject.layer == (Layers.Toes).GetHashCode())
+            else if (gameObject.layer == (int)Layers.Toes)
             {
                 float randomPitchT = UnityEngine.Random.Range(0.8f, 1.2f);
                 int randomTap = UnityEngine.Random.Range(1, 10);
@@ -243,7 +243,7 @@ public class Node : MonoBehaviour
 
                 // A hiding place is reported only after a full release, and only when the first
                 // child carries HidingPlace.
-                if (gameObject.layer == (Layers.Polyps).GetHashCode())
+                if (gameObject.layer == (int)Layers.Polyps)
                 {
                     if (transform.childCount > 0)
                     {
