@@ -143,8 +143,8 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 				
 				// The item-get tutorial shows only to players who saw the storage tutorial and
 				// have not yet done this one.
-				if (UberManager.stats[Stat.doneItemGetTut.GetHashCode()] == 0 &&
-				    UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()] == 1)
+				if (UberManager.stats[(int)Stat.doneItemGetTut] == 0 &&
+				    UberManager.stats[(int)Stat.everSeenStorageTutorial] == 1)
 				{
 					((GUI_Storage)UnityEngine.GameObject
 						.Find("Container_Storage")

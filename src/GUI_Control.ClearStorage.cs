@@ -73,12 +73,12 @@ public partial class GUI_Control : MonoBehaviour {
  }
 
  IEnumerator AwardKamcordShare () {
-  if (UberManager.stats[Stat.didShareKamcord.GetHashCode()] == 0) {
-   UberManager.stats[Stat.didShareKamcord.GetHashCode()] = 1f;
+  if (UberManager.stats[(int)Stat.didShareKamcord] == 0) {
+   UberManager.stats[(int)Stat.didShareKamcord] = 1f;
    UberManager.SaveStats();
    yield return new WaitForSeconds(1f);
 
-   if (UberManager.stats[Stat.didGetKamcordGems.GetHashCode()] == 0) {
+   if (UberManager.stats[(int)Stat.didGetKamcordGems] == 0) {
     // The gem award waits until the screen accepts input again.
     while (Statics.GUI_Controllable == 0) {
      yield return null;
@@ -92,19 +92,19 @@ public partial class GUI_Control : MonoBehaviour {
  IEnumerator LikeOnFacebook () {
   UberManager uberManager = GameObject.Find("__UberManager").GetComponent<UberManager>();
 
-  if (UberManager.stats[Stat.didLikeFB.GetHashCode()] == 0) {
+  if (UberManager.stats[(int)Stat.didLikeFB] == 0) {
    // The flag is saved before the page opens, so the like reward is granted only once.
-   UberManager.stats[Stat.didLikeFB.GetHashCode()] = 1f;
+   UberManager.stats[(int)Stat.didLikeFB] = 1f;
    UberManager.SaveStats();
    Application.OpenURL(uberManager.fbPageUrl);
    // Input is blocked for the three seconds before the gems are granted.
    Statics.GUI_Controllable--;
    yield return new WaitForSeconds(3);
 
-   UberManager.stats[Stat.didGetFbLikeGems.GetHashCode()] = 1f;
+   UberManager.stats[(int)Stat.didGetFbLikeGems] = 1f;
    AwardGems(UberManager.fbLikeAward);
    Statics.GUI_Controllable++;
-   menuContainers[Containers.GemStore.GetHashCode()].SendMessage("ShowGotGems", UberManager.fbLikeAward);
+   menuContainers[(int)Containers.GemStore].SendMessage("ShowGotGems", UberManager.fbLikeAward);
   } else {
    Application.OpenURL(uberManager.fbPageUrl);
   }
@@ -120,7 +120,7 @@ public partial class GUI_Control : MonoBehaviour {
    UberManager.kamcordDidRecordClear = true;
   }
 
-  UberManager.stats[Stat.totalClearedTimes.GetHashCode()] = UberManager.stats[Stat.totalClearedTimes.GetHashCode()] + 1f;
+  UberManager.stats[(int)Stat.totalClearedTimes] = UberManager.stats[(int)Stat.totalClearedTimes] + 1f;
   UberManager.gainedItems.Clear();
 
   List<Vector2> itemsAward = new List<Vector2>();
@@ -157,7 +157,7 @@ public partial class GUI_Control : MonoBehaviour {
 
   SoundManager.PlaySFX(SoundManager.Load("Vinyl record scratch - 5"), 1, 1);
 
-  if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0) {
+  if (UberManager.stats[(int)Stat.musicOn] == 0) {
    GameObject.Find("MusicManager").GetComponent<AudioSource>().Stop();
   }
 

@@ -278,20 +278,20 @@ public partial class GUI_Control : MonoBehaviour{
 		Statics.finishedGuiSetup = true;
 		// At most one reward is handled per start, and the Kamcord gem reward takes priority over
 		// the Facebook one; the interstitial is tried only when neither reward applies.
-		if (UberManager.stats[Stat.didGetKamcordGems.GetHashCode()] == 0 && UberManager.stats[Stat.didShareKamcord.GetHashCode()] == 1.0f)
+		if (UberManager.stats[(int)Stat.didGetKamcordGems] == 0 && UberManager.stats[(int)Stat.didShareKamcord] == 1.0f)
 			ShowKamcordGemsAward();
-		else if (UberManager.stats[Stat.didGetFbLikeGems.GetHashCode()] == 0 && UberManager.stats[Stat.didLikeFB.GetHashCode()] == 1.0f){
+		else if (UberManager.stats[(int)Stat.didGetFbLikeGems] == 0 && UberManager.stats[(int)Stat.didLikeFB] == 1.0f){
 			// Input stays blocked while the Gem Store opens and the like reward is granted, so a
 			// back press cannot interrupt the switch before the stats are saved as awarded.
 			Statics.GUI_Controllable--;
-			yield return StartCoroutine(SwitchContainers(Containers.GemStore.GetHashCode(), 1));
+			yield return StartCoroutine(SwitchContainers((int)Containers.GemStore, 1));
 			// Both flags are set before AwardGems, so this branch cannot award the gems again on a
 			// later Start.
-			UberManager.stats[Stat.didLikeFB.GetHashCode()] = 1.0f;
-			UberManager.stats[Stat.didGetFbLikeGems.GetHashCode()] = 1.0f;
+			UberManager.stats[(int)Stat.didLikeFB] = 1.0f;
+			UberManager.stats[(int)Stat.didGetFbLikeGems] = 1.0f;
 			AwardGems(UberManager.fbLikeAward);
 			Statics.GUI_Controllable++;
-			menuContainers[Containers.GemStore.GetHashCode()].SendMessage("ShowGotGems", UberManager.fbLikeAward);
+			menuContainers[(int)Containers.GemStore].SendMessage("ShowGotGems", UberManager.fbLikeAward);
 		}
 		else	TryInterstitial();
 	}
@@ -337,12 +337,12 @@ public partial class GUI_Control : MonoBehaviour{
 		Statics.secondsPlayed = 0;	//for calculating awarded bonus points
 		UberManager.caughtInPlaythroughNo = 0;
 		UberManager.caughtInPlaythrough.Clear();
-		yield return StartCoroutine(SwitchContainers(Containers.Loading.GetHashCode(),1));
+		yield return StartCoroutine(SwitchContainers((int)Containers.Loading,1));
 		itemCarousel.GetComponent<GUI_Carousel>().SetOwnedItems();
 			
 		if(testingUI){
 			yield return new WaitForSeconds(3);
-			yield return StartCoroutine(SwitchContainers(Containers.InGame.GetHashCode(),1));
+			yield return StartCoroutine(SwitchContainers((int)Containers.InGame,1));
 			
 			GameObject.Find("__UberManager").GetComponent<UberManager>().SetLoadedMonster();
 			GameObject.Find("__Gameplay").GetComponent<HideAndSeek>().SetBugs();
@@ -377,7 +377,7 @@ public partial class GUI_Control : MonoBehaviour{
 		// RemoveQualityMenu later does the same switch to InGame that the else branch does here.
 		if(!testingUI && quality == "Undefined"){
 			//select quality.
-			StartCoroutine(SwitchContainers(Containers.QualityCheck.GetHashCode(),1));
+			StartCoroutine(SwitchContainers((int)Containers.QualityCheck,1));
 			StartCoroutine(GameObject.Find ("__UberManager").GetComponent<UberManager>().CheckQuality());
 		}
 		else if(!testingUI){
@@ -390,7 +390,7 @@ public partial class GUI_Control : MonoBehaviour{
 				timer -= RealTime.deltaTime;
 				yield return null;
 			}
-			yield return StartCoroutine(SwitchContainers(Containers.InGame.GetHashCode(),1));
+			yield return StartCoroutine(SwitchContainers((int)Containers.InGame,1));
 			StopInGameConfetti();
 			
 			StartCoroutine(SetHiddenGuiBugs());
@@ -400,9 +400,9 @@ public partial class GUI_Control : MonoBehaviour{
 		// The three cases are the scripted tutorial not yet seen (no hand), the regular tutorial
 		// not yet seen (forced tutorial), and both seen (hand only for monster 1, and only until
 		// the tutorial has been clicked).
-		if(UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()]==0)
+		if(UberManager.stats[(int)Stat.everSeenScriptedTutorial]==0)
 				tutorialHand.transform.parent.gameObject.SetActive(false);		//don't show hand for scripted tutorial
-			else if(UberManager.stats[Stat.everSeenTutorial.GetHashCode()]==0){
+			else if(UberManager.stats[(int)Stat.everSeenTutorial]==0){
 				tutorialHand.transform.parent.gameObject.SetActive(false);
 				StartCoroutine(ForceTutorial());
 			}
@@ -410,7 +410,7 @@ public partial class GUI_Control : MonoBehaviour{
 			if(UberManager.loadedMonster == 1)
 				tutorialHand.transform.parent.gameObject.SetActive(true);
 			DeactivateTutorialAtStart();
-			if(UberManager.stats[Stat.everClickedTutorial.GetHashCode()]==0)
+			if(UberManager.stats[(int)Stat.everClickedTutorial]==0)
 				tutorialHand.SetActive(true);
 			else
 				tutorialHand.SetActive(false);
@@ -429,7 +429,7 @@ public partial class GUI_Control : MonoBehaviour{
 	}
 	
 	public IEnumerator RemoveQualityMenu(){
-		yield return StartCoroutine(SwitchContainers(Containers.InGame.GetHashCode(),1));
+		yield return StartCoroutine(SwitchContainers((int)Containers.InGame,1));
 		StopInGameConfetti();
 		
 		StartCoroutine(SetHiddenGuiBugs());
@@ -460,8 +460,8 @@ public partial class GUI_Control : MonoBehaviour{
 	/*********************************
 	 * MAIN MENU buttons
 	*********/	
-	public void Settings(){ StartCoroutine(SwitchContainers(Containers.Settings.GetHashCode(),1)); }
-	public void Monsters(){ StartCoroutine(SwitchContainers(Containers.Monsters.GetHashCode(),1)); }
+	public void Settings(){ StartCoroutine(SwitchContainers((int)Containers.Settings,1)); }
+	public void Monsters(){ StartCoroutine(SwitchContainers((int)Containers.Monsters,1)); }
 	
 	/*********************************
 	 * IN GAME buttons
@@ -472,7 +472,7 @@ public partial class GUI_Control : MonoBehaviour{
 		// canControl is lowered here and raised again in Home and when leaving Finished for
 		// Storage.
 		Statics.canControl--;
-		yield return StartCoroutine(SwitchContainers(Containers.Pause.GetHashCode(),1));
+		yield return StartCoroutine(SwitchContainers((int)Containers.Pause,1));
 		// timeScale is set to 0 only after the switch finishes, because the container tweens would
 		// not advance on scaled time. Home sets it back to 1.
 		Time.timeScale = 0;
@@ -482,11 +482,11 @@ public partial class GUI_Control : MonoBehaviour{
 	}
 	
 	public IEnumerator GemstoreMenu(){
-		yield return StartCoroutine(SwitchContainers(Containers.GemStore.GetHashCode(),1));
+		yield return StartCoroutine(SwitchContainers((int)Containers.GemStore,1));
 	}
 	
 	public IEnumerator ItemStoreMenu(){
-		yield return StartCoroutine(SwitchContainers(Containers.ItemStore.GetHashCode(),1));
+		yield return StartCoroutine(SwitchContainers((int)Containers.ItemStore,1));
 	}
 			
 	/**********************************
@@ -500,7 +500,7 @@ public partial class GUI_Control : MonoBehaviour{
 		um.mainLight.color = Color.white;
 		
 		/* CheckBackLater msg should pop up, as storage is not initiailized (there should be nothing to show anyway). */
-		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0){
+		if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0){
 			if (storageLblAtFinished.gameObject.activeInHierarchy) storageLblAtFinished.gameObject.SendMessage("CheckBackLater");
 			if (storageLblAtMainMenu.gameObject.activeInHierarchy) storageLblAtMainMenu.gameObject.SendMessage("CheckBackLater");
 			if (storageLblAtInGame.gameObject.activeInHierarchy) storageLblAtInGame.gameObject.SendMessage("CheckBackLater");
@@ -513,7 +513,7 @@ public partial class GUI_Control : MonoBehaviour{
 		
 		noComboLbl.SetActive(false);
 		
-		if (currentContainerIndex == Containers.Finished.GetHashCode()){
+		if (currentContainerIndex == (int)Containers.Finished){
 			// The stop flag is raised, then two frames pass so the award animation can see it and
 			// stop before level 1 is loaded under it.
 			Statics.stopAwardBugsAnim = true;
@@ -534,8 +534,8 @@ public partial class GUI_Control : MonoBehaviour{
 			}
 		} 
 		
-		menuContainers[Containers.Background.GetHashCode()].GetComponent<GUI_Background>().ToStorageBackground();		
-		yield return StartCoroutine(SwitchContainers(Containers.Storage.GetHashCode(),1));
+		menuContainers[(int)Containers.Background].GetComponent<GUI_Background>().ToStorageBackground();		
+		yield return StartCoroutine(SwitchContainers((int)Containers.Storage,1));
 		Statics.stopFullAnimation = true;	//if called by leaving NGUI finished screen button (from confirmClear msg), 'full Storage animation' should not start
 		
 		Statics.atBugsMenu = true;	//prevent hidden bugs from this moment on
@@ -560,7 +560,7 @@ public partial class GUI_Control : MonoBehaviour{
 		gameObject.GetComponent<InputController>().scrollCollider.enabled = true;
 		yield return StartCoroutine(SetGuiBugs());
 		
-		if (UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()] == 0){
+		if (UberManager.stats[(int)Stat.everSeenStorageTutorial] == 0){
 			storageBugTut.SetActive(true);
 			Statics.bugTutActive = true;
 		}
@@ -596,7 +596,7 @@ public partial class GUI_Control : MonoBehaviour{
 		// pause menu.
 		Time.timeScale = 1;
 		ForceFinishKamcord();
-		if (currentContainerIndex == Containers.Finished.GetHashCode()){
+		if (currentContainerIndex == (int)Containers.Finished){
 			Statics.stopAwardBugsAnim = true;
 		}
 			
@@ -622,7 +622,7 @@ public partial class GUI_Control : MonoBehaviour{
 		// Going home always resets the selection to monster 1.
 		UberManager.loadedMonster = 1;
 		UpdateStorageLabels();
-		yield return StartCoroutine(SwitchContainers(Containers.MainMenu.GetHashCode(),1));
+		yield return StartCoroutine(SwitchContainers((int)Containers.MainMenu,1));
 		
 		if (typeof(SoundManager) != null)
 			SoundManager.UnPause();
@@ -635,7 +635,7 @@ public partial class GUI_Control : MonoBehaviour{
 		
 		// The rating prompt needs a storage clear in this visit, more than one total clear after
 		// rounding, no rating yet for this version, and a build that allows rating.
-		if(justCleared && !(Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()])<=1) && !UniRate.Instance.ratedThisVersion && UberManager.buildInfo.rate)
+		if(justCleared && !(Mathf.Round(UberManager.stats[(int)Stat.totalClearedTimes])<=1) && !UniRate.Instance.ratedThisVersion && UberManager.buildInfo.rate)
 			UniRate.Instance.PromptIfNetworkAvailable();
 
 		justCleared = false;

@@ -14,7 +14,7 @@ public class GUI_ItemCarouselTut : MonoBehaviour{
 	public void OnEnable(){
 		
 		if(!UberManager.initialization){
-			if(UberManager.stats[Stat.doneItemSelectTut.GetHashCode()] == 0){
+			if(UberManager.stats[(int)Stat.doneItemSelectTut] == 0){
 				selectTut.SetActive(true);
 			}
 			else{
@@ -22,7 +22,7 @@ public class GUI_ItemCarouselTut : MonoBehaviour{
 			}
 		
 	
-			if(UberManager.stats[Stat.doneItemUseTut.GetHashCode()] == 0){
+			if(UberManager.stats[(int)Stat.doneItemUseTut] == 0){
 				useTut.SetActive(true);
 			}
 			else{
@@ -35,12 +35,12 @@ public class GUI_ItemCarouselTut : MonoBehaviour{
 	/// Marks the stat as done so later enables keep the overlay hidden.
 	/// </summary>
 	public void DoneUseTut(){
-		UberManager.stats[Stat.doneItemUseTut.GetHashCode()] = 1;
+		UberManager.stats[(int)Stat.doneItemUseTut] = 1;
 		useTut.SetActive(false);
 	}
 	
 	public void DoneSelectTut(){
-		UberManager.stats[Stat.doneItemSelectTut.GetHashCode()] = 1;
+		UberManager.stats[(int)Stat.doneItemSelectTut] = 1;
 		selectTut.SetActive(false);
 	}
 }

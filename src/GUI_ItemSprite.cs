@@ -67,7 +67,7 @@ public class GUI_ItemSprite : MonoBehaviour {
 		}
 		else{
 			
-			if(UberManager.stats[Stat.doneItemUseTut.GetHashCode()] == 0 && myOriginalParent.parent.parent.gameObject.GetComponent<GUI_ItemCarouselTut>()){
+			if(UberManager.stats[(int)Stat.doneItemUseTut] == 0 && myOriginalParent.parent.parent.gameObject.GetComponent<GUI_ItemCarouselTut>()){
 				myOriginalParent.parent.parent.gameObject.GetComponent<GUI_ItemCarouselTut>().DoneUseTut();
 			}	
 			
@@ -99,12 +99,12 @@ public class GUI_ItemSprite : MonoBehaviour {
 				
 				// Layer masks are built from enum values, so the Layers enum must match the
 				// project's layer indices.
-				int mouthLayer = 1 << Layers.Mouth.GetHashCode();
-				int eyesLayer = 1 << Layers.Eyes.GetHashCode();
-				int animNodeLayer = 1 << Layers.AnimNode.GetHashCode();
-				int headLayer = 1 << Layers.Head.GetHashCode();
-				int footSearchLayer = 1 << Layers.FootSearch.GetHashCode();
-				int mouthCloserLayer = 1 << Layers.MouthCloser.GetHashCode();
+				int mouthLayer = 1 << (int)Layers.Mouth;
+				int eyesLayer = 1 << (int)Layers.Eyes;
+				int animNodeLayer = 1 << (int)Layers.AnimNode;
+				int headLayer = 1 << (int)Layers.Head;
+				int footSearchLayer = 1 << (int)Layers.FootSearch;
+				int mouthCloserLayer = 1 << (int)Layers.MouthCloser;
 				
 				int combinedLayers = mouthLayer|eyesLayer|animNodeLayer|headLayer|footSearchLayer|mouthCloserLayer;
 				

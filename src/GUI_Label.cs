@@ -91,9 +91,9 @@ public class GUI_Label : MonoBehaviour
 		UILabel labelUI = (UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel));
 		if (this.doSetText_)
 		{
-			// The enum's hash code is its underlying integer, used as the line index into the
+			// The enum's underlying integer is used as the line index into the
 			// loaded label list, so enum order must match line order in the language file.
-			labelUI.text = (string)GUI_LabelReader.labels[((Enum)this.label).GetHashCode()];
+			labelUI.text = GUI_LabelReader.labels[(int)this.label];
 		}
 	}
 	
@@ -102,7 +102,7 @@ public class GUI_Label : MonoBehaviour
 		UILabel labelUI = (UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel));
 		if (this.doSetText_)
 		{
-			labelUI.text = (string)GUI_LabelReader.labels[((Enum)this.label).GetHashCode()];
+			labelUI.text = GUI_LabelReader.labels[(int)this.label];
 		}
 		// Unlike OnEnable, this ignores dontChangeGradient and does not check that the gradient
 		// list is filled.

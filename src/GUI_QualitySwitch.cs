@@ -21,11 +21,11 @@ public class GUI_QualitySwitch : MonoBehaviour
 		// A quality other than "High" or "Low" leaves the label text unchanged.
 		if (GUI_Control.quality == "High")
 		{
-			((UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel))).text = (string)GUI_LabelReader.labels[((Enum)LabelText.High).GetHashCode()];
+			((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = GUI_LabelReader.labels[(int)LabelText.High];
 		}
 		else if (GUI_Control.quality == "Low")
 		{
-			((UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel))).text = (string)GUI_LabelReader.labels[((Enum)LabelText.Low).GetHashCode()];
+			((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = GUI_LabelReader.labels[(int)LabelText.Low];
 		}
 	}
 	

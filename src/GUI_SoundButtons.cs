@@ -28,9 +28,9 @@ public class GUI_SoundButtons : MonoBehaviour
 	{
 		if (this.sfx)
 		{
-			if (this.sfxStateWas != UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()])
+			if (this.sfxStateWas != UberManager.stats[(int)Stat.sfxOn])
 			{
-				if (((int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()]) == -1)
+				if (((int)UberManager.stats[(int)Stat.sfxOn]) == -1)
 				{
 					this.SetColor(new Color(1, 1, 1, 0.5f));
 				}
@@ -41,13 +41,13 @@ public class GUI_SoundButtons : MonoBehaviour
 			}
 			// The last state is stored every frame, so the colour changes only when the stat
 			// changes.
-			this.sfxStateWas = (int)((int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()]);
+			this.sfxStateWas = (int)UberManager.stats[(int)Stat.sfxOn];
 		}
 		else if (this.music)
 		{
-			if (this.musicStateWas != UberManager.stats[((Enum)Stat.musicOn).GetHashCode()])
+			if (this.musicStateWas != UberManager.stats[(int)Stat.musicOn])
 			{
-				if (((int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()]) == -1)
+				if (((int)UberManager.stats[(int)Stat.musicOn]) == -1)
 				{
 					this.SetColor(new Color(1, 1, 1, 0.5f));
 				}
@@ -56,7 +56,7 @@ public class GUI_SoundButtons : MonoBehaviour
 					this.SetColor(new Color(1, 1, 1, 1));
 				}
 			}
-			this.musicStateWas = (int)((int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()]);
+			this.musicStateWas = (int)UberManager.stats[(int)Stat.musicOn];
 		}
 	}
 	
@@ -80,11 +80,11 @@ public class GUI_SoundButtons : MonoBehaviour
 		yield return null;
 		yield return null;
 		// Both states are stored so that Update does not recolour again right after.
-		this.sfxStateWas = (int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()];
-		this.musicStateWas = (int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()];
+		this.sfxStateWas = (int)UberManager.stats[(int)Stat.sfxOn];
+		this.musicStateWas = (int)UberManager.stats[(int)Stat.musicOn];
 		if (this.sfx)
 		{
-			if (((int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()]) == -1)
+			if (((int)UberManager.stats[(int)Stat.sfxOn]) == -1)
 			{
 				this.SetColor(new Color(1, 1, 1, 0.5f));
 			}
@@ -92,13 +92,13 @@ public class GUI_SoundButtons : MonoBehaviour
 			{
 				this.SetColor(new Color(1, 1, 1, 1));
 			}
-			this.sfxStateWas = (int)((int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()]);
+			this.sfxStateWas = (int)UberManager.stats[(int)Stat.sfxOn];
 		}
 		else
 		{
 			if (this.music)
 			{
-				if (((int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()]) == -1)
+				if (((int)UberManager.stats[(int)Stat.musicOn]) == -1)
 				{
 					this.SetColor(new Color(1, 1, 1, 0.5f));
 				}
@@ -106,7 +106,7 @@ public class GUI_SoundButtons : MonoBehaviour
 				{
 					this.SetColor(new Color(1, 1, 1, 1));
 				}
-				this.musicStateWas = (int)((int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()]);
+				this.musicStateWas = (int)UberManager.stats[(int)Stat.musicOn];
 			}
 		}
 	}

@@ -102,7 +102,7 @@ public class GUI_Star : MonoBehaviour
 		for(int i=1;i<=baseBugs;i++)
 		{
 			bugGo=BugsManager.CreateBug(transform.position,bugsToAward[i-1],true);
-			UberManager.SetLayerRecursively(bugGo, ((Layers.GuiBugs).GetHashCode()));
+			UberManager.SetLayerRecursively(bugGo, (int)Layers.GuiBugs);
 			bugGo.transform.parent=transform;
 			// A lone bug is drawn at double size, centred two rows down.
 			if(bugsToAward.Count>1)
@@ -163,7 +163,7 @@ public class GUI_Star : MonoBehaviour
 			for(int j=baseBugs+1;j<=baseBugs+waifBugs;j++)
 			{
 				bugGo=BugsManager.CreateBug(transform.position,bugsToAward[j-1],true);
-				UberManager.SetLayerRecursively(bugGo, ((Layers.GuiBugs).GetHashCode()));
+				UberManager.SetLayerRecursively(bugGo, (int)Layers.GuiBugs);
 				bugGo.transform.parent=transform;
 				if(bugsToAward.Count>1)
 				{
@@ -220,7 +220,7 @@ public class GUI_Star : MonoBehaviour
 		for(int i=0;i<UberManager.caughtInPlaythrough.Count;i++)
 		{
 			bugGo=BugsManager.CreateBug(transform.position,UberManager.caughtInPlaythrough[i],true);
-			UberManager.SetLayerRecursively(bugGo, ((Layers.GuiBugs).GetHashCode()));
+			UberManager.SetLayerRecursively(bugGo, (int)Layers.GuiBugs);
 			bugGo.transform.parent=transform;
 			bugGo.transform.localScale=Vector3.one*32;
 			

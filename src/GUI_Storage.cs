@@ -56,10 +56,10 @@ public class GUI_Storage : MonoBehaviour
 				(messageLabel.GetComponent(typeof(GUI_Label))as GUI_Label).SetText();		
 				
 				//tut finished
-				if(UberManager.stats[Stat.doneItemGetTut.GetHashCode()]==0 && UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()]==1)
+				if(UberManager.stats[(int)Stat.doneItemGetTut]==0 && UberManager.stats[(int)Stat.everSeenStorageTutorial]==1)
 				{
 					itemGetTut.SetActive(false);
-					UberManager.stats[Stat.doneItemGetTut.GetHashCode()]=1.0f;
+					UberManager.stats[(int)Stat.doneItemGetTut]=1.0f;
 				}
 			}
 			else
@@ -71,10 +71,10 @@ public class GUI_Storage : MonoBehaviour
 				StartCoroutine((messageLabel.GetComponent(typeof(GUI_Label))as GUI_Label).Replace("#",bugsToItem.ToString(),true));
 				
 				//tut finished
-				if(UberManager.stats[Stat.doneItemUnlockTut.GetHashCode()]==0 && UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()]==1)
+				if(UberManager.stats[(int)Stat.doneItemUnlockTut]==0 && UberManager.stats[(int)Stat.everSeenStorageTutorial]==1)
 				{
 					itemLockedTut.SetActive(false);
-					UberManager.stats[Stat.doneItemUnlockTut.GetHashCode()]=1.0f;
+					UberManager.stats[(int)Stat.doneItemUnlockTut]=1.0f;
 				}
 			}
 			//tweening

@@ -90,18 +90,18 @@ public class HideAndSeek : MonoBehaviour {
 		timer = 0;
 		
 		// --- Searching ---
-		int mouthMask = 1 << Layers.Mouth.GetHashCode();
-		int eyesMask = 1 << Layers.Eyes.GetHashCode();
+		int mouthMask = 1 << (int)Layers.Mouth;
+		int eyesMask = 1 << (int)Layers.Eyes;
 		
-		int podestMask = 1 << Layers.Podest.GetHashCode();
-		int animNodeMask = 1 << Layers.AnimNode.GetHashCode(); 
-		int headMask = 1 << Layers.Head.GetHashCode();
-		int polypMask = 1 << Layers.Polyps.GetHashCode();
+		int podestMask = 1 << (int)Layers.Podest;
+		int animNodeMask = 1 << (int)Layers.AnimNode; 
+		int headMask = 1 << (int)Layers.Head;
+		int polypMask = 1 << (int)Layers.Polyps;
 		
-		int footMask = 1 << Layers.FootSearch.GetHashCode();
-		int toeMask = 1 << Layers.Toes.GetHashCode();
+		int footMask = 1 << (int)Layers.FootSearch;
+		int toeMask = 1 << (int)Layers.Toes;
 		
-		int hidingPlaceMask = 1 << Layers.HidingPlaces.GetHashCode();
+		int hidingPlaceMask = 1 << (int)Layers.HidingPlaces;
 		
 		// for searching
 		rCastMask = hidingPlaceMask | mouthMask | eyesMask | podestMask | animNodeMask | headMask | polypMask | footMask | toeMask;
@@ -804,7 +804,7 @@ public class HideAndSeek : MonoBehaviour {
 				// The tutorial forces index 2, which needs at least three anim places. If more
 				// than one anim bug were requested, the second pass would hit a shifted list.
 				// DistributeBugs sets the tutorial count to 1.
-				if(UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0) randomIndex = 2;
+				if(UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0) randomIndex = 2;
 				
 				usedAnimPlaces.Add(availableAnimPlaces[randomIndex]);
 				availableAnimPlaces.RemoveAt(randomIndex);
@@ -815,7 +815,7 @@ public class HideAndSeek : MonoBehaviour {
 			usedAnimPlace.collider.enabled = true;
 			
 			GameObject animBug;
-			if(UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0) animBug = BugsManager.CreateBug(usedAnimPlace.transform.position, new BugSpecies(3,0,0,0,false), false);
+			if(UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0) animBug = BugsManager.CreateBug(usedAnimPlace.transform.position, new BugSpecies(3,0,0,0,false), false);
 			else animBug = BugsManager.CreateRandomBug(usedAnimPlace.transform.position, false);
 				
 			animBug.transform.parent = usedAnimPlace.transform;
@@ -966,7 +966,7 @@ public class HideAndSeek : MonoBehaviour {
 				// On the tutorial path the index is fixed at 3, so at least four polyp hiding
 				// places must exist. TutBugPolypJump also reads availablePolypPlaces[4] after this
 				// removal.
-				if(UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0) randomIndex = 3;
+				if(UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0) randomIndex = 3;
 				
 				usedPolypPlaces.Add(availablePolypPlaces[randomIndex]);
 				availablePolypPlaces.RemoveAt(randomIndex);
@@ -977,7 +977,7 @@ public class HideAndSeek : MonoBehaviour {
 			usedPolypPlace.collider.enabled = true;
 			
 			GameObject polypBug;
-			if(UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0) polypBug = BugsManager.CreateBug(usedPolypPlace.transform.position, new BugSpecies(1,0,0,0,false), false);
+			if(UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0) polypBug = BugsManager.CreateBug(usedPolypPlace.transform.position, new BugSpecies(1,0,0,0,false), false);
 			else polypBug = BugsManager.CreateRandomBug(usedPolypPlace.transform.position, false);
 			
 			polypBug.transform.parent = usedPolypPlace.transform;
@@ -1107,7 +1107,7 @@ public class HideAndSeek : MonoBehaviour {
 		
 		// For a player who has never seen the scripted tutorial, the random split above is
 		// overridden with exactly one polyp bug and one anim bug, whatever totalBugsNumber is.
-		if(UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0) {
+		if(UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0) {
 			mouthBugsNumber = 0;
 			eyeBugsNumber = 0;
 			feetBugsNumber = 0;
