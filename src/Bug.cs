@@ -148,23 +148,23 @@ public class Bug : MonoBehaviour {
 			bombRadius=smallBombRadius;
 			// Each bomb type needs the BugExtraEffects object in the scene, or this lookup fails
 			// during setup.
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 		}
 		else if (speciesDef.specieType==8)
 		{
 			gameObject.tag="BigBomb";
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 			bombRadius=bigBombRadius;
 		}
 		else if (speciesDef.specieType==9)
 		{
 			gameObject.tag="LineBomb";
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 		}
 		else if (speciesDef.specieType==10)
 		{
 			gameObject.tag="ColorBomb";
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 			// Types 10 to 14 are all ColorBomb; colorBombColor holds 1 to 5, which lines up with
 			// the colour types 1 to 5 above.
 			colorBombColor=1;
@@ -172,25 +172,25 @@ public class Bug : MonoBehaviour {
 		else if (speciesDef.specieType==11)
 		{
 			gameObject.tag="ColorBomb";
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 			colorBombColor=2;
 		}
 		else if (speciesDef.specieType==12)
 		{
 			gameObject.tag="ColorBomb";
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 			colorBombColor=3;
 		}
 		else if (speciesDef.specieType==13)
 		{
 			gameObject.tag="ColorBomb";
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 			colorBombColor=4;
 		}
 		else if (speciesDef.specieType==14)
 		{
 			gameObject.tag="ColorBomb";
-			bugExtraEffects=(GameObject.Find("BugExtraEffects") as GameObject).GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
+			bugExtraEffects=GameObject.Find("BugExtraEffects").GetComponent("GUI_BugExtraEffects") as GUI_BugExtraEffects;
 			colorBombColor=5;
 		}
 		

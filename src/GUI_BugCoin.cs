@@ -39,7 +39,7 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 		{
 			yield return null;
 		}
-		UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)this).gameObject);
+		UnityEngine.Object.Destroy(this.gameObject);
 	}
 	
 	public virtual void SetItem(UnityEngine.Vector2 itemDef)

@@ -15,7 +15,7 @@ public class GUI_BugVisibility : UnityEngine.MonoBehaviour
 	{
 		// doVisibility off lets the bug's active state be set elsewhere without visibility
 		// callbacks overriding it.
-		if ((bool)this.myTransformer.myBug && this.doVisibility)
+		if (this.myTransformer.myBug && this.doVisibility)
 		{
 			this.myTransformer.myBug.SetActive(true);
 			UberManager.visibleGuiBugs.Add(this.myTransformer.myBug);
@@ -24,7 +24,7 @@ public class GUI_BugVisibility : UnityEngine.MonoBehaviour
 	
 	public virtual void OnBecameInvisible()
 	{
-		if ((bool)this.myTransformer.myBug && this.doVisibility)
+		if (this.myTransformer.myBug && this.doVisibility)
 		{
 			this.myTransformer.myBug.SetActive(false);
 			UberManager.visibleGuiBugs.Remove(this.myTransformer.myBug);
@@ -37,7 +37,7 @@ public class GUI_BugVisibility : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void CheckVisibility()
 	{
-		if ((bool)this.myTransformer.myBug)
+		if (this.myTransformer.myBug)
 		{
 			if (((UnityEngine.Component)this).renderer.isVisible)
 			{

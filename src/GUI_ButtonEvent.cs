@@ -14,18 +14,18 @@ public class GUI_ButtonEvent : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		UIButton button = (UIButton)((UnityEngine.Component)this).gameObject
+		UIButton button = (UIButton)this.gameObject
 				                                  .GetComponent(typeof(UIButton));
 		
-		if ((bool)button)
+		if (button)
 		{
 			// The UIButton is removed so that this component alone handles clicks.
-			UnityEngine.Object.Destroy((UnityEngine.Object)button);
+			UnityEngine.Object.Destroy(button);
 		}
-		this.myTween = (UIPlayTween)((UnityEngine.Component)this).gameObject
+		this.myTween = (UIPlayTween)this.gameObject
 			.GetComponent(typeof(UIPlayTween));
 		
-		if ((bool)this.myTween)
+		if (this.myTween)
 		{
 			// Setting the trigger to double-click keeps the tween from auto-playing on single
 			// clicks; OnClick plays it instead.
@@ -38,7 +38,7 @@ public class GUI_ButtonEvent : UnityEngine.MonoBehaviour
 		// Clicks are ignored unless GUI_Controllable is zero.
 		if (Statics.GUI_Controllable == 0)
 		{
-			if ((bool)this.myTween)
+			if (this.myTween)
 			{
 				this.myTween.Play(true);
 			}

@@ -391,7 +391,7 @@ public class GUI_Carousel : MonoBehaviour
 		stopSwiping = false;
 		// The tutorial flag is cleared on the first swipe, whether it came from a drag, a tap or
 		// SwipeToNext.
-		if (UberManager.stats[(int)Stat.doneItemSelectTut] == 0 && (bool)transform.gameObject.GetComponent(typeof(GUI_ItemCarouselTut)))
+		if (UberManager.stats[(int)Stat.doneItemSelectTut] == 0 && transform.gameObject.GetComponent(typeof(GUI_ItemCarouselTut)))
 		{
 			((GUI_ItemCarouselTut)transform.gameObject.GetComponent(typeof(GUI_ItemCarouselTut))).DoneSelectTut();
 		}
@@ -462,7 +462,7 @@ public class GUI_Carousel : MonoBehaviour
 	public virtual IEnumerator SnapCarousel()
 	{
 		stopSnapping = false;
-		if (UberManager.stats[(int)Stat.doneItemSelectTut] == 0 && (bool)transform.gameObject.GetComponent(typeof(GUI_ItemCarouselTut)))
+		if (UberManager.stats[(int)Stat.doneItemSelectTut] == 0 && transform.gameObject.GetComponent(typeof(GUI_ItemCarouselTut)))
 		{
 			((GUI_ItemCarouselTut)transform.gameObject.GetComponent(typeof(GUI_ItemCarouselTut))).DoneSelectTut();
 		}
@@ -528,7 +528,7 @@ public class GUI_Carousel : MonoBehaviour
 
 	public virtual void FocusBtn(GameObject btnObj)
 	{
-		if ((bool)focusedBtn)
+		if (focusedBtn)
 		{
 			((GUI_CarouselBtn)focusedBtn.GetComponent(typeof(GUI_CarouselBtn))).focused = false;
 			((GUI_CarouselBtn)focusedBtn.GetComponent(typeof(GUI_CarouselBtn))).Reorder(sideBtnsOrder);
@@ -539,15 +539,15 @@ public class GUI_Carousel : MonoBehaviour
 		((GUI_CarouselBtn)focusedBtn.GetComponent(typeof(GUI_CarouselBtn))).focused = true;
 		// Focusing a skin, colour or promo button applies it at once. Browsing the carousel
 		// changes the selection.
-		if ((bool)focusedBtn.GetComponent(typeof(GUI_SkinBtn)))
+		if (focusedBtn.GetComponent(typeof(GUI_SkinBtn)))
 		{
 			((GUI_SkinBtn)focusedBtn.GetComponent(typeof(GUI_SkinBtn))).SetSkin();
 		}
-		if ((bool)focusedBtn.GetComponent(typeof(GUI_ColorBtn)))
+		if (focusedBtn.GetComponent(typeof(GUI_ColorBtn)))
 		{
 			((GUI_ColorBtn)focusedBtn.GetComponent(typeof(GUI_ColorBtn))).SetColor();
 		}
-		if ((bool)focusedBtn.GetComponent(typeof(GUI_MoreGamesBtn)))
+		if (focusedBtn.GetComponent(typeof(GUI_MoreGamesBtn)))
 		{
 			((GUI_MoreGamesBtn)focusedBtn.GetComponent(typeof(GUI_MoreGamesBtn))).SetLink();
 		}

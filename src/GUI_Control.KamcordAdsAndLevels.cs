@@ -367,7 +367,7 @@ public partial class GUI_Control : MonoBehaviour
 		}
 		hideAndSeek.storageIcon = storageIcon;
 		if(Camera.main)
-			((Camera)Camera.main).enabled = true;
+			Camera.main.enabled = true;
 		// This runs even when Camera.main is null, so a main camera has to exist at this point.
 		UberManager.bugsLookAt = Camera.main.transform;
 		UberManager.caughtInPlaythroughNo = 0;

@@ -29,7 +29,7 @@ public class GUI_KamcordBtnEnabler : MonoBehaviour
 			this.myKamcordButton.SetActive(false);
 			// The pause button is optional; a missing reference is skipped rather than
 			// dereferenced.
-			if (((bool)this.myKamcordPauseButton))
+			if (this.myKamcordPauseButton)
 			{
 				this.myKamcordPauseButton.SetActive(false);
 			}
@@ -39,7 +39,7 @@ public class GUI_KamcordBtnEnabler : MonoBehaviour
 		if (guiControl.switchingToContainerIndex == 5 || guiControl.switchingToContainerIndex == 6)
 		{
 			this.myKamcordButton.SetActive(true);
-			if (((bool)this.myKamcordPauseButton))
+			if (this.myKamcordPauseButton)
 			{
 				this.myKamcordPauseButton.SetActive(true);
 			}
@@ -47,7 +47,7 @@ public class GUI_KamcordBtnEnabler : MonoBehaviour
 		else
 		{
 			this.myKamcordButton.SetActive(false);
-			if (((bool)this.myKamcordPauseButton))
+			if (this.myKamcordPauseButton)
 			{
 				this.myKamcordPauseButton.SetActive(false);
 			}

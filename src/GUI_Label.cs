@@ -39,7 +39,7 @@ public class GUI_Label : MonoBehaviour
 		// enables retry it.
 		if (!this.fontSet)
 		{
-			labelUI = (UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel));
+			labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
 			uberM = (UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager));
 			// An adjustment of 0 or less keeps the label's own size or spacing.
 			if (UberManager.language == "Chinese" && this.chineseSizeAdjustment > 0)
@@ -50,7 +50,7 @@ public class GUI_Label : MonoBehaviour
 			{
 				labelUI.spacingY = this.chineseSpacingAdjustment;
 			}
-			if (((bool)UberManager.usedFont))
+			if (UberManager.usedFont)
 			{
 				// Number-only labels take precedence over useLargeFont.
 				if (this.isExclusivelyNumber)
@@ -69,7 +69,7 @@ public class GUI_Label : MonoBehaviour
 				labelUI.keepCrispWhenShrunk = UILabel.Crispness.Always;
 			}
 		}
-		UILabel syncLabelUI = (UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel));
+		UILabel syncLabelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
 		// Needs at least two gradient colours, since indexes 0 and 1 are read.
 		if (syncLabelUI.applyGradient && Statics.gradientText.Count > 0 && !this.dontChangeGradient)
 		{
@@ -88,7 +88,7 @@ public class GUI_Label : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		UILabel labelUI = (UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel));
+		UILabel labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
 		if (this.doSetText_)
 		{
 			// The enum's underlying integer is used as the line index into the
@@ -99,7 +99,7 @@ public class GUI_Label : MonoBehaviour
 	
 	public virtual void SetText()
 	{
-		UILabel labelUI = (UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel));
+		UILabel labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
 		if (this.doSetText_)
 		{
 			labelUI.text = GUI_LabelReader.labels[(int)this.label];
@@ -130,8 +130,8 @@ public class GUI_Label : MonoBehaviour
 		UILabel labelUI;
 		string firstLine;
 		string lastLine;
-		labelUI = (UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel));
-		((Behaviour)labelUI).enabled = false;
+		labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
+		labelUI.enabled = false;
 		yield return null;
 		// A marker at index 0 counts as missing and only logs a warning.
 		if (labelUI.text.IndexOf(replaceChar) > 0)
@@ -153,7 +153,7 @@ public class GUI_Label : MonoBehaviour
 		{
 			Debug.LogWarning("no character: " + replaceChar);
 		}
-		((Behaviour)labelUI).enabled = true;
+		labelUI.enabled = true;
 	}
 	
 	public virtual void Main()

@@ -14,7 +14,7 @@ public class GUI_MonsterBtnTex : MonoBehaviour
 		// Loads from the folder "MonsterButtons_" plus resDef; for "HD" this is
 		// "MonsterButtons_HD/" followed by myTextureName.
 		Texture2D texture = Resources.Load("MonsterButtons_" + resDef + "/" + this.myTextureName) as Texture2D;
-		((UITexture)((Component)this).gameObject.GetComponent(typeof(UITexture))).mainTexture = texture;
+		((UITexture)this.gameObject.GetComponent(typeof(UITexture))).mainTexture = texture;
 	}
 	
 	public virtual void Main()

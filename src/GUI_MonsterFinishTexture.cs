@@ -27,7 +27,7 @@ public class GUI_MonsterFinishTexture : MonoBehaviour
 				finishImg = Resources.Load("MonsterFinishImages_SD/MenuSelect_" + UberManager.monster.name) as Texture2D;
 			}
 		}
-		((UITexture)((Component)this).gameObject.GetComponent(typeof(UITexture))).mainTexture = finishImg;
+		((UITexture)this.gameObject.GetComponent(typeof(UITexture))).mainTexture = finishImg;
 	}
 	
 	public virtual void Main()

@@ -25,7 +25,7 @@ public class GUI_MonsterLocks : MonoBehaviour
 			{
 				this.monsterPriceGo.SetActive(true);
 				// The gem price shows only when UberManager.fv is set.
-				if (((bool)UberManager.fv))
+				if (UberManager.fv)
 				{
 					this.monsterGemPriceGo.SetActive(true);
 				}

@@ -20,18 +20,18 @@ public class GUI_MonsterPrice : MonoBehaviour
 		{
 			if (!this.gemPrice)
 			{
-				if (!((bool)UberManager.fv))
+				if (!UberManager.fv)
 				{
-					((UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterPrices[monsterNo].ToString("### ###");
+					((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterPrices[monsterNo].ToString("### ###");
 				}
 				else
 				{
-					((UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterFreePrices[monsterNo].ToString("### ###");
+					((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterFreePrices[monsterNo].ToString("### ###");
 				}
 			}
 			else
 			{
-				((UILabel)((Component)this).gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterGemPrices[monsterNo].ToString("### ###");
+				((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterGemPrices[monsterNo].ToString("### ###");
 			}
 		}
 	}

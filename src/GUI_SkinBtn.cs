@@ -43,7 +43,7 @@ public class GUI_SkinBtn : MonoBehaviour
 			this.myPriceParent.SetActive(true);
 			// With fv set, a positive fvCoinPrice shows a coin price; otherwise the gem price is
 			// shown.
-			if (((bool)UberManager.fv))
+			if (UberManager.fv)
 			{
 				if (this.mySkinItem.fvCoinPrice > 0)
 				{
@@ -76,7 +76,7 @@ public class GUI_SkinBtn : MonoBehaviour
 		GameObject monsterController;
 		monsterController = GameObject.Find("__MonsterController");
 		// Does nothing when no monster controller exists in the scene.
-		if (((bool)monsterController))
+		if (monsterController)
 		{
 			if (this.mySkinItem.skinIndex == 0)
 			{

@@ -16,7 +16,7 @@ public class GUI_StorageTut : MonoBehaviour
 	/// </summary>
 	public virtual void OnEnable()
 	{
-		GUI_Control control = ((GameObject)GameObject.Find("UI Root")).GetComponent(typeof(GUI_Control))as GUI_Control;
+		GUI_Control control = GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))as GUI_Control;
 		if(verticalHand)
 		{
 			// Converted into the parent's local space because TweenPosition animates

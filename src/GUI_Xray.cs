@@ -45,7 +45,7 @@ public class GUI_Xray : MonoBehaviour {
 		for (int i = xRayBugCount - 1;i >= 1;i--) {
 			GameObject item = xRayBugs[i];
 			this.xRayBugs.RemoveAt(i);
-			Destroy((UnityEngine.Object)item);
+			Destroy(item);
 		}
 		// The template marker is not destroyed; it is only hidden along with this object.
 		gameObject.SetActive(false);

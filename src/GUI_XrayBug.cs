@@ -23,7 +23,7 @@ public class GUI_XrayBug : MonoBehaviour {
 	public virtual void Update () {
 		// Markers show only while the bug exists and is out of sight; a destroyed bug hides the
 		// marker.
-		if ((UnityEngine.Object)myBug && !((Bug)myBug.gameObject.GetComponent(typeof(Bug))).isVisible) {
+		if (myBug && !((Bug)myBug.gameObject.GetComponent(typeof(Bug))).isVisible) {
 			// Toggle only on change so the texture and circle are not re-enabled every frame.
 			if (!this.myTextureComponent.enabled) {
 				this.myTextureComponent.enabled = true;
