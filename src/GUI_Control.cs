@@ -253,8 +253,8 @@ public partial class GUI_Control : MonoBehaviour{
 		UberManager.SetMusicAndSfx();
 
 		if(UberManager.buildInfo.rate)
-			menuContainers[1].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(true);
-		else	menuContainers[1].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(false);
+			menuContainers[(int)Containers.MainMenu].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(true);
+		else	menuContainers[(int)Containers.MainMenu].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(false);
 		
 		menuContainers[currentContainerIndex].SetActive(true);
 		

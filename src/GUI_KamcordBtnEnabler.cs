@@ -36,7 +36,7 @@ public class GUI_KamcordBtnEnabler : MonoBehaviour
 			yield break;
 		}
 		GUI_Control guiControl = (GUI_Control)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control));
-		if (guiControl.switchingToContainerIndex == 5 || guiControl.switchingToContainerIndex == 6)
+		if (guiControl.switchingToContainerIndex == (int)Containers.InGame || guiControl.switchingToContainerIndex == (int)Containers.Pause)
 		{
 			this.myKamcordButton.SetActive(true);
 			if (this.myKamcordPauseButton)

@@ -38,7 +38,7 @@ public class HeadTarget : MonoBehaviour {
 		primX = -mirroredPos.x;
 		// Negate x and flip y about the front target to mirror the eyes, then add the monster's
 		// scaled and default head offsets.
-		transform.position = new Vector3(primX, tgtStaticFront.position.y - primY + (float)(Statics.headTgtOffset * this.monsterController.headOffsetAmt) + this.monsterController.headDefaultOffset, mirroredPos.z);
+		transform.position = new Vector3(primX, tgtStaticFront.position.y - primY + Statics.headTgtOffset * this.monsterController.headOffsetAmt + this.monsterController.headDefaultOffset, mirroredPos.z);
 	}
 	
 	public virtual void Main () {

@@ -561,7 +561,7 @@ public virtual void SetMonsterEyeMtl(Material toMaterial){
 	AutoDilate.monsterEyeMtl = toMaterial; //We need to acess the material from autodilate because its set only  in oneplace. So we signal for it that we changed monsterEyeMtl.
 
 	//Apply eyeBalls mtl
-	foreach(Transform t in eyeballs) ((Transform)t).gameObject.renderer.material = monsterEyeMtl;//the rest will be shared by itself?
+	foreach(Transform t in eyeballs) t.gameObject.renderer.material = monsterEyeMtl;//the rest will be shared by itself?
 }
 
 public virtual void SetMonsterEyeStates(List<EyesDef> eyesDefs){
