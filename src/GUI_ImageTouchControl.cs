@@ -83,8 +83,7 @@ public class GUI_ImageTouchControl : MonoBehaviour
 		screenHeldLastTimeAt = clickedAt;
 		
 		Ray whereClicked = GUI_Control.nGuiCam.ScreenPointToRay(clickedAt);
-		int? inputMask2 = inputMask;
-		if (Physics.Raycast(whereClicked, out hit, (float) 100, inputMask2 == null ? Physics.DefaultRaycastLayers : (int) inputMask2))
+		if (Physics.Raycast(whereClicked, out hit, 100, inputMask))
 		{
 			// Reparent first so moving and resetting the marker does not drag the image along; the
 			// marker is then reset to no rotation and unit scale.
@@ -104,8 +103,7 @@ public class GUI_ImageTouchControl : MonoBehaviour
 		if (clickSequenceInProgress)
 		{
 			Ray whereClicked = GUI_Control.nGuiCam.ScreenPointToRay(holdAt);
-			int? inputMask2 = inputMask;
-			if (Physics.Raycast(whereClicked, out hit, (float) 100, inputMask2 == null ? Physics.DefaultRaycastLayers : (int) inputMask2))
+			if (Physics.Raycast(whereClicked, out hit, 100, inputMask))
 				firstTouchObj.position = hit.point;
 		}
 	}
@@ -128,8 +126,7 @@ public class GUI_ImageTouchControl : MonoBehaviour
 		t2screenHeldLastTimeAt = clickedAt;
 		
 		Ray whereClicked = GUI_Control.nGuiCam.ScreenPointToRay(clickedAt);
-		int? inputMask2 = inputMask;
-		if (Physics.Raycast(whereClicked, out hit, (float) 100, inputMask2 == null ? Physics.DefaultRaycastLayers : (int) inputMask2))
+		if (Physics.Raycast(whereClicked, out hit, 100, inputMask))
 		{
 			t2clickSequenceInProgress = true;
 			secondTouchObj.position = hit.point;
@@ -149,8 +146,7 @@ public class GUI_ImageTouchControl : MonoBehaviour
 		if (t2clickSequenceInProgress)
 		{
 			Ray whereClicked = GUI_Control.nGuiCam.ScreenPointToRay(holdAt);
-			int? inputMask2 = inputMask;
-			if (Physics.Raycast(whereClicked, out hit, (float) 100, inputMask2 == null ? Physics.DefaultRaycastLayers : (int) inputMask2))
+			if (Physics.Raycast(whereClicked, out hit, 100, inputMask))
 			{
 				secondTouchObj.position = hit.point;
 				
