@@ -30,7 +30,7 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator Zwinng()
 	{
 		this.myCoinTween.Play(true);
-		((UITweener)this.myGlowTween).PlayForward();
+		this.myGlowTween.PlayForward();
 		this.myParticles.Play();
 		
 		// The object is destroyed only after its particles finish, so the burst is never cut
@@ -48,8 +48,8 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 		// amount 5.
 		this.itemTypeIndex = (int)itemDef.x;
 		this.itemAmt = (int)itemDef.y;
-		((UnityEngine.Component)this.myCoinTween).gameObject.renderer.enabled = false;
-		((UnityEngine.Component)this.mySpriteRenderer).gameObject.SetActive(true);
+		this.myCoinTween.gameObject.renderer.enabled = false;
+		this.mySpriteRenderer.gameObject.SetActive(true);
 		// itemTypeIndex must be a valid index into itemSprites; a negative value here would throw.
 		this.mySpriteRenderer.sprite = MySpriteManager.itemSprites[this.itemTypeIndex];
 		
@@ -66,7 +66,7 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 		// -2 marks a gem, so ChangeMtl swaps the gem's material instead of the coin's or a sprite.
 		this.itemTypeIndex = -2;
 		this.itemAmt = 1;
-		((UnityEngine.Component)this.myCoinTween).gameObject.renderer.enabled = false;
+		this.myCoinTween.gameObject.renderer.enabled = false;
 		this.myGem.SetActive(true);
 	}
 	
@@ -95,7 +95,7 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 		// material is not used.
 		if (this.itemTypeIndex == -1)
 		{
-			((UnityEngine.Component)this.myCoinTween).gameObject.renderer
+			this.myCoinTween.gameObject.renderer
 				.material = toMtl;
 		}
 		else if (this.itemTypeIndex == -2)
@@ -131,13 +131,13 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 		
 		if (free)
 		{
-			((UnityEngine.Component)this.mySpriteRenderer).gameObject.collider.enabled =
+			this.mySpriteRenderer.gameObject.collider.enabled =
 				true;
 			
 			// Only activated items, never coins or gems, get the glow and star once freed.
 			if (this.activated && this.itemTypeIndex >= 0)
 			{
-				((UnityEngine.Component)this.myGlowTween).gameObject.transform
+				this.myGlowTween.gameObject.transform
 						.localScale = UnityEngine.Vector3.one * 9f;
 				((UnityEngine.Renderer)this.mySpriteStar).enabled = true;
 				
@@ -149,13 +149,13 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 					((GUI_Storage)UnityEngine.GameObject
 						.Find("Container_Storage")
 						.GetComponent(typeof(GUI_Storage)))
-						.ShowItemGetTut(((UnityEngine.Component)this).transform.position);
+						.ShowItemGetTut(this.transform.position);
 				}
 			}
 		}
 		else
 		{
-			((UnityEngine.Component)this.mySpriteRenderer).gameObject.collider.enabled =
+			this.mySpriteRenderer.gameObject.collider.enabled =
 				false;
 		}
 	}
@@ -166,13 +166,13 @@ public class GUI_BugCoin : UnityEngine.MonoBehaviour
 		// alive.
 		if (this.activated && this.isFree && this.itemTypeIndex >= 0)
 		{
-			((UnityEngine.Component)this.myGlowTween).gameObject.transform.localScale =
+			this.myGlowTween.gameObject.transform.localScale =
 				UnityEngine.Vector3.one * 9f;
 			((UnityEngine.Renderer)this.mySpriteStar).enabled = true;
 		}
 		else
 		{
-			((UnityEngine.Component)this.myGlowTween).gameObject.transform.localScale =
+			this.myGlowTween.gameObject.transform.localScale =
 				UnityEngine.Vector3.one * 0.001f;
 			((UnityEngine.Renderer)this.mySpriteStar).enabled = false;
 		}

@@ -14,8 +14,8 @@ public class GUI_KamcordGemsContainer : MonoBehaviour
 		// share reward.
 		if (!UberManager.initialization)
 		{
-			((GUI_Label)((Component)this.myGemsLabel).GetComponent(typeof(GUI_Label))).label = LabelText.GotGems;
-			((GUI_Label)((Component)this.myGemsLabel).GetComponent(typeof(GUI_Label))).SetText();
+			((GUI_Label)this.myGemsLabel.GetComponent(typeof(GUI_Label))).label = LabelText.GotGems;
+			((GUI_Label)this.myGemsLabel.GetComponent(typeof(GUI_Label))).SetText();
 			StartCoroutine(this.myGemsLabel.Replace("#", UberManager.kamcordShareAward.ToString(), false));
 		}
 	}

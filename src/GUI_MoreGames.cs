@@ -12,7 +12,7 @@ public class GUI_MoreGames : MonoBehaviour
 	{
 		// Fills the carousel before activating it.
 		this.myCarousel.SetMoreGames();
-		((Component)this.myCarousel).gameObject.SetActive(true);
+		this.myCarousel.gameObject.SetActive(true);
 	}
 	
 	public virtual void Main()

@@ -116,7 +116,7 @@ public class GUI_SkinBtn : MonoBehaviour
 	
 	public virtual void OnClick()
 	{
-		((GUI_Carousel)((Component)this.transform.parent.parent).gameObject.GetComponent(typeof(GUI_Carousel))).SwipeToNext();
+		((GUI_Carousel)this.transform.parent.parent.gameObject.GetComponent(typeof(GUI_Carousel))).SwipeToNext();
 	}
 	
 	public virtual void Main()
