@@ -11,7 +11,7 @@ public class GUI_BugHolder : UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		((UnityEngine.Component)this).transform.position = this.myScrollView.position;
+		this.transform.position = this.myScrollView.position;
 	}
 	
 	public virtual void Main()

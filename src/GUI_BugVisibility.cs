@@ -39,7 +39,7 @@ public class GUI_BugVisibility : UnityEngine.MonoBehaviour
 	{
 		if (this.myTransformer.myBug)
 		{
-			if (((UnityEngine.Component)this).renderer.isVisible)
+			if (this.renderer.isVisible)
 			{
 				this.myTransformer.myBug.SetActive(true);
 				if (!UberManager.visibleGuiBugs.Contains(this.myTransformer.myBug))
