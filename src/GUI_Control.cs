@@ -216,10 +216,10 @@ public partial class GUI_Control : MonoBehaviour{
         // running coroutines carry over between levels 1 and 2.
         DontDestroyOnLoad(gameObject);
 		Statics.finishedGuiSetup = false;
-		currentContainerIndex = 1;
+		currentContainerIndex = (int)Containers.MainMenu;
 		// menuIndexSequence starts with the main menu container (index 1), matching
 		// currentContainerIndex, so back navigation has a root entry.
-		menuIndexSequence.Add(1);
+		menuIndexSequence.Add((int)Containers.MainMenu);
 		SetAtlas();
 	}
 	
