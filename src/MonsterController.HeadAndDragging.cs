@@ -48,9 +48,9 @@ public partial class MonsterController : MonoBehaviour
 				Statics.browseAways = 0;
 				if (Statics.headIndependent)
 				{
-					int randomTgt2;
-					randomTgt2 = UnityEngine.Random.Range(0, Statics.browseHeadTgts.Count);
-					StartCoroutine_Auto(ChangeHeadOffsetTgt(Statics.browseHeadTgts[randomTgt2], 0.2f));
+					int randomTgt;
+					randomTgt = UnityEngine.Random.Range(0, Statics.browseHeadTgts.Count);
+					StartCoroutine_Auto(ChangeHeadOffsetTgt(Statics.browseHeadTgts[randomTgt], 0.2f));
 				}
 				else StartCoroutine_Auto(ChangeHeadOffsetTgt(staticTargetFront, 0.2f));
 				// Extra hold added to the random wait after returning to front, giving a pause of
@@ -433,9 +433,9 @@ public partial class MonsterController : MonoBehaviour
 				Statics.dragTriggered = true;
 			}
 			fingerEyeTgt.position = new Vector3(dragPos.x, dragPos.y, fingerEyeTgt.position.z);
-			Vector3 dragVector2;
-			dragVector2 = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
-			eyeScripts[draggedIndex].MoveEyelids(dragVector2, 1, dragVector2.magnitude * eyelidNodeRotAmt, screenDragVector);
+			Vector3 dragVector;
+			dragVector = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
+			eyeScripts[draggedIndex].MoveEyelids(dragVector, 1, dragVector.magnitude * eyelidNodeRotAmt, screenDragVector);
 		}
 		else if (draggedObj != null && draggedObj.layer == (int)Layers.Polyps)
 		{
@@ -446,9 +446,9 @@ public partial class MonsterController : MonoBehaviour
 				Statics.dragTriggered = true;
 			}
 			fingerEyeTgt.position = new Vector3(dragPos.x, dragPos.y, fingerEyeTgt.position.z);
-			Vector3 dragVector3;
-			dragVector3 = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
-			polypNodeScripts[draggedIndex].MoveNode(dragVector3, 1, 0);
+			Vector3 dragVector;
+			dragVector = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
+			polypNodeScripts[draggedIndex].MoveNode(dragVector, 1, 0);
 		}
 		else if (draggedObj != null && draggedObj.layer == (int)Layers.Toes)
 		{
@@ -461,9 +461,9 @@ public partial class MonsterController : MonoBehaviour
 			}
 			if (Statics.tutorialActive)((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneToesTut(draggedObj);
 			fingerEyeTgt.position = new Vector3(dragPos.x, dragPos.y, fingerEyeTgt.position.z);
-			Vector3 dragVector4;
-			dragVector4 = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
-			toeNodeScripts[draggedIndex].MoveNode(dragVector4, 1, dragDistance * toeNodeRotAmt);
+			Vector3 dragVector;
+			dragVector = new Vector3(dragPos.x, dragPos.y, dragPos.z) - originalPos;
+			toeNodeScripts[draggedIndex].MoveNode(dragVector, 1, dragDistance * toeNodeRotAmt);
 		}
 	}
 	public virtual void Clicked(GameObject clickedObj)
