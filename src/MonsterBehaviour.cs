@@ -243,22 +243,18 @@ public class MonsterBehaviour : MonoBehaviour
 		{
 			Statics.browseEyeTgts.Clear();
 			Statics.browseHeadTgts.Clear();
-			int eyeIndex = default(int);
+			int eyeIndex = 0;
 			Transform[] eyeTargets = allBrowseEyeTgts;
 			while (eyeIndex < eyeTargets.Length)
 			{
-				Transform eyeTarget = default(Transform);
-				eyeTarget = eyeTargets[eyeIndex];
-				Statics.browseEyeTgts.Add(eyeTarget);
+				Statics.browseEyeTgts.Add(eyeTargets[eyeIndex]);
 				eyeIndex += 1;
 			}
-			int headIndex = default(int);
+			int headIndex = 0;
 			Transform[] headTargets = allBrowseHeadTgts;
 			while (headIndex < headTargets.Length)
 			{
-				Transform headTarget = default(Transform);
-				headTarget = headTargets[headIndex];
-				Statics.browseHeadTgts.Add(headTarget);
+				Statics.browseHeadTgts.Add(headTargets[headIndex]);
 				headIndex += 1;
 			}
 			// Browse copies the full target sets and passes 2; UpperBrowse uses the upper sets and
@@ -270,22 +266,18 @@ public class MonsterBehaviour : MonoBehaviour
 		{
 			Statics.browseEyeTgts.Clear();
 			Statics.browseHeadTgts.Clear();
-			int eyeIndex = default(int);
+			int eyeIndex = 0;
 			Transform[] eyeTargets = upperBrowseEyeTgts;
 			while (eyeIndex < eyeTargets.Length)
 			{
-				Transform eyeTarget = default(Transform);
-				eyeTarget = eyeTargets[eyeIndex];
-				Statics.browseEyeTgts.Add(eyeTarget);
+				Statics.browseEyeTgts.Add(eyeTargets[eyeIndex]);
 				eyeIndex += 1;
 			}
-			int headIndex = default(int);
+			int headIndex = 0;
 			Transform[] headTargets = upperBrowseHeadTgts;
 			while (headIndex < headTargets.Length)
 			{
-				Transform headTarget = default(Transform);
-				headTarget = headTargets[headIndex];
-				Statics.browseHeadTgts.Add(headTarget);
+				Statics.browseHeadTgts.Add(headTargets[headIndex]);
 				headIndex += 1;
 			}
 			monsterController.SetEyesToBrowse(0f);
