@@ -534,7 +534,7 @@ public class GUI_IngameBtnsSetter : MonoBehaviour {
 
 					// "*" is replaced with the item-type label (index 50 for skins, 51 for
 					// colours) and "#" with the price, after SetText has loaded the template.
-					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[50], false) );
+					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[(int)LabelText.ThisSkin], false) );
 					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("#", price.ToString(), false) );
 					
 				}else if (buyingColor){
@@ -542,7 +542,7 @@ public class GUI_IngameBtnsSetter : MonoBehaviour {
 					rusrBtnYes.buying = BuyItemType.CustomColor;
 					rusrBtnYes.colorDef = colorDef;
 					
-					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[51], false) );
+					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[(int)LabelText.ThisColor], false) );
 					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("#", price.ToString(), false) );
 				}
 			} else{
@@ -565,7 +565,7 @@ public class GUI_IngameBtnsSetter : MonoBehaviour {
 					rusrBtnYes.skinDef = skinDef;
 					rusrBtnYes.buying = BuyItemType.CustomSkin;
 
-					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[50], false) );
+					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[(int)LabelText.ThisSkin], false) );
 					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("#", price.ToString(), false) );
 
 				}else if (buyingColor){
@@ -573,7 +573,7 @@ public class GUI_IngameBtnsSetter : MonoBehaviour {
 					rusrBtnYes.colorDef = colorDef;
 					rusrBtnYes.buying = BuyItemType.CustomColor;
 					
-					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[51], false) );
+					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("*", GUI_LabelReader.labels[(int)LabelText.ThisColor], false) );
 					StartCoroutine( lblMessage.GetComponent<GUI_Label>().Replace("#", price.ToString(), false) );
 				}
 				

@@ -90,7 +90,7 @@ public class GUI_ItemStoreBtn : MonoBehaviour{
 		itemAmtLabel.GetComponent<UILabel>().text = "+" + amount;
 		itemIcon.GetComponent<UI2DSprite>().sprite2D = MySpriteManager.itemSprites[itemIndex];
 		// Item names start at label index 32, so item 2 reads labels[34].
-		itemLabel.GetComponent<UILabel>().text = GUI_LabelReader.labels[32+itemIndex];
+		itemLabel.GetComponent<UILabel>().text = GUI_LabelReader.labels[(int)LabelText.chiliPepper+itemIndex];
 		
 	}
 	

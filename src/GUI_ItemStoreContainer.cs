@@ -33,7 +33,7 @@ public class GUI_ItemStoreContainer : MonoBehaviour{
 		pchsControl.buying = BuyItemType.SpecialItem;		
 		noButton.SetActive(true);
 		
-		string itemName = GUI_LabelReader.labels[32+itemDef.itemIndex];
+		string itemName = GUI_LabelReader.labels[(int)LabelText.chiliPepper+itemDef.itemIndex];
 		
 		if(UberManager.fv){
 			if(itemDef.itemFvCoinPrice > 0){
