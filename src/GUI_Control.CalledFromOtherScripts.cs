@@ -458,7 +458,7 @@ public virtual IEnumerator GuiBugsBehaviour() {
 	// Runs while the bugs menu is open and there are visible bugs. Each pass gives one random bug
 	// one of four animations.
 	while(Statics.atBugsMenu && UberManager.visibleGuiBugs.Count > 0){
-		int randomBugIndex = Random.Range(0, (int)UberManager.visibleGuiBugs.Count);
+		int randomBugIndex = Random.Range(0, UberManager.visibleGuiBugs.Count);
 		int randomAction = NGUITools.RandomRange(0, 3);
 		if(UberManager.visibleGuiBugs[randomBugIndex] != null){
 			if(randomAction == 0)

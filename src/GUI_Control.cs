@@ -439,23 +439,23 @@ public partial class GUI_Control : MonoBehaviour{
 	public IEnumerator SetCustomizationCarousels(){
 		// loadedMonster starts at 1, so the saved customization arrays are read at loadedMonster -
 		// 1; monster 1 uses element 0.
-		color_1_Carousel.GetComponent<GUI_Carousel>().SetColorItems((int)UberManager.customSavedColors_1_Ints[UberManager.loadedMonster-1]);
-		color_2_Carousel.GetComponent<GUI_Carousel>().SetColorItems((int)UberManager.customSavedColors_2_Ints[UberManager.loadedMonster-1]);
-		color_3_Carousel.GetComponent<GUI_Carousel>().SetColorItems((int)UberManager.customSavedColors_3_Ints[UberManager.loadedMonster-1]);
-		color_Eye_Carousel.GetComponent<GUI_Carousel>().SetColorItems((int)UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster-1]);
+		color_1_Carousel.GetComponent<GUI_Carousel>().SetColorItems(UberManager.customSavedColors_1_Ints[UberManager.loadedMonster-1]);
+		color_2_Carousel.GetComponent<GUI_Carousel>().SetColorItems(UberManager.customSavedColors_2_Ints[UberManager.loadedMonster-1]);
+		color_3_Carousel.GetComponent<GUI_Carousel>().SetColorItems(UberManager.customSavedColors_3_Ints[UberManager.loadedMonster-1]);
+		color_Eye_Carousel.GetComponent<GUI_Carousel>().SetColorItems(UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster-1]);
 		// The frame wait must stay between the color carousels and the skins carousel.
 		yield return null; //skins carousel messes up if we don't wait in between
-		skins_Carousel.GetComponent<GUI_Carousel>().SetSkinItems((int)UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1]);
+		skins_Carousel.GetComponent<GUI_Carousel>().SetSkinItems(UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1]);
 	}
 	
 	public IEnumerator ResetToLastOwnedCustomizations(){
 		HideIngameMessage(0);
-		color_1_Carousel.GetComponent<GUI_Carousel>().PositionCarousel((int)UberManager.customSavedColors_1_Ints[UberManager.loadedMonster-1]);
-		color_2_Carousel.GetComponent<GUI_Carousel>().PositionCarousel((int)UberManager.customSavedColors_2_Ints[UberManager.loadedMonster-1]);
-		color_3_Carousel.GetComponent<GUI_Carousel>().PositionCarousel((int)UberManager.customSavedColors_3_Ints[UberManager.loadedMonster-1]);
-		color_Eye_Carousel.GetComponent<GUI_Carousel>().PositionCarousel((int)UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster-1]);
+		color_1_Carousel.GetComponent<GUI_Carousel>().PositionCarousel(UberManager.customSavedColors_1_Ints[UberManager.loadedMonster-1]);
+		color_2_Carousel.GetComponent<GUI_Carousel>().PositionCarousel(UberManager.customSavedColors_2_Ints[UberManager.loadedMonster-1]);
+		color_3_Carousel.GetComponent<GUI_Carousel>().PositionCarousel(UberManager.customSavedColors_3_Ints[UberManager.loadedMonster-1]);
+		color_Eye_Carousel.GetComponent<GUI_Carousel>().PositionCarousel(UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster-1]);
 		yield return null; //skins carousel messes up if we don't wait in between
-		skins_Carousel.GetComponent<GUI_Carousel>().PositionCarousel((int)UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1]);	
+		skins_Carousel.GetComponent<GUI_Carousel>().PositionCarousel(UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1]);	
 	}
 	/*********************************
 	 * MAIN MENU buttons

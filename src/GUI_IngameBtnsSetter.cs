@@ -667,7 +667,7 @@ public class GUI_IngameBtnsSetter : MonoBehaviour {
 		// Index is loadedMonster minus one, so loadedMonster is 1-based here; a value of 0 would
 		// read index -1 and throw. A saved skin of 0 means no skin has been chosen yet, which is
 		// why the skin indicator shows and the colour hints stay off.
-		int cSkin = (int) UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1];
+		int cSkin = UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1];
 		
 		if (cSkin == 0){ //tell him to select a skin
 			skinSelectionIndicator.SetActive(true);

@@ -104,7 +104,7 @@ public class GUI_SkinBtn : MonoBehaviour
 			{
 				// loadedMonster counts from 1, so monster 1 saves its skin at slot 0. Only bought
 				// skins are saved.
-				UberManager.customSavedSkins_Ints[UberManager.loadedMonster - 1] = (int)this.mySkinItem.skinIndex;
+				UberManager.customSavedSkins_Ints[UberManager.loadedMonster - 1] = this.mySkinItem.skinIndex;
 				((GUI_Control)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).HideIngameMessage(0);
 			}
 			else

@@ -36,7 +36,7 @@ public class GUI_XrayBug : MonoBehaviour {
 			Vector3 guiPos;
 			// Map the main camera's screen point into the NGUI camera's world space at its near
 			// plane.
-			guiPos = GUI_Control.nGuiCam.ScreenToWorldPoint(new UnityEngine.Vector3((float)pos.x, (float)pos.y, (float)GUI_Control.nGuiCam.nearClipPlane));
+			guiPos = GUI_Control.nGuiCam.ScreenToWorldPoint(new UnityEngine.Vector3(pos.x, pos.y, GUI_Control.nGuiCam.nearClipPlane));
 			posX = guiPos.x;
 			posY = guiPos.y;
 			// Keep the marker's own z so its draw depth in the GUI does not change.
