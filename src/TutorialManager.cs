@@ -133,7 +133,7 @@ public class TutorialManager : MonoBehaviour {
 		// Assumes the species is in hiddenSpecies; IndexOf returns -1 otherwise and the indexer
 		// then fails.
 		int bugHiddenIndex=UberManager.hiddenSpecies.IndexOf(armpitSpecie);
-		GameObject armpitBugIcon = (GameObject)UberManager.hiddenGuiBugs[ bugHiddenIndex ];
+		GameObject armpitBugIcon = UberManager.hiddenGuiBugs[ bugHiddenIndex ];
 
 		// Show a bug coming out from his awesome insect scrapbook.
 		Vector3 bugIconPos = GUI_Control.NguiToWorld(armpitBugIcon.transform.position, 1f);
