@@ -36,9 +36,8 @@ public partial class GUI_Control : MonoBehaviour
 				// radius 1 covers up to 9 cells, and fewer at the grid edges.
 				int radius = scheduledBombScpt.bombRadius;
 				List<GameObject> neighbours = GetNeighbours(scheduledBombScpt.myPlaceInGrid, radius);
-				foreach (GameObject neighbour_loopVariable in neighbours)
+				foreach (GameObject neighbour in neighbours)
 				{
-					GameObject neighbour = neighbour_loopVariable;
 					// A chained bomb is not cleared in this wave. Scheduled() marks it, and it
 					// goes off in the next wave. Every other bug in range is collected now.
 					if (!scheduledBombs.Contains(neighbour) && !((Bug)neighbour.GetComponent(typeof(Bug))).collected)
@@ -214,9 +213,8 @@ public partial class GUI_Control : MonoBehaviour
 		}
 		float pitch = UnityEngine.Random.Range(0.9f, 1.1f);
 		SoundManager.PlaySFX(SoundManager.Load("BugSqeak"), 0.8f, pitch);
-		foreach (Vector2 targetCoord_loopVariable in bugsCoords)
+		foreach (Vector2 targetCoord in bugsCoords)
 		{
-			Vector2 targetCoord = targetCoord_loopVariable;
 			GameObject collectedBug = ((GUI_BugCell)columns[((int)targetCoord.y)].bugCells[((int)targetCoord.x)].GetComponent(typeof(GUI_BugCell))).myBug;
 			GameObject cellContainingCollectedBug = columns[((int)targetCoord.y)].bugCells[((int)targetCoord.x)];
 			// A coordinate whose cell is already empty is ignored. This makes duplicate
@@ -297,9 +295,8 @@ public partial class GUI_Control : MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator MoveBugs()
 	{
-		foreach (Column sortColumn_loopVariable in columns)
+		foreach (Column sortColumn in columns)
 		{
-			Column sortColumn = sortColumn_loopVariable;
 			int moveByPlaces = 0;
 			for (int colSortIdx = 0; colSortIdx < sortColumn.bugCells.Count; colSortIdx += 1)
 			{
@@ -424,9 +421,8 @@ public partial class GUI_Control : MonoBehaviour
 	
 	public virtual bool CheckCombinations()
 	{
-		foreach (Column checkColumn_loopVariable in columns)
+		foreach (Column checkColumn in columns)
 		{
-			Column checkColumn = checkColumn_loopVariable;
 			for (int row = 0; row < checkColumn.bugs.Count; row += 1)
 			{
 				// Any bomb counts as a possible move on its own.
@@ -508,19 +504,17 @@ public partial class GUI_Control : MonoBehaviour
 		int itemX = ((int)Mathf.Round(itemCoords.y));
 		int itemY = ((int)Mathf.Round(itemCoords.x));
 		List<int> columnLengths = new List<int>();
-		foreach (Column columne_loopVariable in columns)
+		foreach (Column column in columns)
 		{
-			Column columne = columne_loopVariable;
-			int count = columne.bugs.Count;
+			int count = column.bugs.Count;
 			columnLengths.Add(count);
 		}
 		int minLength = 10000;
-		foreach (int column_loopVariable in columnLengths)
+		foreach (int columnLength in columnLengths)
 		{
-			int column = column_loopVariable;
-			if (column < minLength)
+			if (columnLength < minLength)
 			{
-				minLength = column;
+				minLength = columnLength;
 			}
 		}
 		int thisColumn = 10000;
@@ -539,9 +533,8 @@ public partial class GUI_Control : MonoBehaviour
 		// empty cells row by row, left to right, from that length up to the item, and stops at the
 		// item's own cell.
 		int cellsToFill = 0;
-		foreach (Column column_loopVariable in columns)
+		foreach (Column column in columns)
 		{
-			Column column = column_loopVariable;
 			if (column.bugs.Count < cellOffset)
 			{
 				cellsToFill += 1;
