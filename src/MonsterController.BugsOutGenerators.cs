@@ -774,8 +774,7 @@ public partial class MonsterController : MonoBehaviour
         internal float xRayDuration;
         internal MonsterController self;
         /// <summary>
-        /// The duration and owner are only stored; this generator does nothing more in the code
-        /// shown here.
+        /// The duration and owner are only stored here; GetEnumerator is in the class's other part.
         /// </summary>
         public XrayInteriorGenerator(float xRayDuration, MonsterController self_) : base()
         {

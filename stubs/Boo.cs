@@ -35,8 +35,6 @@ namespace Boo.Lang.Runtime
 	{
 		const BindingFlags StaticMembers = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
 
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-
 		public static object Coerce(object value, Type toType)
 		{
 			if (value == null || toType.IsInstanceOfType(value)) return value;
